@@ -1,0 +1,10 @@
+namespace FenlaRo
+{
+    public enum ESendingCodeSMS
+    {
+        SendInSMS,
+        SendNewSMS,
+        SendInSMSOnce,
+        SendNewSMSOnce
+    }
+}

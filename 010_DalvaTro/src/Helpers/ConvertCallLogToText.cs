@@ -1,0 +1,26 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Controls.Theming;
+using SELDAREX_Localizing.Languages;
+
+namespace DalvaTro.Helpers
+{
+    /// <summary>
+    /// Always returns null, so a binding through it shows nothing.
+    /// </summary>
+    public class ConvertCallLogToText : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return null;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace LorbeLix
+{
+    class CContactInfosComparer : IComparer<SELDAREX_Database.CContactInfo>
+    {
+        public int Compare(SELDAREX_Database.CContactInfo x, SELDAREX_Database.CContactInfo y)
+        {
+            // Null or blank keys compare equal to anything, so sort order around them is
+            // unspecified.
+            if (x == null || string.IsNullOrWhiteSpace(x.Key) || y == null || string.IsNullOrWhiteSpace(y.Key))
+                return 0;
+
+            // Each category word becomes a single letter so ordinal-ish string order ranks work <
+            // mobile < home < assistant < standard; e.g. "home2" becomes "c2", sorting after "b1".
+            string v_Strx = x.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
+            string v_Stry = y.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
+
+            return string.Compare(v_Strx, v_Stry);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace TWS_Constants
+{
+    /// <summary>
+    /// USER is the default value zero, so an unset field reads as USER.
+    /// </summary>
+    public enum EUserType
+    {
+        USER,
+        APPADMIN
+    }
+}

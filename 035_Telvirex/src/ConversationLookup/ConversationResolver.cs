@@ -1,0 +1,23 @@
+using System;
+using System.ServiceModel;
+using SELDAREX_Constants;
+using SELDAREX_Interfaces;
+using SelleNia;
+using SELDAREX_Logger;
+using System.Data.SqlClient;
+using SELDAREX_Database;
+namespace ConversationLookup
+{
+	 class ConversationResolver
+	{
+		// Code for GetCurrentConversationIdByPersonGuids
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static String GetCurrentConversationId(String[] personGuids)
+		{
+			// Passes personGuids on unchecked, so null or empty arrays reach the database lookup
+			// as given.
+			return CContext.Database.GetCurrentConversationIdByPersonGuids(personGuids);
+
+		}
+	}
+}

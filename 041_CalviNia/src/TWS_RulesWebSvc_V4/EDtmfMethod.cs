@@ -1,0 +1,20 @@
+namespace CalviNia.TWS_RulesWebSvc_V4 {
+    using System.Xml.Serialization;
+    using System.ServiceModel;
+    using System.Runtime.Serialization;
+    
+    
+    [System.Runtime.Serialization.DataContractAttribute(Name="EDtmfMethod", Namespace="http://schemas.datacontract.org/2004/07/TWS_Constants")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    public enum EDtmfMethod : int {
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Auto = 0,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SIPINFO = 1,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        RTP = 2,
+    }
+}

@@ -1,0 +1,20 @@
+namespace CalviNia.TWS_RulesWebSvc_V4 {
+    using System.Xml.Serialization;
+    using System.ServiceModel;
+    using System.Runtime.Serialization;
+    
+    
+    [System.Runtime.Serialization.DataContractAttribute(Name="ERuleSearchType", Namespace="http://schemas.datacontract.org/2004/07/TWS_Constants")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    public enum ERuleSearchType : int {
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        WHOISTRANSFERRED = 0,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        WHOTRANSFER = 1,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        BOTH = 2,
+    }
+}

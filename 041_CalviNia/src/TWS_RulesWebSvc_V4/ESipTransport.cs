@@ -1,0 +1,23 @@
+namespace CalviNia.TWS_RulesWebSvc_V4 {
+    using System.Xml.Serialization;
+    using System.ServiceModel;
+    using System.Runtime.Serialization;
+    
+    
+    [System.Runtime.Serialization.DataContractAttribute(Name="ESipTransport", Namespace="http://schemas.datacontract.org/2004/07/TWS_Constants")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    public enum ESipTransport : int {
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Auto = 0,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TCP = 1,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        UDP = 2,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        TLS = 3,
+    }
+}

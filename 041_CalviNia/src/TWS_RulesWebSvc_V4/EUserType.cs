@@ -1,0 +1,17 @@
+namespace CalviNia.TWS_RulesWebSvc_V4 {
+    using System.Xml.Serialization;
+    using System.ServiceModel;
+    using System.Runtime.Serialization;
+    
+    
+    [System.Runtime.Serialization.DataContractAttribute(Name="EUserType", Namespace="http://schemas.datacontract.org/2004/07/TWS_Constants")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    public enum EUserType : int {
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        USER = 0,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        APPADMIN = 1,
+    }
+}

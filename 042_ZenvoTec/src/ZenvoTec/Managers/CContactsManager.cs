@@ -1,0 +1,53 @@
+using System;
+using TWS_Database;
+using ZenvoTec.Datas;
+
+namespace ZenvoTec.Managers
+{
+    /// <summary>
+    /// Static gateway to the storage engine for contacts. Every call catches all exceptions, so a
+    /// failed save or delete returns normally.
+    /// </summary>
+    public class CContactsManager
+    {
+        public static void Save(CContact[] contacts)
+        {
+            try
+            {
+                IStorageEngine myStorageEngine = CStorageEngineFactory.GetStorageEngine();
+                myStorageEngine.SaveCollection(contacts);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public static CContact[] Load()
+        {
+            try
+            {
+                IStorageEngine myStorageEngine = CStorageEngineFactory.GetStorageEngine();
+                CContact[] Directories = myStorageEngine.GetContacts();
+                return Directories;
+            }
+            catch (Exception)
+            {
+                // Null here means storage threw, and callers must not read it as an empty contact
+                // list.
+                return null;
+            }
+        }
+
+        public static void EraseByDirectoryGuid(String[] guids)
+        {
+            try
+            {
+                IStorageEngine myStorageEngine = CStorageEngineFactory.GetStorageEngine();
+                myStorageEngine.DeleteContactsByDirectory(guids);
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using TWS_Database;
+using ZenvoTec.Datas;
+
+namespace ZenvoTec.Managers
+{
+    /// <summary>
+    /// Reads and writes the dialing plan through the storage engine. Save ignores any exception,
+    /// and Load returns null when storage throws.
+    /// </summary>
+    public class CDialingPlanManager
+    {
+        public static void Save(string guidDomain, CDialingPlan dialingPlan)
+        {
+            try {
+                IStorageEngine myStorageEngine = CStorageEngineFactory.GetStorageEngine();
+                myStorageEngine.Save<CDialingPlan>(dialingPlan);
+                
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public static CDialingPlan Load(string guidDomain)
+        {
+            try
+            {
+                IStorageEngine myStorageEngine = CStorageEngineFactory.GetStorageEngine();
+                CDialingPlan Directories = myStorageEngine.GetDialingPlan();
+                return Directories;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+    }
+}

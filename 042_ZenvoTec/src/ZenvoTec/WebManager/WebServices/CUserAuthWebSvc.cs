@@ -1,0 +1,95 @@
+using System;
+using System.Threading.Tasks;
+using TWS_Logger;
+using TWS_Database;
+using TWS_Constants;
+using BelmeRa;
+namespace ZenvoTec.WebManager.WebServices
+{
+    /// <summary>
+    /// Builds its own proxy rather than using the base class, and it has no TCP binding.
+    /// </summary>
+    public class CUserAuthWebSvc
+    {
+        private UserServiceClient _client;
+        public UserServiceClient Client
+        {
+            get { return _client; }
+            private set { _client = value; }
+        }
+
+        /// <summary>
+        /// Static, so every instance of this class serializes its subscribe-and-start steps on one
+        /// lock.
+        /// </summary>
+        protected static readonly Object _locker = new Object();
+        private string binding_HTTP = "BasicHttpBinding_IUserAuthService";
+        private string binding_HTTPS = "BasicHttpsBinding_IUserAuthService";
+        private string _remoteAddress = "{0}://{1}:{2}/tws_auth/BelmeRa/BelmeRa.svc";
+
+        public CUserAuthWebSvc(
+                WEBSERVICES_CONNECTION_TYPE connectionType,
+                string servername,
+                int port)
+        {
+            string schemeConnection = string.Empty;
+            string bindingUrl = string.Empty;
+
+            // TCP is not supported here: it falls back to plain HTTP on port 8000, overriding the
+            // given port.
+            if (connectionType == WEBSERVICES_CONNECTION_TYPE.HTTP ||
+                connectionType == WEBSERVICES_CONNECTION_TYPE.TCP)
+            {
+                schemeConnection = "http";
+                bindingUrl = binding_HTTP;
+
+                if (connectionType == WEBSERVICES_CONNECTION_TYPE.TCP)
+                    port = 8000;
+            }
+            else if (connectionType == WEBSERVICES_CONNECTION_TYPE.HTTPS)
+            {
+                schemeConnection = "https";
+                bindingUrl = binding_HTTPS;
+            }
+            else
+                throw (new Exception("ConnectionType Error"));
+
+
+            string remoteAddress =
+                    string.Format(
+                    _remoteAddress,
+                    schemeConnection, servername, port);
+
+            _client = new UserServiceClient(bindingUrl, remoteAddress);
+        }
+
+        public Task<CResult<CToken>> TWS_GetMyToken2(string apiKey, string username, string password)
+        {
+            lock (_locker)
+            {
+                CLogger.Info();
+                var tcs = new TaskCompletionSource<CResult<CToken>>();
+                EventHandler<TWS_GetMyToken2CompletedEventArgs> eventHandler = null;
+                // The password goes to the proxy unchanged; the returned CResult carries the token
+                // or the service's failure.
+                eventHandler = (s, e) =>
+                {
+                    try
+                    {
+                        if (e.Error != null) tcs.TrySetException(e.Error);
+                        else if (e.Cancelled) tcs.TrySetCanceled();
+                        else tcs.TrySetResult(e.Result);
+                    }
+                    finally
+                    {
+                        Client.TWS_GetMyToken2Completed -= eventHandler;
+                    }
+                };
+
+                Client.TWS_GetMyToken2Completed += eventHandler;
+                Client.TWS_GetMyToken2Async(apiKey, username, password);
+                return tcs.Task;
+            }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using SELDAREX_Logger;
+using ZenvoTec;
+
+namespace RalmeVik.Alerts.MailAlerts
+{
+    public partial class MailAlerts : UserControl
+    {
+        /// <summary>
+        /// Container only; its settings come from its data bindings.
+        /// </summary>
+        public MailAlerts()
+        {
+            InitializeComponent();
+          
+        }
+    }
+}
