@@ -4,8 +4,8 @@ using System.Threading;
 
 
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.GenericServicesClass;
-using Telvirex.TWS.Database;
+using TWS_GenericServicesClass;
+using TWS_Database;
 using Telvirex.TWS.MediaService;
 using Telvirex.TWS.TServer;
 
@@ -172,12 +172,12 @@ namespace Telvirex.TWS.Toolkit
             if (allwaysSend)
             {
                 Register();
-                TWS_Logger.ClTrace.WriteLine(MDebugPrefix, m_Device);
+                Prironor.Trace.ClTrace.WriteLine(MDebugPrefix, m_Device);
             }
             else
             {
                 isVideoDevice = true;
-                TWS_Logger.ClTrace.WriteLine(MDebugPrefix + "- not Allways sending to SIP Module - VisioConference mode", m_Device);
+                Prironor.Trace.ClTrace.WriteLine(MDebugPrefix + "- not Allways sending to SIP Module - VisioConference mode", m_Device);
             }
 
             base.m_isSIPDeviceInitiated = true;
@@ -335,7 +335,7 @@ namespace Telvirex.TWS.Toolkit
 
         EError IGenericDevice.AlternateCall(string szActiveCall, string szHeldCall)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szActiveCall, szHeldCall);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szActiveCall, szHeldCall);
             // An empty active call is rejected with -3, but an empty held call is passed on
             // unchanged.
             if (string.IsNullOrEmpty(szActiveCall)) return (EError)(-3);
@@ -363,7 +363,7 @@ namespace Telvirex.TWS.Toolkit
         //      The actionClearConnection should be done on the Idle Held call only (if none to clear, do nothing)
         EError IGenericDevice.AlternateCallActive()
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device);
             // Active is here the Focus Call. Mean that the CurrentCall is the active element to hold (must be in Held)
             AlternateCallActive anAlternateEvent = new AlternateCallActive();
             anAlternateEvent.AccountId = accountId;
@@ -375,7 +375,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError AnswerCall(string szCall)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall);
             // Rejects both null and empty ids. ClearConnection, HoldCall, DivertCall, RetrieveCall
             // and SingleStepTransfer only reject null, so an empty id still reaches the module
             // from those.
@@ -394,7 +394,7 @@ namespace Telvirex.TWS.Toolkit
 
         public EError ConferenceAnswerCall(string conferenceId, string szCall)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall);
             // The id is only validated and nothing is sent. A non-empty id returns success with no
             // effect.
             if (string.IsNullOrEmpty(szCall)) return (EError)(-3);   // InvalidParameterError
@@ -404,7 +404,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError AnswerCallQueued()
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device);
 
             AnswerCallQueued anAnswerCallQueued = new AnswerCallQueued();
             anAnswerCallQueued.AccountId = accountId;
@@ -437,7 +437,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError ClearConnection(string szCall)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall);
             // An empty string passes this check. RejectOfferingCall also ends up here, so
             // rejecting an offered call sends a ClearCall.
             if (szCall == null) return (EError)(-3);
@@ -457,7 +457,7 @@ namespace Telvirex.TWS.Toolkit
         // Terminate the current Active call
         EError IGenericDevice.ClearConnectionActive()
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device);
 
             ClearConnectionActive aClearCall = new ClearConnectionActive();
             aClearCall.AccountId = accountId;
@@ -479,7 +479,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError ConsultationCall(string szCall, string szTo, bool isTransfer = false)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo);
 
             // The consulted call id is ignored. The consultation is just a new outgoing call, and
             // holding the current call is left to the module.
@@ -489,7 +489,7 @@ namespace Telvirex.TWS.Toolkit
         // Same as MakeCall but the active call will be placed in held (before making the call)
         public override EError ConsultationCallActive(string szTo)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo);
 
             // Normally, the Called Number should be the only value if on the same switch
             return MakeCall(szTo);
@@ -497,7 +497,7 @@ namespace Telvirex.TWS.Toolkit
 
         EError IGenericDevice.DivertCall(string szCall, string szTo)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall, szTo);
             if (szCall == null) return (EError)(-3);   // InvalidParameterError
 
             DivertCall anDivertCallEvent = new DivertCall();
@@ -512,7 +512,7 @@ namespace Telvirex.TWS.Toolkit
 
         EError IGenericDevice.DivertCallActive(string szTo)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo);
             DivertCallActive anDivertCallEvent = new DivertCallActive();
             anDivertCallEvent.AccountId = accountId;
             anDivertCallEvent.szTo = szTo;
@@ -524,7 +524,7 @@ namespace Telvirex.TWS.Toolkit
 
         EError IGenericDevice.DivertCallFromQueue(string szCall, string szTo)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall, szTo);
 
             // This resolves to the base-class DivertCall, not to this class's explicit
             // IGenericDevice.DivertCall, because explicit interface members cannot be reached by
@@ -535,14 +535,14 @@ namespace Telvirex.TWS.Toolkit
 
         EError IGenericDevice.DivertCallQueued(string szTo)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo);
 
             return DivertCallActive(szTo);
         }
 
         public override EError HoldCall(string szCall)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall);
             if (szCall == null) return (EError)(-3);   // InvalidParameterError
 
             HoldCall aHoldCall = new HoldCall();
@@ -556,7 +556,7 @@ namespace Telvirex.TWS.Toolkit
 
         EError IGenericDevice.HoldCallActive()
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device);
 
             HoldCallActive aHoldCall = new HoldCallActive();
             aHoldCall.AccountId = accountId;
@@ -584,7 +584,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError MakeCallVideo(string szTo, int type, string ipAddress, string id)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo, ipAddress, id);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo, ipAddress, id);
 
             // The type code selects how the call is placed. Types 0 and 1 are audio calls through
             // MakeCallWithID. Type 2 is a direct call to ipAddress with video on. Type 3 is a
@@ -618,7 +618,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError MakeCall(string szTo)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo);
 
             MakeCall aMakeCall = new MakeCall();
             aMakeCall.AccountId = accountId;
@@ -634,14 +634,14 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError MakeCall2ForConference(string szTo, bool enableMerge)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo, enableMerge);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo, enableMerge);
 
             return EError.NoError;
         }
 
         public EError MakeCallWithID(string szTo, string id, bool enableVideo = false)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo, id);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo, id);
 
             // The id is only logged. The MakeCall command carries no field for it.
             MakeCall aMakeCall = new MakeCall();
@@ -659,7 +659,7 @@ namespace Telvirex.TWS.Toolkit
         /// </summary>
         public EError MakeCall2WithIDForConference(string szTo, string id, bool enableVideo = false, bool enableMerge = false)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo, id, enableVideo, enableMerge);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo, id, enableVideo, enableMerge);
             return (EError)0;
         }
 
@@ -695,7 +695,7 @@ namespace Telvirex.TWS.Toolkit
 
         EError IGenericDevice.ReconnectCall(string szCall)
         {
-            TWS_Logger.ClTrace.WriteLine("", szCall, m_Device);
+            Prironor.Trace.ClTrace.WriteLine("", szCall, m_Device);
 
             ReconnectCall aReconnectCall = new ReconnectCall();
             aReconnectCall.AccountId = accountId;
@@ -710,7 +710,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError ReconnectCallActive()
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device);
 
             ReconnectCallActive aReconnectCall = new ReconnectCallActive();
             aReconnectCall.AccountId = accountId;
@@ -729,7 +729,7 @@ namespace Telvirex.TWS.Toolkit
         // Then the callUUID was held on the X-Switch when telephoning the agent and we should "RetrieveCall" to it back
         public override EError RetrieveCall(string szCall)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall);
             if (szCall == null) return (EError)(-3);   // InvalidParameterError
 
             RetrieveCall aRetrieveCall = new RetrieveCall();
@@ -749,7 +749,7 @@ namespace Telvirex.TWS.Toolkit
         // The current Held call is transfer to the another destination number
         EError IGenericDevice.SingleStepTransfer(string szCall, string szTo)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall, szTo);
             if (szCall == null) return (EError)(-3);   // InvalidParameterError
 
             SingleStepTrans aSingleStepTrans = new SingleStepTrans();
@@ -767,7 +767,7 @@ namespace Telvirex.TWS.Toolkit
         // The current call is transfer to the another destination number
         EError IGenericDevice.SingleStepTransferActive(string szTo)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szTo);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo);
 
             SingleStepTransActive aSingleStepTranCall = new SingleStepTransActive();
             aSingleStepTranCall.AccountId = accountId;
@@ -784,7 +784,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError TransferCall(string szCall, string szHeldCall)
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device, szCall, szHeldCall);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device, szCall, szHeldCall);
 
             // Neither id is checked for null or empty before the transfer command is sent.
             ConsultXFer anXFerCall = new ConsultXFer();
@@ -800,7 +800,7 @@ namespace Telvirex.TWS.Toolkit
 
         public override EError TransferCallActive()
         {
-            TWS_Logger.ClTrace.WriteLine("", m_Device);
+            Prironor.Trace.ClTrace.WriteLine("", m_Device);
 
             ConsultXFerCallActive anXFercall= new ConsultXFerCallActive();
             anXFercall.AccountId = accountId;

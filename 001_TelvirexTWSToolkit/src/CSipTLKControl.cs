@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using TWS_Constants;
 using TWS_Logger;
+using Prironor.Trace;
 
 namespace Telvirex.TWS.Toolkit
 {

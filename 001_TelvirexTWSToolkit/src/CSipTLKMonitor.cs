@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Database;
 using SelleNia;
 

@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
-using SELDAREX_Database;
-using SELDAREX_Interfaces;
+using TWS_Database;
+using TWS_Interfaces;
 using Newtonsoft.Json.Linq;
 using SelleNia;
 
@@ -53,7 +53,7 @@ namespace PridaRen
                 if (!File.Exists(_jsonFilename))
                     throw new Exception("The file " + _jsonFilename + " and " + jsonFilename2 + " does not exist.");
             }
-            SELDAREX_Logger.CLogger.InfoLog(this.filename, _jsonFilename + " found");
+            TWS_Logger.CLogger.InfoLog(this.filename, _jsonFilename + " found");
 
         }
 
@@ -85,12 +85,12 @@ namespace PridaRen
                 {
                     try
                     {
-                        SELDAREX_Logger.CLogger.ErrorLog(this.filename, ex);
+                        TWS_Logger.CLogger.ErrorLog(this.filename, ex);
                         gAContacts = getContactsForUser(username, userGuid);
                     }
                     catch (Google.Apis.Auth.OAuth2.Responses.TokenResponseException ex2)
                     {
-                        SELDAREX_Logger.CLogger.ErrorLog(this.filename, ex2);
+                        TWS_Logger.CLogger.ErrorLog(this.filename, ex2);
                         // Both token messages are kept so the log shows why each identity was
                         // refused.
                         throw new Exception(email + " - " + ex.Message + "\r\n" + username + " - " + ex2.Message);
@@ -135,7 +135,7 @@ namespace PridaRen
                 // Photos are read only when a Picture field is configured.
                 gAContacts = _gAPI.GetContacts(userEmail, userGuid, withUrl ? _urlFormat : "", !string.IsNullOrEmpty(_directory.Fields.Picture), _directory.PageSize);
 
-                SELDAREX_Logger.CLogger.InfoLog(this.filename, $"Try Synchro user {userGuid}/{userEmail} : result = {gAContacts?.Length} contacts");
+                TWS_Logger.CLogger.InfoLog(this.filename, $"Try Synchro user {userGuid}/{userEmail} : result = {gAContacts?.Length} contacts");
             }
             catch (Exception ex)
             {

@@ -363,9 +363,9 @@ namespace PridaRen
         public void Info(string message)
         {
             if (string.IsNullOrEmpty(_filename))
-                SELDAREX_Logger.CLogger.Info(message);
+                TWS_Logger.CLogger.Info(message);
             else
-                SELDAREX_Logger.CLogger.InfoLog(_filename, message);
+                TWS_Logger.CLogger.InfoLog(_filename, message);
         }
         /// <summary>
         /// isshort logs only the message, used for token errors that are rethrown and logged again
@@ -376,16 +376,16 @@ namespace PridaRen
             if (string.IsNullOrEmpty(_filename))
             {
                 if (isshort)
-                    SELDAREX_Logger.CLogger.Error(ex.Message);
+                    TWS_Logger.CLogger.Error(ex.Message);
                 else
-                    SELDAREX_Logger.CLogger.Error(ex);
+                    TWS_Logger.CLogger.Error(ex);
             }
             else
             {
                 if (isshort)
-                    SELDAREX_Logger.CLogger.ErrorLog(_filename, ex.Message);
+                    TWS_Logger.CLogger.ErrorLog(_filename, ex.Message);
                 else
-                    SELDAREX_Logger.CLogger.ErrorLog(_filename, ex);
+                    TWS_Logger.CLogger.ErrorLog(_filename, ex);
             }
         }
     }

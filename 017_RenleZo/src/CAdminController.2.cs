@@ -3,8 +3,8 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using SelleNia;
-using SELDAREX_Database;
-using SELDAREX_Interfaces;
+using TWS_Database;
+using TWS_Interfaces;
 
 namespace RenleZo
 {

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelleNia;
-using SELDAREX_Constants;
-using SELDAREX_Interfaces;
-using SELDAREX_Database;
-using SELDAREX_Logger;
+using TWS_Constants;
+using TWS_Interfaces;
+using TWS_Database;
+using TWS_Logger;
 
 namespace RenleZo
 {

@@ -5,11 +5,11 @@ using System.Runtime.CompilerServices;
 using System.ServiceProcess;
 using System.Security.Principal;
 using System.Management;
-using SELDAREX_Constants;
+using TWS_Constants;
 using SelleNia;
-using SELDAREX_Database;
-using SELDAREX_Logger;
-using SELDAREX_Interfaces;
+using TWS_Database;
+using TWS_Logger;
+using TWS_Interfaces;
 using System.Windows.Forms;
 
 namespace RenleZo
@@ -107,7 +107,7 @@ namespace RenleZo
             {
                 // Query failures are logged and returned as null, so callers cannot tell an error
                 // from a number that is not in use.
-                SELDAREX_Logger.CLogger.Error(ex);
+                TWS_Logger.CLogger.Error(ex);
                 return null;
             }
         }

@@ -5,13 +5,14 @@ using System.Linq;
 using System.IO;
 using System.Threading;
 
-using Telvirex.TWS.Server.TWS_Interfaces;
-using Telvirex.TWS.Server.TWS_Constants;
-using Telvirex.TWS.Server.TWS_Logger;
+using TWS_Interfaces;
+using TWS_Constants;
+using TWS_Logger;
+using Prironor.Trace;
 
 using Telvirex.TWS.Server;
-using Telvirex.TWS.Server.SelleNia;
-using Telvirex.TWS.Server.TWS_Database;
+using SelleNia;
+using TWS_Database;
 
 namespace Telvirex.TWS.Server.TWS_GenericServices.Lib
 {

@@ -10,7 +10,7 @@ using System.Xml.Serialization;
 
 using TWS_Interfaces;
 using TWS_Constants;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 
 using Prironor.Trace;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using SelleNia;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Interfaces;
 using TWS_Constants;
 using TWS_Database;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Constants;
 
 

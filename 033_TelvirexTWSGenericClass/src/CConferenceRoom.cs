@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Telvirex.TWS.Constants;
+using TWS_Constants;
 
 using System.Runtime.Serialization;
 using System.Collections.ObjectModel;

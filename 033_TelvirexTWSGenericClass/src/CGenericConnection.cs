@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Constants;
 using System.Diagnostics;
 using System.ComponentModel;

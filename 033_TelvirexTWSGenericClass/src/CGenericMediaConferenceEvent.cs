@@ -1,5 +1,5 @@
 using System;
-using Telvirex.TWS.Interfaces;
+using TWS_Interfaces;
 using System.Runtime.Serialization;
 using TWS_Constants;
 

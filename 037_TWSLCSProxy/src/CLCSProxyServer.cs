@@ -9,6 +9,7 @@ using Unigone.SipAPI.Sip;
 using Unigone.SipAPI.Sip.Message;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 using SelleNia;
 using Telvirex.TWS.GenericClass;
 using TWS_Interfaces;

@@ -3,6 +3,7 @@ using System.IO;
 using Unigone.SipAPI.Sip.Message;
 using Unigone.SipAPI.Sip.Parser;
 using TWS_Logger;
+using Prironor.Trace;
 
 namespace TWS_LCSProxy
 {

@@ -127,7 +127,7 @@ namespace TWS_LCSProxy
         {
             m_domainGuid = String.Empty;
 
-            TWS_Logger.ClTrace.WriteLine("CSTAp3Xml():Inicializando proxy CSTAp3Xml ");
+            Prironor.Trace.ClTrace.WriteLine("CSTAp3Xml():Inicializando proxy CSTAp3Xml ");
 
             encoderCSTAXmlp3 = CSTAp3XMLEd3Factory.CreateEncoder();
             // The encoder properties are set once here and apply to every message this proxy
@@ -157,7 +157,7 @@ namespace TWS_LCSProxy
 
         public void Init()
         {
-            TWS_Logger.ClTrace.WriteLine("Init():Inicializando proxy CSTAp3Xml ");
+            Prironor.Trace.ClTrace.WriteLine("Init():Inicializando proxy CSTAp3Xml ");
 
             sipCSTAProxy = new SipCSTAProxy(this);
 
@@ -180,7 +180,7 @@ namespace TWS_LCSProxy
 
         public void Shutdown()
         {
-            TWS_Logger.ClTrace.WriteLine("Shutdown():Shutdown proxy CSTAp3Xml ");
+            Prironor.Trace.ClTrace.WriteLine("Shutdown():Shutdown proxy CSTAp3Xml ");
 
             sipCSTAProxy = new SipCSTAProxy(this);
 
@@ -204,7 +204,7 @@ namespace TWS_LCSProxy
         }
         
         public void log(int level, string message) {
-			TWS_Logger.ClTrace.WriteLine("EDSREAL:Proxy CSTAp3Xml LOG:{0}", message);
+			Prironor.Trace.ClTrace.WriteLine("EDSREAL:Proxy CSTAp3Xml LOG:{0}", message);
         }
 
 
@@ -285,7 +285,7 @@ namespace TWS_LCSProxy
 
         public TWSCSTAPhoneContext GetTWSCSTAPhoneContext(string telURI)
         {
-            TWS_Logger.ClTrace.WriteLine("GetTWSCSTAPhoneContext():Enter TelURI={0}",telURI);
+            Prironor.Trace.ClTrace.WriteLine("GetTWSCSTAPhoneContext():Enter TelURI={0}",telURI);
 
             string[] uriFields = telURI.Split(new char[] { ';' });
             string isdn = String.Empty;
@@ -373,7 +373,7 @@ namespace TWS_LCSProxy
         {
 
             string dialNumber = phoneContext.DialingNumber;
-            TWS_Logger.ClTrace.WriteLine("GetSipCSTANormalizedNumber():Enter number={1} from {0}", dialNumber, number);
+            Prironor.Trace.ClTrace.WriteLine("GetSipCSTANormalizedNumber():Enter number={1} from {0}", dialNumber, number);
 
             // Local-direction normalisation is tried first. Only when it leaves the number
             // unchanged is the caller-to-PBX rule applied.
@@ -386,7 +386,7 @@ namespace TWS_LCSProxy
         }
         public string GetSipCSTANormalizedTelURI_000(string telURI)
         {
-            TWS_Logger.ClTrace.WriteLine("GetSipCSTANormalizedTelURI():Enter number={0}", telURI);
+            Prironor.Trace.ClTrace.WriteLine("GetSipCSTANormalizedTelURI():Enter number={0}", telURI);
             string normalizedTelURI = string.Empty;
 
             // The first ':' ends the scheme and the first ';' starts the parameters. Example:
@@ -436,7 +436,7 @@ namespace TWS_LCSProxy
         public string GetTWSCSTANormalizedNumber(TWSCSTAPhoneContext phoneContext, string number)
         {
             string dialNumber = phoneContext.DialingNumber;
-            TWS_Logger.ClTrace.WriteLine("GetTWSCSTANormalizedNumber():Enter number={1} from {0}", dialNumber, number);
+            Prironor.Trace.ClTrace.WriteLine("GetTWSCSTANormalizedNumber():Enter number={1} from {0}", dialNumber, number);
             CUserContext context = (CUserContext)m_users[dialNumber];
             string normalizedNumber = null;
             // Non-local normalisation runs here. A null result keeps the input number as it is.
@@ -447,7 +447,7 @@ namespace TWS_LCSProxy
             }
 
 
-            TWS_Logger.ClTrace.WriteLine("GetTWSCSTANormalizedNumber():from {0} normalized number={1}", dialNumber, number);
+            Prironor.Trace.ClTrace.WriteLine("GetTWSCSTANormalizedNumber():from {0} normalized number={1}", dialNumber, number);
             // A '+' is appended at the end, not prepended, whenever the number contains none. For
             // example, "1234" becomes "1234+".
             if (number.IndexOf("+") == -1)
@@ -503,7 +503,7 @@ namespace TWS_LCSProxy
         public void onTWSCSTAEvent(object sender, ProviderEventArgs e)
         {
             TWSCSTAEventArgs sipEvent = null;
-            TWS_Logger.ClTrace.WriteLine("TWS PBX  {0}", e.m_pbxType);
+            Prironor.Trace.ClTrace.WriteLine("TWS PBX  {0}", e.m_pbxType);
 
             // The phase picks both the decoder and the ROS type that must match it. A decode or
             // validation failure is logged and the event is dropped without reaching the SIP side.
@@ -512,7 +512,7 @@ namespace TWS_LCSProxy
 
                 CSTAp1V3.Remote_Operations_Generic_ROS_PDUs.ROS cmsg = new CSTAp1V3.Remote_Operations_Generic_ROS_PDUs.ROS();
 
-                TWS_Logger.ClTrace.WriteLine("onTWSCSTAEvent(): LGPDU hex:{0}", e.lgPdu);
+                Prironor.Trace.ClTrace.WriteLine("onTWSCSTAEvent(): LGPDU hex:{0}", e.lgPdu);
 
                 try
                 {
@@ -524,9 +524,9 @@ namespace TWS_LCSProxy
                 catch (Asn1Exception ex)
                 {
 
-                    TWS_Logger.ClTrace.WriteLine(cmsg.ToString());
-                    TWS_Logger.ClTrace.WriteLine("Xml Bytes Used:" + this.decoderCSTAXmlp1.UsedBytes());
-                    TWS_Logger.ClTrace.WriteLine("Error decoding CSTAXML EventPDU:" + ex.Message);
+                    Prironor.Trace.ClTrace.WriteLine(cmsg.ToString());
+                    Prironor.Trace.ClTrace.WriteLine("Xml Bytes Used:" + this.decoderCSTAXmlp1.UsedBytes());
+                    Prironor.Trace.ClTrace.WriteLine("Error decoding CSTAXML EventPDU:" + ex.Message);
                     return;
                 }
 
@@ -536,7 +536,7 @@ namespace TWS_LCSProxy
             {
                 CSTAp2V3.Remote_Operations_Generic_ROS_PDUs.ROS cmsg = new CSTAp2V3.Remote_Operations_Generic_ROS_PDUs.ROS();
 
-                TWS_Logger.ClTrace.WriteLine("onTWSCSTAEvent(): LGPDU hex:{0}", e.lgPdu);
+                Prironor.Trace.ClTrace.WriteLine("onTWSCSTAEvent(): LGPDU hex:{0}", e.lgPdu);
 
                 try
                 {
@@ -548,9 +548,9 @@ namespace TWS_LCSProxy
                 catch (Asn1Exception ex)
                 {
 
-                    TWS_Logger.ClTrace.WriteLine(cmsg.ToString());
-                    TWS_Logger.ClTrace.WriteLine("Xml Bytes Used:" + this.decoderCSTAXmlp2.UsedBytes());
-                    TWS_Logger.ClTrace.WriteLine("Error decoding CSTAXML EventPDU:" + ex.Message);
+                    Prironor.Trace.ClTrace.WriteLine(cmsg.ToString());
+                    Prironor.Trace.ClTrace.WriteLine("Xml Bytes Used:" + this.decoderCSTAXmlp2.UsedBytes());
+                    Prironor.Trace.ClTrace.WriteLine("Error decoding CSTAXML EventPDU:" + ex.Message);
                     return;
                 }
 
@@ -559,7 +559,7 @@ namespace TWS_LCSProxy
             {
                 CSTAp3V3.Remote_Operations_Generic_ROS_PDUs.ROS cmsg = new CSTAp3V3.Remote_Operations_Generic_ROS_PDUs.ROS();
 
-                TWS_Logger.ClTrace.WriteLine("onTWSCSTAEvent(): LGPDU hex:{0}", e.lgPdu);
+                Prironor.Trace.ClTrace.WriteLine("onTWSCSTAEvent(): LGPDU hex:{0}", e.lgPdu);
 
                 try
                 {
@@ -572,9 +572,9 @@ namespace TWS_LCSProxy
                 catch (Asn1Exception ex)
                 {
 
-                    TWS_Logger.ClTrace.WriteLine(cmsg.ToString());
-                    TWS_Logger.ClTrace.WriteLine("Xml Bytes Used:" + this.decoderCSTAXmlp3v3.UsedBytes());
-                    TWS_Logger.ClTrace.WriteLine("Error decoding CSTAXML EventPDU:" + ex.Message);
+                    Prironor.Trace.ClTrace.WriteLine(cmsg.ToString());
+                    Prironor.Trace.ClTrace.WriteLine("Xml Bytes Used:" + this.decoderCSTAXmlp3v3.UsedBytes());
+                    Prironor.Trace.ClTrace.WriteLine("Error decoding CSTAXML EventPDU:" + ex.Message);
 
                     return;
                 }
@@ -603,7 +603,7 @@ namespace TWS_LCSProxy
             
 
             string dialNumber = e.PhoneContext.DialingNumber;
-            TWS_Logger.ClTrace.WriteLine("SendTWSCSTAPDU():ENTER , context={0}", e.PhoneContext.DialingNumber);
+            Prironor.Trace.ClTrace.WriteLine("SendTWSCSTAPDU():ENTER , context={0}", e.PhoneContext.DialingNumber);
             // Unlike GetTWSCSTAPhoneContext, this stores the context even when its user or device
             // did not resolve. The next line then dereferences context.user.
             if (!m_users.ContainsKey(e.PhoneContext.DialingNumber))
@@ -635,7 +635,7 @@ namespace TWS_LCSProxy
                             sendcstap3 = true;
                             device = gen.CreateLCSDevice(dialNumber, ref sendcstap3);
                             context.pbxType = device.m_pbxType;
-                            TWS_Logger.ClTrace.WriteLine(" CCSTAp3XmlProxy::SendTWSCSTAPDU, Enter SendTWSCSTAPDU {0} {1}",  (pdu.Invoke.Argument as CSTAp1V3.CSTA_monitor_start.MonitorStartArgument).MonitorObject.Device.DialingNumber,  pdu.Invoke.InvokeId.Present);
+                            Prironor.Trace.ClTrace.WriteLine(" CCSTAp3XmlProxy::SendTWSCSTAPDU, Enter SendTWSCSTAPDU {0} {1}",  (pdu.Invoke.Argument as CSTAp1V3.CSTA_monitor_start.MonitorStartArgument).MonitorObject.Device.DialingNumber,  pdu.Invoke.InvokeId.Present);
 
                             if (sendcstap3)
                             {
@@ -740,7 +740,7 @@ namespace TWS_LCSProxy
                             sendcstap3 = true;
                             device = gen.CreateLCSDevice(dialNumber, ref sendcstap3);
                             context.pbxType = device.m_pbxType;
-                            TWS_Logger.ClTrace.WriteLine(" CCSTAp3XmlProxy::SendTWSCSTAPDU, Enter SendTWSCSTAPDU {0} {1}",  (pdu.Invoke.Argument as CSTAp2V3.CSTA_monitor_start.MonitorStartArgument).MonitorObject.Device.DialingNumber,  pdu.Invoke.InvokeId.Present);
+                            Prironor.Trace.ClTrace.WriteLine(" CCSTAp3XmlProxy::SendTWSCSTAPDU, Enter SendTWSCSTAPDU {0} {1}",  (pdu.Invoke.Argument as CSTAp2V3.CSTA_monitor_start.MonitorStartArgument).MonitorObject.Device.DialingNumber,  pdu.Invoke.InvokeId.Present);
 
                             if (sendcstap3)
                             {
@@ -810,7 +810,7 @@ namespace TWS_LCSProxy
         //Desde el XmlRdWrapper CUA (lcsagentmanager)
         public void OnCSTAp3XmlEvent(CCSTAXmlEventArgs e)
         {
-            TWS_Logger.ClTrace.WriteLine("CSTAp3Xml: from {0}, call-id:{1}", e.SipURI, e.CallId);
+            Prironor.Trace.ClTrace.WriteLine("CSTAp3Xml: from {0}, call-id:{1}", e.SipURI, e.CallId);
 
             TelServicePDU cmsg = new TelServicePDU();
 
@@ -825,9 +825,9 @@ namespace TWS_LCSProxy
             catch (Asn1Exception ex)
             {
 
-                TWS_Logger.ClTrace.WriteLine(cmsg.ToString());
-                TWS_Logger.ClTrace.WriteLine("Xml Bytes Used:" + this.decoderCSTAXmlp3.UsedBytes());
-                TWS_Logger.ClTrace.WriteLine("Error decoding CSTAXML EventPDU:" + ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(cmsg.ToString());
+                Prironor.Trace.ClTrace.WriteLine("Xml Bytes Used:" + this.decoderCSTAXmlp3.UsedBytes());
+                Prironor.Trace.ClTrace.WriteLine("Error decoding CSTAXML EventPDU:" + ex.Message);
 
                 return;
             }
@@ -839,7 +839,7 @@ namespace TWS_LCSProxy
 
         public void printCSTAXml(string xml)
         {
-            TWS_Logger.ClTrace.WriteLine("printAppLayException():{0}", xml);
+            Prironor.Trace.ClTrace.WriteLine("printAppLayException():{0}", xml);
         }
 
         public void SendSipCSTAPDU(SipCSTAEventArgs e)

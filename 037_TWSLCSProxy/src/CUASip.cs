@@ -8,16 +8,16 @@ using System.Collections;
 using System.Net.Sockets;
 using Unigone.SipAPI.Sip;
 using Unigone.SipAPI.Util;
-using TWS_Database.v3;
+using TWS_Database;
 using System.Collections.Generic;
 using Unigone.SipAPI.Sip.Header;
 using Unigone.SipAPI.Sip.Address;
 using Unigone.SipAPI.Sip.Message;
 using Unigone.SipAPI.Sip.Parser;
 using Telvirex.TWS.GenericClass;
-using TWS_Constants.v3_3.Phone;
-using TWS_Constants.v3_3.Csta.P3;
-using TWS_Constants.v3_0.Desktop;
+using TWS_Constants;
+using TWS_Constants;
+using TWS_Constants;
 using SelleNia;
 using System.Diagnostics;
 #endregion
@@ -75,7 +75,7 @@ namespace TWS_LCSProxy
         {
 			bool _trace = false;
 
-			TWS_Logger.ClTrace.WriteLine(LogMessages.KL_LOG_225.GetMessage() );
+			Prironor.Trace.ClTrace.WriteLine(LogMessages.KL_LOG_225.GetMessage() );
 
 
 			
@@ -122,7 +122,7 @@ namespace TWS_LCSProxy
 	
 		public void Start(ref myTcpClient tcpClient, string _remoteIP) 
         {
-			TWS_Logger.ClTrace.WriteLine(LogMessages.KL_LOG_226.GetMessage(), remoteIP );
+			Prironor.Trace.ClTrace.WriteLine(LogMessages.KL_LOG_226.GetMessage(), remoteIP );
 			
             lock(this)
             {
@@ -143,8 +143,8 @@ namespace TWS_LCSProxy
             SIPMessage       sipMessage;
             NetworkStream    _networkStream = ns;
 
-            TWS_Logger.ClTrace.WriteLine(LogMessages.KL_LOG_227.GetMessage(), remoteIP );
-			TWS_Logger.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_227.GetMessage(), EventLogEntryType.Warning, remoteIP );
+            Prironor.Trace.ClTrace.WriteLine(LogMessages.KL_LOG_227.GetMessage(), remoteIP );
+			Prironor.Trace.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_227.GetMessage(), EventLogEntryType.Warning, remoteIP );
 			
 			_networkStream = ns;
 
@@ -156,9 +156,9 @@ namespace TWS_LCSProxy
 					
 					bool mt = Monitor.TryEnter(g_Lock,2500);
 					if (sipMessage is SIPRequest)
-						TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3045.GetMessage(), (sipMessage as SIPRequest).getMethod(), ((AddressParametersHeader)sipMessage.getFrom()).getAddress().getURI(), mt);
+						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3045.GetMessage(), (sipMessage as SIPRequest).getMethod(), ((AddressParametersHeader)sipMessage.getFrom()).getAddress().getURI(), mt);
 					else
-						TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3046.GetMessage(), (sipMessage as SIPResponse).getStatusCode(), ((AddressParametersHeader)sipMessage.getFrom()).getAddress().getURI(), mt);
+						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3046.GetMessage(), (sipMessage as SIPResponse).getStatusCode(), ((AddressParametersHeader)sipMessage.getFrom()).getAddress().getURI(), mt);
 						
                     CUASipEventArgs e = new CUASipEventArgs(sipMessage, new SendResponseDelegate(this.SendResponse), _networkStream);
                     
@@ -170,34 +170,34 @@ namespace TWS_LCSProxy
                 }
                 catch(SocketException e)
                 {
-					TWS_Logger.ClTrace.WriteLine(e.Message);
-					TWS_Logger.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_228.GetMessage(), EventLogEntryType.Error, e.Message , e.Source , e.StackTrace);
+					Prironor.Trace.ClTrace.WriteLine(e.Message);
+					Prironor.Trace.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_228.GetMessage(), EventLogEntryType.Error, e.Message , e.Source , e.StackTrace);
                     break;
                 }
                 catch(IOException ioE)
                 {
-					TWS_Logger.ClTrace.WriteLine(ioE.Message);
-					TWS_Logger.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_229.GetMessage(), EventLogEntryType.Error, ioE.Message , ioE.Source , ioE.StackTrace);
+					Prironor.Trace.ClTrace.WriteLine(ioE.Message);
+					Prironor.Trace.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_229.GetMessage(), EventLogEntryType.Error, ioE.Message , ioE.Source , ioE.StackTrace);
                     break;
                 }
 				catch(IndexOutOfRangeException e)
                 {
-					TWS_Logger.ClTrace.WriteLine(e.Message);
-					TWS_Logger.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_230.GetMessage(), EventLogEntryType.Error, e.Message , e.Source , e.StackTrace);
+					Prironor.Trace.ClTrace.WriteLine(e.Message);
+					Prironor.Trace.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_230.GetMessage(), EventLogEntryType.Error, e.Message , e.Source , e.StackTrace);
                     break;
 				}
                 catch(Exception e)
                 {
-					TWS_Logger.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_231.GetMessage(), EventLogEntryType.Error, e.Message , e.Source , e.StackTrace);
-                    TWS_Logger.ClTrace.WriteLine(e.Message);
+					Prironor.Trace.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_231.GetMessage(), EventLogEntryType.Error, e.Message , e.Source , e.StackTrace);
+                    Prironor.Trace.ClTrace.WriteLine(e.Message);
                 }
             }
 
             _networkStream.Close();
             client.Close();
 			
-			TWS_Logger.ClTrace.WriteLine(LogMessages.KL_LOG_232.GetMessage(), remoteIP );
-			TWS_Logger.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_232.GetMessage(), EventLogEntryType.Warning, remoteIP );
+			Prironor.Trace.ClTrace.WriteLine(LogMessages.KL_LOG_232.GetMessage(), remoteIP );
+			Prironor.Trace.ClTraceEvt.WriteEvt(LogMessages.KL_LOG_232.GetMessage(), EventLogEntryType.Warning, remoteIP );
         }
 
         #endregion
@@ -211,7 +211,7 @@ namespace TWS_LCSProxy
 			{
 				string sipURI = ((AddressParametersHeader)e.sipMessage.getFrom()).getAddress().getURI().ToString();
 			
-				TWS_Logger.ClTrace.WriteLine(LogMessages.KL_3033.GetMessage(),sipURI);
+				Prironor.Trace.ClTrace.WriteLine(LogMessages.KL_3033.GetMessage(),sipURI);
 				
 				if (e.sipMessage is SIPRequest)
 				{
@@ -222,10 +222,10 @@ namespace TWS_LCSProxy
 					SIPResponse sipResponse = (e.sipMessage as SIPResponse);
 					if (sipResponse.getStatusCode() == 480 || sipResponse.getStatusCode() == 504)
 					{
-						TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3034.GetMessage(), sipResponse.getStatusCode(), ((AddressParametersHeader)((SIPMessage)sipResponse).getFrom()).getAddress().getURI().ToString());
+						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3034.GetMessage(), sipResponse.getStatusCode(), ((AddressParametersHeader)((SIPMessage)sipResponse).getFrom()).getAddress().getURI().ToString());
 						if (SipDialogsByURI.Contains(((AddressParametersHeader)((SIPMessage)sipResponse).getFrom()).getAddress().getURI().ToString()))
 						{
-							TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3035.GetMessage(), sipResponse.getStatusCode(), ((AddressParametersHeader)((SIPMessage)sipResponse).getFrom()).getAddress().getURI().ToString());
+							Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3035.GetMessage(), sipResponse.getStatusCode(), ((AddressParametersHeader)((SIPMessage)sipResponse).getFrom()).getAddress().getURI().ToString());
 							CSipDialog _sipDialog = (CSipDialog)SipDialogsByURI[((AddressParametersHeader)((SIPMessage)sipResponse).getFrom()).getAddress().getURI().ToString()];
 							_sipDialog.sendSystemStatus = false;
 						}
@@ -245,8 +245,8 @@ namespace TWS_LCSProxy
 			}
 			catch(Exception ex)
 			{
-				TWS_Logger.ClTraceEvt.WriteEvt("CSIP.OnUASipEvent(#) :" + ex.Message +"::"+ ex.StackTrace, EventLogEntryType.Error);
-				TWS_Logger.ClTrace.WriteLine("CSIP.OnUASipEvent(#) :" + ex.Message);
+				Prironor.Trace.ClTraceEvt.WriteEvt("CSIP.OnUASipEvent(#) :" + ex.Message +"::"+ ex.StackTrace, EventLogEntryType.Error);
+				Prironor.Trace.ClTrace.WriteLine("CSIP.OnUASipEvent(#) :" + ex.Message);
 			}
         }
 
@@ -274,11 +274,11 @@ namespace TWS_LCSProxy
 			}
             else if (sipRequest.getMethod() == "INVITE")
             {
-				TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3037.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString(), ((SIPMessage)sipRequest).getCallId().getCallId() );
+				Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3037.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString(), ((SIPMessage)sipRequest).getCallId().getCallId() );
 				
 				if (!SipDialogsByURI.Contains(((SIPMessage)sipRequest).getCallId().getCallId()))
                 {
-					TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3041.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString(), ((SIPMessage)sipRequest).getCallId().getCallId() );
+					Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3041.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString(), ((SIPMessage)sipRequest).getCallId().getCallId() );
 					
 					lock (SipDialogsByURI)
 					{
@@ -292,7 +292,7 @@ namespace TWS_LCSProxy
 				}
                 else
                 {
-                    TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3038.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
+                    Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3038.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
                 }
                 
             }
@@ -305,7 +305,7 @@ namespace TWS_LCSProxy
                 
                 if (!SipDialogsByURI.Contains(((SIPMessage)sipRequest).getCallId().getCallId()))
                 {
-                    TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3040.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
+                    Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3040.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
 					SIPResponse sipResponse = sipRequest.createResponse(481);
 					SendResponseError(sipResponse, _networkStream);
 					trace = false;
@@ -345,10 +345,10 @@ namespace TWS_LCSProxy
 			}
             else if (sipRequest.getMethod() == "INVITE")
             {
-				TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3037.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString());
+				Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3037.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString());
 				if (!SipDialogsByURI.Contains(((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString()))
                 {
-                    TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3041.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString());
+                    Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3041.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString());
 					lock (SipDialogsByURI)
 					{
 						
@@ -362,12 +362,12 @@ namespace TWS_LCSProxy
 				}
                 else
                 {
-                    TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3038.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
+                    Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3038.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
 					CSipDialog _sipDialog = (CSipDialog) SipDialogsByURI[((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString()];
 					SIPRequest _sipRequest = _sipDialog.sipRequest;
 					if(_sipRequest.getCallId().getCallId() != sipRequest.getCallId().getCallId())
 					{
-						TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3042.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
+						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3042.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
 						_sipDialog.sipRequest = sipRequest;
 						_sipDialog.ns = _networkStream;
 						trace = true;
@@ -384,7 +384,7 @@ namespace TWS_LCSProxy
                 
                 if (!SipDialogsByURI.Contains(((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString()))
                 {
-                    TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3040.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
+                    Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3040.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
 					SIPResponse sipResponse = sipRequest.createResponse(481);
 					SendResponseError(sipResponse, _networkStream);
 					trace = false;
@@ -395,7 +395,7 @@ namespace TWS_LCSProxy
                     SIPRequest _sipRequest = _sipDialog.sipRequest;
 					if(_sipRequest.getCallId().getCallId() != sipRequest.getCallId().getCallId())
 					{
-						TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3042.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
+						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3042.GetMessage(), ((AddressParametersHeader)sipRequest.getFrom()).getAddress().getURI().ToString() );
 						SIPResponse sipResponse = sipRequest.createResponse(481);
 						SendResponseError(sipResponse, _networkStream);
 						trace = false;
@@ -429,8 +429,8 @@ namespace TWS_LCSProxy
             }
             catch (Exception e)
             {
-				TWS_Logger.ClTraceEvt.WriteEvt("CSIP.SendSIPRequest(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
-                TWS_Logger.ClTrace.WriteLine("CSIP.SendSIPRequest(#) :" + e.Message);
+				Prironor.Trace.ClTraceEvt.WriteEvt("CSIP.SendSIPRequest(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
+                Prironor.Trace.ClTrace.WriteLine("CSIP.SendSIPRequest(#) :" + e.Message);
             }
 
         }
@@ -440,7 +440,7 @@ namespace TWS_LCSProxy
         {
             try
             {
-				TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3044.GetMessage(),((AddressParametersHeader)sipResponse.getFrom()).getAddress().getURI().ToString());
+				Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3044.GetMessage(),((AddressParametersHeader)sipResponse.getFrom()).getAddress().getURI().ToString());
 				byte[] utfBytes = sipResponse.encodeAsBytes();
 
                 if (ns != null)
@@ -453,8 +453,8 @@ namespace TWS_LCSProxy
             }
             catch (Exception e)
             {
-				TWS_Logger.ClTraceEvt.WriteEvt("CSIP.SendResponseErro(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
-                TWS_Logger.ClTrace.WriteLine("CSIP.SendResponseErro(#) :" + e.Message);
+				Prironor.Trace.ClTraceEvt.WriteEvt("CSIP.SendResponseErro(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
+                Prironor.Trace.ClTrace.WriteLine("CSIP.SendResponseErro(#) :" + e.Message);
             }
 
         }
@@ -463,7 +463,7 @@ namespace TWS_LCSProxy
 		{
 			try
 			{
-				TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3032.GetMessage(), sipURI );
+				Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3032.GetMessage(), sipURI );
 				
 				HeaderFactory headerFactory = new HeaderFactory();
 				
@@ -521,14 +521,14 @@ namespace TWS_LCSProxy
                     }
                     else
                     {
-                        TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3048.GetMessage(),sipRequest.getRequestURI().ToString());
+                        Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3048.GetMessage(),sipRequest.getRequestURI().ToString());
                     }
 				}
 			}
 			catch (Exception e)
 			{
-				TWS_Logger.ClTraceEvt.WriteEvt("CSIP.SendResponse(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
-                TWS_Logger.ClTrace.WriteLine("CSIP.SendResponse(#) :" + e.Message);
+				Prironor.Trace.ClTraceEvt.WriteEvt("CSIP.SendResponse(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
+                Prironor.Trace.ClTrace.WriteLine("CSIP.SendResponse(#) :" + e.Message);
 			}
 		}
 
@@ -536,7 +536,7 @@ namespace TWS_LCSProxy
 		{
 			try
 			{
-				TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3031.GetMessage(), sipURI );
+				Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3031.GetMessage(), sipURI );
 				HeaderFactory headerFactory = new HeaderFactory();
 				
 				if( SipDialogsByURI[callID] != null)
@@ -591,24 +591,24 @@ namespace TWS_LCSProxy
                         }
                         else
                         {
-                            TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3048.GetMessage(),sipRequest.getRequestURI().ToString());
+                            Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3048.GetMessage(),sipRequest.getRequestURI().ToString());
                         }
                     }
 				}
 			}
 			catch (Exception e)
 			{
-				TWS_Logger.ClTraceEvt.WriteEvt("CSIP.SendInfo(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
-                TWS_Logger.ClTrace.WriteLine("CSIP.SendInfo(#) :" + e.Message);
+				Prironor.Trace.ClTraceEvt.WriteEvt("CSIP.SendInfo(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
+                Prironor.Trace.ClTrace.WriteLine("CSIP.SendInfo(#) :" + e.Message);
 			}
-			TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3043.GetMessage(), sipURI );
+			Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3043.GetMessage(), sipURI );
 		}
 
 		public void SendBye(string sipURI)
 		{
 			try
 			{
-				TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3031.GetMessage(), sipURI );
+				Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3031.GetMessage(), sipURI );
 				HeaderFactory headerFactory = new HeaderFactory();
 				if (SipDialogsByURI[sipURI] != null)
 				{
@@ -658,17 +658,17 @@ namespace TWS_LCSProxy
                         }
                         else
                         {
-                            TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3048.GetMessage(),sipRequest.getRequestURI().ToString());
+                            Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3048.GetMessage(),sipRequest.getRequestURI().ToString());
                         }
                     }
 				}
 			}
 			catch (Exception e)
 			{
-				TWS_Logger.ClTraceEvt.WriteEvt("CSIP.SendBye(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
-                TWS_Logger.ClTrace.WriteLine("CSIP.SendBye(#) :" + e.Message);
+				Prironor.Trace.ClTraceEvt.WriteEvt("CSIP.SendBye(#) :" + e.Message +"::"+ e.Source +"::"+ e.StackTrace, EventLogEntryType.Error);
+                Prironor.Trace.ClTrace.WriteLine("CSIP.SendBye(#) :" + e.Message);
 			}
-			TWS_Logger.ClTrace.WriteLine(TLiteral.KL_3043.GetMessage(), sipURI );
+			Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3043.GetMessage(), sipURI );
 		}
 		/// <summary>
 		/// Periodically sends the system status to all open dialogs.
@@ -696,7 +696,7 @@ namespace TWS_LCSProxy
 							}
 							catch(Exception e)
 							{
-								TWS_Logger.ClTrace.WriteLine("CSIP.SendSystemStatus: " + e.Message);
+								Prironor.Trace.ClTrace.WriteLine("CSIP.SendSystemStatus: " + e.Message);
 							}
 						}
 						Thread.Sleep(100);

@@ -4,6 +4,7 @@ using SelleNia;
 using TWS_Database;
 using TWS_Constants;
 using TWS_Logger;
+using Prironor.Trace;
 
 namespace TWS_LCSProxy
 {

@@ -1,12 +1,12 @@
 using System.Net.Sockets;
 
-using TWSLogger;
+using TWS_Logger;
 using RaldaNo;
-using TWSInterface;
+using TWS_Interfaces;
 using SipCSTA;
-using TWSGenericServicesClass;
-using TWSGenericServicesClass.CSTAMonitor;
-using TWSGenericServicesClass.CSTAOutboundCallMonitor;
+using TWS_GenericServicesClass;
+using TWS_GenericServicesClass.CSTAMonitor;
+using TWS_GenericServicesClass.CSTAOutboundCallMonitor;
 
 namespace TWS_LCSProxy
 {

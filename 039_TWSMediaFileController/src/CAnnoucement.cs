@@ -106,7 +106,7 @@ namespace TWS_MediaFileController
         public string GetMediaDirectoryByUserGuid(string domainGuid, string appGuid, string userGuid)
         {
             string result = string.Empty;
-            TWS_Logger.ClTrace.WriteLine("(app={0}, user={1})", appGuid, userGuid);
+            Prironor.Trace.ClTrace.WriteLine("(app={0}, user={1})", appGuid, userGuid);
 
             // A malformed or null guid throws here and the method returns an empty string after
             // logging. appGuid is only logged.
@@ -127,13 +127,13 @@ namespace TWS_MediaFileController
 
                 if (!string.IsNullOrWhiteSpace(result) && !dInfo.Exists)
                 {
-                    TWS_Logger.ClTrace.WriteLine("dir dont exists - result = {0}", result);
+                    Prironor.Trace.ClTrace.WriteLine("dir dont exists - result = {0}", result);
                     // Asking for the directory also creates it.
                     dInfo.Create();
                 }
                 else
                 {
-                    TWS_Logger.ClTrace.WriteLine("result = {0}", result);
+                    Prironor.Trace.ClTrace.WriteLine("result = {0}", result);
                 }
             }
             catch (Exception ex)
@@ -389,12 +389,12 @@ namespace TWS_MediaFileController
                             }
                             else
                             {
-                                TWS_Logger.ClTrace.WriteLine("Convert Error: {0}", result.ErrorMessage);
+                                Prironor.Trace.ClTrace.WriteLine("Convert Error: {0}", result.ErrorMessage);
                             }
                         }
                         else
                         {
-                            TWS_Logger.ClTrace.WriteLine("AddMedia Error: {0}", result.ErrorMessage);
+                            Prironor.Trace.ClTrace.WriteLine("AddMedia Error: {0}", result.ErrorMessage);
                         }
                     }
                     else
@@ -528,7 +528,7 @@ namespace TWS_MediaFileController
                 }
                 else
                 {
-                    TWS_Logger.ClTrace.WriteLine("Convert Error: {0}", result.ErrorMessage);
+                    Prironor.Trace.ClTrace.WriteLine("Convert Error: {0}", result.ErrorMessage);
                 }
             }
             catch (Exception ex)
@@ -1233,7 +1233,7 @@ namespace TWS_MediaFileController
                     if (string.IsNullOrEmpty(localCulture))
                         localCulture = TWS_Localizing.LangHelper.DefaultCulture;
 
-                    TWS_Logger.ClTrace.WriteLine("(user={0}) -> usr.culture = {1})", userGuid, localCulture);
+                    Prironor.Trace.ClTrace.WriteLine("(user={0}) -> usr.culture = {1})", userGuid, localCulture);
 
                     // Keeps only the language part: "FR-CA" becomes "FR".
                     if (localCulture.Length > 2)
@@ -1241,7 +1241,7 @@ namespace TWS_MediaFileController
 
                     string tmpDir = result.Directory + "\\" + localCulture;
 
-                    TWS_Logger.ClTrace.WriteLine("(user={0}) -> tmpdir = {1})", userGuid, tmpDir);
+                    Prironor.Trace.ClTrace.WriteLine("(user={0}) -> tmpdir = {1})", userGuid, tmpDir);
 
                     if (System.IO.Directory.Exists(tmpDir))
                     {
@@ -1250,7 +1250,7 @@ namespace TWS_MediaFileController
                         // rewrites the URL below.
                         string tmpFile = result.Path.Substring(0, result.Path.LastIndexOf("\\", result.Path.Length)) + "\\" + localCulture + "\\" + result.Path.Substring(result.Path.LastIndexOf("\\", result.Path.Length) + 1, result.Path.Length - result.Path.LastIndexOf("\\", result.Path.Length) - 1);
 
-						TWS_Logger.ClTrace.WriteLine("(user={0}) -> tmpdir = {1})", userGuid, tmpFile);
+						Prironor.Trace.ClTrace.WriteLine("(user={0}) -> tmpdir = {1})", userGuid, tmpFile);
 
                         if (System.IO.File.Exists(tmpFile))
                         {
@@ -1269,7 +1269,7 @@ namespace TWS_MediaFileController
                     }
                     else
                     {
-                        TWS_Logger.ClTrace.WriteLine("(user={0}) -> tmpdir don't exist)", userGuid);
+                        Prironor.Trace.ClTrace.WriteLine("(user={0}) -> tmpdir don't exist)", userGuid);
                     }
                 }
             }

@@ -5,6 +5,7 @@ using TWS_Interfaces;
 using TWS_Database;
 using TWS_Constants;
 using TWS_Logger;
+using Prironor.Trace;
 using Telvirex.TWS.Tools;
 using SelleNia;
 using System.Threading;

@@ -7,6 +7,7 @@ using TWS_Constants;
 using TWS_FileConverter;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Factory;
 using TWS_Localizing;
 

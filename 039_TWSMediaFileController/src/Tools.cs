@@ -4,6 +4,7 @@ using System.Linq;
 using System.IO;
 using SelleNia;
 using TWS_Logger;
+using Prironor.Trace;
 using Telvirex.TWS.Tools;
 using TWS_Database;
 

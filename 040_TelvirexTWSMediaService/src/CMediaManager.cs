@@ -36,15 +36,15 @@ namespace Telvirex.TWS.MediaService
         /// </summary>
         public void Stop()
         {
-            TWS_Logger.ClTrace.WriteLine("");
+            Prironor.Trace.ClTrace.WriteLine("");
             foreach (CMediaRoom room in _mediaDevices.Values)
             {
                 try
                 {
                     if (room.GetCurrentCco() != null)
-                        TWS_Logger.ClTrace.WriteLine("{0} is free? {1} - state={2}", room._deviceNumber, room.IsCurrentCCOFree, room.GetCurrentCco().m_ccoState);
+                        Prironor.Trace.ClTrace.WriteLine("{0} is free? {1} - state={2}", room._deviceNumber, room.IsCurrentCCOFree, room.GetCurrentCco().m_ccoState);
                     else
-                        TWS_Logger.ClTrace.WriteLine("{0} is free? {1}", room._deviceNumber, room.IsCurrentCCOFree);
+                        Prironor.Trace.ClTrace.WriteLine("{0} is free? {1}", room._deviceNumber, room.IsCurrentCCOFree);
                     if(!room.IsCurrentCCOFree)
                         room.ClearConnectionActive();
                     room._mediaControl.Shutdown();
@@ -54,7 +54,7 @@ namespace Telvirex.TWS.MediaService
                     Thread.Sleep(75);
                 }
                 catch (Exception ex)
-                { TWS_Logger.ClTrace.WriteLine("Exception - CMediaManager->Stop(): {0}", ex.Message); }
+                { Prironor.Trace.ClTrace.WriteLine("Exception - CMediaManager->Stop(): {0}", ex.Message); }
             }
             Thread.Sleep(1000);
 
@@ -122,7 +122,7 @@ namespace Telvirex.TWS.MediaService
                 for (int i = 0; i < ipAddresses.Length; i++)
                 {
                     IPAddress ipAddress = ipAddresses[i];
-                    TWS_Logger.ClTrace.WriteLine("ipAddress = {0}", ipAddress.ToString());
+                    Prironor.Trace.ClTrace.WriteLine("ipAddress = {0}", ipAddress.ToString());
                     // Compares enum names. AddressFamily.InterNetwork and
                     // ProtocolFamily.InterNetwork share the name, so this keeps IPv4 addresses
                     // only.
@@ -138,7 +138,7 @@ namespace Telvirex.TWS.MediaService
                         }
                     }
                 }
-                TWS_Logger.ClTrace.WriteLine("ipAddress chosen = {0}", m_ipAddress.ToString());
+                Prironor.Trace.ClTrace.WriteLine("ipAddress chosen = {0}", m_ipAddress.ToString());
 
                 for (int i = 0; i < lDomaines.Count; i++)
                 {
@@ -184,7 +184,7 @@ namespace Telvirex.TWS.MediaService
             int numberCallsPerChannel = 2;
             CDomain domain = (CDomain)domainObj;
 
-            TWS_Logger.ClTrace.WriteLine("({0}, {1})", domain.Guid, domain.Name);
+            Prironor.Trace.ClTrace.WriteLine("({0}, {1})", domain.Guid, domain.Name);
 
             // Every per-domain thread takes this lock, so domain setups run one after another, not
             // in parallel.
@@ -197,13 +197,13 @@ namespace Telvirex.TWS.MediaService
 
                     if (lBotsGroupsList == null || lBotsGroupsList.Count == 0)
                     {
-                        TWS_Logger.ClTrace.WriteLine("(domain: {0}) - no media devices configured", domain.Name);
+                        Prironor.Trace.ClTrace.WriteLine("(domain: {0}) - no media devices configured", domain.Name);
                         return;
                     }
 
                     if (pbxLinks == null || pbxLinks.Length == 0)
                     {
-                        TWS_Logger.ClTrace.WriteLine("(domain: {0}) - no SIP link configured", domain.Name);
+                        Prironor.Trace.ClTrace.WriteLine("(domain: {0}) - no SIP link configured", domain.Name);
                         return;
                     }
 
@@ -226,7 +226,7 @@ namespace Telvirex.TWS.MediaService
                                      // devices have registered.
                                      if (pbxLinks[0] == null)
                                         {
-                                            TWS_Logger.ClTrace.WriteLine("(domain: {0}) - SIP link [0] null", domain.Name);
+                                            Prironor.Trace.ClTrace.WriteLine("(domain: {0}) - SIP link [0] null", domain.Name);
                                             return;
                                         }
                                     // One monitor per domain, created on the first SIP device and
@@ -285,7 +285,7 @@ namespace Telvirex.TWS.MediaService
                                                 catch (Exception exception)
                                                 {
                                                     succeed = false;
-                                                    TWS_Logger.ClTrace.WriteLine("Exception - CMediaManager->Start(): {0}", exception.Message);
+                                                    Prironor.Trace.ClTrace.WriteLine("Exception - CMediaManager->Start(): {0}", exception.Message);
                                                 }
 
                                                 // An existing key is kept and the new room is
@@ -294,7 +294,7 @@ namespace Telvirex.TWS.MediaService
                                                 if (succeed && !_mediaDevices.ContainsKey(dev.Guid + ":" + deviceNumber))
                                                     _mediaDevices.Add(dev.Guid + ":" + deviceNumber, device);
                                                 else
-                                                    TWS_Logger.ClTrace.WriteLine("CGenericMediaManager()->Start() device already exists or an error occured -> domain: {0}-{1}-{2}", dom2.Name, dev.Number, BotFriendlyName);
+                                                    Prironor.Trace.ClTrace.WriteLine("CGenericMediaManager()->Start() device already exists or an error occured -> domain: {0}-{1}-{2}", dom2.Name, dev.Number, BotFriendlyName);
                                                 // These lists are updated even when room creation
                                                 // failed or the key already existed.
                                                 AddInMediaDevicesList(domain.Guid, dev.Number);

@@ -5,8 +5,9 @@ using System.Text.RegularExpressions;
 using SelleNia;
 using TWS_Constants;
 using TWS_Database;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_Logger;
+using Prironor.Trace;
 using System.Runtime.CompilerServices;
 
 namespace RalvaNex

@@ -6,14 +6,14 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Collections;
 using System.Diagnostics.CodeAnalysis;
-using SELDAREX_Interfaces;
-using SELDAREX_Database;
-using SELDAREX_Constants;
-using SELDAREX_Logger;
+using TWS_Interfaces;
+using TWS_Database;
+using TWS_Constants;
+using TWS_Logger;
 using SelleNia;
-using SELDAREX_GenericClass;
-using SELDAREX_GenericServicesClass;
-using SELDAREX_Localizing;
+using Telvirex.TWS.GenericClass;
+using TWS_GenericServicesClass;
+using TWS_Localizing;
 using System.Linq.Expressions;
 
 

@@ -6,7 +6,7 @@ using TWS_Constants;
 using SelleNia;
 using TWS_Database;
 using TWS_Interfaces;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_GenericServicesClass;
 using Resources = TWS_Localizing.Properties.Resources;
 using TWS_Logger;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SELDAREX_Logger;
+using TWS_Logger;
 using System.Data;
 using System.Net;
 

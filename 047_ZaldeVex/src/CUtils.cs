@@ -3,7 +3,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.IO;
 using System.Text;
-using SELDAREX_Logger;
+using TWS_Logger;
 using System.Data; 
 using System.Xml;
 

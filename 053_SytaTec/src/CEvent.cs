@@ -13,7 +13,7 @@ namespace SytaTec
 
         public void ConnectToEventService(String ip)
         {
-            TWS_Logger.ClTrace.WriteLine("Entering CEvent.ConnectToEventService");
+            Prironor.Trace.ClTrace.WriteLine("Entering CEvent.ConnectToEventService");
 
             _genericRecvEventProvider = new CGenericSocketClient("", OnEventReceived, true, true, TWS_Constants.ESocketServerType.RECV_EVENT_SERVER, null, 0);
 

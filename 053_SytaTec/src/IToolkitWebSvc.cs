@@ -14,7 +14,7 @@ using TWS_Constants;
 using TWS_Logger;
 using TWS_Sockets;
 using TWS_Interfaces;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_Factory;
 
 namespace SytaTec

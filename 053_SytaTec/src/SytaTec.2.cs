@@ -8,6 +8,7 @@ using TWS_Constants;
 using SelleNia;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 
 namespace SytaTec
 {

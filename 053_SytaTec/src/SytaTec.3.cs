@@ -21,6 +21,7 @@ using TWS_GenericServicesClass;
 using SelleNia;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Constants;
 
 using CSipTLKMonitor;

@@ -5,11 +5,11 @@ using System.ServiceModel;
 
 using TWS_Database;
 using SytaTec;
-using Telvirex.TWS.Context;
+using SelleNia;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Logger;
-using Telvirex.TWS.Constants;
-using Telvirex.TWS.Database;
+using TWS_Logger;
+using TWS_Constants;
+using TWS_Database;
 using Telvirex.TWS.Toolkit;
 
 namespace SytaTec

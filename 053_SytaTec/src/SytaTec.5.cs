@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Alchemy.Classes;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 using SelleNia;
 using TWS_Constants;
 

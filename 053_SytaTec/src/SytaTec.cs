@@ -11,6 +11,7 @@ using TWS_Constants;
 using TWS_Factory;
 using SelleNia;
 using TWS_Logger;
+using Prironor.Trace;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
@@ -20,7 +21,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using CSipTLKMonitor;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 
 namespace SytaTec
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.GenericServicesClass;
+using TWS_GenericServicesClass;
 using TWS_Database;
 using TWS_Sockets;
 using SelleNia;

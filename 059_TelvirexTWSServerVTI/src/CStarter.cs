@@ -15,13 +15,14 @@ using System.Net;
 using System.Net.Sockets;
 
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Constants;
 using TWS_Interfaces;
 using SelleNia;
 using TWS_Database;
 using TWS_Factory;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 using Telvirex.TWS.GenericClass.KeysAssetic;
 
 using System.ServiceProcess;

@@ -10,6 +10,7 @@ using TWS_Constants;
 using SelleNia;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 using System.Text.RegularExpressions;
 using TWS_Interfaces;
 using FenlaRo.SMS;

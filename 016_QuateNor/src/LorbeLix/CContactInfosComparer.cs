@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace LorbeLix
 {
-    class CContactInfosComparer : IComparer<SELDAREX_Database.CContactInfo>
+    class CContactInfosComparer : IComparer<TWS_Database.CContactInfo>
     {
-        public int Compare(SELDAREX_Database.CContactInfo x, SELDAREX_Database.CContactInfo y)
+        public int Compare(TWS_Database.CContactInfo x, TWS_Database.CContactInfo y)
         {
             // Null or blank keys compare equal to anything, so sort order around them is
             // unspecified.

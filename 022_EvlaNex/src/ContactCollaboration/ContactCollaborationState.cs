@@ -5,25 +5,25 @@ namespace ContactCollaboration
 	/// </summary>
 	internal class ContactCollaborationState
 	{
-		private SELDAREX_Database.CContact _contact;
-		private SELDAREX_Database.CCollaborationInfos _collaborationInfos;
+		private TWS_Database.CContact _contact;
+		private TWS_Database.CCollaborationInfos _collaborationInfos;
 
-		public SELDAREX_Database.CContact GetContact()
+		public TWS_Database.CContact GetContact()
 		{
 			return _contact;
 		}
 
-		public void SetContact(SELDAREX_Database.CContact contact)
+		public void SetContact(TWS_Database.CContact contact)
 		{
 			_contact = contact;
 		}
 
-		public SELDAREX_Database.CCollaborationInfos GetCollaborationInfos()
+		public TWS_Database.CCollaborationInfos GetCollaborationInfos()
 		{
 			return _collaborationInfos;
 		}
 
-		public void SetCollaborationInfos(SELDAREX_Database.CCollaborationInfos collaborationInfos)
+		public void SetCollaborationInfos(TWS_Database.CCollaborationInfos collaborationInfos)
 		{
 			_collaborationInfos = collaborationInfos;
 		}

@@ -3,18 +3,18 @@ namespace ContactOrdering
   using System;
   using System.Linq;
   using System.Runtime.CompilerServices;
-  using SELDAREX_Database;
+  using TWS_Database;
 
   /// <summary>
   /// Orders contacts by the part of the normalised key before the first underscore; ties on that
   /// base key fall back to position in the pre-ordered list when one was given.
   /// </summary>
-  internal class ContactKeyComparer : System.Collections.Generic.IComparer<SELDAREX_Database.CContactInfo>
+  internal class ContactKeyComparer : System.Collections.Generic.IComparer<TWS_Database.CContactInfo>
   {
-    System.Collections.Generic.List<SELDAREX_Database.CContactInfo> preorderedList;
+    System.Collections.Generic.List<TWS_Database.CContactInfo> preorderedList;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public ContactKeyComparer(System.Collections.Generic.List<SELDAREX_Database.CContactInfo> preorderedList)
+    public ContactKeyComparer(System.Collections.Generic.List<TWS_Database.CContactInfo> preorderedList)
     {
       // Copies the list so later changes to the caller's list do not alter tie ordering.
       this.preorderedList = preorderedList.ToList();
@@ -26,7 +26,7 @@ namespace ContactOrdering
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public int Compare(CContactInfo first, SELDAREX_Database.CContactInfo second)
+    public int Compare(CContactInfo first, TWS_Database.CContactInfo second)
     {
       // A null contact or blank key on either side makes the pair compare equal, so such entries
       // keep no defined order.

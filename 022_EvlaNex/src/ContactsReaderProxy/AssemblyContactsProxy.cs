@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using SELDAREX_Database;
-using SELDAREX_Interfaces;
+using TWS_Database;
+using TWS_Interfaces;
 
 namespace ContactsReaderProxy
 {

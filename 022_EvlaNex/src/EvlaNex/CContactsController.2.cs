@@ -4,11 +4,11 @@ namespace EvlaNex
     using System;
     using System.Linq;
     using System.Runtime.CompilerServices;
-    using SELDAREX_Constants;
+    using TWS_Constants;
     using SelleNia;
-    using SELDAREX_Database;
-    using SELDAREX_Interfaces;
-    using SELDAREX_Logger;
+    using TWS_Database;
+    using TWS_Interfaces;
+    using TWS_Logger;
     #endregion
     public partial class CContactsController : IContactsController
     {

@@ -6,7 +6,7 @@ using TWS_Database;
 using TWS_Constants;
 using TWS_Logger;
 using SelleNia;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 
 namespace EvlaNex
 {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SELDAREX_Constants;
-using SELDAREX_Database;
-using SELDAREX_GenericClass;
-using SELDAREX_Logger;
+using TWS_Constants;
+using TWS_Database;
+using Telvirex.TWS.GenericClass;
+using TWS_Logger;
 
 namespace EvlaNex
 {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
-using SELDAREX_Constants;
-using SELDAREX_Database;
-using SELDAREX_GenericClass;
+using TWS_Constants;
+using TWS_Database;
+using Telvirex.TWS.GenericClass;
 
 namespace EvlaNex
 {

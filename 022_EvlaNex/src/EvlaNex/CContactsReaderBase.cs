@@ -9,7 +9,7 @@ using TWS_Database;
 using TWS_Interfaces;
 using TWS_Logger;
 using System.Text.RegularExpressions;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using System.Net;
 using System.Web;
 using System.IO;

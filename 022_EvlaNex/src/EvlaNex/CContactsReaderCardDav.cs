@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SELDAREX_Database;
+using TWS_Database;
 using SelleNia;
-using SELDAREX_GenericClass;
-using SELDAREX_Logger;
-using SELDAREX_Constants;
-using SELDAREX_Interfaces;
+using Telvirex.TWS.GenericClass;
+using TWS_Logger;
+using TWS_Constants;
+using TWS_Interfaces;
 
 namespace EvlaNex
 {

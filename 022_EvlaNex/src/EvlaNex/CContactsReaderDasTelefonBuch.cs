@@ -3,15 +3,15 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Text.RegularExpressions;
 
-using SELDAREX_Constants;
-using SELDAREX_Database;
+using TWS_Constants;
+using TWS_Database;
 using SelleNia;
-using SELDAREX_Logger;
+using TWS_Logger;
 using SELDAREX_telephonbuch;
 
 namespace EvlaNex
 {
-    public class CContactsReaderDasTelefonBuch : CContactsReaderBase, SELDAREX_Interfaces.IContactsReader
+    public class CContactsReaderDasTelefonBuch : CContactsReaderBase, TWS_Interfaces.IContactsReader
     {
         #region Properties
 

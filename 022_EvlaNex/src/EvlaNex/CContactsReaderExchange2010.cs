@@ -11,7 +11,7 @@ using TWS_Database;
 using SelleNia;
 using TWS_Interfaces;
 using TWS_Logger;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_GenericServices;
 using System.Collections;
 

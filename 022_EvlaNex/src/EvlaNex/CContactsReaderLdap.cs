@@ -2,10 +2,10 @@ using Novell.Directory.Ldap;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SELDAREX_Database;
+using TWS_Database;
 using SelleNia;
-using SELDAREX_Constants;
-using SELDAREX_Logger;
+using TWS_Constants;
+using TWS_Logger;
 using System.Text.RegularExpressions;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -264,7 +264,7 @@ namespace EvlaNex
                 return null;
             }
         }
-        protected override string getFieldRawValue(string fieldName, string fieldMap, SELDAREX_Database.CContact currentContact)
+        protected override string getFieldRawValue(string fieldName, string fieldMap, TWS_Database.CContact currentContact)
         {
             string strValue = null;
             try

@@ -146,7 +146,7 @@ namespace EvlaNex
 		/// Get all contacts from the database
 		/// </summary>
 		/// <returns></returns>
-		public IEnumerable<SELDAREX_Database.CContact> GetContacts()
+		public IEnumerable<TWS_Database.CContact> GetContacts()
 		{
 			string strFilter = null;
 			if (string.IsNullOrEmpty(_directory.Filter))
@@ -173,7 +173,7 @@ namespace EvlaNex
 			}
 		}
 
-		protected override string getFieldRawValue(string fieldName, string fieldMap, SELDAREX_Database.CContact currentContact)
+		protected override string getFieldRawValue(string fieldName, string fieldMap, TWS_Database.CContact currentContact)
 		{
 			string value = null;
 			// Empty field names and database nulls both give null.
@@ -194,13 +194,13 @@ namespace EvlaNex
 		/// <summary>
 		/// Get the template that could be used to create a directory
 		/// </summary>
-		public SELDAREX_Database.CDirectory Template
+		public TWS_Database.CDirectory Template
 		{
 			get
 			{
-				SELDAREX_Database.CDirectory item = new SELDAREX_Database.CDirectory();
+				TWS_Database.CDirectory item = new TWS_Database.CDirectory();
 				item.Name = "MySql";
-				item.ServerType = SELDAREX_Constants.EDirectoryServerType.Sql;
+				item.ServerType = TWS_Constants.EDirectoryServerType.Sql;
 				item.Host = "127.0.0.1";
 				item.Username = "";
 				item.Database = "DataSource={0}:{1};Database={2};Uid={3};pwd={4}";

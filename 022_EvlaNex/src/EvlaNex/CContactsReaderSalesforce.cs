@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 
-using SELDAREX_Database;
+using TWS_Database;
 
 namespace EvlaNex
 {
@@ -19,7 +19,7 @@ namespace EvlaNex
         //--------------------------------------------------------------------------
         public void Connect()
         {
-            SELDAREX_Logger.CLogger.Info(filename, "Salesforce Connection.");
+            TWS_Logger.CLogger.Info(filename, "Salesforce Connection.");
 
             Salesforce = new ZaldeVex.CSalesForce(filename);
             // Without a host, the library's default server URL is kept.
@@ -28,7 +28,7 @@ namespace EvlaNex
                 Salesforce.ChangeServerURL(_directory.Host);
             }
 
-            SELDAREX_Logger.CLogger.Info(filename, "Host : " + _directory.Host);
+            TWS_Logger.CLogger.Info(filename, "Host : " + _directory.Host);
 
             // The directory password is stored encrypted and is only decrypted here, just before
             // login.
@@ -36,7 +36,7 @@ namespace EvlaNex
 
             Salesforce.Connection(_directory.Username, sClearPWString, _directory.Token);
 
-            SELDAREX_Logger.CLogger.Info(filename, "Salesforce connection OK");
+            TWS_Logger.CLogger.Info(filename, "Salesforce connection OK");
         }
 
         //--------------------------------------------------------------------------------------------
@@ -46,22 +46,22 @@ namespace EvlaNex
         }
 
         //--------------------------------------------------------------------------------------------
-        public IEnumerable<SELDAREX_Database.CContact> GetContacts()
+        public IEnumerable<TWS_Database.CContact> GetContacts()
         {
             // Only users with e-mails in this directory's domain are loaded. Just Guid, Emails and
             // UserInfos are read, so no other member of these objects is filled.
-            SELDAREX_Database.CContact[] users = SelleNia.CContext.Database
-                                                        .Queryable<SELDAREX_Database.CContact>()
+            TWS_Database.CContact[] users = SelleNia.CContext.Database
+                                                        .Queryable<TWS_Database.CContact>()
                                                         .Where(_ => _.IsUser && !(_.Emails == null) && _.DomainGuid == _directory.DomainGuid)
                                                         .Select(_ =>
-                                                                new SELDAREX_Database.CContact()
+                                                                new TWS_Database.CContact()
                                                                 {
                                                                     Guid = _.Guid,
                                                                     Emails = _.Emails,
                                                                     UserInfos = _.UserInfos,
                                                                 })
                                                       .ToArray();
-            SELDAREX_Logger.CLogger.Info(filename, users.Length + " User(s) loaded.");
+            TWS_Logger.CLogger.Info(filename, users.Length + " User(s) loaded.");
 
             List<string> fieldsList = GetFields();
             // id is always requested, even when no mapped field uses it, because rows are filtered
@@ -73,14 +73,14 @@ namespace EvlaNex
 
             // Nothing is fetched until the caller enumerates. Each user's CRM queries run as the
             // enumeration reaches that user.
-            foreach (SELDAREX_Database.CContact user in users)
+            foreach (TWS_Database.CContact user in users)
             {
-                SELDAREX_Logger.CLogger.Info(filename, "Import contacts for user : " + user.Guid);
+                TWS_Logger.CLogger.Info(filename, "Import contacts for user : " + user.Guid);
 
                 List<DataTable> unionTables = new List<DataTable>();
 
                 //Get the collaboration infos with ServerType = 6 that have same UserGuid, Then get its Password and Username
-                SELDAREX_Database.CCollaborationInfos collabInfos = SelleNia.CContext.Database.Queryable<SELDAREX_Database.CCollaborationInfos>().
+                TWS_Database.CCollaborationInfos collabInfos = SelleNia.CContext.Database.Queryable<TWS_Database.CCollaborationInfos>().
                                                                                              FirstOrDefault(_ => _.UserGuid == user.Guid
                                                                                              && (int)_.ServerType == 6);
 
@@ -89,11 +89,11 @@ namespace EvlaNex
                 // used, so Connect must run before the iteration reaches this point.
                 if (collabInfos != null)
                 {
-                    SELDAREX_Logger.CLogger.Info(filename, "SalesForceCollaborationInfo found. Import Contacts with this user account");
+                    TWS_Logger.CLogger.Info(filename, "SalesForceCollaborationInfo found. Import Contacts with this user account");
                     ZaldeVex.CSalesForce sf = new ZaldeVex.CSalesForce(filename);
                     // The user's password is decrypted with RELEASE_PREFIX, while the directory
                     // password is decrypted with null, so the two are handled differently.
-                    string clearPW = SelleNia.CHelps.Uncrypt(collabInfos.Password, SELDAREX_Constants.RELEASE_PREFIX);
+                    string clearPW = SelleNia.CHelps.Uncrypt(collabInfos.Password, TWS_Constants.RELEASE_PREFIX);
                     // No security token is passed here, unlike the directory login in Connect.
                     sf.Connection(collabInfos.Username, clearPW);
                     DataTable privContacts = sf.GetPrivateContacts(fieldsList.ToArray(), collabInfos.Username);
@@ -106,7 +106,7 @@ namespace EvlaNex
                 {
                     // Each e-mail address is queried on its own. A contact returned for two
                     // addresses of the same user is therefore yielded once per table.
-                    foreach (SELDAREX_Database.CContactInfo email in user.Emails)
+                    foreach (TWS_Database.CContactInfo email in user.Emails)
                     {
                         DataTable privContacts = Salesforce.GetPrivateContacts(fieldsList.ToArray(), email.Value);
                         if (privContacts != null)
@@ -120,7 +120,7 @@ namespace EvlaNex
                 {
                     // UserInfos must not be null here, or this log line throws and the enumeration
                     // stops.
-                    SELDAREX_Logger.CLogger.Info(filename, dataContact.Rows.Count + " Private Contacts found for user email : " + user.UserInfos.Username);
+                    TWS_Logger.CLogger.Info(filename, dataContact.Rows.Count + " Private Contacts found for user email : " + user.UserInfos.Username);
                     // save the contact fetched
                     foreach (DataRow row in dataContact.Rows)
                     {
@@ -132,7 +132,7 @@ namespace EvlaNex
                             // field from currentUserRow. The method is a lazy iterator, so this
                             // field always holds the row of the contact last yielded.
                             currentUserRow = row;
-                            SELDAREX_Database.CContact currentContact = getCurrentContact(null);
+                            TWS_Database.CContact currentContact = getCurrentContact(null);
                             // The owner is set after mapping, so it overrides whatever the mapping
                             // wrote into DirectoryInfos.
                             currentContact.DirectoryInfos.OwnerGuid = user.Guid;
@@ -144,7 +144,7 @@ namespace EvlaNex
         }
 
         //-----------------------------------------------------------------------------------------
-        protected override string getFieldRawValue(string fieldName, string fieldMap, SELDAREX_Database.CContact currentContact)
+        protected override string getFieldRawValue(string fieldName, string fieldMap, TWS_Database.CContact currentContact)
         {
             try
             {
@@ -177,7 +177,7 @@ namespace EvlaNex
         //--------------------------------------------------------------------------
         public void Connect()
         {
-            SELDAREX_Logger.CLogger.Info("Salesforce Connection.");
+            TWS_Logger.CLogger.Info("Salesforce Connection.");
 
             Salesforce = new ZaldeVex.CSalesForce(filename);
             if (!String.IsNullOrWhiteSpace(_directory.Host))
@@ -185,13 +185,13 @@ namespace EvlaNex
                 Salesforce.ChangeServerURL(_directory.Host);
             }
 
-            SELDAREX_Logger.CLogger.Info("Host : " + _directory.Host);
+            TWS_Logger.CLogger.Info("Host : " + _directory.Host);
 
             string sClearPWString = SelleNia.CHelps.Uncrypt(_directory.Password, null);
 
             Salesforce.Connection(_directory.Username, sClearPWString, _directory.Token);
 
-            SELDAREX_Logger.CLogger.Info("Salesforce connection OK");
+            TWS_Logger.CLogger.Info("Salesforce connection OK");
         }
 
         //--------------------------------------------------------------------------------------------
@@ -201,7 +201,7 @@ namespace EvlaNex
         }
 
         //--------------------------------------------------------------------------------------------
-        public IEnumerable<SELDAREX_Database.CContact> GetContacts()
+        public IEnumerable<TWS_Database.CContact> GetContacts()
         {
             List<string> fieldsList = GetFields();
             if (!fieldsList.Contains("id"))
@@ -213,7 +213,7 @@ namespace EvlaNex
             DataTable dataContact = Salesforce.GetAllContacts(fieldsList.ToArray());
             if (dataContact != null)
             {
-                SELDAREX_Logger.CLogger.Info(dataContact.Rows.Count + " Public Contacts found.");
+                TWS_Logger.CLogger.Info(dataContact.Rows.Count + " Public Contacts found.");
                 // save the contact fetched
                 foreach (DataRow row in dataContact.Rows)
                 {
@@ -222,7 +222,7 @@ namespace EvlaNex
                         // getFieldRawValue reads the current row from this field, so it must be
                         // set before getCurrentContact runs.
                         currentUserRow = row;
-                        SELDAREX_Database.CContact currentContact = getCurrentContact(null);
+                        TWS_Database.CContact currentContact = getCurrentContact(null);
                         yield return currentContact;
                     }
                 }
@@ -230,7 +230,7 @@ namespace EvlaNex
         }
 
         //-----------------------------------------------------------------------------------------
-        protected override string getFieldRawValue(string fieldName, string fieldMap, SELDAREX_Database.CContact currentContact)
+        protected override string getFieldRawValue(string fieldName, string fieldMap, TWS_Database.CContact currentContact)
         {
             try
             {

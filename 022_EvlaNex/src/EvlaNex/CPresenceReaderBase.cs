@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 
 using TWS_Logger;
 using TWS_Constants;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_Database;
 using TWS_Interfaces;
 using SelleNia;

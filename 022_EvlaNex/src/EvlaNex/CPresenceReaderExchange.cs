@@ -5,11 +5,11 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Net;
 using Independentsoft.Webdav.Exchange;
-using SELDAREX_Database;
-using SELDAREX_Logger;
+using TWS_Database;
+using TWS_Logger;
 using SelleNia;
 using System.Globalization;
-using SELDAREX_Constants;
+using TWS_Constants;
 using PresenceModels;
 
 using Extension = Independentsoft.Webdav.Exchange;
@@ -20,7 +20,7 @@ namespace EvlaNex
     /// Reads presence from Exchange calendars over WebDAV. Connect must run before OpenDatabase,
     /// and OpenDatabase before GetPresences, because each one uses state the previous one set.
     /// </summary>
-    public class CPresenceReaderExchange : CPresenceReaderBase, SELDAREX_Interfaces.IPresencesReader
+    public class CPresenceReaderExchange : CPresenceReaderBase, TWS_Interfaces.IPresencesReader
     {
 
         private string _esServerName;

@@ -5,11 +5,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using SELDAREX_Constants;
+using TWS_Constants;
 using SelleNia;
-using SELDAREX_Database;
-using SELDAREX_Interfaces;
-using SELDAREX_Logger;
+using TWS_Database;
+using TWS_Interfaces;
+using TWS_Logger;
 
 namespace EvlaNex
 {

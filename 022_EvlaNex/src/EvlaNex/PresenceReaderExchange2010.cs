@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using SELDAREX_Database;
+using TWS_Database;
 using SelleNia;
 using Independentsoft.Exchange;
-using SELDAREX_Constants;
+using TWS_Constants;
 
 namespace EvlaNex
 {
@@ -23,18 +23,18 @@ namespace EvlaNex
 
         public void Connect()
         {
-            SELDAREX_Logger.CLogger.InfoLog(filename, "");
+            TWS_Logger.CLogger.InfoLog(filename, "");
         }
 
         public void OpenDatabase()
         {
-            SELDAREX_Logger.CLogger.InfoLog(filename, "");
+            TWS_Logger.CLogger.InfoLog(filename, "");
 
             CContact[] users = GetAuthorizedUsers();
             CCollaborationInfos collaboration;
             Service service;
 
-            SELDAREX_Logger.CLogger.InfoLog(filename, "Users: " + users.Count());
+            TWS_Logger.CLogger.InfoLog(filename, "Users: " + users.Count());
 
             foreach (CContact user in users)
             {
@@ -59,14 +59,14 @@ namespace EvlaNex
                 }
                 catch (Exception ce)
                 {
-                    SELDAREX_Logger.CLogger.ErrorLog(filename, ce);
+                    TWS_Logger.CLogger.ErrorLog(filename, ce);
                 }
             }
         }
 
         public Dictionary<CContact, CPresenceInfo> GetPresences()
         {
-            SELDAREX_Logger.CLogger.InfoLog(filename, "");
+            TWS_Logger.CLogger.InfoLog(filename, "");
 
             try
             {
@@ -97,12 +97,12 @@ namespace EvlaNex
                                     // as the wrong one and the next email is tried.
                                     if (presenceInfo.Status == "Frei" && resource.Contact.Presences.Where(c => c.Type == EPresenceType.calendar).Count() == 0)
                                     {
-                                        SELDAREX_Logger.CLogger.InfoLog(filename, "E-Mailadresse " + email + " ist für diesen Kontakt nicht zuständig.");
+                                        TWS_Logger.CLogger.InfoLog(filename, "E-Mailadresse " + email + " ist für diesen Kontakt nicht zuständig.");
                                         continue;
                                     }
                                     else
                                     {
-                                        SELDAREX_Logger.CLogger.InfoLog(filename, "E-Mailadresse " + email + " - " + presenceInfo.StatusBusy + " - " + (presenceInfo.IsPrivate ? "*private*" : presenceInfo.Summary + " - " + presenceInfo.Status));
+                                        TWS_Logger.CLogger.InfoLog(filename, "E-Mailadresse " + email + " - " + presenceInfo.StatusBusy + " - " + (presenceInfo.IsPrivate ? "*private*" : presenceInfo.Summary + " - " + presenceInfo.Status));
                                         // The break after Add keeps one entry per contact; a
                                         // second Add for the same contact would throw and drop
                                         // that contact.
@@ -114,17 +114,17 @@ namespace EvlaNex
                         }
                         catch (Exception se)
                         {
-                            SELDAREX_Logger.CLogger.ErrorLog(filename, se);
+                            TWS_Logger.CLogger.ErrorLog(filename, se);
                         }
                     }
                 }
 
-                SELDAREX_Logger.CLogger.InfoLog(filename, "ok");
+                TWS_Logger.CLogger.InfoLog(filename, "ok");
                 return presences;
             }
             catch (Exception se)
             {
-                SELDAREX_Logger.CLogger.ErrorLog(filename, se);
+                TWS_Logger.CLogger.ErrorLog(filename, se);
                 // Null here, unlike the empty dictionary when no resources exist, signals an
                 // unexpected failure to callers.
                 return null;
@@ -133,7 +133,7 @@ namespace EvlaNex
 
         public void Disconnect()
         {
-            SELDAREX_Logger.CLogger.InfoLog(filename, "");
+            TWS_Logger.CLogger.InfoLog(filename, "");
         }
 
         /// <summary>
@@ -191,23 +191,23 @@ namespace EvlaNex
                 switch (appointment.BusyStatus)
                 {
                     case Independentsoft.Exchange.BusyStatus.Busy:
-                        presenceInfo.StatusBusy = SELDAREX_Constants.ECalendarState.BUSY.ToString();
+                        presenceInfo.StatusBusy = TWS_Constants.ECalendarState.BUSY.ToString();
                         break;
 
                     case Independentsoft.Exchange.BusyStatus.Free:
-                        presenceInfo.StatusBusy = SELDAREX_Constants.ECalendarState.FREE.ToString();
+                        presenceInfo.StatusBusy = TWS_Constants.ECalendarState.FREE.ToString();
                         break;
 
                     case Independentsoft.Exchange.BusyStatus.Oof:
-                        presenceInfo.StatusBusy = SELDAREX_Constants.ECalendarState.OOF.ToString();
+                        presenceInfo.StatusBusy = TWS_Constants.ECalendarState.OOF.ToString();
                         break;
 
                     case Independentsoft.Exchange.BusyStatus.Tentative:
-                        presenceInfo.StatusBusy = SELDAREX_Constants.ECalendarState.TENTATIVE.ToString();
+                        presenceInfo.StatusBusy = TWS_Constants.ECalendarState.TENTATIVE.ToString();
                         break;
 
                     case Independentsoft.Exchange.BusyStatus.WorkingElsewhere:
-                        presenceInfo.StatusBusy = SELDAREX_Constants.ECalendarState.WORKING_ELSEWHERE.ToString();
+                        presenceInfo.StatusBusy = TWS_Constants.ECalendarState.WORKING_ELSEWHERE.ToString();
                         break;
 
                     default:
@@ -319,7 +319,7 @@ namespace EvlaNex
             }
             catch (Exception ce)
             {
-                SELDAREX_Logger.CLogger.ErrorLog(filename, ce);
+                TWS_Logger.CLogger.ErrorLog(filename, ce);
                 return null;
             }
         }
@@ -367,7 +367,7 @@ namespace EvlaNex
             }
             catch (WebException we)
             {
-                SELDAREX_Logger.CLogger.ErrorLog(filename, we, person.EmailAddress);
+                TWS_Logger.CLogger.ErrorLog(filename, we, person.EmailAddress);
 
                 // Only network errors mark the personal collaboration info as failed, which can
                 // switch later runs to shared credentials.
@@ -378,7 +378,7 @@ namespace EvlaNex
             }
             catch (Exception ce)
             {
-                SELDAREX_Logger.CLogger.ErrorLog(filename, ce, person.EmailAddress);
+                TWS_Logger.CLogger.ErrorLog(filename, ce, person.EmailAddress);
 
                 return null;
             }

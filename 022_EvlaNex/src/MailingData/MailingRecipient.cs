@@ -1,4 +1,4 @@
-using SELDAREX_Database;
+using TWS_Database;
 
 namespace MailingData
 {
@@ -9,17 +9,17 @@ namespace MailingData
 	{
 		private lotus.domino.Database mailDatabase;
 
-		private SELDAREX_Database.CContact contact;
+		private TWS_Database.CContact contact;
 
 #if framework4
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 #endif
-		public SELDAREX_Database.CContact GetContact() { return contact; }
+		public TWS_Database.CContact GetContact() { return contact; }
 
 #if framework4
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 #endif
-		public void SetContact(SELDAREX_Database.CContact value) { contact = value; }
+		public void SetContact(TWS_Database.CContact value) { contact = value; }
 
 		public lotus.domino.Database Mail
 		{

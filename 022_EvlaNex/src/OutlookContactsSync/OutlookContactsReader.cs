@@ -5,10 +5,10 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using SELDAREX_Constants;
+using TWS_Constants;
 using EvlaNex;
-using SELDAREX_Database;
-using SELDAREX_Logger;
+using TWS_Database;
+using TWS_Logger;
 using SelleNia;
 
 namespace OutlookContactsSync
@@ -135,9 +135,9 @@ namespace OutlookContactsSync
          *  as all of them are contacts of the current user, the user of the domain is taken here
         */
 
-        var users = SelleNia.CContext.Database.Queryable<SELDAREX_Database.CContact>()
+        var users = SelleNia.CContext.Database.Queryable<TWS_Database.CContact>()
            .Where(contact => contact.IsUser && contact.DomainGuid == _directory.DomainGuid)
-           .Select(contact => new SELDAREX_Database.CContact { Guid = contact.Guid, Emails = contact.Emails })
+           .Select(contact => new TWS_Database.CContact { Guid = contact.Guid, Emails = contact.Emails })
            .ToArray();
         if(users != null && users.Length > 0)
         {
@@ -215,7 +215,7 @@ namespace OutlookContactsSync
 
         // The entry id is hashed into the external key, so a contact's key stays the same across
         // runs as long as Outlook keeps its entry id.
-        string entryid = SELDAREX_Database.CContactOutlook.getMd5Hash(item.EntryID);
+        string entryid = TWS_Database.CContactOutlook.getMd5Hash(item.EntryID);
 
         a.LastName = item.LastName;
         a.FirstName = item.FirstName;
@@ -245,7 +245,7 @@ namespace OutlookContactsSync
       }
       catch (System.Exception e)
       {
-        SELDAREX_Logger.CLogger.ErrorLog(this.filename, e);
+        TWS_Logger.CLogger.ErrorLog(this.filename, e);
         return null;
       }
     }
@@ -255,7 +255,7 @@ namespace OutlookContactsSync
     /// </summary>
     /// <param name="prop">name of the specified property</param>
     /// <returns></returns>
-    protected override string getFieldRawValue(string prop, string fieldname, SELDAREX_Database.CContact contact)
+    protected override string getFieldRawValue(string prop, string fieldname, TWS_Database.CContact contact)
     {
       if (fieldname == "Picture")
       {

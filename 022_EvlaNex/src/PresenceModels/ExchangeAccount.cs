@@ -1,6 +1,6 @@
 using Independentsoft.Webdav.Exchange;
-using SELDAREX_Database;
-using SELDAREX_Logger;
+using TWS_Database;
+using TWS_Logger;
 
 namespace PresenceModels
 {

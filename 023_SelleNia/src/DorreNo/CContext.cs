@@ -1,4 +1,4 @@
-using SELDAREX_Interfaces;
+using TWS_Interfaces;
 
 namespace DorreNo
 {

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Configuration;
 using System.IO;
 
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_Database;
 using TWS_Interfaces;
 using TWS_Constants;

@@ -5,7 +5,7 @@ using System.ServiceModel;
 using TWS_Database;
 using TWS_Constants;
 using TWS_Interfaces;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using System.Windows.Forms;
 
 namespace TWS_AdminService

@@ -3,58 +3,58 @@ namespace TaldeVan {
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="TaldeVan.IDirectoryService")]
     public interface IDirectoryService {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_SyncDirectory", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_SyncDirectoryResponse")]
-        SELDAREX_Database.CResult SELDAREX_SyncDirectory(string guidDirectory);
+        TWS_Database.CResult SELDAREX_SyncDirectory(string guidDirectory);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_SyncDirectory", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_SyncDirectoryResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_SyncDirectoryAsync(string guidDirectory);
+        System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_SyncDirectoryAsync(string guidDirectory);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_SyncDirectoryByUser", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_SyncDirectoryByUserResponse")]
-        SELDAREX_Database.CResult SELDAREX_SyncDirectoryByUser(SELDAREX_Database.CCollaborationInfos collaborationInfos);
+        TWS_Database.CResult SELDAREX_SyncDirectoryByUser(TWS_Database.CCollaborationInfos collaborationInfos);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_SyncDirectoryByUser", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_SyncDirectoryByUserResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_SyncDirectoryByUserAsync(SELDAREX_Database.CCollaborationInfos collaborationInfos);
+        System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_SyncDirectoryByUserAsync(TWS_Database.CCollaborationInfos collaborationInfos);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_GetSyncsResults", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_GetSyncsResultsResponse")]
-        SELDAREX_Database.CSyncResult[] SELDAREX_GetSyncsResults();
+        TWS_Database.CSyncResult[] SELDAREX_GetSyncsResults();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_GetSyncsResults", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_GetSyncsResultsResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CSyncResult[]> SELDAREX_GetSyncsResultsAsync();
+        System.Threading.Tasks.Task<TWS_Database.CSyncResult[]> SELDAREX_GetSyncsResultsAsync();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_GetSyncsByUserResults", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_GetSyncsByUserResultsResponse")]
-        SELDAREX_Database.CSyncResult[] SELDAREX_GetSyncsByUserResults(SELDAREX_Database.CCollaborationInfos collaborationInfos);
+        TWS_Database.CSyncResult[] SELDAREX_GetSyncsByUserResults(TWS_Database.CCollaborationInfos collaborationInfos);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_GetSyncsByUserResults", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_GetSyncsByUserResultsResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CSyncResult[]> SELDAREX_GetSyncsByUserResultsAsync(SELDAREX_Database.CCollaborationInfos collaborationInfos);
+        System.Threading.Tasks.Task<TWS_Database.CSyncResult[]> SELDAREX_GetSyncsByUserResultsAsync(TWS_Database.CCollaborationInfos collaborationInfos);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_ImportContacts", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_ImportContactsResponse")]
-        SELDAREX_Database.CResult SELDAREX_ImportContacts(string guidDirectory, string guidUser, object[] contacts, bool isFirstCall, bool isLastCall);
+        TWS_Database.CResult SELDAREX_ImportContacts(string guidDirectory, string guidUser, object[] contacts, bool isFirstCall, bool isLastCall);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_ImportContacts", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_ImportContactsResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_ImportContactsAsync(string guidDirectory, string guidUser, object[] contacts, bool isFirstCall, bool isLastCall);
+        System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_ImportContactsAsync(string guidDirectory, string guidUser, object[] contacts, bool isFirstCall, bool isLastCall);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_ImportContactsOutlook", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_ImportContactsOutlookResponse")]
-        SELDAREX_Database.CResult SELDAREX_ImportContactsOutlook(string guidUser, SELDAREX_Database.CContactOutlook[] contacts, bool isFirstCall, bool isLastCall);
+        TWS_Database.CResult SELDAREX_ImportContactsOutlook(string guidUser, TWS_Database.CContactOutlook[] contacts, bool isFirstCall, bool isLastCall);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_ImportContactsOutlook", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_ImportContactsOutlookResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_ImportContactsOutlookAsync(string guidUser, SELDAREX_Database.CContactOutlook[] contacts, bool isFirstCall, bool isLastCall);
+        System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_ImportContactsOutlookAsync(string guidUser, TWS_Database.CContactOutlook[] contacts, bool isFirstCall, bool isLastCall);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_IndexDirectory", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_IndexDirectoryResponse")]
-        SELDAREX_Database.CResult SELDAREX_IndexDirectory(string guidDirectory);
+        TWS_Database.CResult SELDAREX_IndexDirectory(string guidDirectory);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_IndexDirectory", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_IndexDirectoryResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_IndexDirectoryAsync(string guidDirectory);
+        System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_IndexDirectoryAsync(string guidDirectory);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_IndexContact", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_IndexContactResponse")]
-        SELDAREX_Database.CResult SELDAREX_IndexContact(string guidContact);
+        TWS_Database.CResult SELDAREX_IndexContact(string guidContact);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_IndexContact", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_IndexContactResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_IndexContactAsync(string guidContact);
+        System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_IndexContactAsync(string guidContact);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_GetLastSyncCollaboration", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_GetLastSyncCollaborationResponse")]
-        SELDAREX_Database.CResult<SELDAREX_Database.CSyncResult> SELDAREX_GetLastSyncCollaboration(SELDAREX_Database.CCollaborationInfos collaborationInfos);
+        TWS_Database.CResult<TWS_Database.CSyncResult> SELDAREX_GetLastSyncCollaboration(TWS_Database.CCollaborationInfos collaborationInfos);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IDirectoryService/SELDAREX_GetLastSyncCollaboration", ReplyAction="http://tempuri.org/IDirectoryService/SELDAREX_GetLastSyncCollaborationResponse")]
-        System.Threading.Tasks.Task<SELDAREX_Database.CResult<SELDAREX_Database.CSyncResult>> SELDAREX_GetLastSyncCollaborationAsync(SELDAREX_Database.CCollaborationInfos collaborationInfos);
+        System.Threading.Tasks.Task<TWS_Database.CResult<TWS_Database.CSyncResult>> SELDAREX_GetLastSyncCollaborationAsync(TWS_Database.CCollaborationInfos collaborationInfos);
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
@@ -90,92 +90,92 @@ namespace TaldeVan {
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CResult SELDAREX_SyncDirectory(string guidDirectory) {
+        public TWS_Database.CResult SELDAREX_SyncDirectory(string guidDirectory) {
             return base.Channel.SELDAREX_SyncDirectory(guidDirectory);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_SyncDirectoryAsync(string guidDirectory) {
+        public System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_SyncDirectoryAsync(string guidDirectory) {
             return base.Channel.SELDAREX_SyncDirectoryAsync(guidDirectory);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CResult SELDAREX_SyncDirectoryByUser(SELDAREX_Database.CCollaborationInfos collaborationInfos) {
+        public TWS_Database.CResult SELDAREX_SyncDirectoryByUser(TWS_Database.CCollaborationInfos collaborationInfos) {
             return base.Channel.SELDAREX_SyncDirectoryByUser(collaborationInfos);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_SyncDirectoryByUserAsync(SELDAREX_Database.CCollaborationInfos collaborationInfos) {
+        public System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_SyncDirectoryByUserAsync(TWS_Database.CCollaborationInfos collaborationInfos) {
             return base.Channel.SELDAREX_SyncDirectoryByUserAsync(collaborationInfos);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CSyncResult[] SELDAREX_GetSyncsResults() {
+        public TWS_Database.CSyncResult[] SELDAREX_GetSyncsResults() {
             return base.Channel.SELDAREX_GetSyncsResults();
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CSyncResult[]> SELDAREX_GetSyncsResultsAsync() {
+        public System.Threading.Tasks.Task<TWS_Database.CSyncResult[]> SELDAREX_GetSyncsResultsAsync() {
             return base.Channel.SELDAREX_GetSyncsResultsAsync();
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CSyncResult[] SELDAREX_GetSyncsByUserResults(SELDAREX_Database.CCollaborationInfos collaborationInfos) {
+        public TWS_Database.CSyncResult[] SELDAREX_GetSyncsByUserResults(TWS_Database.CCollaborationInfos collaborationInfos) {
             return base.Channel.SELDAREX_GetSyncsByUserResults(collaborationInfos);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CSyncResult[]> SELDAREX_GetSyncsByUserResultsAsync(SELDAREX_Database.CCollaborationInfos collaborationInfos) {
+        public System.Threading.Tasks.Task<TWS_Database.CSyncResult[]> SELDAREX_GetSyncsByUserResultsAsync(TWS_Database.CCollaborationInfos collaborationInfos) {
             return base.Channel.SELDAREX_GetSyncsByUserResultsAsync(collaborationInfos);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CResult SELDAREX_ImportContacts(string guidDirectory, string guidUser, object[] contacts, bool isFirstCall, bool isLastCall) {
+        public TWS_Database.CResult SELDAREX_ImportContacts(string guidDirectory, string guidUser, object[] contacts, bool isFirstCall, bool isLastCall) {
             return base.Channel.SELDAREX_ImportContacts(guidDirectory, guidUser, contacts, isFirstCall, isLastCall);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_ImportContactsAsync(string guidDirectory, string guidUser, object[] contacts, bool isFirstCall, bool isLastCall) {
+        public System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_ImportContactsAsync(string guidDirectory, string guidUser, object[] contacts, bool isFirstCall, bool isLastCall) {
             return base.Channel.SELDAREX_ImportContactsAsync(guidDirectory, guidUser, contacts, isFirstCall, isLastCall);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CResult SELDAREX_ImportContactsOutlook(string guidUser, SELDAREX_Database.CContactOutlook[] contacts, bool isFirstCall, bool isLastCall) {
+        public TWS_Database.CResult SELDAREX_ImportContactsOutlook(string guidUser, TWS_Database.CContactOutlook[] contacts, bool isFirstCall, bool isLastCall) {
             return base.Channel.SELDAREX_ImportContactsOutlook(guidUser, contacts, isFirstCall, isLastCall);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_ImportContactsOutlookAsync(string guidUser, SELDAREX_Database.CContactOutlook[] contacts, bool isFirstCall, bool isLastCall) {
+        public System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_ImportContactsOutlookAsync(string guidUser, TWS_Database.CContactOutlook[] contacts, bool isFirstCall, bool isLastCall) {
             return base.Channel.SELDAREX_ImportContactsOutlookAsync(guidUser, contacts, isFirstCall, isLastCall);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CResult SELDAREX_IndexDirectory(string guidDirectory) {
+        public TWS_Database.CResult SELDAREX_IndexDirectory(string guidDirectory) {
             return base.Channel.SELDAREX_IndexDirectory(guidDirectory);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_IndexDirectoryAsync(string guidDirectory) {
+        public System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_IndexDirectoryAsync(string guidDirectory) {
             return base.Channel.SELDAREX_IndexDirectoryAsync(guidDirectory);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CResult SELDAREX_IndexContact(string guidContact) {
+        public TWS_Database.CResult SELDAREX_IndexContact(string guidContact) {
             return base.Channel.SELDAREX_IndexContact(guidContact);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CResult> SELDAREX_IndexContactAsync(string guidContact) {
+        public System.Threading.Tasks.Task<TWS_Database.CResult> SELDAREX_IndexContactAsync(string guidContact) {
             return base.Channel.SELDAREX_IndexContactAsync(guidContact);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SELDAREX_Database.CResult<SELDAREX_Database.CSyncResult> SELDAREX_GetLastSyncCollaboration(SELDAREX_Database.CCollaborationInfos collaborationInfos) {
+        public TWS_Database.CResult<TWS_Database.CSyncResult> SELDAREX_GetLastSyncCollaboration(TWS_Database.CCollaborationInfos collaborationInfos) {
             return base.Channel.SELDAREX_GetLastSyncCollaboration(collaborationInfos);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Threading.Tasks.Task<SELDAREX_Database.CResult<SELDAREX_Database.CSyncResult>> SELDAREX_GetLastSyncCollaborationAsync(SELDAREX_Database.CCollaborationInfos collaborationInfos) {
+        public System.Threading.Tasks.Task<TWS_Database.CResult<TWS_Database.CSyncResult>> SELDAREX_GetLastSyncCollaborationAsync(TWS_Database.CCollaborationInfos collaborationInfos) {
             return base.Channel.SELDAREX_GetLastSyncCollaborationAsync(collaborationInfos);
         }
     }

@@ -10,7 +10,7 @@ using System.Web.Services;
 using System.Xml.Serialization;
 using Telvirex.TWS.GenericClass;
 
-using Telvirex.TWS.Database;
+using TWS_Database;
 
 #endregion
 
@@ -200,14 +200,14 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void onready(string device, string ip)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} onready ImmediateAccess", device, ip);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} onready ImmediateAccess", device, ip);
 
             try
             {
                 CHTTPDialog phone = null;
                 if (!m_phones.ContainsKey(device))
                 {
-                	TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} onready FirstAccess", device, ip);
+                	Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} onready FirstAccess", device, ip);
                     phone = new CHTTPDialog();
                     phone.device = device;
                     phone.ip = ip;
@@ -232,7 +232,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -240,14 +240,14 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void ondisconnect(string device, string ip)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} ondisconnect ImmediateAccess", device, ip);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} ondisconnect ImmediateAccess", device, ip);
 
             try
             {
                 CHTTPDialog phone = null;
                 if (!m_phones.ContainsKey(device))
                 {
-                	TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} onready FirstAccess", device, ip);
+                	Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} onready FirstAccess", device, ip);
                     phone = new CHTTPDialog();
                     phone.device = device;
                     phone.ip = ip;
@@ -272,7 +272,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -280,7 +280,7 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void incommingcall(string device, string ip, string callid, string local, string remote)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} incommingcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} incommingcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
 
             try
             {
@@ -308,7 +308,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -316,7 +316,7 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void outgoingcall(string device, string ip, string callid, string local, string remote)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} outgoingcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} outgoingcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
 
             try
             {
@@ -361,7 +361,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -369,7 +369,7 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void clearedcall(string device, string ip, string callid, string local, string remote)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} clearedcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} clearedcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
 
             try
             {
@@ -397,7 +397,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -405,7 +405,7 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void establishedcall(string device, string ip, string callid, string local, string remote, string direction)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} establishedcall ImmediateAccess callid: {2} local: {3} remote: {4} direction: {5}", device, ip, callid, local, remote, direction);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} establishedcall ImmediateAccess callid: {2} local: {3} remote: {4} direction: {5}", device, ip, callid, local, remote, direction);
 
             try
             {
@@ -445,7 +445,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -453,7 +453,7 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void holdcall(string device, string ip, string callid, string local, string remote)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} holdcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} holdcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
 
             try
             {
@@ -476,7 +476,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -484,7 +484,7 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void unholdcall(string device, string ip, string callid, string local, string remote)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} holdcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} holdcall ImmediateAccess callid: {2} local: {3} remote: {4}", device, ip, callid, local, remote);
 
             try
             {
@@ -508,7 +508,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -516,12 +516,12 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void offkook(string device, string ip, string model, string firmware)
         {
-            TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} offkook ImmediateAccess model: {2} firmware: {3}", device, ip, model, firmware);
+            Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} offkook ImmediateAccess model: {2} firmware: {3}", device, ip, model, firmware);
 
             CHTTPDialog phone = null;
             if (!m_phones.ContainsKey(device))
             {
-            	TWS_Logger.ClTrace.WriteLine("device: {0} ip: {1} offkook FirstAccess", device, ip);
+            	Prironor.Trace.ClTrace.WriteLine("device: {0} ip: {1} offkook FirstAccess", device, ip);
                 phone = new CHTTPDialog();
                 phone.device = device;
                 phone.ip = ip;
@@ -544,14 +544,14 @@ namespace Telvirex.TWS.Server.CTI
         [OperationContract] [WebGet]
         public void onkook(string ip)
         {
-            TWS_Logger.ClTrace.WriteLine("ip: {0} onkook ImmediateAccess", ip);
+            Prironor.Trace.ClTrace.WriteLine("ip: {0} onkook ImmediateAccess", ip);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [OperationContract] [WebGet]
         public void busyidle(string ip)
         {
-            TWS_Logger.ClTrace.WriteLine("ip: {0} busyidle ImmediateAccess", ip);
+            Prironor.Trace.ClTrace.WriteLine("ip: {0} busyidle ImmediateAccess", ip);
 
             try
             {
@@ -576,7 +576,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTrace.WriteLine(ex.Message);
+                Prironor.Trace.ClTrace.WriteLine(ex.Message);
             }
         }
 
@@ -585,7 +585,7 @@ namespace Telvirex.TWS.Server.CTI
         {
             if (!m_phones.ContainsKey(device))
             {
-                TWS_Logger.ClTrace.WriteLine("Not found {0}", device);
+                Prironor.Trace.ClTrace.WriteLine("Not found {0}", device);
                 return null;
             }
 
@@ -599,7 +599,7 @@ namespace Telvirex.TWS.Server.CTI
         {
             if (!m_phones.ContainsKey(device))
             {
-                TWS_Logger.ClTrace.WriteLine("Not found {0}", device);
+                Prironor.Trace.ClTrace.WriteLine("Not found {0}", device);
                 return 0;
             }
 
@@ -613,7 +613,7 @@ namespace Telvirex.TWS.Server.CTI
         {
             if (!m_phones.ContainsKey(device))
             {
-                TWS_Logger.ClTrace.WriteLine("SendPDU not found {0}", device);
+                Prironor.Trace.ClTrace.WriteLine("SendPDU not found {0}", device);
                 return -1;
             }
 

@@ -9,6 +9,7 @@ using System.Text;
 using System.Reactive.Linq;
 
 using TWS_Logger;
+using Prironor.Trace;
 using VMS.TPY.Logger;
 using VMS.TPY.DatabaseInterface;
 using VMS.TPY.EventHandlerInterface;

@@ -35,7 +35,7 @@ namespace Telvirex.TWS.Server.CTI
                         // raise the provider's m_RecvAudit counter.
                         if (!(m_pdu.ReturnResult.Result.Result is CSTAp2V3.CSTA_system_status.SystemStatusResult))
                         {
-                            TWS_Logger.ClTrace.WriteLine(Resources.APP_RESULT_PDU, m_domain.Name, InvokeId.ToString(), (m_pdu.ReturnResult.Result.Result).GetType().ToString());
+                            Prironor.Trace.ClTrace.WriteLine(Resources.APP_RESULT_PDU, m_domain.Name, InvokeId.ToString(), (m_pdu.ReturnResult.Result.Result).GetType().ToString());
                         }
 
                         if (m_pdu.ReturnResult.Result.Result is CSTAp2V3.CSTA_monitor_start.MonitorStartResult)
@@ -216,7 +216,7 @@ namespace Telvirex.TWS.Server.CTI
             {
                 // Every exception is logged to the event log and swallowed. The caller gets
                 // whatever device was found so far, which may be null.
-                TWS_Logger.ClTraceEvt.WriteEvt(Resources.APP_ERROR_DOMAIN_MESSAGE, EventLogEntryType.Error, m_domain.Name, ex.Message, ex.Source, ex.StackTrace);
+                Prironor.Trace.ClTraceEvt.WriteEvt(Resources.APP_ERROR_DOMAIN_MESSAGE, EventLogEntryType.Error, m_domain.Name, ex.Message, ex.Source, ex.StackTrace);
             }
             return device;
         }
@@ -240,7 +240,7 @@ namespace Telvirex.TWS.Server.CTI
                     {
                         if (!(m_pdu.ReturnResult.Result.Result is CSTAp3V3.CSTA_system_status.SystemStatusRes))
                         {
-                            TWS_Logger.ClTrace.WriteLine(Resources.APP_RESULT_PDU, m_domain.Name, InvokeId.ToString());
+                            Prironor.Trace.ClTrace.WriteLine(Resources.APP_RESULT_PDU, m_domain.Name, InvokeId.ToString());
                         }
 
                         if (m_pdu.ReturnResult.Result.Result is CSTAp3V3.CSTA_monitor_start.MonitorStartResult)
@@ -321,12 +321,12 @@ namespace Telvirex.TWS.Server.CTI
                                     byte[] result1 = new byte[3];
                                     if (CTools.CompareByteArrays(array, result1, 5, 2))
                                     {
-                                        TWS_Logger.ClTrace.WriteLine("[Provider] Envover evt ProviderStarted");
+                                        Prironor.Trace.ClTrace.WriteLine("[Provider] Envover evt ProviderStarted");
                                         m_evtProviderStarted.Set();
                                     }
                                     else
                                     {
-                                        TWS_Logger.ClTrace.WriteLine("[Provider] No envoi evt ProviderStarted");
+                                        Prironor.Trace.ClTrace.WriteLine("[Provider] No envoi evt ProviderStarted");
                                     }
                                 }
                             }
@@ -395,7 +395,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTraceEvt.WriteEvt(Resources.APP_ERROR_DOMAIN_MESSAGE, EventLogEntryType.Error, m_domain.Name, ex.Message, ex.Source, ex.StackTrace);
+                Prironor.Trace.ClTraceEvt.WriteEvt(Resources.APP_ERROR_DOMAIN_MESSAGE, EventLogEntryType.Error, m_domain.Name, ex.Message, ex.Source, ex.StackTrace);
             }
 
             return device;
@@ -497,7 +497,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception ex)
             {
-                TWS_Logger.ClTraceEvt.WriteEvt(Resources.APP_ERROR_DOMAIN_MESSAGE, EventLogEntryType.Error, m_domain.Name, ex.Message, ex.Source, ex.StackTrace);
+                Prironor.Trace.ClTraceEvt.WriteEvt(Resources.APP_ERROR_DOMAIN_MESSAGE, EventLogEntryType.Error, m_domain.Name, ex.Message, ex.Source, ex.StackTrace);
             }
         }
         #endregion

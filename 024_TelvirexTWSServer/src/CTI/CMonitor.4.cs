@@ -28,7 +28,7 @@ namespace Telvirex.TWS.Server.CTI
       try
       {
         int cntStartMonitor = 0;
-        TWS_Logger.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
+        Prironor.Trace.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
                              JbuKGcBXbIi5LXfgiB.
                              ukaTQhdGD9(0x11712), m_domain.Name);
         CContact[] contacts = CContext.
@@ -93,14 +93,14 @@ namespace Telvirex.TWS.Server.CTI
             }
           } //fin for device
         }//fin for contact
-        TWS_Logger.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
+        Prironor.Trace.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
                             JbuKGcBXbIi5LXfgiB.
                             ukaTQhdGD9(0x11770), m_domain.Name);
       }
       catch (Exception er)
       {
         TWS_Logger.CLogger.Error(er, true);
-        TWS_Logger.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
+        Prironor.Trace.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
                             JbuKGcBXbIi5LXfgiB.
                             ukaTQhdGD9(0x1167A), er.Message);
       }
@@ -154,7 +154,7 @@ namespace Telvirex.TWS.Server.CTI
     {
       // Forwards the target IP to the logger along with a fixed second argument from the string
       // table.
-      TWS_Logger.ClTrace.StartSysLog(Ip,
+      Prironor.Trace.ClTrace.StartSysLog(Ip,
                            ES7OdgVMKvqE0RYQqU.
                            JbuKGcBXbIi5LXfgiB.
                            ukaTQhdGD9(0x117CA));
@@ -163,7 +163,7 @@ namespace Telvirex.TWS.Server.CTI
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void StopSysLog()
     {
-      TWS_Logger.ClTrace.StopSysLog();
+      Prironor.Trace.ClTrace.StopSysLog();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -580,7 +580,7 @@ namespace Telvirex.TWS.Server.CTI
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override TWS_Constants.EError OpenMakeCall(string device, string szTo)
     {
-      TWS_Logger.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
+      Prironor.Trace.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
                            JbuKGcBXbIi5LXfgiB.ukaTQhdGD9(0x117EC), device);
       // Null or empty destinations are rejected before any device lookup.
       if (string.IsNullOrEmpty(szTo)) return TWS_Constants.EError.ERR_INVALIDNUMBER;
@@ -588,7 +588,7 @@ namespace Telvirex.TWS.Server.CTI
       // ERR_INVALIDNUMBER and is logged with the device name.
       if (szTo.Length > 20)
       {
-        TWS_Logger.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
+        Prironor.Trace.ClTrace.WriteLine(ES7OdgVMKvqE0RYQqU.
                             JbuKGcBXbIi5LXfgiB.ukaTQhdGD9(0x1182A), device);
         return TWS_Constants.EError.ERR_INVALIDNUMBER;
       }

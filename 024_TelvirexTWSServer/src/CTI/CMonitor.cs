@@ -7,6 +7,7 @@ using TWS_Constants;
 using SelleNia;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 
 using CSTAp1V3;
 using CSTAp2V3;

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using Telvirex.TWS.Clients.WSInfoReceiver;
 using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x;
 using TWS_Logger;
+using Prironor.Trace;
 using Unigone.SipAPI.Sip.Header;
 using Unigone.SipAPI.Sip.InternetData;
 using Unigone.SipAPI.Sip.Message;

@@ -24,6 +24,7 @@ using TWS_Interfaces;
 using TWS_Interfaces.System;
 using SelleNia;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Database;
 using Telvirex.TWS.GenericClass;
 using System.Diagnostics;

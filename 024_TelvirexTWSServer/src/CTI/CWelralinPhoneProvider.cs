@@ -10,12 +10,13 @@ using System.ServiceModel.Web;
 using System.Xml.Serialization;
 using Telvirex.TWS.GenericClass;
 using Telvirex.TWS.Genericservices;
-using Telvirex.TWS.Interfaces;
+using TWS_Interfaces;
 using TWS_Logger;
-using Telvirex.TWS.Constants;
+using Prironor.Trace;
+using TWS_Constants;
 using CSTAp3XMLEd3.PDUS;
-using Telvirex.TWS.Database;
-using Telvirex.TWS.Sockets;
+using TWS_Database;
+using TWS_Sockets;
 using CSTAp3XMLEd3.Ed3;
 
 

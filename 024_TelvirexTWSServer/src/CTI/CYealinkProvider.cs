@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using TWS_Database;
 using TWS_Sockets;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_GenericServicesClass;
 using TWS_Interfaces;
 using System.IO;

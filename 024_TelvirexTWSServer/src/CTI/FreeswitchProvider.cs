@@ -7,7 +7,7 @@ using System.Net;
 using System.Reactive.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 
 namespace Telvirex.TWS.Server.CTI
 {
@@ -269,7 +269,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception e)
             {
-                TWS_Logger.ClTrace.WriteLine(e.Message);
+                Prironor.Trace.ClTrace.WriteLine(e.Message);
             }
         }
         public void OnChannelHangup(BasicMessage message)
@@ -301,7 +301,7 @@ namespace Telvirex.TWS.Server.CTI
             }
             catch (Exception e)
             {
-                TWS_Logger.ClTrace.WriteLine(e.Message);
+                Prironor.Trace.ClTrace.WriteLine(e.Message);
             }
         }
         public void MakeCall(CSTAp3XMLEd3.Ed3.MakeCall o)

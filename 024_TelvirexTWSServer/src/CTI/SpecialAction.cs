@@ -47,7 +47,7 @@ namespace Telvirex.TWS.Server.CTI
 
         public void Event(GenericClass.CGenericCCo[] e)
         {
-            TWS_Logger.ClTrace.WriteLine("CCallback.Event");
+            Prironor.Trace.ClTrace.WriteLine("CCallback.Event");
             // Events are ignored until an outside call to Make2CallTransfer has dialled m_num1 and
             // set this mode.
             if (m_szMode == "MakeCall")
@@ -64,7 +64,7 @@ namespace Telvirex.TWS.Server.CTI
             // m_b2Calls stops a later empty call list from dialling again.
             if (ccos.Length == 0) //Aucun appel en cours
             {
-                TWS_Logger.ClTrace.WriteLine("CCallback.Make2CallTransfer Call client ccos.Length == 0 m_b2Calls:{0}", m_b2Calls);
+                Prironor.Trace.ClTrace.WriteLine("CCallback.Make2CallTransfer Call client ccos.Length == 0 m_b2Calls:{0}", m_b2Calls);
                 if (!m_b2Calls)
                 {
                     m_genericDevice.MakeCall(m_num1);
@@ -80,7 +80,7 @@ namespace Telvirex.TWS.Server.CTI
             {
                 case 1:
                     {
-                        TWS_Logger.ClTrace.WriteLine("CCallback.Make2CallTransfer ccos.Length==1 Connections.Length:{0}", ccos[0].m_Connections.Length);
+                        Prironor.Trace.ClTrace.WriteLine("CCallback.Make2CallTransfer ccos.Length==1 Connections.Length:{0}", ccos[0].m_Connections.Length);
                         switch (ccos[0].m_Connections.Length)
                         {
                             case 1:
@@ -128,7 +128,7 @@ namespace Telvirex.TWS.Server.CTI
                             case 2:
                                 if ((ccos[0].m_Connections[0] == null) || (ccos[0].m_Connections[1] == null)) return;
 
-                                TWS_Logger.ClTrace.WriteLine("CCallback.Make2CallTransfer ccos.Length==2 Connections[1].m_currentState:{0}", ccos[0].m_Connections[1].m_currentState);
+                                Prironor.Trace.ClTrace.WriteLine("CCallback.Make2CallTransfer ccos.Length==2 Connections[1].m_currentState:{0}", ccos[0].m_Connections[1].m_currentState);
                                 // The transfer needs leg 0 in service and leg 1 held with a
                                 // non-empty raw user number. If the held party's number is not yet
                                 // known, the code waits for a later event.
@@ -178,12 +178,12 @@ namespace Telvirex.TWS.Server.CTI
                                 m_genericDevice.ClearConnection(ccos[0].m_Connections[0].m_connectionId);
                                 m_genericDevice.ClearConnection(ccos[0].m_Connections[1].m_connectionId);
                             }
-                            TWS_Logger.ClTrace.WriteLine("CCallback.WaitForStop TimeOut !!!");
+                            Prironor.Trace.ClTrace.WriteLine("CCallback.WaitForStop TimeOut !!!");
                         }
                     }
                 }
             }
-            TWS_Logger.ClTrace.WriteLine("CCallback.WaitForStop TimeOut !!!");
+            Prironor.Trace.ClTrace.WriteLine("CCallback.WaitForStop TimeOut !!!");
             // The handler is detached on both the timeout and the signalled path, so no event
             // reaches this object after the watchdog ends.
             m_genericDevice.OnDeviceEvent = null;
@@ -221,7 +221,7 @@ namespace Telvirex.TWS.Server.CTI
 
         public void Event(GenericClass.CGenericCCo[] e)
         {
-            if (e != null) TWS_Logger.ClTrace.WriteLine("CDorreNo.Event ({0})", e.Length);
+            if (e != null) Prironor.Trace.ClTrace.WriteLine("CDorreNo.Event ({0})", e.Length);
 
             // In "Login" mode, an event with a null array means monitoring has started. The dial
             // runs on its own background thread instead of inside the event callback.
@@ -321,7 +321,7 @@ namespace Telvirex.TWS.Server.CTI
 
         public void Event(GenericClass.CGenericCCo[] e)
         {
-            TWS_Logger.ClTrace.WriteLine("CSingleStepTransfer.Event {0}", m_szMode);
+            Prironor.Trace.ClTrace.WriteLine("CSingleStepTransfer.Event {0}", m_szMode);
             if (m_szMode == "SingleStep")
             {
                 MakeSingleStepTransfer();
@@ -336,7 +336,7 @@ namespace Telvirex.TWS.Server.CTI
             {
                 if (ccos[0].m_Connections.Length == 1)
                 {
-                    TWS_Logger.ClTrace.WriteLine("CSingleStepTransfer.MakeSingleStepTransfer m_Connections[0].m_currentState:{0}",
+                    Prironor.Trace.ClTrace.WriteLine("CSingleStepTransfer.MakeSingleStepTransfer m_Connections[0].m_currentState:{0}",
                         ccos[0].m_Connections[0].m_currentState);
                     // A single initiated connection starts the consultation and arms event
                     // handling for the following steps.
@@ -358,7 +358,7 @@ namespace Telvirex.TWS.Server.CTI
                 else
                     if (ccos[0].m_Connections.Length == 2)
                     {
-                        TWS_Logger.ClTrace.WriteLine("CSingleStepTransfer.MakeSingleStepTransfer Connections[0].m_currentState:{0} Connections[1].m_currentState:{1}",
+                        Prironor.Trace.ClTrace.WriteLine("CSingleStepTransfer.MakeSingleStepTransfer Connections[0].m_currentState:{0} Connections[1].m_currentState:{1}",
                               ccos[0].m_Connections[0].m_currentState, ccos[0].m_Connections[1].m_currentState);
                         // Both leg orders are accepted when one leg is in service and the other
                         // held. The held leg's m_NextActionCall must be empty before the transfer
@@ -410,7 +410,7 @@ namespace Telvirex.TWS.Server.CTI
                     && (ccos[1] != null)
                     && (ccos[1].m_Connections[0] != null))
                 {
-                    TWS_Logger.ClTrace.WriteLine("CSingleStepTransfer.MakeSingleStepTransfer Connections[0].m_currentState:{0} Connections[1].m_currentState:{1}",
+                    Prironor.Trace.ClTrace.WriteLine("CSingleStepTransfer.MakeSingleStepTransfer Connections[0].m_currentState:{0} Connections[1].m_currentState:{1}",
                            ccos[0].m_Connections[0].m_currentState, ccos[1].m_Connections[0].m_currentState);
                     if (ccos[0].m_Connections[0].m_currentState == TWS_Constants.EConnectionState.EInService &&
                          ccos[1].m_Connections[0].m_currentState == TWS_Constants.EConnectionState.ESuspended &&
@@ -448,7 +448,7 @@ namespace Telvirex.TWS.Server.CTI
                     }
                 }
                 else
-                    TWS_Logger.ClTrace.WriteLine("CSingleStepTransfer.MakeSingleStepTransfer Connections is null !!!");
+                    Prironor.Trace.ClTrace.WriteLine("CSingleStepTransfer.MakeSingleStepTransfer Connections is null !!!");
             }
         }
     }

@@ -10,6 +10,7 @@ namespace Telvirex
 				using Microsoft.Win32;
 				
 				using TWS_Logger;
+				using Prironor.Trace;
 				
 				public partial class CMonitor:GenericClass.CGenericMonitor
 				{

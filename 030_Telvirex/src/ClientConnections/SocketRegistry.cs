@@ -4,8 +4,8 @@ using System.Collections.Concurrent;
 using System.Linq;
 
 using TWS_Logger;
-using Telvirex.TWS.Server.SocketsEx;
-using Telvirex.TWS.Server.Sockets;
+using TWS_Sockets;
+using TWS_Sockets;
 using Telvirex.TWS.Server.TWS_EventServer;
 
 

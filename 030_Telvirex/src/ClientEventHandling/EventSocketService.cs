@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Text;
 
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 using Telvirex.TWS.Server.TWS_EventServer;
 using TWS_Logger;
 using TWS_Constants;

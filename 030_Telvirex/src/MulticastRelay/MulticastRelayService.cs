@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading;
 
 using Telvirex.TWS.Server.TWS_EventServer;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 
 using TWS_Logger;
 using TWS_Constants;

@@ -1,5 +1,5 @@
 using System.Text;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 using TWS_Constants;
 using TWS_Logger;
 

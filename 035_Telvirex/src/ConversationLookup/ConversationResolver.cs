@@ -1,11 +1,11 @@
 using System;
 using System.ServiceModel;
-using SELDAREX_Constants;
-using SELDAREX_Interfaces;
+using TWS_Constants;
+using TWS_Interfaces;
 using SelleNia;
-using SELDAREX_Logger;
+using TWS_Logger;
 using System.Data.SqlClient;
-using SELDAREX_Database;
+using TWS_Database;
 namespace ConversationLookup
 {
 	 class ConversationResolver

@@ -8,7 +8,7 @@ using System.Security.Principal;
 using Microsoft.Win32;
 using System.Net;
 using System.IO;
-using NDesk.Options;
+using Mono.Options;
 
 namespace TWS_MakeCall
 {
@@ -220,8 +220,8 @@ namespace TWS_MakeCall
                 {"i|install",   "", v=> { if(v!=null) _isInstall = true; } },
                 {"u|uninstall",   "", v=> { if(v!=null) _isUninstall = true; } },
                 {"d|usedatafile",   "", v=> { if(v!=null) _useDataFile = true; } },
-                {"s|servername",   "", v=> CDatasUtils.Host = v  },
-                {"t|tokenguid",   "", v=> CDatasUtils.Token = v  },
+                {"s|servername=",   "", v=> CDatasUtils.Host = v  },
+                {"t|tokenguid=",   "", v=> CDatasUtils.Token = v  },
                 {"silent",   "", v=> { if(v!=null) _isSilentInstall = true; } }
             };
             // Arguments that are not options are returned in order; the first one is the link or

@@ -1,6 +1,6 @@
 using System.ServiceModel;
 using System.Security;
-using TWS_DataBases.Generic;
+using TWS_Database.Generic;
 using TWS_GenericClasses.Database;
 using TWS_Security;
 using FJ.Core;

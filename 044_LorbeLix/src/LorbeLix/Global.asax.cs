@@ -19,11 +19,11 @@ using System.Data.Sql;
 using System.Security;
 using System.Web.Services;
 using System.Web.Services.Protocols;
-using SELDAREX_Database;
-using SELDAREX_Constants;
-using SELDAREX_Factory;
+using TWS_Database;
+using TWS_Constants;
+using TWS_Factory;
 using DTF_Trace_Net2;
-using SELDAREX_Interfaces;
+using TWS_Interfaces;
 using SelleNia;
 
 namespace LorbeLix

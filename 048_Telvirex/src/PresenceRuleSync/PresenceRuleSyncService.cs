@@ -6,7 +6,7 @@ using Telvirex.TWS.ScriptService;
 using System.Threading;
 using TWS_Logger;
 using System.Linq;
-using log = TWS_Logger.ClTrace;
+using log = Prironor.Trace.ClTrace;
 using TWS_Sockets;
 using TWS_Interfaces;
 using TWS_Constants;

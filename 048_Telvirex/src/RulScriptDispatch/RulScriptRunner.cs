@@ -6,6 +6,7 @@ using SelleNia;
 using TWS_Database;
 using TWS_Constants;
 using TWS_Logger;
+using Prironor.Trace;
 using Telvirex.TWS.GenericClass;
 using Telvirex.TWS.ScriptService;
 

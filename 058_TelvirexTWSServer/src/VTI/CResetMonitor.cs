@@ -3,6 +3,7 @@ using System.Threading;
 using Telvirex.TWS.GenericClass;
 using TWS_Constants;
 using TWS_Logger;
+using Prironor.Trace;
 
 namespace Telvirex.TWS.Server.VTI
 {

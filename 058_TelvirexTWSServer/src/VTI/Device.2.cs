@@ -10,10 +10,10 @@ using TWS_Logger;
 using Unigone.Asn1RT.Type;
 using PopcV3.MODULEPOPC;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.GenericServicesClass.Storage;
+using TWS_GenericServicesClass.Storage;
 using System.ServiceModel;
-using GenericAlarms = Telvirex.TWS.GenericServicesClass.Alarms;
-using GenericTracking = Telvirex.TWS.GenericServicesClass.Tracking;
+using GenericAlarms = TWS_GenericServicesClass.Alarms;
+using GenericTracking = TWS_GenericServicesClass.Tracking;
 using System.Collections.Generic;
 
 namespace Telvirex.TWS.Server.VTI
@@ -31,7 +31,7 @@ namespace Telvirex.TWS.Server.VTI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void onDeviceTelCom(TelComArgument telCom, EServiceDeviceType deviceType)
         {
-            TWS_Logger.ClTrace.WriteLine("[{0}] {{teb70jtmrl}} IN (telComType={1})", m_Device, ((Asn1EnumeratedType)telCom.telComType()).IntValue);
+            Prironor.Trace.ClTrace.WriteLine("[{0}] {{teb70jtmrl}} IN (telComType={1})", m_Device, ((Asn1EnumeratedType)telCom.telComType()).IntValue);
             try
             {
                 CGenericCCo myCCo = null;
@@ -416,7 +416,7 @@ namespace Telvirex.TWS.Server.VTI
                 {
                     if (m_Device == "153203")
                     {
-                        TWS_Logger.ClTrace.WriteLine("[{0}] {{teb9kz81xi}} OUT (telComType={1})", m_Device, ((Asn1EnumeratedType)telCom.telComType()).IntValue);
+                        Prironor.Trace.ClTrace.WriteLine("[{0}] {{teb9kz81xi}} OUT (telComType={1})", m_Device, ((Asn1EnumeratedType)telCom.telComType()).IntValue);
                     }
                     sendGenericQueueEvent(myConnection1);
                 }
@@ -498,7 +498,7 @@ namespace Telvirex.TWS.Server.VTI
                 // Update Supervision connections and CCo state
                 if (myConnection1 != null && CGenericDevice.TelephonyPresenceEnabled)
                 {
-                    TWS_Logger.ClTrace.WriteLine("[{0}] {{tebbuskba3}} (state={1},ccoState={2})", m_Device, myConnection1.m_currentState, myCCo.m_ccoState);
+                    Prironor.Trace.ClTrace.WriteLine("[{0}] {{tebbuskba3}} (state={1},ccoState={2})", m_Device, myConnection1.m_currentState, myCCo.m_ccoState);
                     this.sendGenericSupervisionEvent(myConnection1, myCCo.m_ccoState);
                 }
                 // The cTT CCo is removed using the main CCo's id, so it must be done before the
@@ -562,7 +562,7 @@ namespace Telvirex.TWS.Server.VTI
                 // OUT trace still runs.
                 writeException(e, "{teb6qx8iof}");
             }
-            TWS_Logger.ClTrace.WriteLine("[{0}] {{teb9alykdt}} OUT (nbCco={1},nbConn={2})", m_Device, p_genericCCos.Count, p_genericConnections.Count);
+            Prironor.Trace.ClTrace.WriteLine("[{0}] {{teb9alykdt}} OUT (nbCco={1},nbConn={2})", m_Device, p_genericCCos.Count, p_genericConnections.Count);
         }
 
         /// <summary>
@@ -668,7 +668,7 @@ namespace Telvirex.TWS.Server.VTI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void onSupervisionTelCom(TelComArgument telCom)
         {
-            TWS_Logger.ClTrace.WriteLine("[{0}] {{tebaooz290}} IN (telComType={1})", m_Device, ((Asn1EnumeratedType)telCom.telComType()).IntValue);
+            Prironor.Trace.ClTrace.WriteLine("[{0}] {{tebaooz290}} IN (telComType={1})", m_Device, ((Asn1EnumeratedType)telCom.telComType()).IntValue);
             string myCcoId = ((Asn1Type)telCom.refCCO()).PrintableValue;
             // Response from a SUPERVISION device call
             switch (((Asn1EnumeratedType)telCom.telComType()).IntValue)
@@ -708,7 +708,7 @@ namespace Telvirex.TWS.Server.VTI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void onSupervisorTelCom(TelComArgument telCom)
         {
-            TWS_Logger.ClTrace.WriteLine("[{0}] {{tebfseuc8h}} IN (telComType={1})", m_Device, ((Asn1EnumeratedType)telCom.telComType()).IntValue);
+            Prironor.Trace.ClTrace.WriteLine("[{0}] {{tebfseuc8h}} IN (telComType={1})", m_Device, ((Asn1EnumeratedType)telCom.telComType()).IntValue);
             string myCcoId = ((Asn1Type)telCom.refCCO()).PrintableValue;
             // Response from a SUPERVISION device call
             switch (((Asn1EnumeratedType)telCom.telComType()).IntValue)

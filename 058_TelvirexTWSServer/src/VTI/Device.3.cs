@@ -9,6 +9,7 @@ using Telvirex.TWS.VTI.Message;
 using Telvirex.TWS.VTI;
 using Telvirex.TWS.Server;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Constants;
 using TWS_Database;
 using TWS_Interfaces;

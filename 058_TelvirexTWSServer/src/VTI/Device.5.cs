@@ -3,10 +3,10 @@ namespace Telvirex.TWS.Server.VTI
     using Telvirex.TWS.GenericClass;
     using Telvirex.TWS.GenericClass.Audio;
     using System;
-    using Telvirex.TWS.Database.Entity;
-    using Telvirex.TWS.Contexte;
+    using TWS_Database;
+    using SelleNia;
     using System.Linq;
-    using Telvirex.TWS.Database;
+    using TWS_Database;
 
     /// <summary>
     /// Represents a VTi device.
@@ -155,7 +155,7 @@ namespace Telvirex.TWS.Server.VTI
         /// <returns>Result returned by function.</returns>
         public TWS_Constants.EError ActionSendDTMF(ref PopcV3.MODULEPOPC.TelComArgument telCom, string szDTMF)
         {
-            TWS_Logger.ClTrace.WriteLine(1, "CDevice::ActionSendDTMF - telCom:{0} - szDTMF - {1}", m_Device, szDTMF);
+            Prironor.Trace.ClTrace.WriteLine(1, "CDevice::ActionSendDTMF - telCom:{0} - szDTMF - {1}", m_Device, szDTMF);
             if (telCom != null)
             {
                 // The array has one byte per input character, including skipped punctuation, to
@@ -202,7 +202,7 @@ namespace Telvirex.TWS.Server.VTI
         /// <returns>Result returned by function.</returns>
         public TWS_Constants.EError ActionSendDTMF(string szCall, string szDTMF)
         {
-            TWS_Logger.ClTrace.WriteLine(1, "CDevice::ActionSendDTMF - szCall:{0} - Device:{1} - szDTMF:{2}", szCall, m_Device, szDTMF);
+            Prironor.Trace.ClTrace.WriteLine(1, "CDevice::ActionSendDTMF - szCall:{0} - Device:{1} - szDTMF:{2}", szCall, m_Device, szDTMF);
             PopcV3.MODULEPOPC.TelComArgument telCom = getTelcom(szCall);
             // eNoDevice means no call object was found for szCall. Otherwise the result comes from
             // the overload that sends.
@@ -219,7 +219,7 @@ namespace Telvirex.TWS.Server.VTI
         /// <returns>Result returned by function.</returns>
         public override TWS_Constants.EError ActionSendDTMFCallActive(string szDTMF)
         {
-            TWS_Logger.ClTrace.WriteLine(1, "CDevice::ActionSendDTMFCallActive - Device:{0}", m_Device);
+            Prironor.Trace.ClTrace.WriteLine(1, "CDevice::ActionSendDTMFCallActive - Device:{0}", m_Device);
             PopcV3.MODULEPOPC.TelComArgument telCom = getActiveTelCom();
             // The tones go to whichever call getActiveTelCom returns, and the result is eNoDevice
             // when there is none.
@@ -237,7 +237,7 @@ namespace Telvirex.TWS.Server.VTI
         /// </param>
         public override void StartMonitor(bool allwaysSend)
         {
-            TWS_Logger.ClTrace.WriteLine(1, "CDevice::StartMonitor - Device:{0}", m_Device);
+            Prironor.Trace.ClTrace.WriteLine(1, "CDevice::StartMonitor - Device:{0}", m_Device);
 
             // A typeCti device registers through SendServiceCxPhone. Every other type goes to
             // SendServiceCxCTI, which is the only path that receives allwaysSend.
@@ -256,7 +256,7 @@ namespace Telvirex.TWS.Server.VTI
         /// </summary>
         public override void StopMonitor()
         {
-            TWS_Logger.ClTrace.WriteLine(1, "CDevice::StopMonitor - Device:{0}", m_Device);
+            Prironor.Trace.ClTrace.WriteLine(1, "CDevice::StopMonitor - Device:{0}", m_Device);
             SendServiceLib();
         }
 
@@ -272,7 +272,7 @@ namespace Telvirex.TWS.Server.VTI
             {
                 try
                 {
-                    TWS_Logger.ClTrace.WriteLine(1, "CDevice::ChangeProviderMonitor - Device:{0}", m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(1, "CDevice::ChangeProviderMonitor - Device:{0}", m_Device);
                     CResetProvider resetprovider = new CResetProvider(this as IDevice);
                     resetprovider.StopMonitor();
                 }
@@ -293,7 +293,7 @@ namespace Telvirex.TWS.Server.VTI
             {
                 try
                 {
-                    TWS_Logger.ClTrace.WriteLine(1, "CDevice::ResetMonitor - Device:{0}", m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(1, "CDevice::ResetMonitor - Device:{0}", m_Device);
                     CResetMonitor resetmonitor = new CResetMonitor(this as IDevice);
                     resetmonitor.StopMonitor();
                 }
@@ -318,7 +318,7 @@ namespace Telvirex.TWS.Server.VTI
             try
             {
                 string szPass = this.getMyPassword();
-                TWS_Logger.ClTrace.WriteLine(1, "CDevice::SendServiceCx Device:{0} szIpDev:{1} szIpRTP:{2} RtpPort:{3} RtcpPort:{4} FramesNumber:{5} EncType:{6}",
+                Prironor.Trace.ClTrace.WriteLine(1, "CDevice::SendServiceCx Device:{0} szIpDev:{1} szIpRTP:{2} RtpPort:{3} RtcpPort:{4} FramesNumber:{5} EncType:{6}",
                                  m_Device, szIpDev, szIpRTP, RTPPORT, RTCPPORT, FramesNumber, EncType);
 
                 byte[] sByte;
@@ -515,7 +515,7 @@ namespace Telvirex.TWS.Server.VTI
             try
             {
                 string szPass = this.getMyPassword();
-                TWS_Logger.ClTrace.WriteLine(1, "CDevice::SendServiceCx Device:{0}", this.m_Device);
+                Prironor.Trace.ClTrace.WriteLine(1, "CDevice::SendServiceCx Device:{0}", this.m_Device);
                 
 
                string szIpVoice;
@@ -527,7 +527,7 @@ namespace Telvirex.TWS.Server.VTI
                 iPortVoice = this.m_iPortVoice;
                 szCodec = this.m_szCodec;
 
-                TWS_Logger.ClTrace.WriteLine(1, "CDevice::SendServiceCx Device:{0} szIpVoice:{1} iPortVoice:{2} szCodec:{3}",
+                Prironor.Trace.ClTrace.WriteLine(1, "CDevice::SendServiceCx Device:{0} szIpVoice:{1} iPortVoice:{2} szCodec:{3}",
                                  m_Device, szIpVoice, iPortVoice, szCodec);
 
                 byte[] sByte;

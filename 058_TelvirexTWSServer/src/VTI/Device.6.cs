@@ -8,6 +8,7 @@ using TWS_Database;
 using Telvirex.TWS.GenericClass;
 using TWS_Interfaces;
 using TWS_Logger;
+using Prironor.Trace;
 
 using Unigone.Asn1RT.Type;
 

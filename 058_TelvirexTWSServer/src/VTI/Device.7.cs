@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using Telvirex.TWS.GenericClass;
 using TWS_Logger;
+using Prironor.Trace;
 using Unigone.Asn1RT.Type;
 using TWS_Constants;
 using System.ServiceModel;

@@ -5,6 +5,7 @@ using PopcV3.MODULEPOPC;
 using TWS_Constants;
 using TWS_Database;
 using TWS_Logger;
+using Prironor.Trace;
 
 namespace Telvirex.TWS.Server.VTI
 {

@@ -12,7 +12,7 @@ using Telvirex.TWS.Server.VTI;
 using TWS_Supv;
 using Unigone.Asn1RT.Type;
 using TWS_Constants;
-using Telvirex.TWS.Constants;
+using TWS_Constants;
 
 namespace Telvirex.TWS.Server.VTI
 {
@@ -32,13 +32,13 @@ namespace Telvirex.TWS.Server.VTI
         public TWS_Constants.EError AcceptOfferingCallWithForwardInfo(ref TelComArgument telCom, string szForwardNumber, int delay)
         {
 
-            TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD, m_Device);
+            Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD, m_Device);
             if (telCom != null)
             {
                 //* 039 V7.1 Callback on no-answer management : Alert on call/Hold -> Answer (Pick up/Reply)
                 if (isFactelActionOk(ref telCom, 39) == false)
                 {
-                    TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO, m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO, m_Device);
                     return TWS_Constants.EError.GenericError;
                 }
                 // Each of the next checks walks one level deeper into the call data; the forward
@@ -46,17 +46,17 @@ namespace Telvirex.TWS.Server.VTI
                 // forward action.
                 if (telCom.HasCom2() == false)
                 {
-                    TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_NO_CONNECTION, m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_NO_CONNECTION, m_Device);
                     return TWS_Constants.EError.GenericError;
                 }
                 if (telCom.com2().IsComNum() == false)
                 {
-                    TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_IS_COMNUM, m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_IS_COMNUM, m_Device);
                     return TWS_Constants.EError.GenericError;
                 }
                 if (telCom.com2().comNum().actionNumList().HasAction_Forward() == false)
                 {
-                    TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_ACTION_FORWARD, m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_ACTION_FORWARD, m_Device);
                     return TWS_Constants.EError.GenericError;
                 }
 
@@ -118,28 +118,28 @@ namespace Telvirex.TWS.Server.VTI
         public TWS_Constants.EError AcceptOfferingCallWithForwardInfo(ref TelComArgument telCom, string szForwardNumber, int delay, int forwardMode)
         {
 
-            TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD, m_Device);
+            Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD, m_Device);
             if (telCom != null)
             {
                 //* 039 V7.1 Callback on no-answer management : Alert on call/Hold -> Answer (Pick up/Reply)
                 if (isFactelActionOk(ref telCom, 39) == false)
                 {
-                    TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO, m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO, m_Device);
                     return TWS_Constants.EError.GenericError;
                 }
                 if (telCom.HasCom2() == false)
                 {
-                    TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_NO_CONNECTION, m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_NO_CONNECTION, m_Device);
                     return TWS_Constants.EError.GenericError;
                 }
                 if (telCom.com2().IsComNum() == false)
                 {
-                    TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_IS_COMNUM, m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_IS_COMNUM, m_Device);
                     return TWS_Constants.EError.GenericError;
                 }
                 if (telCom.com2().comNum().actionNumList().HasAction_Forward() == false)
                 {
-                    TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_ACTION_FORWARD, m_Device);
+                    Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD_KO_ACTION_FORWARD, m_Device);
                     return TWS_Constants.EError.GenericError;
                 }
 
@@ -182,7 +182,7 @@ namespace Telvirex.TWS.Server.VTI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override TWS_Constants.EError AcceptOfferingCall(string telcomId)
         {
-            TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL, telcomId, m_Device);
+            Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL, telcomId, m_Device);
             if (telcomId == null)
             {
                 return TWS_Constants.EError.ArgumentError;
@@ -206,7 +206,7 @@ namespace Telvirex.TWS.Server.VTI
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override TWS_Constants.EError AcceptOfferingCallWithForwardInfo(string telcomId, string szForwardNumber, int delay)
         {
-            TWS_Logger.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD2, telcomId, m_Device, szForwardNumber);
+            Prironor.Trace.ClTrace.WriteLine(TraceMsgClasse.ACCEPT_OFFERING_CALL_WITH_FORWARD2, telcomId, m_Device, szForwardNumber);
             if (telcomId == null)
             {
                 return TWS_Constants.EError.ArgumentError;

@@ -10,6 +10,7 @@ using PopcV3.MODULEPOPC;
 using PopcV3.Remote_Operations_Generic_ROS_PDUs;
 using TWS_Constants;
 using TWS_Logger;
+using Prironor.Trace;
 using SelleNia;
 using TWS_Database;
 

@@ -1,5 +1,5 @@
 using System;
-using SELDAREX_Database;
+using TWS_Database;
 
 namespace FenlaRo.SMS
 {

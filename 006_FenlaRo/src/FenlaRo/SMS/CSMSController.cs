@@ -1,4 +1,4 @@
-using SELDAREX_Database;
+using TWS_Database;
 
 
 

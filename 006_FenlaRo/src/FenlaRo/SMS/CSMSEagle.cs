@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using SELDAREX_Database;
+using TWS_Database;
 
 namespace FenlaRo.SMS
 {

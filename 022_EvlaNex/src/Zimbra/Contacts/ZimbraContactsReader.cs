@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 
 using EvlaNex;
-using SELDAREX_Database;
-using SELDAREX_Constants;
+using TWS_Database;
+using TWS_Constants;
 using SelleNia;
-using SELDAREX_Logger;
+using TWS_Logger;
 
 using System.Net;
 using System.IO;

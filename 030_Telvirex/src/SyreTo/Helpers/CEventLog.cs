@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Runtime.Caching;
 using System.Threading.Tasks;
 using SelleNia;
-using SELDAREX_Logger;
+using TWS_Logger;
 
 namespace SyreTo.Helpers
 {

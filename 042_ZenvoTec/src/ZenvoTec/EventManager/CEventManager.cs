@@ -1,4 +1,4 @@
-using Telvirex.TWS.Database;
+using TWS_Database;
 using Telvirex.TWS.GenericClass;
 using FJ.Core.Collections;
 using GalaSoft.MvvmLight.Messaging;

@@ -20,7 +20,7 @@ using ZenvoTec.ViewModels.Conversations;
 using ZenvoTec.EventManager;
 using System.Windows;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Database;
+using TWS_Database;
 using System.ServiceModel.Channels;
 using System.Windows.Controls;
 using ZenvoTec.ViewModels.Conferences;

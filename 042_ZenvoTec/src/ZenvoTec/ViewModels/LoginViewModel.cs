@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Threading;
 using TWS_Constants;
 using TWS_Database;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_Localizing;
 using TWS_Logger;
 using ZenvoTec.EventManager;

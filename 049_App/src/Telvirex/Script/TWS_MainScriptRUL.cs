@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 
 using Telvirex.TWS.GenericClass;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Constants;
 using SelleNia;
 using TWS_Database;

@@ -1,5 +1,5 @@
 using SelleNia;
-using Telvirex.TWS.Sockets;
+using TWS_Sockets;
 using TWS_Logger;
 using TWS_Interfaces;
 

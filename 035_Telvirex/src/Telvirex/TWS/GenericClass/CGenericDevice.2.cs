@@ -1,12 +1,12 @@
 using System.Security;
 using System.Net.Sockets;
-using Telvirex.TWS.Logger;
-using Telvirex.TWS.Constants;
-using Telvirex.TWS.Database;
-using Telvirex.TWS.Context;
+using TWS_Logger;
+using TWS_Constants;
+using TWS_Database;
+using SelleNia;
 using Telvirex.TWS.GenericEvent;
 using Telvirex.TWS.GenericReport;
-using Telvirex.TWS.Interfaces;
+using TWS_Interfaces;
 
 
 namespace Telvirex.TWS.GenericClass

@@ -837,8 +837,8 @@ namespace Telvirex.TWS.GenericClass
                 // The failure goes to both the trace and the event log, tagged with m_Device. The
                 // method then returns normally, so the caller cannot tell that the flags are
                 // incomplete.
-                TWS_Logger.ClTrace.WriteLine(TWS_Constants.CConstants.GSM1102_TRACE, m_Device, ex.Message, ex.Source, ex.StackTrace);
-                TWS_Logger.ClTraceEvt.WriteEvt(TWS_Constants.CConstants.GSM1102_TRACE, System.Diagnostics.EventLogEntryType.Error, m_Device, ex.Message, ex.Source, ex.StackTrace);
+                Prironor.Trace.ClTrace.WriteLine(TWS_Constants.CConstants.GSM1102_TRACE, m_Device, ex.Message, ex.Source, ex.StackTrace);
+                Prironor.Trace.ClTraceEvt.WriteEvt(TWS_Constants.CConstants.GSM1102_TRACE, System.Diagnostics.EventLogEntryType.Error, m_Device, ex.Message, ex.Source, ex.StackTrace);
             }
         }
 

@@ -763,7 +763,7 @@ namespace Telvirex.TWS.GenericClass
         public CGenericDevice(string szDevice, CDomain domain, EServiceDeviceType deviceType, ref CGenericApplication genericApplication)
         {
             //Set Properties
-            TWS_Logger.ClTrace.WriteLine("CGenericDevice.CGenericDevice - Bon Matin Person !!!!!!!!!!!!!!! {0} {1}", szDevice, domain.Name);
+            Prironor.Trace.ClTrace.WriteLine("CGenericDevice.CGenericDevice - Bon Matin Person !!!!!!!!!!!!!!! {0} {1}", szDevice, domain.Name);
             m_Device = szDevice;
 
             m_DeviceType = deviceType;
@@ -833,7 +833,7 @@ namespace Telvirex.TWS.GenericClass
         public CGenericDevice(CContact user, CDevice device, CDomain domain, ref CGenericApplication genericApplication)
         {
             //Set Properties
-            TWS_Logger.ClTrace.WriteLine("CGenericDevice.CGenericDevice - Bon Matin Person !!!!!!!!!!!!!!! {0} {1}", device.Number, domain.Name);
+            Prironor.Trace.ClTrace.WriteLine("CGenericDevice.CGenericDevice - Bon Matin Person !!!!!!!!!!!!!!! {0} {1}", device.Number, domain.Name);
             m_Device = device.Number;
 
             m_DeviceType = EServiceDeviceType.SIPUA;//overwrite it with SipCTI

@@ -1,8 +1,8 @@
-using Telvirex.TWS.Constants;
-using Telvirex.TWS.Context;
-using Telvirex.TWS.Database;
-using Telvirex.TWS.Interface;
-using Telvirex.TWS.Logger;
+using TWS_Constants;
+using SelleNia;
+using TWS_Database;
+using TWS_Interfaces;
+using TWS_Logger;
 using System;
 using System.Collections;
 using System.Net.Sockets;

@@ -514,7 +514,7 @@ namespace Telvirex.TWS.GenericClass
         {
             try
             {
-                TWS_Logger.ClTrace.WriteLine("CGenericDevice:ResetConnections m_Device={0}", new object[] { m_Device });
+                Prironor.Trace.ClTrace.WriteLine("CGenericDevice:ResetConnections m_Device={0}", new object[] { m_Device });
                 // All call tables are cleared under the device lock, so a reader holding the same
                 // lock never sees the tables half reset. m_NextActionCallId and p_activeCCoId are
                 // left as they were, but they can no longer resolve to a connection.
@@ -557,7 +557,7 @@ namespace Telvirex.TWS.GenericClass
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public EError SetNextActionCall(String szCall, String szAction)
         {
-            TWS_Logger.ClTrace.WriteLine("CGenericDevice:SetNextActionCall call={0} m_Device={1} szAction={2}", new object[] { szCall, m_Device, szAction });
+            Prironor.Trace.ClTrace.WriteLine("CGenericDevice:SetNextActionCall call={0} m_Device={1} szAction={2}", new object[] { szCall, m_Device, szAction });
             CGenericConnection conn = getGenericConnection(szCall);
             if (conn != null)
             {
@@ -572,7 +572,7 @@ namespace Telvirex.TWS.GenericClass
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public EError SetNextActionCallActive(String szAction)
         {
-            TWS_Logger.ClTrace.WriteLine("CGenericDevice:SetNextActionCallActive m_Device={0} szAction={1}", new object[] { m_Device, szAction });
+            Prironor.Trace.ClTrace.WriteLine("CGenericDevice:SetNextActionCallActive m_Device={0} szAction={1}", new object[] { m_Device, szAction });
             CGenericConnection conn = getGenericActiveConnection();
             if (conn != null)
             {
@@ -586,7 +586,7 @@ namespace Telvirex.TWS.GenericClass
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public String GetNextActionCall(String szCall)
         {
-            TWS_Logger.ClTrace.WriteLine("CGenericDevice:GetNextActionCall call={0} m_Device={1}", new object[] { szCall, m_Device });
+            Prironor.Trace.ClTrace.WriteLine("CGenericDevice:GetNextActionCall call={0} m_Device={1}", new object[] { szCall, m_Device });
             CGenericConnection conn = getGenericConnection(szCall);
             if (conn != null)
             {
@@ -598,7 +598,7 @@ namespace Telvirex.TWS.GenericClass
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public String GetNextActionCallActive()
         {
-            TWS_Logger.ClTrace.WriteLine("CGenericDevice:GetNextActionCallActive m_Device={0}", new object[] { m_Device });
+            Prironor.Trace.ClTrace.WriteLine("CGenericDevice:GetNextActionCallActive m_Device={0}", new object[] { m_Device });
             // The stored id can point to a connection that is already gone, for example after
             // ResetConnections. The lookup then returns null rather than a stale action.
             if (m_NextActionCallId != null)

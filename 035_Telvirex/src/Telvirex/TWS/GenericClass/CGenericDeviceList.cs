@@ -78,7 +78,7 @@ namespace Telvirex.TWS.GenericClass
             if(szIpClient != null)
             {
                 WebClient = new CGenericWebClient(szApp,szDevice,szIpClient,iPort,iAlertType);
-                TWS_Logger.ClTrace.WriteLine("CGenericMonitor:AddSupervisor Add XMLWEBChannel {0} {1} {2}",szApp,szIpClient,iPort);
+                Prironor.Trace.ClTrace.WriteLine("CGenericMonitor:AddSupervisor Add XMLWEBChannel {0} {1} {2}",szApp,szIpClient,iPort);
             }
 
             lock(this)

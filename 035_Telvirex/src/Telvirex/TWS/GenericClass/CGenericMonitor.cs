@@ -12,9 +12,10 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Lifetime;
 using System.ServiceModel;
 
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_Sockets;
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Constants;
 using SelleNia;
 using TWS_Database;

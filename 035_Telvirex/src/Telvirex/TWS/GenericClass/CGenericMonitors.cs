@@ -35,7 +35,7 @@ namespace Telvirex.TWS.GenericClass
             if(m_started == false)
             {
                 m_started = true;
-                TWS_Logger.ClTrace.WriteLine("WCF: CGenericMonitors:constructor");
+                Prironor.Trace.ClTrace.WriteLine("WCF: CGenericMonitors:constructor");
                 ILease lease = (ILease)base.InitializeLifetimeService();
 
                 m_Monitors = new Hashtable();
@@ -55,7 +55,7 @@ namespace Telvirex.TWS.GenericClass
 
         public string ARemotingTest(string mess)
         {
-            TWS_Logger.ClTrace.WriteLine("Monitors ", mess, m_Monitors.Count);
+            Prironor.Trace.ClTrace.WriteLine("Monitors ", mess, m_Monitors.Count);
             return mess + "world de sonde";
         }
 
@@ -64,7 +64,7 @@ namespace Telvirex.TWS.GenericClass
         [ServiceKnownType(typeof(CGenericMonitor))]
         public IGenericMonitor getControl(string szDomain)
         { 
-            TWS_Logger.ClTrace.WriteLine("WCF: Monitors:getControl('{0}')", szDomain);
+            Prironor.Trace.ClTrace.WriteLine("WCF: Monitors:getControl('{0}')", szDomain);
             // The Hashtable indexer yields null for an unknown domain, so callers get null rather
             // than an exception.
             if(m_Monitors[szDomain] != null)
@@ -81,7 +81,7 @@ namespace Telvirex.TWS.GenericClass
         public void Shutdown()
         {
             // les monitors doivent etre close.. 
-            TWS_Logger.ClTrace.WriteLine("CGenericMonitors Shutdown");
+            Prironor.Trace.ClTrace.WriteLine("CGenericMonitors Shutdown");
             // lock(this) locks only this instance, while the table is static and shared. The other
             // loops below do not lock at all, and an Add or Remove made during any loop makes the
             // enumerator throw.
@@ -96,7 +96,7 @@ namespace Telvirex.TWS.GenericClass
 
         public void SaveMonitoredDevice()
         {
-            TWS_Logger.ClTrace.WriteLine("CGenericMonitors SaveMonitoredDevice");
+            Prironor.Trace.ClTrace.WriteLine("CGenericMonitors SaveMonitoredDevice");
             foreach(DictionaryEntry Monitor in m_Monitors)
             {
                 ((IGenericMonitor)Monitor.Value).SaveMonitoredDevice();
@@ -105,7 +105,7 @@ namespace Telvirex.TWS.GenericClass
         
         public void Add(string szDomain, IGenericMonitor monitor)
         {
-            TWS_Logger.ClTrace.WriteLine("CGenericMonitors Add {0}",szDomain);
+            Prironor.Trace.ClTrace.WriteLine("CGenericMonitors Add {0}",szDomain);
             // A domain that is already registered is skipped, so the first monitor registered for
             // a domain is kept.
             if(m_Monitors.Contains(szDomain) == false )
@@ -116,7 +116,7 @@ namespace Telvirex.TWS.GenericClass
 
         public void Remove(string szDomain)
         {
-            TWS_Logger.ClTrace.WriteLine("CGenericMonitors Remove {0}",szDomain );
+            Prironor.Trace.ClTrace.WriteLine("CGenericMonitors Remove {0}",szDomain );
             if(m_Monitors.Contains(szDomain) == true )
             {
                 m_Monitors.Remove(szDomain);
@@ -125,7 +125,7 @@ namespace Telvirex.TWS.GenericClass
 
         public bool ContainsKey(string szDomain )
         {
-            TWS_Logger.ClTrace.WriteLine(" CGenericMonitors ContainsKey {0} ",szDomain);
+            Prironor.Trace.ClTrace.WriteLine(" CGenericMonitors ContainsKey {0} ",szDomain);
             return  m_Monitors.ContainsKey(szDomain);
         }
 
@@ -196,7 +196,7 @@ namespace Telvirex.TWS.GenericClass
         /// </summary>
         public CProviderInfos[] GetProvidersState()
         {
-            TWS_Logger.ClTrace.WriteLine("GetProvidersState   {0}", m_Monitors.Count);
+            Prironor.Trace.ClTrace.WriteLine("GetProvidersState   {0}", m_Monitors.Count);
             List<CProviderInfos> R = new List<CProviderInfos>();
             foreach (DictionaryEntry Monitor in m_Monitors)
             {

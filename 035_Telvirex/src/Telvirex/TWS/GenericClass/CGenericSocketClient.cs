@@ -4,7 +4,7 @@ using System.Net;
 using System.Threading;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 using TWS_Constants;
 using SelleNia;
 using TWS_Logger;

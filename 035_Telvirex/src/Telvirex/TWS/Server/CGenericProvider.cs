@@ -9,6 +9,7 @@ namespace Telvirex.TWS.Server {
 	using Telvirex.TWS.GenericClass;
 	using TWS_Constants;
 	using TWS_Logger;
+	using Prironor.Trace;
 	using TWS_Database;
 	using SelleNia;
 

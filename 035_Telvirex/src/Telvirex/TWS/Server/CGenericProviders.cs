@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 using TWS_Constants;
 using SelleNia;
 using TWS_Database;

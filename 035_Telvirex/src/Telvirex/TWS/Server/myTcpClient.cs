@@ -1,9 +1,9 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Telvirex.TWS.Constants.DBTable;
-using Telvirex.TWS.Constants.Common;
-using Telvirex.TWS.Constants.Actions;
+using TWS_Constants;
+using TWS_Constants;
+using TWS_Constants;
 
 namespace Telvirex.TWS.Server
 {

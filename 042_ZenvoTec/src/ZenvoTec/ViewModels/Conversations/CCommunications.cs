@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using GalaSoft.MvvmLight.Command;
 using System.Windows;
 
-using SELDAREX_Logger;
+using TWS_Logger;
 using ZenvoTec.Utils;
 using System.Threading;
 using GalaSoft.MvvmLight.Messaging;
@@ -103,7 +103,7 @@ namespace ZenvoTec.ViewModels.Conversations
 
                                     //  Calling
 
-                                    if (participant.PhoneState.Connection.m_currentState == SELDAREX_Constants.EConnectionState.eRinging && participant.PhoneState.Connection.m_connectionDirection == SELDAREX_Constants.EConnectionDirection.eIncoming)
+                                    if (participant.PhoneState.Connection.m_currentState == TWS_Constants.EConnectionState.eRinging && participant.PhoneState.Connection.m_connectionDirection == TWS_Constants.EConnectionDirection.eIncoming)
                                     {
                                         _ultronPart.Ecom = ECom.INCOMING;
                                         _ultronPart.InsertParticipant(EPos.FIRST, participant, conversation);
@@ -112,13 +112,13 @@ namespace ZenvoTec.ViewModels.Conversations
                                     {
 
                                         // Simple CCO
-                                        if (conversation.ConnectionState.CcoType == SELDAREX_Constants.ECCoType.SimpleCCo)
+                                        if (conversation.ConnectionState.CcoType == TWS_Constants.ECCoType.SimpleCCo)
                                         {
                                             // Outgoing ringing counts as active, so a call the
                                             // agent places shows in the active group while it
                                             // rings.
-                                            if ((participant.PhoneState.Connection.m_currentState == SELDAREX_Constants.EConnectionState.eConversation || (participant.PhoneState.Connection.m_currentState == SELDAREX_Constants.EConnectionState.eReconnect) ||
-                                                (participant.PhoneState.Connection.m_currentState == SELDAREX_Constants.EConnectionState.eRinging && participant.PhoneState.Connection.m_connectionDirection == SELDAREX_Constants.EConnectionDirection.eOutgoing)))
+                                            if ((participant.PhoneState.Connection.m_currentState == TWS_Constants.EConnectionState.eConversation || (participant.PhoneState.Connection.m_currentState == TWS_Constants.EConnectionState.eReconnect) ||
+                                                (participant.PhoneState.Connection.m_currentState == TWS_Constants.EConnectionState.eRinging && participant.PhoneState.Connection.m_connectionDirection == TWS_Constants.EConnectionDirection.eOutgoing)))
                                             {
                                                 _ultronPart.Ecom = ECom.COM;
                                                 _ultronPart.InsertParticipant(EPos.FIRST, participant, conversation);
@@ -128,30 +128,30 @@ namespace ZenvoTec.ViewModels.Conversations
                                             }
                                         }
 
-                                        if (conversation.ConnectionState.CcoType == SELDAREX_Constants.ECCoType.SimpleCCo && (participant.PhoneState.Connection.m_currentState == SELDAREX_Constants.EConnectionState.eTerminate && participant.PhoneState.Connection.m_currentReason == SELDAREX_Constants.EStateReason.eBusy))
+                                        if (conversation.ConnectionState.CcoType == TWS_Constants.ECCoType.SimpleCCo && (participant.PhoneState.Connection.m_currentState == TWS_Constants.EConnectionState.eTerminate && participant.PhoneState.Connection.m_currentReason == TWS_Constants.EStateReason.eBusy))
                                         {
                                             _ultronPart.Ecom = ECom.BUSY;
                                             _ultronPart.InsertParticipant(EPos.FIRST, participant, conversation);
                                             continue;
                                         }
 
-                                        if (conversation.ConnectionState.CcoType == SELDAREX_Constants.ECCoType.SimpleCCo && participant.PhoneState.Connection.m_currentState == SELDAREX_Constants.EConnectionState.eHeld)
+                                        if (conversation.ConnectionState.CcoType == TWS_Constants.ECCoType.SimpleCCo && participant.PhoneState.Connection.m_currentState == TWS_Constants.EConnectionState.eHeld)
                                         {
                                             _ultronPart.Ecom = ECom.HELD;
                                             _ultronPart.InsertParticipant(EPos.FIRST, participant, conversation);
                                             continue;
                                         }
 
-                                        if (conversation.ConnectionState.CcoType == SELDAREX_Constants.ECCoType.TransferCCo)
+                                        if (conversation.ConnectionState.CcoType == TWS_Constants.ECCoType.TransferCCo)
                                         {
                                             // Transfer Com
-                                            if (conversation.ConnectionState.CcoState == SELDAREX_Constants.ECCoState.eCom)
+                                            if (conversation.ConnectionState.CcoState == TWS_Constants.ECCoState.eCom)
                                             {
                                                 _ultronPart.Ecom = ECom.COM;
 
                                                 // In an active transfer the held leg goes to the
                                                 // second slot and the talking leg to the first.
-                                                if (participant.PhoneState.Connection.m_currentState == SELDAREX_Constants.EConnectionState.eHeld)
+                                                if (participant.PhoneState.Connection.m_currentState == TWS_Constants.EConnectionState.eHeld)
                                                 {
                                                     _ultronPart.InsertParticipant(EPos.SECOND, participant, conversation);
                                                     continue;
@@ -164,7 +164,7 @@ namespace ZenvoTec.ViewModels.Conversations
                                             }
 
                                             // Transfer Held
-                                            if (conversation.ConnectionState.CcoState == SELDAREX_Constants.ECCoState.eHeld)
+                                            if (conversation.ConnectionState.CcoState == TWS_Constants.ECCoState.eHeld)
                                             {
                                                 _ultronPart.Ecom = ECom.HELD;
                                                 // Held transfers and conferences have no fixed slot;
@@ -175,10 +175,10 @@ namespace ZenvoTec.ViewModels.Conversations
                                             }
                                         }
 
-                                        if (conversation.ConnectionState.CcoType == SELDAREX_Constants.ECCoType.ConferenceCCo)
+                                        if (conversation.ConnectionState.CcoType == TWS_Constants.ECCoType.ConferenceCCo)
                                         {
                                             // Conference Com
-                                            if (conversation.ConnectionState.CcoState == SELDAREX_Constants.ECCoState.eCom)
+                                            if (conversation.ConnectionState.CcoState == TWS_Constants.ECCoState.eCom)
                                             {
                                                 _ultronPart.Ecom = ECom.CONFERENCE;
                                                 _ultronPart.InsertParticipant(EPos.UNDEF, participant, conversation);
@@ -186,7 +186,7 @@ namespace ZenvoTec.ViewModels.Conversations
                                             }
 
                                             // Conference Held
-                                            if (conversation.ConnectionState.CcoState == SELDAREX_Constants.ECCoState.eHeld)
+                                            if (conversation.ConnectionState.CcoState == TWS_Constants.ECCoState.eHeld)
                                             {
                                                 _ultronPart.Ecom = ECom.CONFHELD;
                                                 _ultronPart.InsertParticipant(EPos.UNDEF, participant, conversation);

@@ -3,7 +3,7 @@ using GalaSoft.MvvmLight;
 using System.Collections.ObjectModel;
 using System.Windows;
 
-using SELDAREX_Logger;
+using TWS_Logger;
 
 namespace ZenvoTec.ViewModels.Conversations
 {

@@ -2,12 +2,12 @@ using GalaSoft.MvvmLight;
 using BelmeRa;
 using System.Windows;
 using ZenvoTec.LanguageServiceReference;
-using SELDAREX_Logger;
-using SELDAREX_Constants;
+using TWS_Logger;
+using TWS_Constants;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Controls;
 using ZenvoTec.ViewModels;
-using SELDAREX_Database;
+using TWS_Database;
 using ZenvoTec.WebManager;
 using Newtonsoft.Json;
 

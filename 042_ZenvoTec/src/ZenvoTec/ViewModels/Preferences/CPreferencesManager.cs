@@ -2,15 +2,15 @@ using System;
 using System.Linq;
 using BelmeRa;
 using System.Collections.ObjectModel;
-using SELDAREX_Logger;
-using SELDAREX_Constants;
+using TWS_Logger;
+using TWS_Constants;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight.Command;
 using ZenvoTec;
 using Newtonsoft.Json;
 using ZenvoTec.WebManager;
-using SELDAREX_Database;
+using TWS_Database;
 
 namespace ZenvoTec.ViewModels.Preferences
 {
@@ -53,14 +53,14 @@ namespace ZenvoTec.ViewModels.Preferences
             // Failures are logged and swallowed; the caller is never told the save did not start.
             try
             {
-                SELDAREX_Database.CMiniParameter p = new SELDAREX_Database.CMiniParameter()
+                TWS_Database.CMiniParameter p = new TWS_Database.CMiniParameter()
                 {
                     Name = parameterName,
                     Value = value
                 };
                 // The collection is both the payload and the user state, so the completion handler
                 // knows which values to copy into the profile.
-                ObservableCollection<SELDAREX_Database.CMiniParameter> obsParam = new ObservableCollection<SELDAREX_Database.CMiniParameter>();
+                ObservableCollection<TWS_Database.CMiniParameter> obsParam = new ObservableCollection<TWS_Database.CMiniParameter>();
                 obsParam.Add(p);
                 savePreferences(obsParam);
             }
@@ -74,7 +74,7 @@ namespace ZenvoTec.ViewModels.Preferences
         /// save user preferences
         /// </summary>
         /// <param name="obsParam"></param>
-        private static void savePreferences(ObservableCollection<SELDAREX_Database.CMiniParameter> obsParam)
+        private static void savePreferences(ObservableCollection<TWS_Database.CMiniParameter> obsParam)
         {
             // subscribe to event
             CWebServicesManager.Instance.User.Client.SELDAREX_SetParametersForUserCompleted += Client_SELDAREX_SetParametersForUserCompleted;
@@ -100,7 +100,7 @@ namespace ZenvoTec.ViewModels.Preferences
                 {
                     CLogger.Info("Preferences saved");
                     // update parameters
-                    ObservableCollection<SELDAREX_Database.CMiniParameter> parameters = e.UserState as ObservableCollection<SELDAREX_Database.CMiniParameter>;
+                    ObservableCollection<TWS_Database.CMiniParameter> parameters = e.UserState as ObservableCollection<TWS_Database.CMiniParameter>;
                     foreach (var param in parameters)
                     {
                         // Only parameters already in the profile are updated; a new name is saved
@@ -127,7 +127,7 @@ namespace ZenvoTec.ViewModels.Preferences
         /// return the user parameter with the given name
         /// </summary>
         /// <returns></returns>
-        public static SELDAREX_Database.CMiniParameter GetParameter(string parameterName)
+        public static TWS_Database.CMiniParameter GetParameter(string parameterName)
         {
             try
             {

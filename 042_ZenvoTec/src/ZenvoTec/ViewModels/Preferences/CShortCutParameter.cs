@@ -1,8 +1,8 @@
 using BelmeRa;
-using SELDAREX_Logger;
+using TWS_Logger;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using SELDAREX_Constants;
+using TWS_Constants;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight;
 

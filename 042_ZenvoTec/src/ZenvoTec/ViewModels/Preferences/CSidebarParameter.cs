@@ -2,7 +2,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using Newtonsoft.Json;
-using TWS_Localizing_SL;
+using TWS_Localizing;
 using TWS_Logger;
 using ZenvoTec.Utils;
 using ZalriLia.Authentication;

@@ -1,5 +1,5 @@
 using TWS_Database;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_Logger;
 using ZenvoTec.UIModels;
 

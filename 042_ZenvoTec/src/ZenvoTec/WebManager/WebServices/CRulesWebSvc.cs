@@ -3,7 +3,7 @@
 using System;
 using System.Threading.Tasks;
 using TWS_Database;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using System.Collections.ObjectModel;
 using TWS_Logger;
 using TWS_Constants;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using TWS_Logger;
+using Prironor.Trace;
 using SelleNia;
 using TWS_Database;
 using TWS_Constants;
@@ -135,14 +136,14 @@ namespace Telvirex.TWS.ScriptService
                                 {
                                     CResult res1 = CContext.Controllers.Rules.VerifyUserRulesAndPBXForwardSetAndCreate(user.Guid, user, string.Empty, null);
                                     isCorrected |= res1.Ok;
-                                    TWS_Logger.ClTrace.WriteLine("[{0}] Route correction (verify): {1}", user.UserInfos.Username, res1.ErrorMessage ?? string.Empty);
+                                    Prironor.Trace.ClTrace.WriteLine("[{0}] Route correction (verify): {1}", user.UserInfos.Username, res1.ErrorMessage ?? string.Empty);
                                     // The short pause separates the forward and presence
                                     // corrections; the longer one after it spaces out users, so a
                                     // sweep of N unregistered users takes at least N times 1.1 s.
                                     Thread.Sleep(100);
                                     res1 = CContext.Controllers.Rules.VerifyUserPresenceRulesAndSet(user.Guid, user);
                                     isCorrected |= res1.Ok;
-                                    TWS_Logger.ClTrace.WriteLine("[{0}] Presence correction (verify): {1}", user.UserInfos.Username, res1.ErrorMessage ?? string.Empty);
+                                    Prironor.Trace.ClTrace.WriteLine("[{0}] Presence correction (verify): {1}", user.UserInfos.Username, res1.ErrorMessage ?? string.Empty);
                                     Thread.Sleep(1000);
                                     // The update is broadcast if either correction succeeded.
                                     if (isCorrected)

@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Runtime.InteropServices;
 
 using TWS_Logger;
+using Prironor.Trace;
 using TWS_Constants;
 using SelleNia;
 using TWS_Database;

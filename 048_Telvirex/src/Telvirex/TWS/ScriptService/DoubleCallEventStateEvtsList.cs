@@ -64,7 +64,7 @@ namespace Telvirex.TWS.ScriptService
 			if ((cco != null) && (cco.m_Connections != null) && (cco.m_Connections.Length != 0))
 			{
 				string id = BuildCallId(cco);
-				TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(0x8E2), new object[] {
+				Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(0x8E2), new object[] {
 					deviceNumber,
 					id
 				});

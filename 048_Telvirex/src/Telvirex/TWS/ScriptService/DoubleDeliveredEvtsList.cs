@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Threading;
 using TWS_Constants;
 using TWS_Logger;
+using Prironor.Trace;
 
 namespace Telvirex.TWS.ScriptService
 {

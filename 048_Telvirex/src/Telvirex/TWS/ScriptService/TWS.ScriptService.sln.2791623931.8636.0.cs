@@ -233,7 +233,7 @@ namespace Telvirex.TWS.ScriptService {
                         for (int iDomains = 0; (iDomains < listDomains.Length); iDomains = (iDomains + 1)) {
                             if (toCheckDomainName.Contains(listDomains[iDomains].Name)) {
                                 m_liDomains.Add(listDomains[iDomains].Guid);
-                                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(2766), new object[] {
+                                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(2766), new object[] {
                                             listDomains[iDomains].Name,
                                             listDomains[iDomains].Guid});
                             }
@@ -241,7 +241,7 @@ namespace Telvirex.TWS.ScriptService {
                     }
                 }
                 else {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(2860));
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(2860));
                 }
                 if ((m_pRDeviceler == null)) {
                     m_pRDeviceler = new EmptyClass.CRDevices();
@@ -274,7 +274,7 @@ namespace Telvirex.TWS.ScriptService {
                     this.VerifyAllUserForwards();
                 }
                 if ((sDomains != null)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(2912), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(2912), new object[] {
                                 sDomains,
                                 m_recordServerConnectEvents,
                                 m_recordServerDisconnectEvents,
@@ -325,7 +325,7 @@ namespace Telvirex.TWS.ScriptService {
                                     // so no new connect is tried and oRemoteObject stays null.
                                     System.TimeSpan _exceedTimeDiff = new System.TimeSpan((System.DateTime.Now.Ticks - exceedTimeLong));
                                     if ((_exceedTimeDiff.TotalSeconds < 120)) {
-                                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(3162), new object[] {
+                                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(3162), new object[] {
                                                     _domainConfig.Value,
                                                     _remoteUrl,
                                                     _exceedTimeDiff.TotalSeconds});
@@ -347,7 +347,7 @@ namespace Telvirex.TWS.ScriptService {
                         // trip, so an unreachable recorder throws here and is recorded as a
                         // failure in the catch.
                         oRemoteObject = ((Telvirex.TWS.Server.CAppPool)(System.Activator.GetObject(typeof(Telvirex.TWS.Server.CAppPool), _remoteUrl)));
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(3446), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(3446), new object[] {
                                     ((Telvirex.TWS.Server.CAppPool)(oRemoteObject)).RemotingTest()});
                         lock (m_dicRecorderApp) {
                             if (m_dicRecorderApp.ContainsKey(_remoteUrl)) {
@@ -366,7 +366,7 @@ namespace Telvirex.TWS.ScriptService {
                 catch (System.Exception ex) {
                     // The failure entry keeps the URL as key with the current ticks, so calls
                     // within the next 120 s skip the connect attempt.
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(3588), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(3588), new object[] {
                                 _domainConfig.Value,
                                 _remoteUrl,
                                 ex.Message});
@@ -417,7 +417,7 @@ namespace Telvirex.TWS.ScriptService {
                                     long exceedTimeLong = System.Convert.ToInt64(oValues[1]);
                                     System.TimeSpan _exceedTimeDiff = new System.TimeSpan((System.DateTime.Now.Ticks - exceedTimeLong));
                                     if ((_exceedTimeDiff.TotalSeconds < 120)) {
-                                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(3896), new object[] {
+                                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(3896), new object[] {
                                                     oDomainConfig.Value,
                                                     _remoteUrl,
                                                     _exceedTimeDiff.TotalSeconds});
@@ -448,7 +448,7 @@ namespace Telvirex.TWS.ScriptService {
                     }
                 }
                 catch (System.Exception ex) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4176), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4176), new object[] {
                                 oDomainConfig.Value,
                                 _remoteUrl,
                                 ex.Message});
@@ -537,7 +537,7 @@ namespace Telvirex.TWS.ScriptService {
                                         || m_liDomains.Contains(domainServer.Guid))) {
                                 if (((string.IsNullOrEmpty(guidDomain) == true) 
                                             || (guidDomain == config.DomainGuid))) {
-                                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4412), new object[] {
+                                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4412), new object[] {
                                                 config.DomainGuid,
                                                 config.Value});
                                     if (((eMode == TWS_Constants.ERecordingMode.Unknown) 
@@ -552,7 +552,7 @@ namespace Telvirex.TWS.ScriptService {
                                                 IsBackground = true}.Start(config);
                                     }
                                     if ((isWaiting == true)) {
-                                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4552), new object[] {
+                                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4552), new object[] {
                                                     guidDomain,
                                                     config.DomainGuid});
                                         // Waits at most 10 s per configuration for a start thread
@@ -563,7 +563,7 @@ namespace Telvirex.TWS.ScriptService {
                                     continue;
                                 }
                                 else {
-                                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4716), new object[] {
+                                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4716), new object[] {
                                                 guidDomain,
                                                 config.DomainGuid});
                                     continue;
@@ -574,7 +574,7 @@ namespace Telvirex.TWS.ScriptService {
                         // configuration ends in continue, and a configuration without a matching
                         // domain row is skipped without a trace.
                         if ((domainServer != null)) {
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4842), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4842), new object[] {
                                         domainServer.Name});
                         }
                     }
@@ -585,7 +585,7 @@ namespace Telvirex.TWS.ScriptService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private object GetAppPoolRemoteObject(string guidDomain, TWS_Constants.ERecordingMode eMode) {
             object retVal = null;
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4998), new object[] {
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(4998), new object[] {
                         guidDomain,
                         eMode.ToString()});
             if ((eMode == TWS_Constants.ERecordingMode.mixed)) {
@@ -596,7 +596,7 @@ namespace Telvirex.TWS.ScriptService {
                 retVal = m_httpRecorderApp[guidDomain][eMode.ToString()];
             }
             else {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5122), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5122), new object[] {
                             guidDomain,
                             eMode.ToString()});
                 this.StartServerAndRecorderApps(eMode, guidDomain, true);
@@ -625,7 +625,7 @@ namespace Telvirex.TWS.ScriptService {
         public void Stop() {
             bool isAllRecordStopped = true;
             m_pScriptDeliveredEvents.StopRefreshTimer();
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5312), new object[] {
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5312), new object[] {
                         m_dicRecordingDevice.Values.Count});
             // m_isStopping is set first so that isRuleFoundAndMusOrOutGoingUser refuses new
             // rule-based starts while the active recordings are being stopped.
@@ -660,7 +660,7 @@ namespace Telvirex.TWS.ScriptService {
                 m_pAudioRecorderConverter.StopAllRecordEvt.WaitOne((2000 
                                 + (300 * m_dicRecordingDevice.Count)), true);
             }
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5396));
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5396));
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -691,7 +691,7 @@ namespace Telvirex.TWS.ScriptService {
                 Telvirex.TWS.GenericClass.CGenericEvent genEvt = null;
                 if (((objEvent is string) 
                             && (((string)(objEvent)) == LocalizedStrings.StringLookup.DsHyLvDxOg(5546)))) {
-                    TWS_Logger.ClTrace.WriteLine(((string)(objEvent)));
+                    Prironor.Trace.ClTrace.WriteLine(((string)(objEvent)));
                 }
                 else if ((objEvent is string)) {
                     genEvt = this.m_oGenEvtSerializer.deserializeXmlToGenericEvent(((string)(objEvent)));
@@ -720,14 +720,14 @@ namespace Telvirex.TWS.ScriptService {
                                             && (presenceGuid != presence.ObjectGuid))) {
                                     presenceGuid = presence.ObjectGuid;
                                     if ((isFirstPresence == false)) {
-                                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5568), new object[] {
+                                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5568), new object[] {
                                                     presenceGuid});
                                     }
                                 }
                                 if ((((presence != null) 
                                             && (presence.ObjectGuid == genEvt.objectGuid)) 
                                             & isFirstPresence)) {
-                                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5748), new object[] {
+                                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5748), new object[] {
                                                 (presence.ObjectGuid ?? ""),
                                                 (presence.Status ?? ""),
                                                 (presence.StatusBusy ?? "")});
@@ -786,12 +786,12 @@ namespace Telvirex.TWS.ScriptService {
                         // Forward scripts run only for users authorized for the CAL application;
                         // other users are traced and skipped.
                         if (SelleNia.CContext.Controllers.Authorizations.IsUserAuthorizedToApplication(TWS_Constants.CTwsApplicationsGuids.CAL, genEvt.userGuid)) {
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6398), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6398), new object[] {
                                         genEvt.userGuid});
                             System.Threading.Tasks.Task.Factory.StartNew(() => m_pManualRuleScript.StartScriptOnForwardEvent(genEvt));
                         }
                         else {
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6484), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6484), new object[] {
                                         genEvt.userGuid});
                         }
                     }
@@ -825,13 +825,13 @@ namespace Telvirex.TWS.ScriptService {
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void TraceCallEventCCo(string userGuid, Telvirex.TWS.GenericClass.CGenericCCo cco, int ccoCount) {
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5852), new object[] {
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5852), new object[] {
                         ccoCount});
             if (((cco.m_Connections != null) 
                         && ((cco.m_Connections.Length > 1) 
                         && ((cco.m_Connections[0] != null) 
                         && (cco.m_Connections[1] != null))))) {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5884), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(5884), new object[] {
                             userGuid,
                             cco.m_ccoId,
                             cco.m_ccoState,
@@ -845,7 +845,7 @@ namespace Telvirex.TWS.ScriptService {
             else if (((cco.m_Connections != null) 
                         && ((cco.m_Connections.Length != 0) 
                         && (cco.m_Connections[0] != null)))) {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6158), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6158), new object[] {
                             userGuid,
                             cco.m_ccoId,
                             cco.m_ccoState,
@@ -854,7 +854,7 @@ namespace Telvirex.TWS.ScriptService {
                             cco.m_Connections[0].m_callLogId});
             }
             else {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6330), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6330), new object[] {
                             userGuid,
                             cco.m_ccoId,
                             cco.m_ccoState});
@@ -921,26 +921,26 @@ namespace Telvirex.TWS.ScriptService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string GetCallLogIdForCurrentState(EmptyClass.CRDevice device) {
             string callId = string.Empty;
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6596), new object[] {
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6596), new object[] {
                         device.ActiveState});
             if ((device.ActiveState != TWS_Constants.EConnectionState.Unknown)) {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6644), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6644), new object[] {
                             device.ActiveCCo.m_Connections.Length});
                 for (int iConnection = 0; (iConnection < device.ActiveCCo.m_Connections.Length); iConnection = (iConnection + 1)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6678), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6678), new object[] {
                                 device.ActiveCCo.m_Connections[iConnection].m_currentState,
                                 device.ActiveState});
                     if (((device.ActiveCCo.m_Connections[iConnection] != null) 
                                 && (device.ActiveCCo.m_Connections[iConnection].m_currentState == device.ActiveState))) {
                         callId = device.ActiveCCo.m_Connections[iConnection].m_callLogId;
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6754), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6754), new object[] {
                                     device.ActiveCCo.m_Connections[iConnection].m_callLogId});
                         break;
                     }
                 }
             }
             else {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6778));
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6778));
             }
             return callId;
         }
@@ -959,7 +959,7 @@ namespace Telvirex.TWS.ScriptService {
                                     + (recType.ToString() 
                                     + LocalizedStrings.StringLookup.DsHyLvDxOg(6910)))))));
                 m_pGenericSocketClient.SendGenericEvent(objGenPresence);
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6966), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(6966), new object[] {
                             user,
                             recState});
             }
@@ -1009,11 +1009,11 @@ namespace Telvirex.TWS.ScriptService {
                         // its message throws into the catch.
                         Telvirex.TWS.GenericClass.CGenericServerEvent svrEvt = (genEvt.objectEvent as Telvirex.TWS.GenericClass.CGenericServerEvent);
                         if ((string.IsNullOrWhiteSpace(genEvt.objectGuid) == true)) {
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7048), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7048), new object[] {
                                         svrEvt.message});
                         }
                         else {
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7102), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7102), new object[] {
                                         genEvt.objectGuid,
                                         svrEvt.message});
                         }
@@ -1030,13 +1030,13 @@ namespace Telvirex.TWS.ScriptService {
                         }
                     }
                     else {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7194), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7194), new object[] {
                                     recordDevice.Number});
                     }
                 } else if ((string.IsNullOrEmpty(deviceNber) == true)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7256));
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7256));
                 } else {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7318), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7318), new object[] {
                                 deviceNber});
                 }
             }
@@ -1078,11 +1078,11 @@ namespace Telvirex.TWS.ScriptService {
                         // the queue.
                         if (((cco != null) 
                                     && (m_doubleCallevtIdAndState.Authorized(deviceNber, cco) == false))) {
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7396), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7396), new object[] {
                                         deviceNber});
                             return;
                         }
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7608), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7608), new object[] {
                                     deviceNber});
                         try {
                             rQueue.EventQueues.Enqueue(cco);
@@ -1091,7 +1091,7 @@ namespace Telvirex.TWS.ScriptService {
                             TWS_Logger.CLogger.Error(ex);
                             return;
                         }
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7752), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7752), new object[] {
                                     deviceNber,
                                     rQueue.DequeueEventThreadStarted});
                         m_dicRecordDeviceProcessQueue[deviceNber] = rQueue;
@@ -1106,13 +1106,13 @@ namespace Telvirex.TWS.ScriptService {
                                 // queue is being drained.
                                 deQueueCallEvtThread.IsBackground = false;
                                 deQueueCallEvtThread.Priority = System.Threading.ThreadPriority.Highest;
-                                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7970), new object[] {
+                                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7970), new object[] {
                                             deviceNber});
                                 deQueueCallEvtThread.Start(rQueue.DeviceNumber);
                             }
                             catch (System.Exception ex) {
                                 rQueue.DequeueEventThreadStarted = false;
-                                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8114), new object[] {
+                                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8114), new object[] {
                                             ex.Message});
                             }
                         }
@@ -1132,7 +1132,7 @@ namespace Telvirex.TWS.ScriptService {
                 while ((0 
                             < m_dicRecordDeviceProcessQueue[deviceNumber].EventQueues.Count)) {
                     object objCCo = null;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8248), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8248), new object[] {
                                 deviceNumber});
                     try {
                         objCCo = m_dicRecordDeviceProcessQueue[deviceNumber].EventQueues.Dequeue();
@@ -1142,7 +1142,7 @@ namespace Telvirex.TWS.ScriptService {
                         TWS_Logger.CLogger.Error(ex);
                         return;
                     }
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8372), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8372), new object[] {
                                 deviceNumber});
                     this.StartRecorderScriptForCallEvent(domainGuid, deviceNumber, ((Telvirex.TWS.GenericClass.CGenericCCo)(objCCo)));
                 }
@@ -1179,7 +1179,7 @@ namespace Telvirex.TWS.ScriptService {
                                 recordDevice.ActiveCCo = cco;
                                 if (((cco.m_Connections.Length > 1) 
                                             && ((cco.m_Connections[0] != null) && (cco.m_Connections[1] != null)))) {
-                                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8518), new object[] {
+                                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8518), new object[] {
                                                 recordDevice.Number,
                                                 recordDevice.ActiveState,
                                                 cco.m_ccoId,
@@ -1194,7 +1194,7 @@ namespace Telvirex.TWS.ScriptService {
                                 }
                                 else if (((cco.m_Connections.Length != 0) 
                                             && (cco.m_Connections[0] != null))) {
-                                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8976), new object[] {
+                                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8976), new object[] {
                                                 recordDevice.Number,
                                                 recordDevice.ActiveState,
                                                 cco.m_ccoId,
@@ -1205,7 +1205,7 @@ namespace Telvirex.TWS.ScriptService {
                                                 recordDevice.RecordedCCoState});
                                 }
                                 else {
-                                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(9330), new object[] {
+                                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(9330), new object[] {
                                                 recordDevice.Number,
                                                 recordDevice.ActiveState,
                                                 cco.m_ccoId,
@@ -1221,12 +1221,12 @@ namespace Telvirex.TWS.ScriptService {
                         }
                     }
                     else {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(9580));
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(9580));
                     }
                 } else if ((string.IsNullOrEmpty(evtDeviceNumber) == true)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(9730));
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(9730));
                 } else {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(9896), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(9896), new object[] {
                                 evtDeviceNumber});
                 }
             }
@@ -1239,13 +1239,13 @@ namespace Telvirex.TWS.ScriptService {
         private void IsAMediaDeviceThreadMethod(object o) {
             CIsAMediaDeviceVerifyInfo vInfo = ((CIsAMediaDeviceVerifyInfo)(o));
             try {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10068), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10068), new object[] {
                             vInfo.number,
                             vInfo.remoteUser});
                 m_isAMediaDevice = true;
             }
             catch (System.Exception ex) {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10246), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10246), new object[] {
                             vInfo.number,
                             m_isAMediaDevice,
                             ex.Message});
@@ -1259,7 +1259,7 @@ namespace Telvirex.TWS.ScriptService {
             try {
                 if ((m_isAMediaDevice == true)) {
                     _retVal = true;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10442), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10442), new object[] {
                                 number,
                                 remoteUser});
                     m_isAMediaDevice = true;
@@ -1274,7 +1274,7 @@ namespace Telvirex.TWS.ScriptService {
                 }
             }
             catch (System.Exception ex) {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10608), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10608), new object[] {
                             number,
                             m_isAMediaDevice,
                             ex.Message});
@@ -1286,7 +1286,7 @@ namespace Telvirex.TWS.ScriptService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool isCallInEstablishingState(Telvirex.TWS.GenericClass.CGenericCCo cco) {
             bool _retVal = false;
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10792));
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10792));
             if (((cco != null) 
                         && ((cco.m_Connections != null) 
                         && ((1 < cco.m_Connections.Length) 
@@ -1294,7 +1294,7 @@ namespace Telvirex.TWS.ScriptService {
                         && (cco.m_Connections[1] != null)))))) {
                 Telvirex.TWS.GenericClass.CGenericConnection conn1 = cco.m_Connections[0];
                 Telvirex.TWS.GenericClass.CGenericConnection conn2 = cco.m_Connections[1];
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10858), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10858), new object[] {
                             conn1.m_currentState,
                             conn2.m_currentState});
                 if (((conn1.m_currentState == TWS_Constants.EConnectionState.LocalHold) 
@@ -1313,7 +1313,7 @@ namespace Telvirex.TWS.ScriptService {
                         && ((0 < cco.m_Connections.Length) 
                         && (cco.m_Connections[0] != null))))) {
                 Telvirex.TWS.GenericClass.CGenericConnection conn1 = cco.m_Connections[0];
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10948), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(10948), new object[] {
                             conn1.m_currentState});
                 if ((conn1 != null)) {
                     if (((conn1.m_currentState == TWS_Constants.EConnectionState.LocalHold) 
@@ -1350,7 +1350,7 @@ namespace Telvirex.TWS.ScriptService {
                         if ((pDevice.IsServerDisconnected == true)) {
                             pDevice.IsServerDisconnected = false;
                         }
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(11026), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(11026), new object[] {
                                     pDevice.Number,
                                     pDevice.CallRecordedId,
                                     pDevice.IsServerDisconnected,
@@ -1360,7 +1360,7 @@ namespace Telvirex.TWS.ScriptService {
                                     (conferenceCallId == lastConferenceCallId).ToString()});
                     }
                     else {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(11460), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(11460), new object[] {
                                     pDevice.Number,
                                     pDevice.CallRecordedId,
                                     pDevice.IsServerDisconnected});
@@ -1400,7 +1400,7 @@ namespace Telvirex.TWS.ScriptService {
                                         && this.UsesAMediaDevice(pDevice.DomainGuid, pDevice.Device.Number, connectionUsers[0].m_publicUserNumber))) {
                                 pDevice.MSRUser = connectionUsers[0].m_publicUserNumber;
                             }
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(11732), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(11732), new object[] {
                                         pDevice.Number,
                                         pDevice.MSRUser,
                                         pDevice.IsTryingToRecord});
@@ -1427,7 +1427,7 @@ namespace Telvirex.TWS.ScriptService {
                                     && ((actualRecordedState == TWS_Constants.EConnectionState.IncommingCall) 
                                     || ((actualRecordedState == TWS_Constants.EConnectionState.CallStarted) 
                                     || (actualRecordedState == TWS_Constants.EConnectionState.LocalHold))))) {
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(11960), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(11960), new object[] {
                                         pDevice.Number,
                                         pDevice.MSRUser});
                             this.StopRecordingOnDevice(ref pDevice);
@@ -1438,7 +1438,7 @@ namespace Telvirex.TWS.ScriptService {
                 if (pDevice.IsRecording) {
                     if (((recMode == TWS_Constants.ERecordingMode.noSocket) 
                                 || (recMode == TWS_Constants.ERecordingMode.mixed))) {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(12164), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(12164), new object[] {
                                     pDevice.Number,
                                     recMode,
                                     pDevice.IsTryingToRecord,
@@ -1458,7 +1458,7 @@ namespace Telvirex.TWS.ScriptService {
                     return;
                 }
                 if ((this.isDeviceRecordable(pDevice, false) == false)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(12496), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(12496), new object[] {
                                 pDevice.Number});
                     return;
                 }
@@ -1469,7 +1469,7 @@ namespace Telvirex.TWS.ScriptService {
                             || this.IsWaitingUntilEstablished(pDevice.DomainGuid, pDevice.Number));
                 if (((pDevice.IsRecording == false) 
                             && (isRecordByLink && (actualRecordedState == TWS_Constants.EConnectionState.CallStarted)))) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(12676), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(12676), new object[] {
                                 pDevice.Number,
                                 isRecordByLink});
                     this.StartRecordNowByDevice(ref pDevice, false);
@@ -1512,7 +1512,7 @@ namespace Telvirex.TWS.ScriptService {
                     pDevice.ActiveCCo = null;
                     pDevice.IsRecording = false;
                 }
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(12856), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(12856), new object[] {
                             pDevice.Number});
             }
             catch (System.Exception ex) {
@@ -1552,13 +1552,13 @@ namespace Telvirex.TWS.ScriptService {
                 if (((device.CCoState != TWS_Constants.ECCoState.Closed) 
                             && this.UsesAMediaDevice(device.DomainGuid, device.Number, MSRUser))) {
                     canRecord = false;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13004), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13004), new object[] {
                                 device.Number,
                                 MSRUser});
                 }
             }
             catch (System.Exception) {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13172), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13172), new object[] {
                             device.Number});
             }
             return canRecord;
@@ -1570,7 +1570,7 @@ namespace Telvirex.TWS.ScriptService {
             try {
                 bool isRuleFound = this.isRuleFoundAndMusOrOutGoingUser(pDevice);
                 bool isDeviceRecordable = this.isDeviceRecordable(pDevice, false);
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13324), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13324), new object[] {
                             pDevice.Number,
                             isDeviceRecordable.ToString(),
                             isRuleFound.ToString()});
@@ -1601,19 +1601,19 @@ namespace Telvirex.TWS.ScriptService {
             string retVal = string.Empty;
             object oSuRemoteObject = null;
             try {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13498), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13498), new object[] {
                             pDevice.Number});
                 lock (pDevice) {
                     pDevice.InitDevice();
                     pDevice.IsTryingToRecord = true;
                     string _tempRecordFile = pDevice.GetNewRecordFile();
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13578), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13578), new object[] {
                                 pDevice.Number,
                                 _tempRecordFile});
                     // Without a record file there is no start, and the method returns before
                     // contacting any recorder.
                     if ((string.IsNullOrEmpty(_tempRecordFile) == true)) {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13700), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13700), new object[] {
                                     pDevice.Number,
                                     pDevice.DomainGuid});
                         return retVal;
@@ -1642,7 +1642,7 @@ namespace Telvirex.TWS.ScriptService {
                             pDevice.IsRecording = true;
                             this.AddRecordingDevice(pDevice.DomainGuid, pDevice.Number);
                             m_recordingDevices = (m_recordingDevices + 1);
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13860), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13860), new object[] {
                                         pDevice.Number,
                                         m_recordingDevices});
                             pDevice.SetStartValues();
@@ -1685,7 +1685,7 @@ namespace Telvirex.TWS.ScriptService {
                     }
                     if (((count != 0) 
                                 && (count != m_recordingDevices))) {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13998), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(13998), new object[] {
                                     pDevice.Number,
                                     m_recordingDevices,
                                     count});
@@ -1693,7 +1693,7 @@ namespace Telvirex.TWS.ScriptService {
                     }
                     // Set to true after every attempt that got past the record-file check.
                     m_canRecord = true;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14138), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14138), new object[] {
                                 pDevice.Number,
                                 pDevice.Record.RecordingID,
                                 m_canRecord});
@@ -1723,13 +1723,13 @@ namespace Telvirex.TWS.ScriptService {
             // StartRecordNowByDevice treats as a failed start.
             if (((string.IsNullOrEmpty(device.Record.RecordingID) == false) 
                         && (string.IsNullOrEmpty(device.TokenGuid) == false))) {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14310), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14310), new object[] {
                             device.Number,
                             device.MSRUser});
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14416), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14416), new object[] {
                             device.Number,
                             device.MSRUser});
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14786), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14786), new object[] {
                             device.Number,
                             retVal});
                 TWS_Constants.EConnectionState actState = device.ActiveState;
@@ -1743,7 +1743,7 @@ namespace Telvirex.TWS.ScriptService {
                             && (intCount++ < 50))) {
                     System.Threading.Thread.Sleep(200);
                     actState = device.ActiveState;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14928), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(14928), new object[] {
                                 device.Number,
                                 actState,
                                 device.ActiveCCo.m_Connections.Length,
@@ -1757,7 +1757,7 @@ namespace Telvirex.TWS.ScriptService {
                     if (((device.ActiveState != TWS_Constants.EConnectionState.Unknown) 
                                 && (device.ActiveState != TWS_Constants.EConnectionState.CallStarted))) {
                         iCounter = 0;
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15096), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15096), new object[] {
                                     device.Number,
                                     device.ActiveState,
                                     iCounter});
@@ -1766,13 +1766,13 @@ namespace Telvirex.TWS.ScriptService {
                     }
                 }
                 System.Threading.Thread.Sleep(200);
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15330), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15330), new object[] {
                             device.Number,
                             device.ActiveState});
                 if (((device.ActiveState != TWS_Constants.EConnectionState.Unknown) 
                             && (2 <= device.ActiveCCo.m_Connections.Length))) {
                     iCounter = 0;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15444), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15444), new object[] {
                                 device.Number,
                                 iCounter});
                 }
@@ -1786,16 +1786,16 @@ namespace Telvirex.TWS.ScriptService {
                     System.Threading.Thread.Sleep(200);
                 }
                 System.Threading.Thread.Sleep(500);
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15330), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15330), new object[] {
                             device.Number,
                             device.ActiveState});
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15862), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15862), new object[] {
                             device.Number,
                             iCounter});
             }
             else {
                 device.Record.RecordingID = string.Empty;
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15986), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(15986), new object[] {
                             device.Number,
                             device.Record.RecordingID,
                             device.TokenGuid});
@@ -1814,13 +1814,13 @@ namespace Telvirex.TWS.ScriptService {
             try {
                 if ((pDevice.Record != null 
                             && string.IsNullOrEmpty(pDevice.Record.RecordingID) == false)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16124), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16124), new object[] {
                                 pDevice.Number,
                                 pDevice.IsRecording.ToString(),
                                 pDevice.Record.RecordingID});
                 }
                 else {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16274), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16274), new object[] {
                                 pDevice.Number});
                 }
                 lock (pDevice) {
@@ -1843,7 +1843,7 @@ namespace Telvirex.TWS.ScriptService {
                             recordTimeMilliseconds = 0;
                         }
                         if ((string.IsNullOrEmpty(pDevice.Record.RecordingID) == false)) {
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16340), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16340), new object[] {
                                         pDevice.Number,
                                         recordTimeMilliseconds});
                             // The converter is created and started on the first stop and shared
@@ -1864,7 +1864,7 @@ namespace Telvirex.TWS.ScriptService {
                         // The counter never drops below 0.
                         if ((0 < m_recordingDevices)) {
                             m_recordingDevices = (m_recordingDevices - 1);
-                            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16468), new object[] {
+                            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16468), new object[] {
                                         pDevice.Number,
                                         m_recordingDevices});
                         }
@@ -1889,7 +1889,7 @@ namespace Telvirex.TWS.ScriptService {
                         }
                     }
                     else {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16592), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16592), new object[] {
                                     pDevice.IsRecording.ToString(),
                                     pDevice.Record.RecordingID});
                     }
@@ -1904,7 +1904,7 @@ namespace Telvirex.TWS.ScriptService {
             catch (System.Exception ex) {
                 TWS_Logger.CLogger.Error(ex, true);
             }
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16732), new object[] {
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16732), new object[] {
                         pDevice.Number});
             return retVal;
         }
@@ -1916,7 +1916,7 @@ namespace Telvirex.TWS.ScriptService {
             int lError = 0;
             try {
                 if ((device != null)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16810), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16810), new object[] {
                                 device.Number});
                     if ((device.IsRecordPaused == false)) {
                         if (((device.RecordType == TWS_Constants.ERecordingType.LinkRecord) 
@@ -1937,7 +1937,7 @@ namespace Telvirex.TWS.ScriptService {
                                             || (device.RecordMode == TWS_Constants.ERecordingMode.noSocket))) {
                                     lError = -100;
                                 }
-                                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16908), new object[] {
+                                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(16908), new object[] {
                                             device.Number,
                                             ((TWS_Constants.EError)(lError)).ToString()});
                                 if ((0 <= lError)) {
@@ -1961,7 +1961,7 @@ namespace Telvirex.TWS.ScriptService {
             int lError = 0;
             try {
                 if ((device != null)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17034), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17034), new object[] {
                                 device.Number});
                     if ((device.IsRecordPaused == true)) {
                         if (((device.RecordType == TWS_Constants.ERecordingType.LinkRecord) 
@@ -1982,7 +1982,7 @@ namespace Telvirex.TWS.ScriptService {
                                             || (device.RecordMode == TWS_Constants.ERecordingMode.noSocket))) {
                                     lError = -100;
                                 }
-                                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17134), new object[] {
+                                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17134), new object[] {
                                             device.Number,
                                             ((TWS_Constants.EError)(lError)).ToString()});
                                 if ((0 <= lError)) {
@@ -2027,7 +2027,7 @@ namespace Telvirex.TWS.ScriptService {
             if ((m_recordWaitForEstablished[domainGuid].Contains(device) == false)) {
                 m_recordWaitForEstablished[domainGuid].Add(device);
             }
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17262), new object[] {
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17262), new object[] {
                         device});
             return (LocalizedStrings.StringLookup.DsHyLvDxOg(17350) + device);
         }
@@ -2039,7 +2039,7 @@ namespace Telvirex.TWS.ScriptService {
                         && m_recordWaitForEstablished.ContainsKey(domainGuid)) 
                         && (m_recordWaitForEstablished[domainGuid] != null))) {
                 m_recordWaitForEstablished[domainGuid].Remove(device);
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17368), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17368), new object[] {
                             device});
                 retVal = (LocalizedStrings.StringLookup.DsHyLvDxOg(17460) + device.ToString());
             }
@@ -2054,7 +2054,7 @@ namespace Telvirex.TWS.ScriptService {
             if ((m_dicRecordingDevice[domainGuid].Contains(device) == false)) {
                 m_dicRecordingDevice[domainGuid].Add(device);
             }
-            TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17486), new object[] {
+            Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17486), new object[] {
                         device});
         }
         
@@ -2064,7 +2064,7 @@ namespace Telvirex.TWS.ScriptService {
                         && m_dicRecordingDevice.ContainsKey(domainGuid)) 
                         && (m_dicRecordingDevice[domainGuid] != null))) {
                 m_dicRecordingDevice[domainGuid].Remove(device);
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17570), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17570), new object[] {
                             device});
             }
         }
@@ -2076,20 +2076,20 @@ namespace Telvirex.TWS.ScriptService {
                 EmptyClass.CRDevice recordDevice = this.GetRecordDevice(domainGuid, deviceNber);
                 if ((recordDevice != null)) {
                     recordDevice.TokenGuid = tokenGuid;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17660), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17660), new object[] {
                                 recordDevice.Number});
                     if (((this.isDeviceRecordable(recordDevice, waitEstablished) == true) 
                                 && (recordDevice.RecordType == TWS_Constants.ERecordingType.NormalRecord))) {
                         retVal = this.StartOrWaitUntilEstablish(ref recordDevice, waitEstablished);
                     }
                     else {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17756), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17756), new object[] {
                                     recordDevice.Number,
                                     recordDevice.RecordType.ToString()});
                     }
                 }
                 else {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17910), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(17910), new object[] {
                                 deviceNber});
                 }
             }
@@ -2105,7 +2105,7 @@ namespace Telvirex.TWS.ScriptService {
             try {
                 EmptyClass.CRDevice recordDevice = this.GetRecordDevice(domainGuid, deviceNumber);
                 if ((recordDevice != null)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18106), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18106), new object[] {
                                 deviceNumber});
                     recordDevice.TokenGuid = tokenGuid;
                     retVal = this.PauseCurrentRecordByDevice(ref recordDevice);
@@ -2123,7 +2123,7 @@ namespace Telvirex.TWS.ScriptService {
             try {
                 EmptyClass.CRDevice recordDevice = this.GetRecordDevice(domainGuid, deviceNumber);
                 if ((recordDevice != null)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18232), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18232), new object[] {
                                 deviceNumber});
                     recordDevice.TokenGuid = tokenGuid;
                     retVal = this.ResumeCurrentRecordByDevice(ref recordDevice);
@@ -2142,20 +2142,20 @@ namespace Telvirex.TWS.ScriptService {
                 EmptyClass.CRDevice recordDevice = this.GetRecordDevice(domainGuid, deviceNumber);
                 if ((recordDevice != null)) {
                     recordDevice.TokenGuid = tokenGuid;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18360), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18360), new object[] {
                                 deviceNumber});
                     if (((this.isDeviceRecordable(recordDevice, false) == true) 
                                 && (recordDevice.RecordType == TWS_Constants.ERecordingType.NormalRecord))) {
                         retVal = this.StopRecordingOnDevice(ref recordDevice);
                     }
                     else {
-                        TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18454), new object[] {
+                        Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18454), new object[] {
                                     recordDevice.Number,
                                     recordDevice.RecordType.ToString()});
                     }
                 }
                 else {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18606), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18606), new object[] {
                                 deviceNumber});
                 }
             }
@@ -2177,12 +2177,12 @@ namespace Telvirex.TWS.ScriptService {
                 if (((retVal == null) 
                             || (recordDevice.IsRecording == false))) {
                     retVal = EmptyClass.CRDevice.GetLastRecordId(recordDevice.User.Guid);
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18800), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18800), new object[] {
                                 recordDevice.Number,
                                 retVal});
                 }
                 else {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18950), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18950), new object[] {
                                 deviceNumber});
                 }
             }
@@ -2200,12 +2200,12 @@ namespace Telvirex.TWS.ScriptService {
                 if (((recordDevice != null) 
                             && (recordDevice.Record != null))) {
                     retVal = recordDevice.Record.Guid;
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18800), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18800), new object[] {
                                 recordDevice.Number,
                                 retVal});
                 }
                 else {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18950), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(18950), new object[] {
                                 deviceNumber});
                 }
             }
@@ -2222,7 +2222,7 @@ namespace Telvirex.TWS.ScriptService {
                 EmptyClass.CRDevice recordDevice = this.GetRecordDevice(domainGuid, device);
                 if (((recordDevice != null) 
                             && (recordDevice.Record != null))) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19176), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19176), new object[] {
                                 device,
                                 recordID,
                                 dataId,
@@ -2230,7 +2230,7 @@ namespace Telvirex.TWS.ScriptService {
                     retval = recordDevice.Record.Guid;
                 }
                 else if ((string.IsNullOrEmpty(device) == true)) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19284), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19284), new object[] {
                                 recordID,
                                 dataId,
                                 value});
@@ -2248,7 +2248,7 @@ namespace Telvirex.TWS.ScriptService {
         public string GetPrivateData(string recordId, int dataId) {
             string retval = string.Empty;
             try {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19382), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19382), new object[] {
                             recordId,
                             dataId});
                 TWS_Database.CRecord _tempRecord = new TWS_Database.CRecord();
@@ -2267,7 +2267,7 @@ namespace Telvirex.TWS.ScriptService {
                 EmptyClass.CRDevice recordDevice = this.GetRecordDevice(domainGuid, device);
                 if (((recordDevice != null) 
                             && (recordDevice.Record != null))) {
-                    TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19470), new object[] {
+                    Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19470), new object[] {
                                 domainGuid,
                                 device});
                     retval = recordDevice.Record.MediaFile.URL;
@@ -2283,7 +2283,7 @@ namespace Telvirex.TWS.ScriptService {
         public string GetRecordUrl(string recordId) {
             string retval = string.Empty;
             try {
-                TWS_Logger.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19600), new object[] {
+                Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(19600), new object[] {
                             recordId});
                 TWS_Database.CRecord _tempRecord = new TWS_Database.CRecord();
                 retval = string.Empty;

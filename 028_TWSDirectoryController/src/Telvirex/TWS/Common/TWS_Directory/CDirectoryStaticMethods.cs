@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Text;
-using Telvirex.TWS.Common.TWS_DataBase;
-using Telvirex.TWS.Common.TWS_Constants;
+using TWS_Database;
+using TWS_Constants;
 using Microsoft.Win32;
 
 namespace Telvirex.TWS.Common.TWS_Directory

@@ -9,7 +9,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 using Telvirex.TWS.Server.TWS_EventServer.Helpers;
 using Telvirex.TWS.Server.WebSockets;
 using ClientConnections;

@@ -1,4 +1,4 @@
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 
 namespace Telvirex.TWS.Server.TWS_EventServer
 {

@@ -1,4 +1,4 @@
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 
 namespace ZenvoTec.ViewModels.CallerModels.Contacts
 {

@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 
 namespace ZenvoTec.ViewModels.CallerModels.Contacts
 {

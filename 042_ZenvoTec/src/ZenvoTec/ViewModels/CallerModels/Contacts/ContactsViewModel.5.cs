@@ -10,7 +10,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 
 using TWS_Database;
-using TWS_GenericClass;
+using Telvirex.TWS.GenericClass;
 using TWS_Localizing.Languages;
 using TWS_Logger;
 using ZenvoTec.Facades;

@@ -1,5 +1,5 @@
 using BelmeRa;
-using SELDAREX_Logger;
+using TWS_Logger;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight.Command;

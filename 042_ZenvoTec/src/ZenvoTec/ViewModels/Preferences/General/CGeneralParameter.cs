@@ -1,14 +1,14 @@
 using System;
 using System.Linq;
 using BelmeRa;
-using SELDAREX_Logger;
-using SELDAREX_Constants;
+using TWS_Logger;
+using TWS_Constants;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight;
 using ZenvoTec;
-using SELDAREX_Database;
+using TWS_Database;
 using ZenvoTec.Interfaces;
 using Microsoft.Practices.ServiceLocation;
 

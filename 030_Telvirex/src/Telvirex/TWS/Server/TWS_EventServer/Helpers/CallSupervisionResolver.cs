@@ -6,7 +6,7 @@ using System.Runtime.Caching;
 using System.Runtime.CompilerServices;
 
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 
 using TWS_Database;
 using TWS_Constants;

@@ -4,7 +4,7 @@ using System.Runtime.Caching;
 
 using TWS.Context;
 
-using Telvirex.TWS.Server.SocketsEx;
+using TWS_Sockets;
 using TWS.Interfaces;
 using TWS.Logger;
 using TWS.Sockets;
