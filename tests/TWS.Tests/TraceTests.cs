@@ -12,12 +12,12 @@ namespace TWS.Tests
         {
             string marker = Guid.NewGuid().ToString("N");
             ClTrace.WriteLine("trace line {0}", marker);
+            ClTrace.DisConnect();
 
             string day = DateTime.Now.ToString("yyyy_MM_dd");
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tws_trace_" + day + ".log");
             Assert.True(File.Exists(file), file);
-            using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete)))
-                Assert.Contains(" - trace line " + marker, reader.ReadToEnd());
+            Assert.Contains(" - trace line " + marker, File.ReadAllText(file));
         }
     }
 }
