@@ -6,6 +6,7 @@ namespace TWS_Constants
     public enum EUserType
     {
         USER,
-        APPADMIN
+        APPADMIN,
+        Undefined
     }
 }

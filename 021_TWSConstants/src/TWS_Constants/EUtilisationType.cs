@@ -7,6 +7,7 @@ namespace TWS_Constants
     {
         STANDALONE,
         MASTER,
-        SLAVE
+        SLAVE,
+        Normal
     }
 }

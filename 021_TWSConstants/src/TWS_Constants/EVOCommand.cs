@@ -6,6 +6,8 @@ namespace TWS_Constants
     public enum EVOCommand
     {
         start,
-        stop
+        stop,
+        VOCMD_REGISTER,
+        VOCMD_UNREGISTER
     }
 }

@@ -7,6 +7,7 @@ namespace TWS_Constants
     {
         Auto,
         H264,
-        VP8
+        VP8,
+        H263p
     }
 }

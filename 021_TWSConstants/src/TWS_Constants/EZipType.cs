@@ -6,6 +6,7 @@ namespace TWS_Constants
     public enum EZipType
     {
         ZIP,
-        GZIP
+        GZIP,
+        Gzip
     }
 }

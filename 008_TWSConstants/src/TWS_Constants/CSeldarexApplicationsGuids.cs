@@ -1,0 +1,9 @@
+namespace TWS_Constants
+{
+    /// <summary>
+    /// Older name of CTwsApplicationsGuids: same codes and guids.
+    /// </summary>
+    public class CSeldarexApplicationsGuids : CTwsApplicationsGuids
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace TWS_Constants
+{
+    public enum ECloudState
+    {
+
+    }
+}

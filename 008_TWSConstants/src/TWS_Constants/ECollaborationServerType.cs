@@ -1,0 +1,8 @@
+namespace TWS_Constants
+{
+    public enum ECollaborationServerType
+    {
+        eSalesForce = 0,
+        Exchange = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace TWS_Constants
+{
+    public enum EDirectoryPhoneType
+    {
+        ECPNTP_DESK_PHONE = 0
+    }
+}

@@ -1,0 +1,42 @@
+namespace TWS_Constants
+{
+    public enum EDirectoryType
+    {
+        NONE = 0,
+        A5000_Ext = 1,
+        A5000_Int = 2,
+        CARDDAV_ALLUSERS = 3,
+        cLdapUser = 4,
+        CLOUD = 5,
+        CollaborationUser = 6,
+        Common = 7,
+        CONF = 8,
+        CUSTOM = 9,
+        DAT_DOMAIN = 10,
+        DAT_USER = 11,
+        DATABASE = 12,
+        DISABLED = 13,
+        DomainOfInstance = 14,
+        eUserDomainPublic = 15,
+        global = 16,
+        GlobalAddressBook = 17,
+        GlobalExchange = 18,
+        LDAP = 19,
+        LDAPsServer = 20,
+        LocalExchange = 21,
+        NATIVE = 22,
+        OAUTH2 = 23,
+        Outlook = 24,
+        Pbx = 25,
+        personal = 26,
+        Private = 27,
+        Public = 28,
+        READ_ONLY = 29,
+        RepertoireGlobal = 30,
+        TWS = 31,
+        TWSUser = 32,
+        user = 33,
+        UserImported = 34,
+        WRITABLE = 35
+    }
+}

@@ -1,0 +1,40 @@
+namespace TWS_Constants
+{
+    public enum EEventType
+    {
+        CallEvent = 0,
+        CalRecordPresenceChanged = 1,
+        CGenericAgentEvent = 2,
+        CGenericApplicationEvent = 3,
+        CGenericCCo = 4,
+        CGenericConnectionSupervision = 5,
+        CGenericDeviceSet = 6,
+        CGenericDTMFEvent = 7,
+        CGenericDTMFToPlay = 8,
+        CGenericEvent = 9,
+        CGenericForwardEvent = 10,
+        CGenericMediaConferenceEvent = 11,
+        CGenericMediaDeviceEvent = 12,
+        CGenericMediaServerEvent = 13,
+        CGenericMediaServerFileEvent = 14,
+        CGenericMessageEvent = 15,
+        CGenericNoteEvent = 16,
+        CGenericPresence = 17,
+        CGenericQueuedCCo = 18,
+        CGenericRTPEvent = 19,
+        CGenericRuleEvent = 20,
+        CGenericServerEvent = 21,
+        CGenericSoundEvent = 22,
+        CNotification = 23,
+        Data_Exchange = 24,
+        EET_MAILBOX_CHANGED = 25,
+        etRulesStateNotification = 26,
+        EVENT_EDITED = 27,
+        ForwardEvent = 28,
+        ModifyRule = 29,
+        PresenceEvent = 30,
+        RULE_EVENT = 31,
+        ServerEvent = 32,
+        SomeForwardUpdateEvent = 33
+    }
+}

@@ -1,0 +1,7 @@
+namespace TWS_Constants
+{
+    public enum EGenericVoiceEvent
+    {
+        PlayEnded = 0
+    }
+}

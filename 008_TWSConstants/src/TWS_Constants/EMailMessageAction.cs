@@ -1,0 +1,8 @@
+namespace TWS_Constants
+{
+    public enum EMailMessageAction
+    {
+        RECEIVED = 0,
+        SENT = 1
+    }
+}

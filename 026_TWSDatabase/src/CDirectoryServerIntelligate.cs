@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using MongoDB.Bson.Serialization.Attributes;
+using TWS_Constants;
+
+namespace TWS_Database
+{
+    /// <summary>
+    /// Intelligate directory server of a domain.
+    /// </summary>
+    [DataContract]
+    [BsonIgnoreExtraElements]
+    [CTargetDatabase(ETwsDatabase.TWS_ADMIN)]
+    public class CDirectoryServerIntelligate
+    {
+        [BsonId(IdGenerator = typeof(CGuidGenerator))]
+        [DataMember]
+        public string Guid { get; set; }
+        [DataMember]
+        public string DomainGuid { get; set; }
+        [DataMember]
+        public string Ip { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using MongoDB.Bson.Serialization.Attributes;
+using TWS_Constants;
+
+namespace TWS_Database
+{
+    /// <summary>
+    /// Intercom group of a domain and its devices.
+    /// </summary>
+    [DataContract]
+    [BsonIgnoreExtraElements]
+    [CTargetDatabase(ETwsDatabase.TWS_ADMIN)]
+    public class CIntercomGroup
+    {
+        [BsonId(IdGenerator = typeof(CGuidGenerator))]
+        [DataMember]
+        public string Guid { get; set; }
+        [DataMember]
+        public string DomainGuid { get; set; }
+        [DataMember]
+        public string Name { get; set; }
+        [DataMember]
+        public List<CDevice> Devices { get; set; }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using MongoDB.Bson.Serialization.Attributes;
+using TWS_Constants;
+
+namespace TWS_Database
+{
+    #region CMergedInfos
+
+    /// <summary>
+    /// Where a merged person comes from: the merged contacts, their directories and keys.
+    /// </summary>
+    [BsonIgnoreExtraElements]
+    [DataContract]
+    public class CMergedInfos
+    {
+        #region Private Members
+
+        private List<string> _contactsGuids;
+        private List<string> _directoriesGuids;
+        private List<string> _directoriesNames;
+        private List<string> _internalKeys;
+        private int _priority;
+
+        #endregion
+        #region Public Properties
+
+        [DataMember]
+        public List<string> ContactsGuids { get { return _contactsGuids; } set { _contactsGuids = value; } }
+        [DataMember]
+        public List<string> DirectoriesGuids { get { return _directoriesGuids; } set { _directoriesGuids = value; } }
+        [DataMember]
+        public List<string> DirectoriesNames { get { return _directoriesNames; } set { _directoriesNames = value; } }
+        [DataMember]
+        public List<string> InternalKeys { get { return _internalKeys; } set { _internalKeys = value; } }
+        [DataMember]
+        public int Priority { get { return _priority; } set { _priority = value; } }
+
+        #endregion
+    }
+
+    #endregion
+}

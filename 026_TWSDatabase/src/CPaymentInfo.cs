@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using MongoDB.Bson.Serialization.Attributes;
+using TWS_Constants;
+
+namespace TWS_Database
+{
+    #region CPaymentInfo
+
+    /// <summary>
+    /// Payment means of a cloud payment.
+    /// </summary>
+    [BsonIgnoreExtraElements]
+    [DataContract]
+    public class CPaymentInfo
+    {
+    }
+
+    #endregion
+}

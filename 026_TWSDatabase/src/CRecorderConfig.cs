@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using MongoDB.Bson.Serialization.Attributes;
+using TWS_Constants;
+
+namespace TWS_Database
+{
+    #region CRecorderConfig
+
+    /// <summary>
+    /// Recorder configuration value of a domain.
+    /// </summary>
+    [BsonIgnoreExtraElements]
+    [DataContract]
+    [CTargetDatabase(ETwsDatabase.TWS_ADMIN)]
+    public class CRecorderConfig
+    {
+        #region Private Members
+
+        private string _guid;
+        private string _domainGuid;
+        private string _value;
+
+        #endregion
+        #region Public Properties
+
+        [BsonId(IdGenerator = typeof(CGuidGenerator))]
+        [DataMember]
+        public string Guid { get { return _guid; } set { _guid = value; } }
+        [DataMember]
+        public string DomainGuid { get { return _domainGuid; } set { _domainGuid = value; } }
+        [DataMember]
+        public string Value { get { return _value; } set { _value = value; } }
+
+        #endregion
+    }
+
+    #endregion
+}

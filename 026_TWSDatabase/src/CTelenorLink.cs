@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using MongoDB.Bson.Serialization.Attributes;
+using TWS_Constants;
+
+namespace TWS_Database
+{
+    #region CTelenorLink
+
+    /// <summary>
+    /// Telenor link of a domain.
+    /// </summary>
+    [BsonIgnoreExtraElements]
+    [DataContract]
+    [CTargetDatabase(ETwsDatabase.TWS_ADMIN)]
+    public class CTelenorLink
+    {
+        #region Private Members
+
+        private string _guid;
+        private string _domainGuid;
+
+        #endregion
+        #region Public Properties
+
+        [BsonId(IdGenerator = typeof(CGuidGenerator))]
+        [DataMember]
+        public string Guid { get { return _guid; } set { _guid = value; } }
+        [DataMember]
+        public string DomainGuid { get { return _domainGuid; } set { _domainGuid = value; } }
+
+        #endregion
+    }
+
+    #endregion
+}
