@@ -27,7 +27,7 @@ namespace RenleZo
                     {
                         CAdminUser aa = new CAdminUser() { Username = "su", Password = "su", IsSuperUser = true };
                         SaveAdminUser(aa);
-                        return CheckAdminUser(null, null);
+                        return CheckAdminUser(username, password);
                     }
                 }
                 else

@@ -24,7 +24,7 @@ namespace RenleZo
         /// Locked by GetConfigStandalone. It is a different lock from the one InitDefaultData
         /// takes, so those two methods do not block each other.
         /// </summary>
-        private static object SyncRoot;
+        private static readonly object SyncRoot = new object();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object GetDefaultObject(string typeName, string parameter, string guidDomain)

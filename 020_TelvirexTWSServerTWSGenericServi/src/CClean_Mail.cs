@@ -48,7 +48,7 @@ namespace Telvirex.TWS.Server.TWS_GenericServices.Lib
                         var limit = DateTime.Now.AddDays(-path);
                         var start = DateTime.UtcNow;
                         // Sorted newest first so that the Skip below keeps the newest documents.
-                        var allDocuments = CContext.Database.Queryable<CDocument>().Where(d => d.OwnerGuid == contactGuid && (d.ActionType == (int)TWS_Constants.EMailMessageAction.SENT || d.ActionType==(int) TWS_Constants.EMailMessageAction.RECEIVED)).OrderByDescending(d => d.CreateOn).ToArray();
+                        var allDocuments = CContext.Database.Queryable<CDocument>().Where(d => d.OwnerGuid == contactGuid && ((int)d.ActionType == (int)TWS_Constants.EMailMessageAction.SENT || (int)d.ActionType==(int) TWS_Constants.EMailMessageAction.RECEIVED)).OrderByDescending(d => d.CreateOn).ToArray();
                         // Documents with child documents are never deleted, and they do not count
                         // toward the kept number.
                         var documents = allDocuments.Where(d=>d.ChildDocuments==null || d.ChildDocuments.Count==0).ToArray();
@@ -89,32 +89,32 @@ namespace Telvirex.TWS.Server.TWS_GenericServices.Lib
                                             // Later matches overwrite earlier ones, so PDF wins
                                             // over ENC, and ENC over ZIP.
                                             var original = "";
-                                            if (TWS_Constants.CTools.IsExtInFileName(doc.MediaFile.Path, TWS_Constants.CMediaFile.ZIP))
+                                            if (TWS_Constants.CTools.IsExtInFileName(doc.MediaFile.Path, TWS_Database.CMediaFile.ZIP))
                                             {
                                                 original = "."+TWS_Constants.EMediaFileType.original.ToString().ToLower();
                                             }
-                                            if (TWS_Constants.CTools.IsExtInFileName(doc.MediaFile.Path,TWS_Constants.CMediaFile.ENC))
+                                            if (TWS_Constants.CTools.IsExtInFileName(doc.MediaFile.Path,TWS_Database.CMediaFile.ENC))
                                             {
                                                 original = "." + TWS_Constants.EMediaFileType.encrypt_original.ToString().ToLower();
                                             }
-                                            if (TWS_Constants.CTools.IsExtInFileName(doc.MediaFile.Path, TWS_Constants.CMediaFile.PDF))
+                                            if (TWS_Constants.CTools.IsExtInFileName(doc.MediaFile.Path, TWS_Database.CMediaFile.PDF))
                                             {
                                                 original = "." + TWS_Constants.EMediaFileType.pdf.ToString().ToLower();
                                             }
                                             // The path is lowercased before the suffix is
                                             // replaced, so each ZIP, ENC and PDF sibling of the
                                             // stored file is tried on a lowercase path.
-                                            if (System.IO.File.Exists(doc.MediaFile.Path.ToLower().Replace(original, TWS_Constants.CMediaFile.ZIP)))
+                                            if (System.IO.File.Exists(doc.MediaFile.Path.ToLower().Replace(original, TWS_Database.CMediaFile.ZIP)))
                                             {
-                                                System.IO.File.Delete(doc.MediaFile.Path.ToLower().Replace(original, TWS_Constants.CMediaFile.ZIP));
+                                                System.IO.File.Delete(doc.MediaFile.Path.ToLower().Replace(original, TWS_Database.CMediaFile.ZIP));
                                             }
-                                            if (System.IO.File.Exists(doc.MediaFile.Path.ToLower().Replace(original, TWS_Constants.CMediaFile.ENC)))
+                                            if (System.IO.File.Exists(doc.MediaFile.Path.ToLower().Replace(original, TWS_Database.CMediaFile.ENC)))
                                             {
-                                                System.IO.File.Delete(doc.MediaFile.Path.ToLower().Replace(original, TWS_Constants.CMediaFile.ENC));
+                                                System.IO.File.Delete(doc.MediaFile.Path.ToLower().Replace(original, TWS_Database.CMediaFile.ENC));
                                             }
-                                            if (System.IO.File.Exists(doc.MediaFile.Path.ToLower().Replace(original, TWS_Constants.CMediaFile.PDF)))
+                                            if (System.IO.File.Exists(doc.MediaFile.Path.ToLower().Replace(original, TWS_Database.CMediaFile.PDF)))
                                             {
-                                                System.IO.File.Delete(doc.MediaFile.Path.ToLower().Replace(original, TWS_Constants.CMediaFile.PDF));
+                                                System.IO.File.Delete(doc.MediaFile.Path.ToLower().Replace(original, TWS_Database.CMediaFile.PDF));
                                             }
 
                                         }

@@ -30,6 +30,11 @@ namespace TWS_Database
         public string Label { get { return _label; } set { _label = value; } }
         [DataMember]
         public EGuidType Type { get { return _type; } set { _type = value; } }
+        /// <summary>The Guid under the name some callers read it by (not stored, not sent).</summary>
+        [BsonIgnore]
+        [IgnoreDataMember]
+        [System.Xml.Serialization.XmlIgnore]
+        public string key { get { return _guid; } set { _guid = value; } }
 
         #endregion
     }

@@ -33,8 +33,17 @@ namespace TWS_Database
         #endregion
         #region Public Properties
 
+        /// <summary>
+        /// True when no error message was set, unless set otherwise: the operations fill only
+        /// ErrorMessage when they fail.
+        /// </summary>
         [DataMember]
-        public bool Ok { get; set; }
+        public bool Ok
+        {
+            get { return _ok ?? string.IsNullOrEmpty(ErrorMessage); }
+            set { _ok = value; }
+        }
+        private bool? _ok;
         [DataMember]
         public string ErrorMessage { get; set; }
         [DataMember]

@@ -1,5 +1,3 @@
-using System.Windows.Controls;
-using System.Windows.Ink;
 
 namespace Telvirex.TWS.GenericClass
 {

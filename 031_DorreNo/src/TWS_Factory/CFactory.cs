@@ -29,7 +29,7 @@ namespace TWS_Factory
 
 		public IAdminController BuildAdminController()
 		{
-			return Instantiate<IAdminController>();
+			return new RenleZo.CAdminController();
 		}
 
 		public IDialingPlanController BuildDialingPlanController()
@@ -39,7 +39,7 @@ namespace TWS_Factory
 
 		public IParametersController BuildParametersController()
 		{
-			return Instantiate<IParametersController>();
+			return new TWS_ParametersController.CParametersController();
 		}
 
 		public IAuthorizationsController BuildAuthorizationsController()
@@ -49,7 +49,7 @@ namespace TWS_Factory
 
 		public IUpdateController BuildUpdateController()
 		{
-			return Instantiate<IUpdateController>();
+			return new TWS_UpdateController.CUpdateController();
 		}
 
 		public ISecurityController BuildSecurityController()

@@ -4,8 +4,6 @@ using TWS_Logger;
 using TWS_Constants;
 using TWS_Database;
 using SelleNia;
-using Telvirex.TWS.GenericEvent;
-using Telvirex.TWS.GenericReport;
 using TWS_Interfaces;
 
 

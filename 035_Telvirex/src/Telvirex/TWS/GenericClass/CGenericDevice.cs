@@ -26,7 +26,7 @@ namespace Telvirex.TWS.GenericClass
     /// after deserialization, so they start at their field defaults.
     /// </summary>
     [SerializableAttribute]
-    public class CGenericDevice : IGenericDevice
+    public partial class CGenericDevice : IGenericDevice
     {
         [NonSerializedAttribute()]
         IGenericProvider p_provider = null;

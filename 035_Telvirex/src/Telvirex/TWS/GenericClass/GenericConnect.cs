@@ -1,22 +1,14 @@
 using TWS_Constants;
-using TWS_Components;
 using System.Net.Sockets;
 using TWS_Logger;
 using System.Data.OleDb;
 using TWS_Interfaces;
-using TWS_Shared;
 using SelleNia;
 using TWS_Database;
-using Independentsoft.Sip;
-using Independentsoft.Sip.Session;
-using Independentsoft.Sip.Session.Properties;
 using System.Windows.Forms;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
-using TWS_GenericServices;
 using TWS_Sockets;
-using GenericServicesInternal;
-using TWSGenericClassPublic;
 namespace Telvirex.TWS.GenericClass
 {
     /// <summary>

@@ -579,7 +579,7 @@ namespace Telvirex.TWS.Server {
                     // The UDP variant binds to a fixed local address and port; construction fails
                     // if that address is not on this host. It is marked started without any
                     // handshake.
-                    IPAddress IPLocal = IPAddress.Parse("192.168.1.215");
+                    IPAddress IPLocal = IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["IpoLocalAddress"] ?? "127.0.0.1");
                     localEndPoint = new IPEndPoint(IPLocal, 5090);
                     udpClient = new UdpClient(localEndPoint);
                     s = udpClient.Client;

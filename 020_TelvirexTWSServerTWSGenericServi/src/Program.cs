@@ -1,0 +1,22 @@
+using System;
+using TWS_Factory;
+using Telvirex.TWS.Server.TWS_GenericServices.Lib;
+
+namespace Telvirex.TWS.Server.TWS_GenericServices
+{
+    /// <summary>
+    /// Generic services host: starts the scheduled tasks of the polling manager and runs until
+    /// Enter is pressed.
+    /// </summary>
+    internal static class Program
+    {
+        public static void Main(string[] args)
+        {
+            CFactory.Init();
+            new CPollingManager().Start();
+
+            Console.WriteLine("Waiting...");
+            Console.ReadLine();
+        }
+    }
+}
