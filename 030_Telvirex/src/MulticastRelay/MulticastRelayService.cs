@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 
 using Telvirex.TWS.Server.TWS_EventServer;
+using Telvirex.TWS.GenericClass;
 using TWS_Sockets;
 
 using TWS_Logger;
@@ -182,7 +183,12 @@ namespace MulticastRelay
                         && !((IStructuralEquatable)e.Buffer).Equals(CDelimiter.AUDITANDDELIMITERBUFFER, StructuralComparisons.StructuralEqualityComparer))
                     {
                         CEventMessage eventMsg = new CEventMessage(e.Buffer, this.mESocketServerType, ESocketEventActionType.Received);
-                        CEventMessageGeneric eventMsgGeneric = eventMsg.EventMessageGeneric;
+                        CGenericEvent eventMsgGeneric = eventMsg.EventMessageGeneric;
+                        if (eventMsgGeneric != null)
+                        {
+                            // Clients of the event ports read the data contract XML of the event.
+                            eventMsg.SerializeGenericEventToEventObject();
+                        }
                         CallOnEventServer(e.Connection, eventMsg);
 
                         if (m_szReceiver != null)

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Runtime.Caching;
 
-using TWS.Context;
+using SelleNia;
 
 using TWS_Sockets;
-using TWS.Interfaces;
-using TWS.Logger;
-using TWS.Sockets;
-using TWS.GenericClass;
+using TWS_Interfaces;
+using TWS_Logger;
+using TWS_Sockets;
+using Telvirex.TWS.GenericClass;
 
 using System.Security.Authentication;
 
