@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using TWS_Database;
 
 namespace TWS_Interfaces
@@ -9,5 +10,13 @@ namespace TWS_Interfaces
     {
         /// <summary>The directory read; setting it also loads the domain's dialing plan.</summary>
         CDirectory Directory { set; }
+
+        /// <summary>Default settings of a directory of this source.</summary>
+        CDirectory Template { get; }
+
+        void Connect();
+        void OpenDatabase();
+        IEnumerable<CContact> GetContacts();
+        void Disconnect();
     }
 }

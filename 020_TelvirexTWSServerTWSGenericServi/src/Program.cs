@@ -5,8 +5,8 @@ using Telvirex.TWS.Server.TWS_GenericServices.Lib;
 namespace Telvirex.TWS.Server.TWS_GenericServices
 {
     /// <summary>
-    /// Generic services host: starts the scheduled tasks of the polling manager and runs until
-    /// Enter is pressed.
+    /// Generic services host: starts the scheduled tasks of the polling manager and the directory
+    /// synchronisation loop, and runs until Enter is pressed.
     /// </summary>
     internal static class Program
     {
@@ -14,6 +14,7 @@ namespace Telvirex.TWS.Server.TWS_GenericServices
         {
             CFactory.Init();
             new CPollingManager().Start();
+            new System.Threading.Thread(new TWS_DirectoryManager.CDirectoryManagerSvc().Start) { IsBackground = true }.Start();
 
             Console.WriteLine("Waiting...");
             Console.ReadLine();

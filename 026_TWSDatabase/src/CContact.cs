@@ -22,7 +22,8 @@ namespace TWS_Database
         #region Constructors
 
         /// <summary>
-        /// The field lists start empty, so callers may fill them with collection initializers.
+        /// The field lists, the presences, the user infos and the merge infos start empty, so callers
+        /// may fill them with collection initializers and a merge can add to them.
         /// </summary>
         public CContact()
         {
@@ -31,6 +32,9 @@ namespace TWS_Database
             Addresses = new List<CContactInfo>();
             Urls = new List<CContactInfo>();
             Customs = new List<CContactInfo>();
+            Presences = new List<CPresenceInfo>();
+            UserInfos = new CUserInfos();
+            MergedInfos = new CMergedInfos();
         }
 
         #endregion

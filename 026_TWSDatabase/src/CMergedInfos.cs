@@ -24,6 +24,20 @@ namespace TWS_Database
         private int _priority;
 
         #endregion
+        #region Constructors
+
+        /// <summary>
+        /// The lists start empty, so a merge can add to them.
+        /// </summary>
+        public CMergedInfos()
+        {
+            _contactsGuids = new List<string>();
+            _directoriesGuids = new List<string>();
+            _directoriesNames = new List<string>();
+            _internalKeys = new List<string>();
+        }
+
+        #endregion
         #region Public Properties
 
         [DataMember]

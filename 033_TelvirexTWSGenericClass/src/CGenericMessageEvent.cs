@@ -23,5 +23,19 @@ namespace Telvirex.TWS.GenericClass
             Application = _application;
             Message = _message;
         }
+
+        /// <summary>
+        /// Kinds of message; the kind is sent as Class.
+        /// </summary>
+        public enum EMessageEventType
+        {
+            NATIVE
+        }
+
+        /*********************************************************/
+        public CGenericMessageEvent(EMessageEventType _type, string _application, string _message)
+            : this(_type.ToString(), _application, _message)
+        {
+        }
     }
 }

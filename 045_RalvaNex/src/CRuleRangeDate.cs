@@ -36,6 +36,14 @@ namespace RalvaNex
         }
 
         /// <summary>
+        /// Every day of the week, Sunday first: the day list of a rule without a day filter.
+        /// </summary>
+        public static List<ERuleDaysOfWeek> GetAllDaysOfWeek()
+        {
+            return Enum.GetValues(typeof(ERuleDaysOfWeek)).Cast<ERuleDaysOfWeek>().ToList();
+        }
+
+        /// <summary>
         /// An instant code is tens = presence kind (0 Break, 1 Calendar, 2 TWS, 3 EOF) and units =
         /// state index + 1. Returns null for EOF or any unknown tens digit.
         /// </summary>

@@ -212,7 +212,7 @@ namespace RalvaNex
                                     if ((currentGenericRuleEvent.RuleStates == null || currentGenericRuleEvent.RuleStates.Count == 0 || !currentGenericRuleEvent.RuleStates.Any(r => r.RuleGuid == rule.Guid))
                                         && (currentGenericRuleEvent.RulesToAdd == null || currentGenericRuleEvent.RulesToAdd.Count == 0 || (!currentGenericRuleEvent.RulesToAdd.Any(r => r.Guid == rule.Guid)))
                                         && (currentGenericRuleEvent.RuleGuidsToDelete == null || currentGenericRuleEvent.RuleGuidsToDelete.Count == 0 || (!currentGenericRuleEvent.RuleGuidsToDelete.Any(r => r == rule.Guid)))
-                                        && (rule.ActivationState != EActivationState.Off))
+                                        && (rule.ActivationState != (ERuleActivationState)EActivationState.Off))
                                     {
                                         // On ajoute les statuts des règles qui n'ont pas changé
                                         currentGenericRuleEvent.RuleStates.Add(new SRuleState(rule.Guid, rule.Name, rule.ForwardNumber, rule.ActivationState));

@@ -146,7 +146,7 @@ namespace RalvaNex
                     score = -1;
                 }
             }
-            else if (left.ApplicationGuid != right.ApplicationGuid && rulTypeRight.ApplicationGuid == TWS_Constants.CTwsApplicationsGuids.RUL && (rulTypeRight.ForwardType >= ERuleForwardType.DND && rulTypeRight.ForwardType <= ERuleForwardType.CUSTOM))
+            else if (left.ApplicationGuid != right.ApplicationGuid && rulTypeRight.ApplicationGuid == TWS_Constants.CTwsApplicationsGuids.RUL && ((ERuleForwardType)rulTypeRight.ForwardType >= ERuleForwardType.DND && (ERuleForwardType)rulTypeRight.ForwardType <= ERuleForwardType.CUSTOM))
             {
                 score = -1;
                 if ((object)rulTypeRight == (object)left)

@@ -385,7 +385,7 @@ namespace TWS_UserController
                         result = CContext.Controllers.User.SetPassword(user.Guid, newPassword);
 
                         // send email
-                        CContext.Controllers.Actions.SendEmail(user.Guid, "", "", recipient, "", CApplicationsTWTLocalizer.PasswordMessageContent + newPassword, CApplicationsTWTLocalizer.PasswordForgottenTitle, "");
+                        CContext.Controllers.Actions.SendEmail(user.Guid, "", "", recipient, "", CApplicationsTWTLocalizer.PasswordForgottenTitle, CApplicationsTWTLocalizer.PasswordMessageContent + newPassword, "");
 
                         result.InfoMessage = recipient;
                     }
@@ -1404,6 +1404,32 @@ namespace TWS_UserController
         {
             var result = new CResult<string>();
 
+            try
+            {
+                // the file StoreFile put in the folder of the guid: its URL, as StoreFile gives it
+                if (string.IsNullOrWhiteSpace(guid) || guid.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || guid.Contains(".."))
+                {
+                    result.ErrorMessage = "InvalidGuid";
+                    return result;
+                }
+
+                string folder = Path.Combine(CContext.DataPath, "S", guid);
+                FileInfo file = Directory.Exists(folder) ? new DirectoryInfo(folder).GetFiles().OrderByDescending(f => f.LastWriteTimeUtc).FirstOrDefault() : null;
+
+                if (file == null)
+                {
+                    result.ErrorMessage = "FileDoesNotExist";
+                }
+                else
+                {
+                    result.Result = (CContext.DataURL + "S").TrimEnd('/') + "/" + guid + "/" + Uri.EscapeDataString(file.Name);
+                }
+            }
+            catch (Exception ex)
+            {
+                result.ErrorMessage = ex.Message;
+                CLogger.Error(ex);
+            }
 
             return result;
         }

@@ -3,8 +3,10 @@ namespace TWS_Constants
     public enum ENumMapNumberType
     {
         Mobile = 0,
-        NumMapNum_Local = 1,
-        NumMapNum_MM = 2,
+        // the RUL script's local and external number types are the work and mobile types the
+        // rule engine matches forward types against
+        NumMapNum_Local = Work,
+        NumMapNum_MM = Mobile,
         Personal = 3,
         Professional = 4,
         Work = 5

@@ -36,7 +36,8 @@ namespace TWS_Constants
         SOFTPHONE,
         STATUS_BUSY,
         Tws,
-        Undefined,
+        // the rule editor's "None" (NONE) is what the rule engine reads as Undefined
+        Undefined = NONE,
         User,
         USER,
         UserSip,

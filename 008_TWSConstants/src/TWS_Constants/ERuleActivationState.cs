@@ -12,7 +12,7 @@ namespace TWS_Constants
         DEACTIVATE,
         Enabled,
         INACTIVE,
-        Inactive,
+        Inactive = INACTIVE,
         RuleDisable,
         RuleEnable
     }

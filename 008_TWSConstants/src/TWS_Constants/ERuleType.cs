@@ -7,7 +7,7 @@ namespace TWS_Constants
     {
         Undefined = 0,
         ADMIN,
-        Admin,
+        Admin = ADMIN,
         AUTHORIZATION,
         GENERAL,
         Presence,

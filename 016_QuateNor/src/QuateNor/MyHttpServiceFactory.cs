@@ -155,7 +155,7 @@ namespace QuateNor
                             }
                             Console.WriteLine("GetEntryExt : {0}-{1}-{2}", guid, direction, ssoFilters);
                             pbxDir = new PBX_Directories(request.RemoteEndPoint.Address.ToString());
-                            string dataset = pbxDir.GetEntryExt(guid, direction, ssoFilters, ssoChamps, Convert.ToInt32(nbMax));
+                            string dataset = pbxDir.GetEntryExt(guid, direction, ssoFilters, ssoChamps, Convert.ToInt32(nbMax))?.OuterXml;
                             httpResponse = request.CreateResponse(HttpStatusCode.OK, "");
                             sb = new StringBuilder();
                             sb.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>");

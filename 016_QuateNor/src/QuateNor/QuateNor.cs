@@ -30,7 +30,7 @@ namespace QuateNor
             currentDomain.UnhandledException += new UnhandledExceptionEventHandler(UnhandledExceptionHandler);
 
             QuateNor _service = new QuateNor();
-            if (Environment.UserInteractive)
+            if (Environment.UserInteractive || Type.GetType("Mono.Runtime") != null)
             {
                 _service.OnStart(null);
                 Console.WriteLine("Waiting...");

@@ -16,7 +16,9 @@ using System.IO;
 using System.Reflection;
 
 using Zimbra.Contacts;
+#if OUTLOOK
 using OutlookContactsSync;
+#endif
 
 namespace EvlaNex
 {
@@ -848,18 +850,22 @@ namespace EvlaNex
                     user = new CContactsReaderOdbc();
                     break;
 
+#if EXCHANGE
                 case EDirectoryServerType.exchange2010WebServices:
                     user = new CContactsReaderExchange2010();
                     break;
 
+#endif
                 case EDirectoryServerType.tws:
                     user = new CContactsReaderTws();
                     break;
 
+#if EXCHANGE
                 case EDirectoryServerType.exchangeWebDav:
                     user = new CContactsReaderExchange();
                     break;
 
+#endif
                 case EDirectoryServerType.ldapServer:
                     user = new CContactsReaderLdap();
                     break;
@@ -876,6 +882,7 @@ namespace EvlaNex
                     user = new CContactsReaderA5000Ext();
                     break;
 
+#if LOTUS
                 case EDirectoryServerType.lotusBackup:
                     if (directory.Type == EDirectoryType.personal)
                     {
@@ -886,21 +893,29 @@ namespace EvlaNex
                         user = new CContactsReaderLotusPublic();
                     }
                     break;
+#endif
+#if GOOGLEAPPS
                 case EDirectoryServerType.googleContactsApps:
                     user = new CContactsReaderGoogleApps();
                     break;
+#endif
                 case EDirectoryServerType.zimbra:
                     user = new ZimbraContactsReader();
                     break;
+#if OUTLOOK
                 case EDirectoryServerType.outlook:
                     user = new OutlookContactsReader();
                     break;
+#endif
                 case EDirectoryServerType.dasTelefonbuch:
                     user = new CContactsReaderDasTelefonBuch();
                     break;
+#if CARDDAV
                 case EDirectoryServerType.cardDAV:
                     user = new CContactsReaderCardDav();
                     break;
+#endif
+#if SALESFORCE
                 case EDirectoryServerType.salesForce:
                     if (directory.Type == EDirectoryType.global)
                     {
@@ -911,6 +926,7 @@ namespace EvlaNex
                         user = new CContactsReaderSalesforcePrivate();
                     }
                     break;
+#endif
                 case EDirectoryServerType.genericParser:
                     user = new CContactsReaderGeneric();
                     break;

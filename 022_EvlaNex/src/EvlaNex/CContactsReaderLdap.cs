@@ -153,7 +153,7 @@ namespace EvlaNex
         {
             // Group 1 captures the attribute name only; the pattern has no second group, so
             // Groups[2].Value is always empty and int.Parse throws on any name that matches.
-            string strFieldMap = @"([a-zA-Z0-9\.\-\&]+)[\[0-9\]]*";
+            string strFieldMap = @"([a-zA-Z0-9\.\-\&]+)\[?([0-9]*)\]?";
             NamedValue kLdapPath = new NamedValue();
             kLdapPath.SetLevel(0);
             kLdapPath.Name = strFieldName;
@@ -161,7 +161,7 @@ namespace EvlaNex
             {
                 Match theMatch = Regex.Match(kLdapPath.Name, strFieldMap);
                 kLdapPath.Name = theMatch.Groups[1].Value;
-                kLdapPath.SetLevel(int.Parse(theMatch.Groups[2].Value));
+                kLdapPath.SetLevel(int.Parse("0" + theMatch.Groups[2].Value));
             }
 
             return kLdapPath;

@@ -7,15 +7,16 @@ using TWS_Constants;
 using SelleNia;
 using TWS_Database;
 using Lucene.Net.Analysis;
+using Lucene.Net.Analysis.Core;
 using Lucene.Net.Documents;
 using Lucene.Net.Index;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
 using Lucene.Net.Search;
 using Lucene.Net.Store;
 using Lucene.Net.Util;
 using Directory = Lucene.Net.Store.Directory;
 using Query = Lucene.Net.Search.Query;
-using Version = Lucene.Net.Util.Version;
+using Version = Lucene.Net.Util.LuceneVersion;
 using TWS_Logger;
 
 namespace EvlaNex
@@ -46,17 +47,17 @@ namespace EvlaNex
                 // concurrent Reopen could replace _reader while another search is reading it.
                 lock (typeof(CFullTextIndexer))
                 {
-                    if (_reader == null && IndexReader.IndexExists(_directory))
+                    if (_reader == null && DirectoryReader.IndexExists(_directory))
                     {
                         // The reader is opened read-only, and this happens only once the index
                         // exists on disk.
-                        _reader = IndexReader.Open(_directory, true);
+                        _reader = DirectoryReader.Open(_directory);
                     }
                     else if (_updateReader == true)
                     {
                         // Reopen returns a reader that reflects the writer's latest commits. It
                         // runs only after Directory or Contact has set _updateReader.
-                        _reader = _reader.Reopen(true);
+                        _reader = DirectoryReader.OpenIfChanged((DirectoryReader)_reader) ?? _reader;
                     }
 
                     _updateReader = false;
@@ -75,8 +76,7 @@ namespace EvlaNex
                     // The writer is created lazily and reused by every update. MaxFieldLength(200)
                     // caps the tokens per field, but with KeywordAnalyzer each field yields just
                     // one token.
-                    _writer = new IndexWriter(_directory, _analyzer,
-                        new IndexWriter.MaxFieldLength(200));
+                    _writer = new IndexWriter(_directory, new IndexWriterConfig(_version, _analyzer));
                 }
 
                 return _writer;
@@ -89,7 +89,7 @@ namespace EvlaNex
 
         public CFullTextIndexer()
         {
-            _version = Version.LUCENE_29;
+            _version = Version.LUCENE_48;
             _guidPublicDirectory = CConst.GUID_PUBLICDIRECTORY;
 
             string pathIndex = CContext.DataPath + Path.DirectorySeparatorChar + "ContactIndex";
@@ -116,7 +116,7 @@ namespace EvlaNex
             // Every document of the directory is deleted before the rebuild, so contacts removed
             // from the database drop out of the index.
             Writer.DeleteDocuments(new Term("guidDirectory", guidDirectory));
-            Writer.Optimize();
+            Writer.ForceMerge(1);
             Writer.Commit();
 
             var contacts = from c in CContext.Database.Queryable<CContact>()
@@ -134,7 +134,7 @@ namespace EvlaNex
 
             // The commit makes the added documents visible to a reopened reader.
             Writer.Commit();
-            Writer.Optimize();
+            Writer.ForceMerge(1);
 
             // The next Reader access reopens the reader to include this rebuild.
             _updateReader = true;
@@ -303,7 +303,7 @@ namespace EvlaNex
 
             if (Reader != null)
             {
-                Searcher fileSearcher = new IndexSearcher(Reader);
+                IndexSearcher fileSearcher = new IndexSearcher(Reader);
                 // The parser keeps its default OR operator, so a contact passes if it is in any of
                 // the given directories. Both the directory clause and the owner clause are MUST.
                 QueryParser fileParser = new QueryParser(_version, "guidDirectory", _analyzer);
@@ -319,23 +319,22 @@ namespace EvlaNex
 
                 // Combine Directory and Owner in a Boolean Query
                 BooleanQuery bQuery = new BooleanQuery();
-                bQuery.Add(directorysQuery, BooleanClause.Occur.MUST);
-                bQuery.Add(ownerQuery, BooleanClause.Occur.MUST);
+                bQuery.Add(directorysQuery, Occur.MUST);
+                bQuery.Add(ownerQuery, Occur.MUST);
 
                 // Use query as filter
                 QueryWrapperFilter filter = new QueryWrapperFilter(bQuery);
                 // The directory and owner query is applied as a filter, so it narrows the hits
                 // without changing their scores. Passing MaxDoc as the hit limit returns every
                 // match instead of a top-N page.
-                TopDocs fileHits = fileSearcher.Search(query, filter, Reader.MaxDoc());
+                TopDocs fileHits = fileSearcher.Search(query, filter, Math.Max(1, Reader.MaxDoc));
 
                 foreach (ScoreDoc match in fileHits.ScoreDocs)
                 {
-                    Document doc = fileSearcher.Doc(match.doc);
+                    Document doc = fileSearcher.Doc(match.Doc);
                     output.Add(doc);
                 }
 
-                fileSearcher.Close();
             }
 
             return output;
@@ -362,13 +361,13 @@ namespace EvlaNex
                         "numbers" }, _analyzer);
 
                 // Enable Wildcard Support
-                queryParser.SetAllowLeadingWildcard(true);
+                queryParser.AllowLeadingWildcard = true;
                 // Wildcard terms are not analysed, so the parser lowercases them. This matches the
                 // lowercasing that NormalizeStringWithSpecialChars applies to the indexed text.
-                queryParser.SetLowercaseExpandedTerms(true);
+                queryParser.LowercaseExpandedTerms = true;
 
                 // Define AND Queries
-                queryParser.SetDefaultOperator(QueryParser.Operator.AND);
+                queryParser.DefaultOperator = Operator.AND;
 
                 List<string> canStartWith = new List<string>();
 

@@ -55,24 +55,32 @@ namespace EvlaNex
             // check the result.
             switch (server.ServerType)
             {
+#if EXCHANGE
                 case EServerType.EXCHANGE2010:
                     presenceReader = new CPresenceReaderExchange2010();
                     break;
                 case EServerType.EXCHANGE2007:
                     presenceReader = new CPresenceReaderExchange();
                     break;
+#endif
+#if LOTUS
                 case EServerType.NOTES:
                     presenceReader = new CPresenceReaderLotus();
                     break;
+#endif
+#if GOOGLEAPPS
                 case EServerType.GOOGLEAPPS:
                     presenceReader = new CPresenceReaderGoogleApps();
                     break;
+#endif
                 case EServerType.ZIMBRA:
                     presenceReader = new CPresenceReaderZimbra();
                     break;
+#if SALESFORCE
                 case EServerType.SALESFORCE:
                     presenceReader = new CPresenceReaderSalesforce();
                     break;
+#endif
                 //Default
                 default:
                     break;

@@ -13,6 +13,10 @@ namespace SelleNia
     /// </summary>
     public class CContext
     {
+        /// <summary>Company of an API key that is not bound to one known company.</summary>
+        public const string COMPANYGUID_UNKNOWN_USER = "00000000-0000-0000-0000-000000000000";
+        /// <summary>Company of an API key valid for every company.</summary>
+        public const string COMPANYGUID_ANY = "ffffffff-ffff-ffff-ffff-ffffffffffff";
         private static readonly object _lock = new object();
         private static IFactory _defaultFactory;
         private static string _connectionString = null;

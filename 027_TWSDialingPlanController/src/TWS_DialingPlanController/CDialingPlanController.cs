@@ -116,10 +116,103 @@ namespace TWS_DialingPlanController
 
         public string NormalizeNumber(string guidDomain, string number, EDialingPlanRuleType type, EDialingPlanRuleDirection direction, bool useCache = true)
         {
+            CDialingPlan dialingPlan;
             try
             {
-                CDialingPlan dialingPlan = GetByDomain(guidDomain, useCache);
+                dialingPlan = GetByDomain(guidDomain, useCache);
+            }
+            catch (Exception er)
+            {
+                CLogger.Error(er);
+                return number;
+            }
+            return normalizeNumber(dialingPlan, guidDomain, number, type, direction);
+        }
 
+        /// <summary>
+        /// Converts the number with the given dialing plan in place of the domain's own plan. The
+        /// domain still resolves the voicemail keyword.
+        /// </summary>
+        public string NormalizeNumberByDialingPlan(string guidDomain, string guidDialingPlan, string number, EDialingPlanRuleType type, EDialingPlanRuleDirection direction, bool useCache = true)
+        {
+            CDialingPlan dialingPlan = null;
+            try
+            {
+                if (useCache)
+                {
+                    lock (this)
+                    {
+                        dialingPlan = _dialingPlans.Values.Where(dp => dp != null && dp.Guid == guidDialingPlan).FirstOrDefault();
+                    }
+                }
+                if (dialingPlan == null)
+                {
+                    dialingPlan = CContext.Database.Queryable<CDialingPlan>()
+                        .Where(dp => dp.Guid == guidDialingPlan)
+                        .FirstOrDefault();
+                }
+            }
+            catch (Exception er)
+            {
+                CLogger.Error(er);
+                return number;
+            }
+            return normalizeNumber(dialingPlan, guidDomain, number, type, direction);
+        }
+
+        /// <summary>
+        /// A number is external when it starts with + or has more digits than the domain's
+        /// internal numbers (InternalLength), the limit NormalizeNumber uses for extensions.
+        /// </summary>
+        public bool IsNumberExternal(string guidDomain, string number)
+        {
+            try
+            {
+                if (string.IsNullOrWhiteSpace(number)) return false;
+                if (number.Trim().StartsWith("+")) return true;
+
+                CDialingPlan dialingPlan = GetByDomain(guidDomain, true);
+                string digits = Regex.Replace(number, "[^0-9]", "");
+                return digits.Length > dialingPlan.InternalLength;
+            }
+            catch (Exception er)
+            {
+                CLogger.Error(er);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Sets the RawValue of each phone of the contact to its number as the PBX dials it (the
+        /// form call events carry), keeping Value as it is shown. The contact itself is changed
+        /// and returned.
+        /// </summary>
+        public CContact ConvertContact(CContact contact)
+        {
+            try
+            {
+                if (contact != null && contact.Phones != null)
+                {
+                    foreach (CContactInfo phone in contact.Phones)
+                    {
+                        if (phone != null && !string.IsNullOrWhiteSpace(phone.Value))
+                        {
+                            phone.RawValue = NormalizeNumberFromCallerToPbx(contact.DomainGuid, phone.Value);
+                        }
+                    }
+                }
+            }
+            catch (Exception er)
+            {
+                CLogger.Error(er);
+            }
+            return contact;
+        }
+
+        private string normalizeNumber(CDialingPlan dialingPlan, string guidDomain, string number, EDialingPlanRuleType type, EDialingPlanRuleDirection direction)
+        {
+            try
+            {
                 // clean unwanted chars first
                 string tempnum = "";
 

@@ -34,7 +34,7 @@ namespace TWS_Factory
 
 		public IDialingPlanController BuildDialingPlanController()
 		{
-			return Instantiate<IDialingPlanController>();
+			return new TWS_DialingPlanController.CDialingPlanController();
 		}
 
 		public IParametersController BuildParametersController()
@@ -44,7 +44,7 @@ namespace TWS_Factory
 
 		public IAuthorizationsController BuildAuthorizationsController()
 		{
-			return Instantiate<IAuthorizationsController>();
+			return new TWS_AuthorizationsController.CAuthorizationsController();
 		}
 
 		public IUpdateController BuildUpdateController()
@@ -54,57 +54,58 @@ namespace TWS_Factory
 
 		public ISecurityController BuildSecurityController()
 		{
-			return Instantiate<ISecurityController>();
+			return new TWS_SecurityController.CSecurityController();
 		}
 
 		public IContactsListsController BuildContactsListsController()
 		{
-			return Instantiate<IContactsListsController>();
+			return new TWS_ContactsListsController.CContactsListsController();
 		}
 
 		public ITokensController BuildTokensController()
 		{
-			return Instantiate<ITokensController>();
+			return new TWS_TokensController.CTokensController();
 		}
 
 		public IContactsController BuildContactsController()
 		{
-			return Instantiate<IContactsController>();
+			return new EvlaNex.CContactsController();
 		}
 
 		public IUserController BuildUserController()
 		{
-			return Instantiate<IUserController>();
+			return new TWS_UserController.CUserController();
 		}
 
 		public ICallLogsController BuildCallLogsController()
 		{
-			return Instantiate<ICallLogsController>();
+			return new TWS_CallLogsController.CCallLogsController();
 		}
 
 		public IRulesController BuildRulesController()
 		{
-			return Instantiate<IRulesController>();
+			return new RalvaNex.CRulesController();
 		}
 
 		public IMediaFileController BuildMediaFileController()
 		{
-			return Instantiate<IMediaFileController>();
+			// TWS_MediaFileController calls CFactory.Init() itself, so it is loaded by name, not referenced.
+			return (IMediaFileController)Activator.CreateInstance(Type.GetType("TWS_MediaFileController.CMediaFileController, TWS_MediaFileController", true));
 		}
 
 		public IActionsController BuildActionsController()
 		{
-			return Instantiate<IActionsController>();
+			return new FenlaRo.CActionsController();
 		}
 
 		public INotificationsController BuildNotificationsController()
 		{
-			return Instantiate<INotificationsController>();
+			return new TWS_NotificationsController.CNotificationsController();
 		}
 
 		public IApiKeysController BuildApiKeysController()
 		{
-			return Instantiate<IApiKeysController>();
+			return new TWS_SecurityController.CApiKeysController();
 		}
 
 		public IAstAdminController BuildAstAdminController()

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Collections;
 using System.Security.Cryptography;
-using Telvirex.TWS.Common;
+using TWS_Dongle;
 using MXAPI;
 using Prironor.Configuration;
 using TWS_Logger;

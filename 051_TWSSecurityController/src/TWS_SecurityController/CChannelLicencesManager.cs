@@ -6,10 +6,10 @@ using System.Linq;
 using TWS_Constants;
 using SelleNia;
 using TWS_Database;
-using TWS_Interfaces.SecuritySystemInterfaces;
+using TWS_Interfaces;
 using TWS_Logger;
 using System.Windows.Forms;
-using TWS_SecurityContext;
+using SelleNia;
 using System.Runtime.CompilerServices;
 
 #endregion

@@ -259,6 +259,15 @@ namespace TWS_SecurityController
             }
         }
 
+        /// <summary>
+        /// Uncrypts a value stored crypted (a device password...) with the given key, as CHelps does.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string Uncrypt(string value, string key)
+        {
+            return CHelps.Uncrypt(value, key);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void _clean()
         {

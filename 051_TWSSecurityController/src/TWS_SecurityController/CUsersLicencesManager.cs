@@ -8,7 +8,7 @@ namespace TWS_SecurityController
     using TWS_Constants;
     using SelleNia;
     using TWS_Database;
-    using TWS_Interfaces.SecurityManager.SecurityController;
+    using TWS_Interfaces;
     using TWS_Logger;
 
     /// <summary>
@@ -238,7 +238,7 @@ namespace TWS_SecurityController
             try
             {
                 var applications = from authorization in CContext.Database.Queryable<CAuthorization>()
-                                   where authorization.GuidWhatType == (int)EAuthorizatedObjectType.EAOT_Application 
+                                   where authorization.GuidWhatType == EGuidType.APPLICATION 
                                    && authorization.GuidWho == guidGroup
                                    select authorization.GuidWhat;
                 // The query is materialised first so Parse runs in memory. Guids of unlicenced
@@ -270,7 +270,7 @@ namespace TWS_SecurityController
                 groupsGuids.Add(guidUser);
 
                 var applications = from authorization in CContext.Database.Queryable<CAuthorization>()
-                                   where authorization.GuidWhatType == (int)EAuthorizatedObjectType.EAOT_Application
+                                   where authorization.GuidWhatType == EGuidType.APPLICATION
                                    && groupsGuids.Contains(authorization.GuidWho)
                                    select authorization.GuidWhat;
 
@@ -508,6 +508,15 @@ namespace TWS_SecurityController
         }
 
         #region Members
+
+        /// <summary>Audio channels (recording server), counted by channels in use.</summary>
+        public const string APPLICATION_AUDIO_CHANNEL = CTwsApplicationsBotsNames.AudioReceiver;
+        /// <summary>Video channels (Vis), counted by channels in use.</summary>
+        public const string APPLICATION_VIDEO_CHANNEL = CTwsApplicationsBotsNames.VIS;
+        /// <summary>The server: counted as 1 when any user holds it.</summary>
+        public const string APPLICATION_CONFIGURATION = "TWS-SRV";
+        /// <summary>The directory cache service.</summary>
+        public const string APPLICATION_OPERATION = "TWS-MSR";
 
         public static CUsersLicencesManager Instance
         {

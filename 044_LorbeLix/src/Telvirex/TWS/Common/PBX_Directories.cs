@@ -49,6 +49,13 @@ namespace Telvirex.TWS.Common
         private DateTime dtEndRq;
         static private MongoDatabase targetDatabase;
         static private MongoServer mongoServer;
+        private string clientIp;
+
+        /// <summary>Service called outside a web request (QuateNor): ip is the address of the PBX that asks.</summary>
+        public PBX_Directories(string ip) : this()
+        {
+            clientIp = ip;
+        }
 
         public PBX_Directories()
         {
@@ -325,7 +332,7 @@ namespace Telvirex.TWS.Common
 
            
 
-            string IP = GetClientIpAddress();
+            string IP = clientIp ?? GetClientIpAddress();
             string guidDomainPbx = null;
 
             // client IP is within a domain

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Telvirex.TWS.Common.PBX_Directories, LorbeLix" %>

@@ -1,0 +1,96 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using SelleNia;
+using TWS_Constants;
+using TWS_Database;
+using TWS_Factory;
+using Xunit;
+
+namespace TWS.Tests
+{
+    /// <summary>
+    /// Contacts and directories through the contacts controller that CFactory creates.
+    /// </summary>
+    [Collection("Servers")]
+    public class DirectoryTests
+    {
+        readonly string domain = Guid.NewGuid().ToString();
+
+        public DirectoryTests()
+        {
+            CFactory.Init(ServerFixture.ConnectionString);
+            CContext.Database.Save(new CDomain { Guid = domain, Name = "directory-" + domain });
+            CContext.Database.Save(new CDialingPlan { Guid = Guid.NewGuid().ToString(), DomainGuid = domain, InternalReverseLength = 9 });
+        }
+
+        [Fact]
+        public void SavedContact_IsFoundByNameAndByNumber_AndAnUnknownNumberFindsNone()
+        {
+            string directory = Guid.NewGuid().ToString();
+            CContext.Database.Save(new CDirectory { Guid = directory, DomainGuid = domain, Name = "public", Type = EDirectoryType.Public, ServerType = EDirectoryServerType.Csv, Fields = new CContact() });
+            var contact = new CContact { DomainGuid = domain, Firstname = "Jean", Lastname = "Dupontel", Company = "Acme", IsUser = true, DirectoryInfos = new CDirectoryInfos { DirectoryGuid = directory } };
+            contact.UserInfos.Username = "jdupontel";
+            contact.UserInfos.Enabled = true;
+            contact.Phones.Add(new CContactInfo { Key = "work", Value = "+33 1 23 45 67 89" });
+
+            Assert.True(CContext.Controllers.Contacts.Save(contact, true).Ok);
+
+            var byNumber = CContext.Controllers.Contacts.GetByPhoneNumber("0123456789", domain, true, null);
+            Assert.Equal(new[] { "Dupontel" }, byNumber.Select(c => c.Lastname));
+            var byName = ((EvlaNex.CContactsController)CContext.Controllers.Contacts).SearchPeopleForAdmin(domain, "dupon");
+            Assert.Equal(new[] { "Dupontel" }, byName.Results.Select(c => c.Lastname));
+            Assert.Empty(CContext.Controllers.Contacts.GetByPhoneNumber("0999999999", domain, true, null));
+        }
+
+        [Fact]
+        public void LdapDirectory_IsSyncedIntoTheStore()
+        {
+            const int port = 3896;
+            string folder = Path.Combine(Path.GetTempPath(), "tws-ldap-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "db"));
+            File.WriteAllText(Path.Combine(folder, "slapd.conf"), string.Join("\n",
+                "include /etc/ldap/schema/core.schema", "include /etc/ldap/schema/cosine.schema", "include /etc/ldap/schema/inetorgperson.schema",
+                "pidfile " + folder + "/slapd.pid", "modulepath /usr/lib/ldap", "moduleload back_mdb", "database mdb",
+                "suffix \"dc=example,dc=org\"", "rootdn \"cn=admin,dc=example,dc=org\"", "rootpw secret", "directory " + folder + "/db") + "\n");
+            Run("slapd", "-f " + folder + "/slapd.conf -h ldap://127.0.0.1:" + port + "/");
+            try
+            {
+                string ldif = Path.Combine(ServerFixture.RepositoryRoot, "tests", "TWS.Tests", "Data", "people.ldif");
+                Assert.Equal(0, Run("ldapadd", "-x -H ldap://127.0.0.1:" + port + " -D cn=admin,dc=example,dc=org -w secret -f " + ldif));
+
+                string directory = Guid.NewGuid().ToString();
+                var fields = new CContact { Firstname = "givenName", Lastname = "sn", Company = "o", DirectoryInfos = new CDirectoryInfos { ExternalKey = "uid" }, UserInfos = null };
+                fields.Phones.Add(new CContactInfo { Key = "work", Value = "telephoneNumber" });
+                CContext.Database.Save(new CDirectory
+                {
+                    Guid = directory, DomainGuid = domain, Name = "ldap", Type = EDirectoryType.Public, ServerType = EDirectoryServerType.ldapServer,
+                    Host = "127.0.0.1", Port = port, Username = "cn=admin,dc=example,dc=org", Password = CHelps.Crypt("secret"),
+                    ConnectionString = "ou=people,dc=example,dc=org", Filter = "(objectClass=inetOrgPerson)", Fields = fields,
+                });
+
+                CContext.Controllers.Contacts.SyncDirectory(directory);
+
+                var synced = CContext.Database.Queryable<CContact>().Where(c => c.DirectoryInfos.DirectoryGuid == directory).ToArray();
+                Assert.Equal(new[] { "Claire Bernard", "Paul Martin" }, synced.Select(c => c.Firstname + " " + c.Lastname).OrderBy(n => n));
+                Assert.Contains(synced, c => c.Phones.Any(p => p.Value == "+33 4 11 22 33 44"));
+            }
+            finally
+            {
+                string pid = Path.Combine(folder, "slapd.pid");
+                if (File.Exists(pid))
+                    Process.GetProcessById(int.Parse(File.ReadAllText(pid).Trim())).Kill();
+            }
+        }
+
+        static int Run(string program, string arguments)
+        {
+            using (var process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false }))
+            {
+                process.WaitForExit(30000);
+                return process.ExitCode;
+            }
+        }
+    }
+}
