@@ -10,6 +10,7 @@ namespace TWS_Database
     /// Call forwardings of a device: immediate, on no answer and on busy, each with its external
     /// and internal variant. Count is the number of forwardings the PBX reported.
     /// </summary>
+    [Serializable]
     [DataContract]
     public class CForwardInfo
     {

@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Light reference to a record: its Guid, a label and the kind of record.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CMiniData
     {

@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Forwarding profile of a user and the rules it activates.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     [CTargetDatabase(ETwsDatabase.TWS_USER)]
     public class CProfile

@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Forwarding or presence rule of a user: when it applies (dates, hours, days, presence, callers) and where it forwards.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     [CTargetDatabase(ETwsDatabase.TWS_USER)]
     public class CRule
@@ -148,6 +149,10 @@ namespace TWS_Database
 
         #region Not stored
 
+        // The contacts and media files filled in for display are not stored, and they stay behind
+        // when a rule goes over .NET Remoting (field: NonSerialized): the script service passes
+        // rules by value to the rules web service.
+
         /// <summary>Start time of today's hour range (TimeStart), filled when the rules are loaded.</summary>
         [BsonIgnore]
         [DataMember]
@@ -158,18 +163,22 @@ namespace TWS_Database
         public DateTime TimeEndDate { get; set; }
         /// <summary>The person of ForwardPersonGuid, filled when the rules are loaded.</summary>
         [BsonIgnore]
+        [field: NonSerialized]
         [DataMember]
         public CContact ForwardPerson { get; set; }
         /// <summary>The media file of ForwardMediaFileGuid, filled when the rules are loaded.</summary>
         [BsonIgnore]
+        [field: NonSerialized]
         [DataMember]
         public CMediaFile ForwardMediaFile { get; set; }
         /// <summary>The person of GuidOfRuleParameter for a contact-filtered rule, filled when the rules are loaded.</summary>
         [BsonIgnore]
+        [field: NonSerialized]
         [DataMember]
         public CContact ContactOfRule { get; set; }
         /// <summary>The media file of GuidOfRuleParameter for a media-filtered rule, filled when the rules are loaded.</summary>
         [BsonIgnore]
+        [field: NonSerialized]
         [DataMember]
         public CMediaFile MediaFileOfRule { get; set; }
         /// <summary>Set when the rule has to be saved.</summary>

@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Filter of a rule: which person, number, list or phone type the rule applies to or excludes.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CRuleFilter
     {
@@ -46,6 +47,7 @@ namespace TWS_Database
         /// The person of GuidPerson, filled when the rules are loaded; not stored.
         /// </summary>
         [BsonIgnore]
+        [field: NonSerialized]
         [DataMember]
         public CContact ContactFilter { get; set; }
     }

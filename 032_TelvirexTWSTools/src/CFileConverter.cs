@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -16,21 +18,19 @@ namespace Telvirex.TWS.Tools
     public class CFileConverter
     {
         /// <summary>
-        /// External tools directory and executable paths
+        /// External tools executable paths
         /// </summary>
-        private String directory, ffmpegexe, speexenc, speexdec;
+        private String ffmpegexe, speexenc, speexdec;
 
         /// <summary>
         /// construct a new instance of File converter 
         /// </summary>
         public CFileConverter()
         {
-            // Relative folder, joined later to AppDomain.CurrentDomain.BaseDirectory.
-            directory = @"shared\external\";
-
-            ffmpegexe = directory + "ffmpeg.exe";
-            speexenc = directory + "speexenc.exe";
-            speexdec = directory + "speexdec.exe";
+            // Each tool is the appSetting of its name: a full path, or a program name found on the PATH.
+            ffmpegexe = ConfigurationManager.AppSettings["FFmpeg"] ?? "ffmpeg";
+            speexenc = ConfigurationManager.AppSettings["SpeexEnc"] ?? "speexenc";
+            speexdec = ConfigurationManager.AppSettings["SpeexDec"] ?? "speexdec";
         }
 
         /// <summary>
@@ -53,9 +53,7 @@ namespace Telvirex.TWS.Tools
                 oProcess.StartInfo.ErrorDialog = false;
                 oProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 oProcess.StartInfo.RedirectStandardError = true;
-                // The executable path is resolved against the application base directory, not the
-                // current working directory.
-                oProcess.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + @"\" + ffmpegexe;
+                oProcess.StartInfo.FileName = ffmpegexe;
                 oProcess.StartInfo.Arguments = "-i \"" + fileName + "\"";
                 oProcess.Start();
 
@@ -78,9 +76,9 @@ namespace Telvirex.TWS.Tools
                 if (timeSplit.Length >= 3)
                 {
                     // The result is in milliseconds, for example 00:01:05.50 gives (0*3600 + 1*60
-                    // + 65.50) * 1000 = 65500. The dot is swapped for a comma before parsing with
-                    // the current culture.
-                    duration = Convert.ToInt32(((Convert.ToDouble(timeSplit[0]) * 3600) + (Convert.ToDouble(timeSplit[1]) * 60) + Convert.ToDouble(timeSplit[2].Replace(".", ","))) * 1000);
+                    // + 65.50) * 1000 = 65500. The seconds are read with a dot as decimal
+                    // separator, whatever the current culture.
+                    duration = Convert.ToInt32(((Convert.ToDouble(timeSplit[0]) * 3600) + (Convert.ToDouble(timeSplit[1]) * 60) + Convert.ToDouble(timeSplit[2], CultureInfo.InvariantCulture)) * 1000);
                 }
             }
             }
@@ -120,7 +118,7 @@ namespace Telvirex.TWS.Tools
                         oProcess.StartInfo.ErrorDialog = false;
                         oProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                         oProcess.StartInfo.RedirectStandardError = true;
-                        oProcess.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + @"\" + ffmpegexe;
+                        oProcess.StartInfo.FileName = ffmpegexe;
                         // The concat filter joins the two inputs' audio streams in order (n=2
                         // inputs, no video, one audio), and -y overwrites dstFileName.
                         oProcess.StartInfo.Arguments = "-i \"" + filename1 + "\" -i \"" + filename2 + "\" -filter_complex concat=n=2:v=0:a=1 -y \"" + dstFileName + "\"";
@@ -164,7 +162,7 @@ namespace Telvirex.TWS.Tools
 
             if (CTools.IsExtInFileName(srcFileName, ".wav") && (CTools.IsExtInFileName(dstFileName, ".mp3") || CTools.IsExtInFileName(dstFileName, ".flv")))
             {
-                process.StartInfo.FileName = System.AppDomain.CurrentDomain.BaseDirectory + @"\" + ffmpegexe;
+                process.StartInfo.FileName = ffmpegexe;
                 ClTrace.WriteLine("({0} to {1} by {2})", srcFileName, dstFileName, process.StartInfo.FileName);
 
                 if (option == null)
@@ -188,7 +186,7 @@ namespace Telvirex.TWS.Tools
             }
             if (CTools.IsExtInFileName(dstFileName, ".wav") && (CTools.IsExtInFileName(srcFileName, ".mp3") || CTools.IsExtInFileName(srcFileName, ".flv")))
             {
-                process.StartInfo.FileName = System.AppDomain.CurrentDomain.BaseDirectory + @"\" + ffmpegexe;
+                process.StartInfo.FileName = ffmpegexe;
                 ClTrace.WriteLine("({0} to {1} by {2})", srcFileName, dstFileName, process.StartInfo.FileName);
 
                 if (option == null)
@@ -205,7 +203,7 @@ namespace Telvirex.TWS.Tools
 
             if (CTools.IsExtInFileName(srcFileName, ".wav") && CTools.IsExtInFileName(dstFileName, ".spx"))
             {
-                process.StartInfo.FileName = System.AppDomain.CurrentDomain.BaseDirectory + @"\" + speexenc;
+                process.StartInfo.FileName = speexenc;
                 ClTrace.WriteLine("({0} to {1} by {2})", srcFileName, dstFileName, process.StartInfo.FileName);
 
                 if (option == null)
@@ -223,7 +221,7 @@ namespace Telvirex.TWS.Tools
 
             if (CTools.IsExtInFileName(srcFileName, ".spx") && CTools.IsExtInFileName(dstFileName, ".wav"))
             {
-                process.StartInfo.FileName = System.AppDomain.CurrentDomain.BaseDirectory + @"\" + speexdec;
+                process.StartInfo.FileName = speexdec;
                 ClTrace.WriteLine("({0} to {1} by {2})", srcFileName, dstFileName, process.StartInfo.FileName);
 
                 if (option == null)
@@ -244,7 +242,7 @@ namespace Telvirex.TWS.Tools
                 // 1 - Conversion spx => wav
                 String fichierEncodageTemp = srcFileName.Substring(0, srcFileName.Length - 4) + ".wav";
 
-                process.StartInfo.FileName = System.AppDomain.CurrentDomain.BaseDirectory + @"\" + speexdec;
+                process.StartInfo.FileName = speexdec;
                 ClTrace.WriteLine("({0} to {1} by {2})", srcFileName, dstFileName, process.StartInfo.FileName);
 
                 // The caller's option is ignored in this two-step path, and each step sets its
@@ -257,7 +255,7 @@ namespace Telvirex.TWS.Tools
                     process.WaitForExit();
 
                 // 2 - Conversion wav vers mp3
-                process.StartInfo.FileName = System.AppDomain.CurrentDomain.BaseDirectory + @"\" + ffmpegexe;
+                process.StartInfo.FileName = ffmpegexe;
                 option = "";
                 arguments = new StringBuilder();
                 arguments.AppendFormat("-i {0} {2} -y {1}", "\"" + fichierEncodageTemp + "\"", "\"" + dstFileName + "\"", option);

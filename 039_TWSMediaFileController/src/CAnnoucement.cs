@@ -61,7 +61,7 @@ namespace TWS_MediaFileController
         /// GetFileCompletePath, IsFileInUserDirectory and the Save methods spell the folder as
         /// "Audio" themselves, so those literals must stay in step with this field.
         /// </summary>
-        private string _directoryAudioData = "\\Audio";
+        private string _directoryAudioData = Path.DirectorySeparatorChar + "Audio";
         private string _urlDirectoryAudioData = "/Audio";
 
         /// <summary>
@@ -116,11 +116,11 @@ namespace TWS_MediaFileController
                 new Guid(userGuid);
                 new Guid(domainGuid);
 
-                string relativeDirectoryPath = domainGuid + "\\" + userGuid;
+                string relativeDirectoryPath = domainGuid + Path.DirectorySeparatorChar + userGuid;
 
                 // build path
                 result = SelleNia.CContext.DataPath;
-                result = result + _directoryAudioData + "\\" + relativeDirectoryPath;
+                result = result + _directoryAudioData + Path.DirectorySeparatorChar + relativeDirectoryPath;
 
                 // shortcut
                 DirectoryInfo dInfo = new DirectoryInfo(result);
@@ -245,11 +245,11 @@ namespace TWS_MediaFileController
 					// any type other than Mp3 or Wav gets ".spx". The folder is created but the
 					// file is not.
 					if (MEDIAFILETYPESTORAGE == EMediaFileType.Mp3)
-						result.Result = result.Result + @"\" + Guid.NewGuid().ToString() + ".mp3";
+						result.Result = result.Result + Path.DirectorySeparatorChar + Guid.NewGuid().ToString() + ".mp3";
 					else if (MEDIAFILETYPESTORAGE == EMediaFileType.Wav)
-						result.Result = result.Result + @"\" + Guid.NewGuid().ToString() + ".wav";
+						result.Result = result.Result + Path.DirectorySeparatorChar + Guid.NewGuid().ToString() + ".wav";
 					else
-						result.Result = result.Result + @"\" + Guid.NewGuid().ToString() + ".spx";
+						result.Result = result.Result + Path.DirectorySeparatorChar + Guid.NewGuid().ToString() + ".spx";
                 }
             }
             catch (Exception ex)

@@ -10,7 +10,7 @@ using TWS_Factory;
 using TWS_Logger;
 using SelleNia;
 
-using TWS_FileConverter;
+using Telvirex.TWS.Tools;
 using TWS_Localizing;
 
 namespace TWS_MediaFileController
@@ -37,7 +37,7 @@ namespace TWS_MediaFileController
 		}
 
 
-		private string _directoryMsgMALData = @"\TWS_MediaServer\TWS-MAL\Messages";
+		private string _directoryMsgMALData = Path.Combine(Path.DirectorySeparatorChar + "TWS_MediaServer", "TWS-MAL", "Messages");
 		private string _urlDirectoryAnnMALData = @"/TWS_MediaServer/TWS-MAL/Messages";
 
 		private string _urlWebRootMAL = "http://[-ServerName-]";
@@ -376,7 +376,7 @@ namespace TWS_MediaFileController
 
 				result.Result = GetMailDirectoryByUserGuid(userGuid);
 				if (!String.IsNullOrEmpty(result.Result))
-					result.Result = result.Result + "\\" + Guid.NewGuid().ToString() + ".wav";
+					result.Result = result.Result + Path.DirectorySeparatorChar + Guid.NewGuid().ToString() + ".wav";
 			}
 			catch (System.Exception ex)
 			{
@@ -411,7 +411,7 @@ namespace TWS_MediaFileController
 				// With DataPath "D:\Data" this gives
 				// "D:\Data\TWS_MediaServer\TWS-MAL\Messages\{domain}\{user}". A missing folder is
 				// created on first use.
-				directory = CContext.DataPath + _directoryMsgMALData + "\\" + _domainGuid + "\\" + userGuid;
+				directory = CContext.DataPath + _directoryMsgMALData + Path.DirectorySeparatorChar + _domainGuid + Path.DirectorySeparatorChar + userGuid;
 
 				DirectoryInfo dir = new DirectoryInfo(directory);
 

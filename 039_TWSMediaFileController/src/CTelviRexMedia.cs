@@ -4,7 +4,7 @@ using System.IO;
 
 using SelleNia;
 using TWS_Constants;
-using TWS_FileConverter;
+using Telvirex.TWS.Tools;
 using TWS_Database;
 using TWS_Logger;
 using Prironor.Trace;

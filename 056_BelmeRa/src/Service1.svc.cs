@@ -5,7 +5,6 @@ using TWS_Interfaces;
 using TWS_Factory;
 using TWS_Database;
 using Telvirex.TWS.GenericClass;
-using TWS_GenericServicesClass;
 using System.ServiceModel.Web;
 using System.IdentityModel;
 using System.ServiceModel;

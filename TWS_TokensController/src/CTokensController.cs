@@ -196,7 +196,24 @@ namespace TWS_TokensController
             if (string.IsNullOrEmpty(stored) || string.IsNullOrEmpty(given))
                 return false;
 
-            return CHelps.Uncrypt(given) == stored;
+            return LooksCrypted(given) && CHelps.Uncrypt(given) == stored;
+        }
+
+        /// <summary>
+        /// A crypted password is Base64 text of whole cipher blocks (a multiple of 8 bytes).
+        /// </summary>
+        private static bool LooksCrypted(string text)
+        {
+            if (text.Length < 12 || text.Length % 4 != 0)
+                return false;
+            try
+            {
+                return Convert.FromBase64String(text).Length % 8 == 0;
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
         }
 
         /// <summary>

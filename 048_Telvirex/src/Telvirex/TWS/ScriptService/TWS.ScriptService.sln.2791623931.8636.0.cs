@@ -35,9 +35,9 @@ namespace Telvirex.TWS.ScriptService {
         
         private static CManualRuleScript m_pManualRuleScript;
         
-        private Telvirex.TWS.Server.SocketsEx.SocketClient m_objSocketIp;
+        private TWS_Sockets.SocketClient m_objSocketIp;
         
-        private Telvirex.TWS.Server.SocketsEx.SocketClient m_objClientSocket;
+        private TWS_Sockets.SocketClient m_objClientSocket;
         
         private string m_objCalUID;
         
@@ -2298,7 +2298,7 @@ namespace Telvirex.TWS.ScriptService {
         /// Always returns 0.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        int TWS_Interfaces.IRulesController.RemotingTest() {
+        public int RemotingTest() {
             TWS_Logger.CLogger.Info("");
             return default(int);
         }
