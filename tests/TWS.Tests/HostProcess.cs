@@ -1,0 +1,49 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+namespace TWS.Tests
+{
+    /// <summary>
+    /// Runs one of the suite's hosts under Mono from its build folder, as the README starts it, and
+    /// stops it with Enter.
+    /// </summary>
+    public sealed class HostProcess : IDisposable
+    {
+        private readonly Process process;
+
+        public HostProcess(string relativeExe, string readyLine = "Waiting...")
+        {
+            string exe = Path.Combine(ServerFixture.RepositoryRoot, relativeExe);
+            process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"")
+            {
+                WorkingDirectory = Path.GetDirectoryName(exe),
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            });
+            var ready = new ManualResetEventSlim();
+            process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains(readyLine)) ready.Set(); };
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            if (!ready.Wait(TimeSpan.FromSeconds(60)))
+                throw new InvalidOperationException(relativeExe + " did not start");
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                process.StandardInput.WriteLine();
+                if (!process.WaitForExit(15000))
+                    process.Kill();
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            process.Dispose();
+        }
+    }
+}
