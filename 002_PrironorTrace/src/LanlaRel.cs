@@ -511,6 +511,13 @@ namespace Prironor.Trace
 			}
 		}
 		/// <summary>
+		/// WriteLine to trace file with a trace level; every level is written.
+		/// </summary>
+		public static void WriteLine(int level, string strFormat, params object[] args)
+		{
+			WriteLine(strFormat, args);
+		}
+		/// <summary>
 		/// WriteLine to trace file.
 		/// </summary>
 		/// <param name="strFormat"></param>

@@ -55,7 +55,7 @@ namespace StorageEngineXml
                     // Closing flushes the serializer's output into savDoc. Saving before this
                     // could write an incomplete or empty document.
                     writer.Close();
-                    var tmp = CConfig.Instance.PathDataBase + @"\" + filename;
+                    var tmp = Path.Combine(CConfig.Instance.PathDataBase, filename);
                     savDoc.Save(tmp);
                 }
             }
@@ -65,7 +65,7 @@ namespace StorageEngineXml
         {
             lock(_locker)
             {
-                var tmp = CConfig.Instance.PathDataBase + @"\" + filename;
+                var tmp = Path.Combine(CConfig.Instance.PathDataBase, filename);
                 if( File.Exists(tmp) )
                 {
                     // DTDs are refused and no resolver is set, so the file cannot pull in external

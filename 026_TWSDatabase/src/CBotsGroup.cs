@@ -24,6 +24,6 @@ namespace TWS_Database
         [DataMember]
         public ECodec Codec { get; set; }
         [DataMember]
-        public List<CDevice> Devices { get; set; }
+        public List<CDevice> Devices { get; set; } = new List<CDevice>();
     }
 }

@@ -22,6 +22,6 @@ namespace TWS_Database
         [DataMember]
         public string Name { get; set; }
         [DataMember]
-        public List<CDevice> Devices { get; set; }
+        public List<CDevice> Devices { get; set; } = new List<CDevice>();
     }
 }

@@ -51,6 +51,14 @@ namespace TWS_Database
         public DateTime End { get { return _end; } set { _end = value; } }
         [DataMember]
         public bool IsPrivate { get { return _isPrivate; } set { _isPrivate = value; } }
+        /// <summary>Kind of state this entry carries; the toolkit service looks for SipState.</summary>
+        [DataMember]
+        public StateInfoType EKeyvalueType { get; set; }
+        /// <summary>St and Tc are read by the toolkit service's busy filtering of outgoing calls.</summary>
+        [DataMember]
+        public string St { get; set; }
+        [DataMember]
+        public int Tc { get; set; }
 
         #endregion
     }

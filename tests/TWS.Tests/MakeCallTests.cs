@@ -7,6 +7,7 @@ using Xunit;
 
 namespace TWS.Tests
 {
+    [Collection("Servers")]
     public class MakeCallTests
     {
         static void RunMakeCall(params string[] args)

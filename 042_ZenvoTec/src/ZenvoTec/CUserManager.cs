@@ -6,8 +6,6 @@ namespace ZenvoTec
     using TWS_Constants;
     using TWS_Database;
     using ZenvoTec.ToolkitWebSvc;
-    using ZenvoTec.UserAuthWebSvc;
-    using ZenvoTec.UserWebSvc;
     using ZenvoTec.Utils;
 
     /// <summary>
@@ -20,11 +18,11 @@ namespace ZenvoTec
         /// <summary>
         /// Service Web - WS User
         /// </summary>
-        private ZenvoTec.UserWebSvc.UserServiceClient _userWebWS;
+        private BeldaNia.UserServiceClient _userWebWS;
         /// <summary>
         /// Service Web - WS Authentication
         /// </summary>
-        private ZenvoTec.UserAuthWebSvc.UserServiceClient _authenticationWebWS;
+        private BeldaNia.UserServiceClient _authenticationWebWS;
         /// <summary>
         /// Stock l'ensemble des URL de répertoires autorisés
         /// </summary>
@@ -36,11 +34,11 @@ namespace ZenvoTec
         {
             System.ServiceModel.Channels.Binding httpBinding = HttpBinding.CreateBasicHttpBinding();
             System.ServiceModel.EndpointAddress endPointAddress = new EndpointAddress(new Uri(@"http://" + CDataUtils.Host + ":" + CDataUtils.Port + @"/tws/BelmeRa/belmera.svc"));
-            _userWebWS = new ZenvoTec.UserWebSvc.UserServiceClient(httpBinding, endPointAddress);
+            _userWebWS = new BeldaNia.UserServiceClient(httpBinding, endPointAddress);
 
             System.ServiceModel.Channels.Binding httpBindingAuthentication = HttpBinding.CreateNtlmHttpBinding();
             System.ServiceModel.EndpointAddress endPointAddressAuthentication = new EndpointAddress(new Uri(@"http://" + CDataUtils.Host + ":" + CDataUtils.Port + @"/tws_Auth/BelmeRa/belmera.svc"));
-            _authenticationWebWS = new ZenvoTec.UserAuthWebSvc.UserServiceClient(httpBindingAuthentication, endPointAddressAuthentication);
+            _authenticationWebWS = new BeldaNia.UserServiceClient(httpBindingAuthentication, endPointAddressAuthentication);
         }
 
         #region " Manage Authentification and profile "
@@ -52,7 +50,7 @@ namespace ZenvoTec
         {
             try
             {
-                return _authenticationWebWS.TWS_GetMyToken(username, password);
+                return _authenticationWebWS.SELDAREX_GetMyToken(username, password);
             }
             catch (Exception ex)
             {
@@ -68,7 +66,7 @@ namespace ZenvoTec
         {
             try
             {
-                return _userWebWS.TWS_GetMyProfile(token);
+                return _userWebWS.SELDAREX_GetMyProfile(token);
             }
             catch (Exception ex)
             {
@@ -90,7 +88,7 @@ namespace ZenvoTec
             {
                 if (_authorizedDirectories == null)
                 {
-                    CDirectory[] directories = _userWebWS.TWS_GetMyDirectories(token);
+                    CDirectory[] directories = _userWebWS.SELDAREX_GetMyDirectories(token);
                     if (directories != null)
                     {
                         _authorizedDirectories = directories.Where(d => d.ServerType == EDirectoryServerType.LDAP
@@ -116,7 +114,7 @@ namespace ZenvoTec
         {
             try
             {
-                return _userWebWS.TWS_SearchPeopleAdvanced(token, searchValue, getAuthorizedDirectories(token));
+                return _userWebWS.SELDAREX_SearchPeopleAdvanced(token, searchValue, getAuthorizedDirectories(token));
             }
             catch (Exception ex)
             {
@@ -137,7 +135,7 @@ namespace ZenvoTec
         {
             try
             {
-                return _userWebWS.TWS_SetUserDevicePassword(token, deviceNumber, newPassword);
+                return _userWebWS.SELDAREX_SetUserDevicePassword(token, deviceNumber, newPassword);
             }
             catch (Exception ex)
             {

@@ -1,6 +1,6 @@
 using TWS_Database;
 using Telvirex.TWS.GenericClass;
-using FJ.Core.Collections;
+using ZenvoTec.Utils;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ using ZenvoTec.Utils.CustomEventArgs;
 using ZenvoTec.ViewModels;
 using ZenvoTec.ViewModels.Preferences;
 using ZenvoTec.WebManager;
-using ZenvoTec.WebServices;
+using TWS_Sockets;
 
 
 namespace ZenvoTec.EventManager

@@ -1,5 +1,4 @@
 using System;
-using TWS_Database;
 using ZenvoTec.Datas;
 
 namespace ZenvoTec.Managers

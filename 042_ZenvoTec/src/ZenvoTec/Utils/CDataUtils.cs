@@ -4,7 +4,7 @@ namespace ZenvoTec.Utils
     using System.Linq;
     using System.ServiceModel;
     using TWS_Database;
-    using ZenvoTec.ToolkitWebSvc;
+    using TWS_ToolkitService;
     using ZenvoTec.WebService.Toolkit;
     using System.Management;
     using Microsoft.Win32;

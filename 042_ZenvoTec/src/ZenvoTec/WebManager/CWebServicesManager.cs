@@ -137,6 +137,7 @@ namespace ZenvoTec.WebManager
             }
         }
 
+#if OUTSIDE_SERVICES // social collaboration (ValnoVia), media and audio (BelmeVo), licensing: no server here, proxies are fragments
         public CSocialCollaborationWebSvc SocialCollaboration
         {
             get
@@ -204,16 +205,19 @@ namespace ZenvoTec.WebManager
                 }
             }
         }
+#endif
 
         private CToolkitWebSvc _toolKit;
         private CUserAuthWebSvc _userAuth;
         private CUserWebSvc _user;
         private CDirectoryWebSvc _directory;
         private CRulesWebSvc _rules;
+#if OUTSIDE_SERVICES
         private CSocialCollaborationWebSvc _socialCollaboration;
         private CMediaWebSvc _media;
         private CAudioWebSvc _audio;
         private CLicensingWebSvc _license;
+#endif
         private CAdminWebSvc _admin;
         
         public CAdminWebSvc Admin

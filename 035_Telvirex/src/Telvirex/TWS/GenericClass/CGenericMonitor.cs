@@ -2711,6 +2711,43 @@ namespace Telvirex.TWS.GenericClass
         }
 
         /// <summary>
+        /// Voice-over-IP monitoring of a device is not supported by the generic monitor.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual EError WebStartVoipMonitor(string szApp, string szDevice, string szIpVoice, int iPortVoice, string szCodec, int frameRate)
+        {
+            return EError.FEATURE_NOT_SUPPORTED;
+        }
+
+        /// <summary>
+        /// Call queries and the two-call transfer are answered by the monitors that keep calls
+        /// (the CTI monitor, the toolkit monitor); the generic monitor keeps none.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual CGenericCCo GetActiveCCo(string szDevice)
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual CGenericConnection GetActiveConnection(string szDevice)
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual CGenericCCo[] QueryGenericCCosByDevice(string szDevice)
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual int Make2CallTransfer(string device, string num1, string num2)
+        {
+            return (int)EError.FEATURE_NOT_SUPPORTED;
+        }
+
+        /// <summary>
         /// Creates an untyped (ESD_None) device on demand so calls can be made from devices that
         /// are not monitored. The same 20-character limit applies.
         /// </summary>
@@ -3217,6 +3254,19 @@ namespace Telvirex.TWS.GenericClass
         /// <summary>
         /// Returns the device as object so the method can be overridden without the interface type.
         /// </summary>
+        /// <summary>
+        /// Writes a PDU sent or received for a device to the trace when PDU tracing is on, for
+        /// every device or only for the device chosen by TWS_StartPduTrace.
+        /// </summary>
+        public virtual void PrintPdu(string szDevice, object pdu, string inOut, string providerId)
+        {
+            if (!bPduTrace || pdu == null)
+                return;
+            if (!string.IsNullOrEmpty(m_pduDeviceToTrace) && m_pduDeviceToTrace != szDevice)
+                return;
+            ClTrace.WriteLine("[{0}] {1} ({2}): {3}", szDevice, inOut, providerId, pdu);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual object getDeviceByNumber(string deviceNumber)
         {

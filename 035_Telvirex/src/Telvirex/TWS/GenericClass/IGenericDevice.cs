@@ -14,6 +14,7 @@ namespace Telvirex.TWS.GenericClass
         string m_Device { get; set; }
         string m_DeviceGuid { get; set; }
         string m_UserGuid { get; set; }
+        string m_domainGuid { get; set; }
         string m_cpNumber { get; set; }
         string m_lastCalledNumber { get; set; }
         string m_autoAnswerFrom { get; set; }
@@ -59,6 +60,8 @@ namespace Telvirex.TWS.GenericClass
         EError AnswerCall(string szCall, bool enablevideo);
         EError AnswerCallQueued();
         EError AutoAnswerCallFrom(string szFrom);
+        EError Bis();
+        EError ConferenceAnswerCall(string conferenceId, string szCall);
         EError CallbackConnection(string szCall);
         EError CallbackConnectionActive();
         EError ClearConnection(string szCall);
@@ -79,6 +82,10 @@ namespace Telvirex.TWS.GenericClass
         EError IntrudeConnection(string szCall);
         EError IntrudeConnectionActive();
         EError MakeCall(string szTo);
+        EError MakeCallWithID(string szTo, string id);
+        EError MakeCallVideo(string szTo, int type, string ipAddress, string id);
+        EError MakeCall2ForConference(string szTo, bool enableMerge);
+        EError MakeCall2WithIDForConference(string szTo, string id, bool enableMerge);
         EError MakeCallTovmNumber();
         EError OpenMakeCall(string szTo);
         EError ParkCall(string szCall, string szTo);

@@ -11,6 +11,8 @@ namespace Telvirex.TWS.GenericClass
     /// </summary>
     public interface IGenericMonitor
     {
+        void PrintPdu(string szDevice, object pdu, string inOut, string providerId);
+        object getDeviceByNumber(string deviceNumber);
         EError AlternateCall(string szActiveCall, string szActiveDev, string szHeldCall, string szHeldDev);
         EError AlternateCallActive(string szDevice);
         EError AcceptOfferingCall(string szCall, string szDevice);
@@ -35,6 +37,8 @@ namespace Telvirex.TWS.GenericClass
         EError MakeCallTovmNumber(string szDevice);
         EError MakeCall(string szDevice, string szTo);
         EError MakeCallWithID(string szDevice, string szTo, string id);
+        EError OpenMakeCall(string szDevice, string szTo);
+        int Make2CallTransfer(string device, string num1, string num2);
         EError Bis(string szDevice);
         string GetBisNumber(string szDevice);
         EError InterceptCall(string szDevice, string szTo);
@@ -54,6 +58,10 @@ namespace Telvirex.TWS.GenericClass
         EError AgentLogin(string szDevice, string agentDevice, string agentID, string agentGroup, string password);
         EError AgentLogout(string szDevice, string agentID, string password);
         EError SnapshotDevice(string szDevice);
+        CGenericCCo GetActiveCCo(string szDevice);
+        CGenericConnection GetActiveConnection(string szDevice);
+        CGenericCCo[] QueryGenericCCosByDevice(string szDevice);
+        EError waitResponseEvent(long requestId);
         EError DivertCallFromQueue(string szCall, string szDevice, string szTo);
         EError QueryDevice(string szDevice, short intFeature, out long Id);
         CForwardInfo QueryDeviceForwardInfo(string szDevice);
@@ -79,6 +87,8 @@ namespace Telvirex.TWS.GenericClass
         EError WebStopCTIMonitor(string szApp, string szDevice);
         EError WebRegisterVirtualSip(string szApp, string szDevice);
         EError WebUnRegisterVirtualSip(string szApp, string szDevice);
+        EError WebStartVoipMonitor(string szApp, string szDevice, string szIpVoice, int iPortVoice, string szCodec, int frameRate);
+        void SendMessageEvent(string userGuid, string Class, string Application, string xmlEvent);
         void StartWatchDogCallThread();
         void addConversationInCallLogQueue(CGenericConnection genericConnexion);
         void addConversationInSpeakerUpdateQueue(ref CGenericDevice genericDevice, ref CGenericConnection genericConnexion);

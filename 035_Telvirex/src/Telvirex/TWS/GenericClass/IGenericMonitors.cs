@@ -5,5 +5,8 @@ namespace Telvirex.TWS.GenericClass
     /// </summary>
     public interface IGenericMonitors
     {
+        IGenericMonitor getControl(string szDomain);
+        bool ContainsKey(string szDomain);
+        void Add(string szDomain, IGenericMonitor monitor);
     }
 }

@@ -1,11 +1,10 @@
 using System;
 using System.Linq;
-using BelmeRa;
+using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using TWS_Logger;
 using TWS_Constants;
 using GalaSoft.MvvmLight.Messaging;
-using System.Windows.Controls;
 using GalaSoft.MvvmLight.Command;
 using ZenvoTec;
 using Newtonsoft.Json;
@@ -76,11 +75,11 @@ namespace ZenvoTec.ViewModels.Preferences
         /// <param name="obsParam"></param>
         private static void savePreferences(ObservableCollection<TWS_Database.CMiniParameter> obsParam)
         {
-            // subscribe to event
-            CWebServicesManager.Instance.User.Client.SELDAREX_SetParametersForUserCompleted += Client_SELDAREX_SetParametersForUserCompleted;
-            // A handler is added on every call and each completion removes only one copy;
-            // overlapping saves make one completion run several handlers.
-            CWebServicesManager.Instance.User.Client.SELDAREX_SetParametersForUserAsync(ViewModelLocator.Instance.Datas.Token.Guid, obsParam, obsParam);
+            // The continuation gets the parameters sent, to copy their values into the profile.
+            var client = CWebServicesManager.Instance.User.Client;
+            string guidToken = ViewModelLocator.Instance.Datas.Token.Guid;
+            Task.Run(() => client.SELDAREX_SetParametersForUser(guidToken, obsParam.ToArray()))
+                .ContinueWith(t => Client_SELDAREX_SetParametersForUserCompleted(t, obsParam));
         }
 
         /// <summary>
@@ -88,19 +87,15 @@ namespace ZenvoTec.ViewModels.Preferences
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        static void Client_SELDAREX_SetParametersForUserCompleted(object sender, BelmeRa.SELDAREX_SetParametersForUserCompletedEventArgs e)
+        static void Client_SELDAREX_SetParametersForUserCompleted(Task<int> e, ObservableCollection<TWS_Database.CMiniParameter> parameters)
         {
             try
             {
-                // Detach first so one save's completion does not remain subscribed for later
-                // calls.
-                CWebServicesManager.Instance.User.Client.SELDAREX_SetParametersForUserCompleted -= Client_SELDAREX_SetParametersForUserCompleted;
                 // A result of 0 means success; any other value leaves the local profile unchanged.
                 if (e.Result == 0)
                 {
                     CLogger.Info("Preferences saved");
                     // update parameters
-                    ObservableCollection<TWS_Database.CMiniParameter> parameters = e.UserState as ObservableCollection<TWS_Database.CMiniParameter>;
                     foreach (var param in parameters)
                     {
                         // Only parameters already in the profile are updated; a new name is saved

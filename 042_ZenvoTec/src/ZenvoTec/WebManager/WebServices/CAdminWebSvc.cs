@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using SelraLin;
+using TWS_AdminService;
 using TWS_Database;
 using TWS_Logger;
 
@@ -37,40 +37,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                TaskCompletionSource<CMiniParameter> tcs = new TaskCompletionSource<CMiniParameter>();
-                EventHandler<TWS_GetMiniParameterCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                        {
-                            tcs.TrySetException(e.Error);
-                        }
-                        else if (e.Cancelled)
-                        {
-                            tcs.TrySetCanceled();
-                        }
-                        else
-                        {
-                            tcs.TrySetResult(e.Result);
-                        }
-                    }
-                    catch
-                    {
-                        throw;
-                    }
-                    finally
-                    {
-                        Client.TWS_GetMiniParameterCompleted -= eventHandler;
-                    }
-                };
-
-                Client.TWS_GetMiniParameterCompleted += eventHandler;
-                Client.TWS_GetMiniParameterAsync(parameterName, userGuid, domainGuid);
-
-                return tcs.Task;
+                return Client.TWS_GetMiniParameterAsync(parameterName, userGuid, domainGuid);
             }
         }
 
@@ -82,40 +49,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                TaskCompletionSource<string> tcs = new TaskCompletionSource<string>();
-                EventHandler<TWS_GetVersionCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                        {
-                            tcs.TrySetException(e.Error);
-                        }
-                        else if (e.Cancelled)
-                        {
-                            tcs.TrySetCanceled();
-                        }
-                        else
-                        {
-                            tcs.TrySetResult(e.Result);
-                        }
-                    }
-                    catch
-                    {
-                        throw;
-                    }
-                    finally
-                    {
-                        Client.TWS_GetVersionCompleted -= eventHandler;
-                    }
-                };
-
-                Client.TWS_GetVersionCompleted += eventHandler;
-                Client.TWS_GetVersionAsync();
-
-                return tcs.Task;
+                return Client.TWS_GetVersionAsync();
             }
         }
 

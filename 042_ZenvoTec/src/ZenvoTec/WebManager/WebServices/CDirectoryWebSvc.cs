@@ -1,6 +1,6 @@
 using TWS_Constants;
 using TWS_Database;
-using LorbeLix;
+using TaldeVan;
 using TWS_Logger;
 
 namespace ZenvoTec.WebManager.WebServices

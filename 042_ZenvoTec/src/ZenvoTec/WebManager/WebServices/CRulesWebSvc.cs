@@ -16,7 +16,7 @@ namespace ZenvoTec.WebManager.WebServices
     /// Wraps the event-based asynchronous client of the rules service so each operation returns a
     /// Task that finishes when the matching Completed event fires.
     /// </summary>
-    public class CRulesWebSvc : CBaseWebSvc<TWS_RulesWebSvc.RulesServiceClient>
+    public class CRulesWebSvc : CBaseWebSvc<TWS_RulesService.RulesServiceClient>
     {
         /// <summary>
         /// The base class receives the connection type, server name and port; the binding names and
@@ -40,46 +40,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                // TrySet methods are used so that a second completion reaching an already finished
-                // task is ignored rather than thrown.
-                TaskCompletionSource<CResult> tcs = new TaskCompletionSource<CResult>();
-
-                // Assigned null first so the lambda can refer to itself when it unsubscribes; a
-                // delegate cannot name itself in its own initializer.
-                EventHandler<TWS_RulesWebSvc.TWS_DeleteProfileCompletedEventArgs> eventHandler = null;
-
-                // The handler removes itself in finally, so it runs for one completion only and a
-                // throw while setting the task cannot leave it attached to later calls.
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        // Error is checked before Cancelled, so a call that both failed and was
-                        // cancelled faults the task instead of cancelling it. Result is read only
-                        // when neither holds, because reading it otherwise would throw.
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        // Every handler of this operation on the shared client sees each
-                        // completion, so with two calls of the same kind in flight either handler
-                        // may receive either reply.
-                        Client.TWS_DeleteProfileCompleted -= eventHandler;
-                    }
-                };
-                // Subscribing before starting the call keeps a completion that fires quickly from
-                // being missed.
-                Client.TWS_DeleteProfileCompleted += eventHandler;
-                Client.TWS_DeleteProfileAsync(guidToken, guidProfile);
-
-                // The task is returned while the call is still pending; the lock is released at
-                // once and the caller awaits the reply outside it.
-                return tcs.Task;
+                return Client.TWS_DeleteProfileAsync(guidToken, guidProfile);
             }
         }
         /// <summary>
@@ -91,30 +52,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<CResult<CProfile>> tcs = new TaskCompletionSource<CResult<CProfile>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_DeleteRuleCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_DeleteRuleCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_DeleteRuleCompleted += eventHandler;
-                Client.TWS_DeleteRuleAsync(applicationShortName, guidProfile, guidToken, guidRule);
-
-                return tcs.Task;
+                return Client.TWS_DeleteRuleAsync(applicationShortName, guidProfile, guidToken, guidRule);
             }
         }
 
@@ -127,30 +65,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<CResult<string>> tcs = new TaskCompletionSource<CResult<string>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_GetTopUserRuleSharedNameCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_GetTopUserRuleSharedNameCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_GetTopUserRuleSharedNameCompleted += eventHandler;
-                Client.TWS_GetTopUserRuleSharedNameAsync(guidToken, guidUserContact);
-
-                return tcs.Task;
+                return Client.TWS_GetTopUserRuleSharedNameAsync(guidToken, guidUserContact);
             }
         }
         /// <summary>
@@ -162,30 +77,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<CResult<CProfile>> tcs = new TaskCompletionSource<CResult<CProfile>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_GetUserRulesCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_GetUserRulesCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_GetUserRulesCompleted += eventHandler;
-                Client.TWS_GetUserRulesAsync(applicationShortName, guidProfile, guidToken);
-
-                return tcs.Task;
+                return Client.TWS_GetUserRulesAsync(applicationShortName, guidProfile, guidToken);
             }
         }
         /// <summary>
@@ -198,30 +90,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<CResult<CProfile>> tcs = new TaskCompletionSource<CResult<CProfile>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_SaveProfileCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_SaveProfileCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_SaveProfileCompleted += eventHandler;
-                Client.TWS_SaveProfileAsync(guidToken, profile);
-
-                return tcs.Task;
+                return Client.TWS_SaveProfileAsync(guidToken, profile);
             }
         }
         /// <summary>
@@ -233,30 +102,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<CResult<CProfile>> tcs = new TaskCompletionSource<CResult<CProfile>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_SaveRuleCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_SaveRuleCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_SaveRuleCompleted += eventHandler;
-                Client.TWS_SaveRuleAsync(applicationShortName, guidProfile, guidToken, rule);
-
-                return tcs.Task;
+                return Client.TWS_SaveRuleAsync(applicationShortName, guidProfile, guidToken, rule);
             }
         }
 
@@ -270,30 +116,8 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<ObservableCollection<CMiniData>> tcs = new TaskCompletionSource<ObservableCollection<CMiniData>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_SearchForRulesFilterCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_SearchForRulesFilterCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_SearchForRulesFilterCompleted += eventHandler;
-                Client.TWS_SearchForRulesFilterAsync(guidToken, guidType, search);
-
-                return tcs.Task;
+                return Client.TWS_SearchForRulesFilterAsync(guidToken, guidType, search)
+                    .ContinueWith(t => t.Result == null ? null : new ObservableCollection<CMiniData>(t.Result));
             }
         }
         /// <summary>
@@ -305,30 +129,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<CResult<CProfile>> tcs = new TaskCompletionSource<CResult<CProfile>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_SetActivationStateCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_SetActivationStateCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_SetActivationStateCompleted += eventHandler;
-                Client.TWS_SetActivationStateAsync(applicationShortName, guidProfile, guidToken, guidRule, state);
-
-                return tcs.Task;
+                return Client.TWS_SetActivationStateAsync(applicationShortName, guidProfile, guidToken, guidRule, state);
             }
         }
         /// <summary>
@@ -340,30 +141,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<CResult<CProfile>> tcs = new TaskCompletionSource<CResult<CProfile>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_SetActiveProfileCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_SetActiveProfileCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_SetActiveProfileCompleted += eventHandler;
-                Client.TWS_SetActiveProfileAsync(guidToken, guidProfile);
-
-                return tcs.Task;
+                return Client.TWS_SetActiveProfileAsync(guidToken, guidProfile);
             }
         }
         /// <summary>
@@ -375,30 +153,7 @@ namespace ZenvoTec.WebManager.WebServices
             {
                 CLogger.Info();
 
-                TaskCompletionSource<CResult<CProfile>> tcs = new TaskCompletionSource<CResult<CProfile>>();
-
-                EventHandler<TWS_RulesWebSvc.TWS_SetOutNumberInProfileCompletedEventArgs> eventHandler = null;
-
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null)
-                            tcs.TrySetException(e.Error);
-                        else if (e.Cancelled)
-                            tcs.TrySetCanceled();
-                        else
-                            tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_SetOutNumberInProfileCompleted -= eventHandler;
-                    }
-                };
-                Client.TWS_SetOutNumberInProfileCompleted += eventHandler;
-                Client.TWS_SetOutNumberInProfileAsync(guidToken, guidProfile, outNumber);
-
-                return tcs.Task;
+                return Client.TWS_SetOutNumberInProfileAsync(guidToken, guidProfile, outNumber);
             }
         }
     }

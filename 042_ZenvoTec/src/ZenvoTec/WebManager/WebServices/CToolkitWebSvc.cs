@@ -2,8 +2,7 @@ using System;
 using System.Threading.Tasks;
 using TWS_Logger;
 using TWS_Constants;
-using TWS_WindowsHook;
-using SytaTec;
+using TWS_ToolkitService;
 namespace ZenvoTec.WebManager.WebServices
 {
     /// <summary>
@@ -35,27 +34,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                var tcs = new TaskCompletionSource<String>();
-                EventHandler<TWS_GetBisNumberCompletedEventArgs> eventHandler = null;
-                // Error is checked first, then cancellation; only then is e.Result read, because
-                // reading it after a fault would throw.
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null) tcs.TrySetException(e.Error);
-                        else if (e.Cancelled) tcs.TrySetCanceled();
-                        else tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_GetBisNumberCompleted -= eventHandler;
-                    }
-                };
-
-                Client.TWS_GetBisNumberCompleted += eventHandler;
-                Client.TWS_GetBisNumberAsync(guidToken, device);
-                return tcs.Task;
+                return Client.TWS_GetBisNumberAsync(guidToken, device);
             }
         }
 
@@ -67,25 +46,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                var tcs = new TaskCompletionSource<String>();
-                EventHandler<TWS_NormalizeNumberCompletedEventArgs> eventHandler = null;
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null) tcs.TrySetException(e.Error);
-                        else if (e.Cancelled) tcs.TrySetCanceled();
-                        else tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_NormalizeNumberCompleted -= eventHandler;
-                    }
-                };
-
-                Client.TWS_NormalizeNumberCompleted += eventHandler;
-                Client.TWS_NormalizeNumberAsync(guidToken, to);
-                return tcs.Task;
+                return Client.TWS_NormalizeNumberAsync(guidToken, to);
             }
         }
 
@@ -94,27 +55,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                var tcs = new TaskCompletionSource<int>();
-                EventHandler<TWS_WebRegisterVirtualSipCompletedEventArgs> eventHandler = null;
-                // With an int result, a cancelled or faulted call never yields a default 0; it
-                // surfaces as a cancelled or faulted task instead.
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null) tcs.TrySetException(e.Error);
-                        else if (e.Cancelled) tcs.TrySetCanceled();
-                        else tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_WebRegisterVirtualSipCompleted -= eventHandler;
-                    }
-                };
-
-                Client.TWS_WebRegisterVirtualSipCompleted += eventHandler;
-                Client.TWS_WebRegisterVirtualSipAsync(guidToken, app, device);
-                return tcs.Task;
+                return Client.TWS_WebRegisterVirtualSipAsync(guidToken, app, device);
             }
         }
     }

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using TWS_Logger;
 using TWS_Database;
 using TWS_Constants;
-using BelmeRa;
+using BeldaNia;
 namespace ZenvoTec.WebManager.WebServices
 {
     /// <summary>
@@ -68,27 +68,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                var tcs = new TaskCompletionSource<CResult<CToken>>();
-                EventHandler<TWS_GetMyToken2CompletedEventArgs> eventHandler = null;
-                // The password goes to the proxy unchanged; the returned CResult carries the token
-                // or the service's failure.
-                eventHandler = (s, e) =>
-                {
-                    try
-                    {
-                        if (e.Error != null) tcs.TrySetException(e.Error);
-                        else if (e.Cancelled) tcs.TrySetCanceled();
-                        else tcs.TrySetResult(e.Result);
-                    }
-                    finally
-                    {
-                        Client.TWS_GetMyToken2Completed -= eventHandler;
-                    }
-                };
-
-                Client.TWS_GetMyToken2Completed += eventHandler;
-                Client.TWS_GetMyToken2Async(apiKey, username, password);
-                return tcs.Task;
+                return Task.Run(() => Client.SELDAREX_GetMyToken2(apiKey, username, password));
             }
         }
     }

@@ -1,7 +1,7 @@
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using TWS_Constants;
-using ZenvoTec.Displays.Commons;
+using ZenvoTec.Utils;
 using ZenvoTec.Utils;
 using ZenvoTec.WebService.Toolkit;
 
@@ -14,7 +14,7 @@ namespace ZenvoTec.WebService.Toolkit
     public class CToolkitManager
     {
         public static CToolkitManager Instance;
-        private ZenvoTec.ToolkitWebSvc.ToolkitWebSvcClient _toolkitWebWS;
+        private TWS_ToolkitService.ToolkitWebSvcClient _toolkitWebWS;
 
         public CToolkitManager()
         {
@@ -22,13 +22,13 @@ namespace ZenvoTec.WebService.Toolkit
             // Host and Port are read only here; a later change needs a new manager.
             var endpoint = new EndpointAddress(new System.Uri("http://" + CDataUtils.Host
                                                   + ":" + CDataUtils.Port + "/tws/SytaTec/SytaTec.svc"));
-            ToolkitWebWS = new ZenvoTec.ToolkitWebSvc.ToolkitWebSvcClient(myBinding, endpoint);
+            ToolkitWebWS = new TWS_ToolkitService.ToolkitWebSvcClient(myBinding, endpoint);
             // Assigned last, so Instance never points to a manager whose client failed to build;
             // each new manager replaces it.
             Instance = this;
         }
 
-        public ZenvoTec.ToolkitWebSvc.ToolkitWebSvcClient ToolkitWebWS
+        public TWS_ToolkitService.ToolkitWebSvcClient ToolkitWebWS
         {
             get { return _toolkitWebWS; }
             set { _toolkitWebWS = value; }

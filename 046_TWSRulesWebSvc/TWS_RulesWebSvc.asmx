@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="TWS_RulesWebSvc.TWS_RulesWebSvc, TWS_RulesWebSvc" %>
