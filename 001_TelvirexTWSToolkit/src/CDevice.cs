@@ -4,17 +4,14 @@ using System.Threading;
 
 
 using Telvirex.TWS.GenericClass;
-using TWS_GenericServicesClass;
 using TWS_Database;
 using Telvirex.TWS.MediaService;
-using Telvirex.TWS.TServer;
 
 using TWS_Constants;
 using TWS_Logger;
 using TWS_Database;
 using PlugIn;
 
-using PlugInImplementation;
 
 using CTools = TWS_Constants.CTools;
 
@@ -25,7 +22,7 @@ namespace Telvirex.TWS.Toolkit
     /// Most methods return success as soon as the command is handed to the event channel, so the
     /// returned code says nothing about what the module did with the request.
     /// </summary>
-    public class CDevice : CGenericDevice, IGenericDevice, IGenericMediaControlInterface
+    public partial class CDevice : CGenericDevice, IGenericDevice, IGenericMediaControlInterface
     {
         public string accountId;
         public string userName;

@@ -10,7 +10,7 @@ namespace Telvirex.TWS.Toolkit
     /// Serialization succeeds only if every field type in the list is serializable too.
     /// </summary>
     [Serializable]
-    public class CDeviceList : CGenericDeviceList, IGenericDeviceList
+    public partial class CDeviceList : CGenericDeviceList, IGenericDeviceList
     {
         public void Add(CDevice newDev)
         {

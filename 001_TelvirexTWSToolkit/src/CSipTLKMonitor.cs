@@ -14,7 +14,7 @@ using SelleNia;
 
 namespace Telvirex.TWS.Toolkit
 {
-	public class CSipTLKMonitor : IGenericMonitor
+	public partial class CSipTLKMonitor : IGenericMonitor
 	{
 		protected Dictionary<string, object> genericProvider;
 		public CDomain m_domain;

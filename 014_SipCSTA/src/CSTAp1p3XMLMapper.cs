@@ -1,27 +1,27 @@
 using System;
 using System.Collections;
 
-using SipCSTA.CSTAp1V3.CSTA_alternate_call;
-using SipCSTA.CSTAp1V3.CSTA_answer_call;
-using SipCSTA.CSTAp1V3.CSTA_clear_connection;
-using SipCSTA.CSTAp1V3.CSTA_conference_call;
-using SipCSTA.CSTAp1V3.CSTA_consultation_call;
-using SipCSTA.CSTAp1V3.CSTA_divert_call;
-using SipCSTA.CSTAp1V3.CSTA_hold_call;
-using SipCSTA.CSTAp1V3.CSTA_make_call;
-using SipCSTA.CSTAp1V3.CSTA_monitor_start;
-using SipCSTA.CSTAp1V3.CSTA_monitor_stop;
-using SipCSTA.CSTAp1V3.CSTA_reconnect_call;
-using SipCSTA.CSTAp1V3.CSTA_retrieve_call;
-using SipCSTA.CSTAp1V3.CSTA_set_feature;
-using SipCSTA.CSTAp1V3.CSTA_transfer_call;
-using SipCSTA.CSTAp1V3.Remote_Operations_Generic_ROS_PDUs;
+using CSTAp1V3.CSTA_alternate_call;
+using CSTAp1V3.CSTA_answer_call;
+using CSTAp1V3.CSTA_clear_connection;
+using CSTAp1V3.CSTA_conference_call;
+using CSTAp1V3.CSTA_consultation_call;
+using CSTAp1V3.CSTA_divert_call;
+using CSTAp1V3.CSTA_hold_call;
+using CSTAp1V3.CSTA_make_call;
+using CSTAp1V3.CSTA_monitor_start;
+using CSTAp1V3.CSTA_monitor_stop;
+using CSTAp1V3.CSTA_reconnect_call;
+using CSTAp1V3.CSTA_retrieve_call;
+using CSTAp1V3.CSTA_set_feature;
+using CSTAp1V3.CSTA_transfer_call;
+using CSTAp1V3.Remote_Operations_Generic_ROS_PDUs;
 
-using SipCSTA.CSTAp3XMLEd3.Ed3;
+using CSTAp3XMLEd3.Ed3;
 
 using Unigone.Asn1RT.Type;
 
-using Ed3 = SipCSTA.CSTAp3XMLEd3.Ed3;
+using Ed3 = CSTAp3XMLEd3.Ed3;
 
 namespace SipCSTA
 {
@@ -67,7 +67,7 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static AlternateCallResponse MapCSTAp1AlternateCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_alternate_call.AlternateCallResult acrP1)
+			CSTAp1V3.CSTA_alternate_call.AlternateCallResult acrP1)
 		{
 			AlternateCallResponse acrP3 = new AlternateCallResponse();
 			return acrP3;
@@ -83,7 +83,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static AnswerCallResponse MapCSTAp1AnswerCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_answer_call.AnswerCallResult acrP1)
+			CSTAp1V3.CSTA_answer_call.AnswerCallResult acrP1)
 		{
 			AnswerCallResponse acrP3 = new AnswerCallResponse();
 			return acrP3;
@@ -100,7 +100,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static ClearConnectionResponse MapCSTAp1ClearConnectionResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_clear_connection.ClearConnectionResult ccrP1)
+			CSTAp1V3.CSTA_clear_connection.ClearConnectionResult ccrP1)
 		{
 			ClearConnectionResponse ccrPDU = new ClearConnectionResponse();
 			return ccrPDU;
@@ -122,7 +122,7 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static ConferenceCallResponse MapCSTAp1ConferenceCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_conference_call.ConferenceCallResult ccrP1)
+			CSTAp1V3.CSTA_conference_call.ConferenceCallResult ccrP1)
 		{
 			ConferenceCallResponse ccrP3 = new ConferenceCallResponse();
 			MapConnectionID(ccrP3.ConferenceCall, ccrP1.ConferenceCall);
@@ -144,7 +144,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static ConsultationCallResponse MapCSTAp1ConsultationCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_consultation_call.ConsultationCallResult ccrP1)
+			CSTAp1V3.CSTA_consultation_call.ConsultationCallResult ccrP1)
 		{
 			ConsultationCallResponse ccrP3 = new ConsultationCallResponse();
 			MapConnectionID(ccrP3.InitiatedCall, ccrP1.InitiatedCall);
@@ -166,7 +166,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static DeflectCallResponse MapCSTAp1DivertCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_divert_call.DivertCallResult dcrP1)
+			CSTAp1V3.CSTA_divert_call.DivertCallResult dcrP1)
 		{
 			DeflectCallResponse dcrPDU = new DeflectCallResponse();
 			return dcrPDU;
@@ -182,7 +182,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static HoldCallResponse MapCSTAp1HoldCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_hold_call.HoldCallResult hcrP1)
+			CSTAp1V3.CSTA_hold_call.HoldCallResult hcrP1)
 		{
 			HoldCallResponse hcrP3 = new HoldCallResponse();
 			return hcrP3;
@@ -204,7 +204,7 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static MakeCallResponse MapCSTAp1MakeCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_make_call.MakeCallResult mcrP1)
+			CSTAp1V3.CSTA_make_call.MakeCallResult mcrP1)
 		{
 			MakeCallResponse mcrP3 = new MakeCallResponse();
 			MapConnectionID(mcrP3.CallingDevice, mcrP1.InitiatedCall);
@@ -232,7 +232,7 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static MonitorStartResponse MapCSTAp1MonitorStartResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_monitor_start.MonitorStartResult msrP1)
+			CSTAp1V3.CSTA_monitor_start.MonitorStartResult msrP1)
 		{
 			MonitorStartResponse msrP3 = new MonitorStartResponse();
 			msrP3.MonitorCrossRefID = Unigone.Asn1RT.Util.ByteArray.ByteArrayToHexString
@@ -256,7 +256,7 @@ namespace SipCSTA
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static MonitorStopResponse MapCSTAp1MonitorStopResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_monitor_stop.MonitorStopResult msrP1)
+			CSTAp1V3.CSTA_monitor_stop.MonitorStopResult msrP1)
 		{
 			MonitorStopResponse msrP3 = new MonitorStopResponse();
 			return msrP3;
@@ -274,7 +274,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static ReconnectCallResponse MapCSTAp1ReconnectCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_reconnect_call.ReconnectCallResult rcrP1)
+			CSTAp1V3.CSTA_reconnect_call.ReconnectCallResult rcrP1)
 		{
 			ReconnectCallResponse rcrP3 = new ReconnectCallResponse();
 			return rcrP3;
@@ -291,7 +291,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static RetrieveCallResponse MapCSTAp1RetrieveCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_retrieve_call.RetrieveCallResult rcrP1)
+			CSTAp1V3.CSTA_retrieve_call.RetrieveCallResult rcrP1)
 		{
 			RetrieveCallResponse rcrP3 = new RetrieveCallResponse();
 			return rcrP3;
@@ -401,7 +401,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static SetForwardingResponse MapCSTAp1SetFeatureForwardResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_set_feature.SetFeatureResult sfrP1)
+			CSTAp1V3.CSTA_set_feature.SetFeatureResult sfrP1)
 		{
 			SetForwardingResponse sfrP3 = new SetForwardingResponse();
 			return sfrP3;
@@ -419,7 +419,7 @@ namespace SipCSTA
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static TransferCallResponse MapCSTAp1TransferCallResult2CSTAp3XML(
-			SipCSTA.CSTAp1V3.CSTA_transfer_call.TransferCallResult tcrP1)
+			CSTAp1V3.CSTA_transfer_call.TransferCallResult tcrP1)
 		{
 			TransferCallResponse tcrP3 = new TransferCallResponse();
 			MapConnectionID(tcrP3.TransferredCall, tcrP1.TransferredCall);
@@ -538,8 +538,8 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2CallClearedEvent(
-			SipCSTA.CSTAp1V3.CSTA_call_cleared_event.CallClearedEventInfo arg,
-			SipCSTA.CSTAp3XMLEd3.Ed3.CallClearedEvent ce)
+			CSTAp1V3.CSTA_call_cleared_event.CallClearedEventInfo arg,
+			CSTAp3XMLEd3.Ed3.CallClearedEvent ce)
 		{
 			// ClearedCall
 			MapConnectionID(ce.ClearedCall, arg.ClearedCall);
@@ -562,8 +562,8 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2ConferencedEvent(
-			SipCSTA.CSTAp1V3.CSTA_conferenced_event.ConferencedEventInfo arg,
-			SipCSTA.CSTAp3XMLEd3.Ed3.ConferencedEvent ce, string DN)
+			CSTAp1V3.CSTA_conferenced_event.ConferencedEventInfo arg,
+			CSTAp3XMLEd3.Ed3.ConferencedEvent ce, string DN)
 		{
 			// PrimaryOldCall
 			MapConnectionID(ce.PrimaryOldCall, arg.PrimaryOldCall);
@@ -679,7 +679,7 @@ namespace SipCSTA
 		/// Maps the dropped connection and the releasing device. A missing cause defaults to 78.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static void MapCSTAEventReportArgument2ConnectionClearedEvent(SipCSTA.CSTAp1V3.CSTA_connection_cleared_event.ConnectionClearedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.ConnectionClearedEvent ce3)
+		private static void MapCSTAEventReportArgument2ConnectionClearedEvent(CSTAp1V3.CSTA_connection_cleared_event.ConnectionClearedEventInfo arg, CSTAp3XMLEd3.Ed3.ConnectionClearedEvent ce3)
 		{
 			// DroppedConnection
 			MapConnectionID(ce3.DroppedConnection, arg.DroppedConnection);
@@ -706,7 +706,7 @@ namespace SipCSTA
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2DeliveredEvent
-			(SipCSTA.CSTAp1V3.CSTA_delivered_event.DeliveredEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.DeliveredEvent ce)
+			(CSTAp1V3.CSTA_delivered_event.DeliveredEventInfo arg, CSTAp3XMLEd3.Ed3.DeliveredEvent ce)
 		{
 			// Connection
 			MapConnectionID(ce.Connection, arg.Connection);
@@ -742,7 +742,7 @@ namespace SipCSTA
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2DivertedEvent
-			(SipCSTA.CSTAp1V3.CSTA_diverted_event.DivertedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.DivertedEvent ce)
+			(CSTAp1V3.CSTA_diverted_event.DivertedEventInfo arg, CSTAp3XMLEd3.Ed3.DivertedEvent ce)
 		{
 			// Connection
 			MapConnectionID(ce.Connection, arg.Connection);
@@ -771,7 +771,7 @@ namespace SipCSTA
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static void MapCSTAEventReportArgument2EstablishedEvent(SipCSTA.CSTAp1V3.CSTA_established_event.EstablishedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.EstablishedEvent ce3)
+		private static void MapCSTAEventReportArgument2EstablishedEvent(CSTAp1V3.CSTA_established_event.EstablishedEventInfo arg, CSTAp3XMLEd3.Ed3.EstablishedEvent ce3)
 		{
 			// EstablishedConnection
 			MapConnectionID(ce3.EstablishedConnection, arg.EstablishedConnection);
@@ -810,7 +810,7 @@ namespace SipCSTA
 		/// binary info. Both are always set to NotKnown.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static void MapCSTAEventReportArgument2FailedEvent(SipCSTA.CSTAp1V3.CSTA_failed_event.FailedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.FailedEvent ce)
+		private static void MapCSTAEventReportArgument2FailedEvent(CSTAp1V3.CSTA_failed_event.FailedEventInfo arg, CSTAp3XMLEd3.Ed3.FailedEvent ce)
 		{
 			// FailedConnection
 			MapConnectionID(ce.FailedConnection, arg.FailedConnection);
@@ -846,7 +846,7 @@ namespace SipCSTA
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2HeldEvent
-			(SipCSTA.CSTAp1V3.CSTA_held_event.HeldEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.HeldEvent ce3)
+			(CSTAp1V3.CSTA_held_event.HeldEventInfo arg, CSTAp3XMLEd3.Ed3.HeldEvent ce3)
 		{
 			// HeldConnection
 			MapConnectionID(ce3.HeldConnection, arg.HeldConnection);
@@ -876,7 +876,7 @@ namespace SipCSTA
 		/// redirecting device are always NotKnown.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static void MapCSTAEventReportArgument2NetworkReachedEvent(SipCSTA.CSTAp1V3.CSTA_network_reached_event.NetworkReachedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.NetworkReachedEvent ce)
+		private static void MapCSTAEventReportArgument2NetworkReachedEvent(CSTAp1V3.CSTA_network_reached_event.NetworkReachedEventInfo arg, CSTAp3XMLEd3.Ed3.NetworkReachedEvent ce)
 		{
 			// OutboundConnection
 			MapConnectionID(ce.OutboundConnection, arg.Connection);
@@ -912,7 +912,7 @@ namespace SipCSTA
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2OriginatedEvent
-			(SipCSTA.CSTAp1V3.CSTA_originated_event.OriginatedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.OriginatedEvent ce)
+			(CSTAp1V3.CSTA_originated_event.OriginatedEventInfo arg, CSTAp3XMLEd3.Ed3.OriginatedEvent ce)
 		{
 			// OriginatedConnection
 			MapConnectionID(ce.OriginatedConnection, arg.OriginatedConnection);
@@ -946,7 +946,7 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2QueuedEvent
-			(SipCSTA.CSTAp1V3.CSTA_queued_event.QueuedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.QueuedEvent ce)
+			(CSTAp1V3.CSTA_queued_event.QueuedEventInfo arg, CSTAp3XMLEd3.Ed3.QueuedEvent ce)
 		{
 			// QueuedConnection
 			MapConnectionID(ce.QueuedConnection, arg.QueuedConnection);
@@ -988,7 +988,7 @@ namespace SipCSTA
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2RetrievedEvent
-			(SipCSTA.CSTAp1V3.CSTA_retrieved_event.RetrievedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.RetrievedEvent ce)
+			(CSTAp1V3.CSTA_retrieved_event.RetrievedEventInfo arg, CSTAp3XMLEd3.Ed3.RetrievedEvent ce)
 		{
 			// RetrievedConnection
 			MapConnectionID(ce.RetrievedConnection, arg.RetrievedConnection);
@@ -1017,7 +1017,7 @@ namespace SipCSTA
 		/// The initiating device is always NotKnown, because the binary info is not read for it.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static void MapCSTAEventReportArgument2ServiceInitiatedEvent(SipCSTA.CSTAp1V3.CSTA_service_initiated_event.ServiceInitiatedEventInfo arg, SipCSTA.CSTAp3XMLEd3.Ed3.ServiceInitiatedEvent ce3)
+		private static void MapCSTAEventReportArgument2ServiceInitiatedEvent(CSTAp1V3.CSTA_service_initiated_event.ServiceInitiatedEventInfo arg, CSTAp3XMLEd3.Ed3.ServiceInitiatedEvent ce3)
 		{
 			// InitiatedConnection
 			MapConnectionID(ce3.InitiatedConnection, arg.InitiatedConnection);
@@ -1048,8 +1048,8 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2TransferedEvent(
-			SipCSTA.CSTAp1V3.CSTA_transferred_event.TransferedEventInfo arg,
-			SipCSTA.CSTAp3XMLEd3.Ed3.TransferedEvent ce, string DN)
+			CSTAp1V3.CSTA_transferred_event.TransferedEventInfo arg,
+			CSTAp3XMLEd3.Ed3.TransferedEvent ce, string DN)
 		{
 			// PrimaryOldCall
 			MapConnectionID(ce.PrimaryOldCall, arg.PrimaryOldCall);
@@ -1125,8 +1125,8 @@ namespace SipCSTA
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2DoNotDisturbEvent(
-			SipCSTA.CSTAp1V3.CSTA_do_not_disturb_event.DoNotDisturbEventInfo arg,
-			SipCSTA.CSTAp3XMLEd3.Ed3.DoNotDisturbEvent de)
+			CSTAp1V3.CSTA_do_not_disturb_event.DoNotDisturbEventInfo arg,
+			CSTAp3XMLEd3.Ed3.DoNotDisturbEvent de)
 		{
 			// Device
 			MapDeviceID(de.Device, arg.Device);
@@ -1142,8 +1142,8 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAEventReportArgument2ForwardingEvent(
-			SipCSTA.CSTAp1V3.CSTA_forwarding_event.ForwardingEventInfo arg,
-			SipCSTA.CSTAp3XMLEd3.Ed3.ForwardingEvent fe)
+			CSTAp1V3.CSTA_forwarding_event.ForwardingEventInfo arg,
+			CSTAp3XMLEd3.Ed3.ForwardingEvent fe)
 		{
 			// Device
 			MapDeviceID(fe.Device, arg.Device);
@@ -1241,7 +1241,7 @@ namespace SipCSTA
 		/// adds nothing.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static void MapConnectionList(Ed3.ConnectionList ce, SipCSTA.CSTAp1V3.CSTA_connection_states.ConnectionList arg)
+		private static void MapConnectionList(Ed3.ConnectionList ce, CSTAp1V3.CSTA_connection_states.ConnectionList arg)
 		{
 			if (arg == null)
 				return;
@@ -1905,7 +1905,7 @@ namespace SipCSTA
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTACommonArguments(Ed3.CSTACommonArguments arg,
-			SipCSTA.CSTAp1V3.CSTA_extension_types.CSTACommonArguments ce)
+			CSTAp1V3.CSTA_extension_types.CSTACommonArguments ce)
 		{
 		}
 
@@ -2029,7 +2029,7 @@ namespace SipCSTA
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static Ed3.CSTAErrorCode MapCSTAp1UniversalFailure2CSTAp3XML(CSTAp1V3.CSTA_error_definition.UniversalFailure ufP1)
 		{
-			SipCSTA.CSTAp3XMLEd3.Ed3.CSTAErrorCode err = new SipCSTA.CSTAp3XMLEd3.Ed3.CSTAErrorCode();
+			CSTAp3XMLEd3.Ed3.CSTAErrorCode err = new CSTAp3XMLEd3.Ed3.CSTAErrorCode();
 
 			if (ufP1 == null)
 			{
@@ -2312,7 +2312,7 @@ namespace SipCSTA
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static IList GetConnectionList(string DN,
-			SipCSTA.CSTAp1V3.CSTA_connection_states.ConnectionList arg)
+			CSTAp1V3.CSTA_connection_states.ConnectionList arg)
 		{
 			IList ret = new ArrayList();
 

@@ -1,5 +1,4 @@
 using CSTAp3XMLEd3.Ed3;
-using CSTAp3XMLEd3.Private.COM_ORACLE;
 
 namespace SipCSTA
 {

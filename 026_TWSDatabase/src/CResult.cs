@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 
 namespace TWS_Database
@@ -11,8 +13,19 @@ namespace TWS_Database
     /// </summary>
     [DataContract]
     [Serializable]
+    [KnownType(nameof(KnownResultTypes))]
     public class CResult
     {
+        /// <summary>
+        /// The typed results of the records, which operations declared to return a CResult may return.
+        /// </summary>
+        private static IEnumerable<Type> KnownResultTypes()
+        {
+            return typeof(CResult).Assembly.GetTypes()
+                .Where(t => t.IsClass && !t.IsGenericType && t.IsDefined(typeof(DataContractAttribute), false))
+                .Select(t => typeof(CResult<>).MakeGenericType(t));
+        }
+
         #region Constructors
 
         public CResult()

@@ -370,7 +370,7 @@ namespace SytaTec
         [WebInvoke(Method = "GET")]
         int TWS_SetForwardOffByDevice(string tokenGuid, string szDevice, short intType);
 
-        [WebInvoke(Method = "POST")]
+        [WebInvoke(Method = "POST", BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         [OperationContract]
         CForwardInfo TWS_SetAllForwards(string tokenGuid, string userGuid, CForwardInfo fwdToDelete, CForwardInfo fwdToSet);
 

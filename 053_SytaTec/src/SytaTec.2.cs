@@ -9,6 +9,7 @@ using SelleNia;
 using TWS_Database;
 using TWS_Logger;
 using Prironor.Trace;
+using TWS_Parameters = TWS_Constants;
 
 namespace SytaTec
 {

@@ -17,14 +17,12 @@ using TWS_Sockets;
 using TWS_Factory;
 using TWS_Interfaces;
 using Telvirex.TWS.GenericClass;
-using TWS_GenericServicesClass;
 using SelleNia;
 using TWS_Database;
 using TWS_Logger;
 using Prironor.Trace;
 using TWS_Constants;
 
-using CSipTLKMonitor;
 
 namespace SytaTec
 {

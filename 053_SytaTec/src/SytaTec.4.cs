@@ -126,7 +126,7 @@ namespace SytaTec
                             {
                                 // The assignment overwrites conn for each call, so the loop breaks
                                 // as soon as one call yields a match.
-                                conn = cco.m_Connections.Where(x => x.m_Devices != null && x.m_Devices.Length > 0 && x.m_Devices[0].m_DeviceNum == szDevice).FirstOrDefault();
+                                conn = cco.m_Connections.Where(x => x.m_deviceNumber == szDevice).FirstOrDefault();
                             }
                             if (conn != null)
                             {

@@ -20,7 +20,6 @@ using System.Diagnostics;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
-using CSipTLKMonitor;
 using TWS_Sockets;
 
 namespace SytaTec
@@ -64,7 +63,7 @@ namespace SytaTec
         public static SytaTec instance;
         private static CGenericEventProvider EventProvider;
         private static SocketClient ConnectionHost;
-        private static string EventServiceAddress;
+        private static string EventServiceAddress = System.Configuration.ConfigurationManager.AppSettings["EventServiceAddress"];
         #endregion
 
         #region "Private properties"
@@ -103,7 +102,7 @@ namespace SytaTec
                     ClTrace.WriteLine("Lecture du fichier de registry");
 
                     // Generate file name for config file
-                    string name = AppDomain.CurrentDomain.BaseDirectory;
+                    string name = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
                     name += "";
                     // Configure the Remoting objects.
                     if (name != "")
@@ -208,7 +207,7 @@ namespace SytaTec
                     ClTrace.WriteLine("Lecture du fichier de registry");
 
                     // Generate file name for config file
-                    string name = AppDomain.CurrentDomain.BaseDirectory;
+                    string name = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
                     name += "";
                     // Configure the Remoting objects.
                     if (name != "")

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Telvirex.TWS.GenericClass;
-using TWS_GenericServicesClass;
 using TWS_Database;
 using TWS_Sockets;
 using SelleNia;
@@ -353,7 +352,7 @@ namespace SytaTec
             string szDstPhoneNumber1 = TWS_ResolveNumber(this.defaultDevice, szNum1);
             string szDstPhoneNumber2 = TWS_ResolveNumber(this.defaultDevice, szNum2);
 
-            CGenericCCo actualCCo = ActiveControl.GetActiveConnection(this.defaultDevice);
+            CGenericCCo actualCCo = ActiveControl.GetActiveCCo(this.defaultDevice);
             if (actualCCo == null)
                 return ActiveControl.Make2CallTransfer (this.defaultDevice,
                                                             szDstPhoneNumber1,

@@ -10,11 +10,7 @@ using System.Reactive.Linq;
 
 using TWS_Logger;
 using Prironor.Trace;
-using VMS.TPY.Logger;
-using VMS.TPY.DatabaseInterface;
-using VMS.TPY.EventHandlerInterface;
 
-using Prop = VMS.TPY.TWSPropertiesNameClass.CTWSPropertiesNameClass;
 
 using Telvirex.TWS.GenericClass;
 

@@ -6,6 +6,7 @@ using TWS_Constants;
 using TWS_Database;
 using CSTAp2V3;
 using CSTAp3V3;
+using Telvirex.TWS.Server.Properties;
 
 namespace Telvirex.TWS.Server.CTI
 {

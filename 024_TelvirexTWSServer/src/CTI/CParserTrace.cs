@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
-using Telvirex.TWS.Clients.WSInfoReceiver;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x;
 using TWS_Logger;
 using Prironor.Trace;
 using Unigone.SipAPI.Sip.Header;

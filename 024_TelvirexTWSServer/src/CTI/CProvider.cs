@@ -21,7 +21,6 @@ using Unigone.SipAPI.Sip.Message;
 
 using TWS_Constants;
 using TWS_Interfaces;
-using TWS_Interfaces.System;
 using SelleNia;
 using TWS_Logger;
 using Prironor.Trace;
@@ -98,7 +97,7 @@ namespace Telvirex.TWS.Server.CTI
                 //create MyInstanceProvider
                 m_MyInstanceProvider = new MyInstanceProvider(this, m_FSProvider);
                 //start a Task 
-                Task.Run(() => SqlViewBulkLoader.Run());
+                Task.Run(() => m_FSProvider.Start(m_pbxLink.Ip, m_pbxLink.Port, m_pbxLink.Password, string.Empty));
             }
             catch (Exception)
             {

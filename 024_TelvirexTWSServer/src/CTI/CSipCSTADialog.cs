@@ -1,26 +1,12 @@
 using System.Runtime.CompilerServices;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.Devices;
-using CstaXMLURIComponents;
-using CstaXMLURIComponents.Elements;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.CCCSTASip.CSTACallMsgXMLBody.URIComponents.sipenx.User;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.Services;
-using Telvirex.TWS.GenericClass.ReferencialTranscoder.GenericRefereciel;
-using TWS_GenericServicesClass;
 using TWS_Constants;
 using Unigone.SipAPI.Sip.InternetData;
 using Unigone.SipAPI.Sip.Message;
 using Unigone.SipAPI.Sip.Header;
-using Unigone.SipAPI.Sip.Body;
 using Unigone.SipAPI.Sip.Address;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.CCCSTASip.CSTACallMsgXMLBody.URIComponents.xpidf;
-using Telvirex.TWS.GenericDLL.StUser;
-using Unigone.SipAPI.Sip.Dialog;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.CCCSTASip.CSTACallMsgXMLBody.URIComponents.service;
 using System.Net.Sockets;
 using Unigone.SipAPI.Sip;
-using Telvirex.TWS.GenericDLL.StPresence;
 using Unigone.SipAPI.Sip.Parser;
 
 namespace Telvirex.TWS.Server.CTI

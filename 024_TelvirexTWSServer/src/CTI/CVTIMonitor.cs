@@ -1,7 +1,6 @@
 using System;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.Devices;
 using TWS_Logger;
 using Prironor.Trace;
 namespace Telvirex.TWS.Server.CTI

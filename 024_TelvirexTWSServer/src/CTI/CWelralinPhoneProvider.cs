@@ -9,7 +9,6 @@ using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Web;
 using System.Xml.Serialization;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Genericservices;
 using TWS_Interfaces;
 using TWS_Logger;
 using Prironor.Trace;

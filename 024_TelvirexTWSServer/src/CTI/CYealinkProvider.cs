@@ -12,7 +12,6 @@ using TWS_Database;
 using TWS_Sockets;
 using TWS_Logger;
 using Prironor.Trace;
-using TWS_GenericServicesClass;
 using TWS_Interfaces;
 using System.IO;
 using System.Xml.Serialization;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.Devices;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.Services;
 
 namespace Telvirex.TWS.Server.CTI
 {

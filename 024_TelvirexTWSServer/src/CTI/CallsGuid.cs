@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Runtime.CompilerServices;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.Devices;
-using Telvirex.TWS.Server.CTI.CSTAp3XMLEd5V3x3x.Services;
 
 namespace Telvirex.TWS.Server.CTI
 {

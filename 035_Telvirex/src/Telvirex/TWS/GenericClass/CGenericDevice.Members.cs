@@ -53,6 +53,9 @@ namespace Telvirex.TWS.GenericClass
             if (user != null)
             {
                 m_UserGuid = user.Guid;
+                // Same test as WebStartCTIMonitorUserOneDevice: a user whose account is disabled
+                // gets no monitor.
+                m_UserEnabled = !(user.IsUser && user.UserInfos != null && !user.UserInfos.Enabled);
             }
             if (device != null)
             {

@@ -1,0 +1,6 @@
+namespace Telvirex.TWS.Server.CTI
+{
+    public interface IMonitor
+    {
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Net;
+
+using TWS_Constants;
+using TWS_Database;
+using TWS_Factory;
+using TWS_Sockets;
+using SelleNia;
+using Prironor.Trace;
+using Telvirex.TWS.GenericClass;
+using Telvirex.TWS.Server.CTI;
+
+namespace Telvirex.TWS.Server.CTI.Host
+{
+    /// <summary>
+    /// CSTA monitor service host: one CMonitor per domain that has PBX links of the CSTA protocol,
+    /// its events pushed to the event server (EventServerIp:EventServerPort, 9001); runs until
+    /// Enter is pressed, then shuts the monitors down.
+    /// </summary>
+    internal static class Program
+    {
+        public static void Main(string[] args)
+        {
+            CFactory.Init();
+
+            string eventServerIp = ConfigurationManager.AppSettings["EventServerIp"] ?? "127.0.0.1";
+            int eventServerPort = int.Parse(ConfigurationManager.AppSettings["EventServerPort"] ?? "9001");
+            string token = ConfigurationManager.AppSettings["EventProviderToken"];
+
+            CGenericEventProvider eventProvider = new CGenericEventProvider(token);
+            SocketClient socketClient = new SocketClient(eventProvider, DelimiterType.String, CDelimiter.STATICDELIMITER, 2048, 65535, 20 * 60 * 1000);
+            socketClient.AddConnector("TWS_EventServices", new IPEndPoint(IPAddress.Parse(eventServerIp), eventServerPort), EncryptType.None, CompressionType.None, null, 65000, 30000);
+            socketClient.Start();
+
+            List<CMonitor> monitors = new List<CMonitor>();
+            foreach (CDomain domain in CContext.Database.Queryable<CDomain>().ToArray())
+            {
+                CPbxLink[] pbxLinks = CContext.Controllers.Admin.GetPbxLinksByProtocol(domain.Guid, EProtocol.CSTA);
+                if (pbxLinks == null || pbxLinks.Length == 0)
+                    continue;
+                ClTrace.WriteLine("Monitor for {0} ({1} links)", domain.Name, pbxLinks.Length);
+                CMonitor monitor = new CMonitor(EMonitorType.MONITOR_VOCAL);
+                monitor.Init(ref eventProvider, domain, pbxLinks);
+                monitor.Start(true);
+                monitors.Add(monitor);
+            }
+
+            Console.WriteLine("Waiting...");
+            Console.ReadLine();
+            foreach (CMonitor monitor in monitors)
+                ((IGenericMonitor)monitor).Shutdown();
+            socketClient.Stop();
+        }
+    }
+}
