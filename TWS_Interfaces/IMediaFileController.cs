@@ -15,6 +15,14 @@ namespace TWS_Interfaces
         CResult<CMediaFile> GetMediaInfo(string mediaGuid);
         CResult<CMediaFile> ConvertMediaFile(CMediaFile mediaFile, EMediaFileType mediaFileType, bool replaceExistingFile = false, bool deleteOldFile = false, bool forceToConvertSameType = false);
         int CountAllUserMessagesByState(string userGuid, EMailMessageState state);
+        CResult<CMediaFile> GetMediaInfoFromDoc(string mediaGuid);
+
+        CResult<CDocument> AddMessage(string domainGuid, string userGuid, string filePath, string remoteContact,
+            string contactGuid, string url, DateTime timeStart, DateTime timeEnd, long duration, EMailMessageState state);
+        CResult<CDocument> GetMailMessage(string msgGuid);
+        CResult<CDocument[]> GetAllUserMessagesByState(string userGuid, EMailMessageState state);
+        CResult ChangeMessageState(string docGuid, EMailMessageState state);
+        int SendCountNewVMMessageEvent(string userGuid);
 
         CResult AddTelvirexMedia(string appGUid, string name, string filePath, string url, int duration);
         CResult<CMediaFile> GetTelvirexMediaByName(string name, string userGuid = "", string appGuid = "");

@@ -15,6 +15,7 @@ namespace TWS_WebHost
             new CWcfService(typeof(BelmeRa.BelmeRa), typeof(IUserService), "/tws/BelmeRa/BelmeRa.svc"),
             new CWcfService(typeof(BelmeRa.BelmeRa_Auth), typeof(IUserService), "/tws_auth/BelmeRa/BelmeRa.svc"),
             new CWcfService(typeof(Telvirex.TWS.MediaService.MediaWebSvc), typeof(IMediaService), "/tws/BelmeVo/BelmeVo.svc"),
+            new CWcfService(typeof(Telvirex.TWS.MediaService.AudioWebSvc), typeof(IAudioService), "/tws/BelmeVo/TWS_AudioWebSvc.svc"),
             new CWcfService(typeof(SytaTec.SytaTec), typeof(SytaTec.IToolkitWebSvc), "/tws/SytaTec/SytaTec.svc"),
         };
 

@@ -23,50 +23,9 @@ using TWS_Database;
 using TWS_Factory;
 using Telvirex.TWS.GenericClass;
 using TWS_Sockets;
-using Telvirex.TWS.GenericClass.KeysAssetic;
 
 using System.ServiceProcess;
 
-using IEventManagment_MessageHeader = TWS_VTIServiceDll.eventTransmission.MessageHeader;
-using IEventManagment_tapi_eventKind = TWS_VTIServiceDll.eventTransmission.tapi_eventKind;
-using IEventManagment_eventTransmission = TWS_VTIServiceDll.eventTransmission;
-using IEventManagment_INTERCOM_EVENT_TAPI = TWS_VTIServiceDll.eventTransmission;
-using IEventManagment_PRESENCE_EVENT_TAPI = TWS_VTIServiceDll.eventTransmission;
-using IEventManagment_SESSION_REGISTER_UNREGISTER_STATE_EVENT_TAPI = TWS_VTIServiceDll.eventTransmission;
-using IEventManagment_DND_ON_OFF_STATE_EVENT_TAPI = TWS_VTIServiceDll.eventTransmission;
-using IEventManagment_CALL_FORWARDING_ON_OFF_STATE_EVENT_TAPI = TWS_VTIServiceDll.eventTransmission;
-using IMediaManagment_MessageHeader = TWS_VTIServiceDll.mediaTransmission.MessageHeader;
-using IMediaManagment_tapi_mediaKind = TWS_VTIServiceDll.mediaTransmission.tapi_mediaKind;
-using IMediaManagment_mediaTransmission = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_MEDIA_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_SESSION_RECORDING_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_SESSION_MIXING_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_SESSION_TRANSFERING_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_SESSION_DATA_TRANSFERING_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_MONITORING_MODE_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_BARGING_MODE_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_MODE_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_WIRETAPPING_MODE_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_MONITORING_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_BARGING_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_WIRETAPPING_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_MIXING_MODE_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_TRANSFERING_MODE_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_DATA_TRANSFERING_MODE_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_VIDEO_TRANSFERING_MODE_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_MODE_STATE_ADVANCED_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_CONTROL_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_EXTERNAL_RECORDING_CONTROL_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_LUA_CONTROL_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_LUA_ERROR_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_CUSTOM_ERROR_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_RECORDING_VALIDATION_STATE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_VISUAL_KEYBOARD_CONTROL_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_GLOBAL_LUA_ERROR_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_VIDEO_CAPTURE_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_VIDEO_TRANSFERING_CONTROL_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
-using IMediaManagment_DATA_TRANSFERING_CONTROL_EVENT_TAPI = TWS_VTIServiceDll.mediaTransmission;
 
 
 namespace Telvirex.TWS.Server.VTI
@@ -422,19 +381,19 @@ namespace Telvirex.TWS.Server.VTI
 
             // A creation is routed to the update handler, which runs the same re-initialisation as
             // PbxLinksVtixml_CREATE.
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.VTIXML_CREATE, this.PbxLinksVtixml_UPDATE);
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.VTIXML_DELETE, this.PbxLinksVtixml_DELETE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.VTIXML_CREATE, PbxLinksVtixml_UPDATE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.VTIXML_DELETE, PbxLinksVtixml_DELETE);
 
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.AGENT_DELETE, this.User_DELETE);
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.AGENT_UPDATE, this.User_UPDATE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.AGENT_DELETE, User_DELETE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.AGENT_UPDATE, User_UPDATE);
 
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.PHONEQUEUE_DELETE, this.PhoneQueue_DELETE);
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.PHONEQUEUE_UPDATE, this.PhoneQueue_UPDATE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.PHONEQUEUE_DELETE, PhoneQueue_DELETE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.PHONEQUEUE_UPDATE, PhoneQueue_UPDATE);
 
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.INTERCOMGROUP_DELETE, this.IntercomGroup_DELETE);
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.INTERCOMGROUP_UPDATE, this.IntercomGroup_UPDATE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.INTERCOMGROUP_DELETE, IntercomGroup_DELETE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.INTERCOMGROUP_UPDATE, IntercomGroup_UPDATE);
 
-            CContext.Controllers.Update.Subscribe(EUpdateWhat.SOMETHINGSCACHE_UPDATE, this.SomethingsCache_UPDATE);
+            CContext.Controllers.Update.Subscribe(EUpdateWhat.SOMETHINGSCACHE_UPDATE, SomethingsCache_UPDATE);
         }
 
         static void LicencesOverflow(string guid)

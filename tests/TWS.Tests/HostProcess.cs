@@ -12,11 +12,13 @@ namespace TWS.Tests
     public sealed class HostProcess : IDisposable
     {
         private readonly Process process;
+        private readonly bool stopsOnEnter;
 
-        public HostProcess(string relativeExe, string readyLine = "Waiting...")
+        public HostProcess(string relativeExe, string readyLine = "Waiting...", string arguments = "", bool stopsOnEnter = true)
         {
+            this.stopsOnEnter = stopsOnEnter;
             string exe = Path.Combine(ServerFixture.RepositoryRoot, relativeExe);
-            process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"")
+            process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments)
             {
                 WorkingDirectory = Path.GetDirectoryName(exe),
                 UseShellExecute = false,
@@ -36,8 +38,9 @@ namespace TWS.Tests
         {
             try
             {
-                process.StandardInput.WriteLine();
-                if (!process.WaitForExit(15000))
+                if (stopsOnEnter)
+                    process.StandardInput.WriteLine();
+                if (!stopsOnEnter || !process.WaitForExit(15000))
                     process.Kill();
             }
             catch (InvalidOperationException)

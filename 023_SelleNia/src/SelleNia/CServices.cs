@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using System.Configuration;
 using System.ServiceModel.Channels;
+using System.ServiceModel.Configuration;
 using System.Xml;
 using TWS_AdminService;
 using TaldeVan;
@@ -249,6 +251,14 @@ namespace SelleNia
         // ------------------------------------------------------------------
         private EndpointAddress GetEndPoint(string siteName, string serverName)
         {
+            // The site name is the name of a client endpoint of the configuration
+            // (system.serviceModel/client), whose address is the template.
+            ClientSection clients = ConfigurationManager.GetSection("system.serviceModel/client") as ClientSection;
+            if (clients != null)
+                foreach (ChannelEndpointElement client in clients.Endpoints)
+                    if (client.Name == siteName)
+                        siteName = client.Address.OriginalString;
+
             // Replace swaps every occurrence of "LocalServer". A site name without it is returned
             // unchanged and is used as the address.
             return new EndpointAddress(siteName.Replace("LocalServer", serverName));

@@ -33,11 +33,11 @@ namespace ZenvoTec
         public CUserManager()
         {
             System.ServiceModel.Channels.Binding httpBinding = HttpBinding.CreateBasicHttpBinding();
-            System.ServiceModel.EndpointAddress endPointAddress = new EndpointAddress(new Uri(@"http://" + CDataUtils.Host + ":" + CDataUtils.Port + @"/tws/BelmeRa/belmera.svc"));
+            System.ServiceModel.EndpointAddress endPointAddress = new EndpointAddress(new Uri(@"http://" + CDataUtils.Host + ":" + CDataUtils.Port + @"/tws/BelmeRa/BelmeRa.svc"));
             _userWebWS = new BeldaNia.UserServiceClient(httpBinding, endPointAddress);
 
             System.ServiceModel.Channels.Binding httpBindingAuthentication = HttpBinding.CreateNtlmHttpBinding();
-            System.ServiceModel.EndpointAddress endPointAddressAuthentication = new EndpointAddress(new Uri(@"http://" + CDataUtils.Host + ":" + CDataUtils.Port + @"/tws_Auth/BelmeRa/belmera.svc"));
+            System.ServiceModel.EndpointAddress endPointAddressAuthentication = new EndpointAddress(new Uri(@"http://" + CDataUtils.Host + ":" + CDataUtils.Port + @"/tws_auth/BelmeRa/BelmeRa.svc"));
             _authenticationWebWS = new BeldaNia.UserServiceClient(httpBindingAuthentication, endPointAddressAuthentication);
         }
 

@@ -45,7 +45,7 @@ namespace Telvirex.TWS.Server.VTI
 		public void StartMonitor()
 		{
 			ClTrace.WriteLine(SnFog7hLWShZF12wgj.z1d9TMYxGLL2uDQH6d.ttxXWr9xFm(304));
-			m_genericDevice.StartMonitor(forceRetry: true);
+			m_genericDevice.StartMonitor(true);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -68,7 +68,7 @@ namespace Telvirex.TWS.Server.VTI
 				{
 					// makeCall is false, so this only sets up the consultation; the transfer
 					// happens on a later event, once there are two connections.
-					m_genericDevice.ConsultationCall(genericCCos[0].m_Connections[0].m_connectionId, m_num2, makeCall: false);
+					m_genericDevice.ConsultationCall(genericCCos[0].m_Connections[0].m_connectionId, m_num2, false);
 					m_state = SnFog7hLWShZF12wgj.z1d9TMYxGLL2uDQH6d.ttxXWr9xFm(1284);
 				}
 				else if (genericCCos[0].m_Connections[0].m_currentState == EConnectionState.CONNECTIONSTATE_FAILED)

@@ -10,10 +10,7 @@ using TWS_Logger;
 using Unigone.Asn1RT.Type;
 using PopcV3.MODULEPOPC;
 using Telvirex.TWS.GenericClass;
-using TWS_GenericServicesClass.Storage;
 using System.ServiceModel;
-using GenericAlarms = TWS_GenericServicesClass.Alarms;
-using GenericTracking = TWS_GenericServicesClass.Tracking;
 using System.Collections.Generic;
 
 namespace Telvirex.TWS.Server.VTI
@@ -537,7 +534,7 @@ namespace Telvirex.TWS.Server.VTI
                                 // Answering runs on a separate task so the event handler does not
                                 // wait on the call. The requested number is cleared first so a
                                 // second event cannot trigger another answer.
-                                var t = new Task(() => AnswerCall(myCCo.m_conferenceBridgeId));
+                                var t = new Task(() => AnswerCall(myCCo.m_conferenceBridgeId.ToString()));
                                 t.Start();
                             }
                         }
@@ -546,7 +543,7 @@ namespace Telvirex.TWS.Server.VTI
                             if (myCCo.m_Connections[0].m_Users[0].m_internalPublicUserNumber == m_autoAnswerFrom)
                             {
                                 m_autoAnswerFrom = null;
-                                var t = new Task(() => AnswerCall(myCCo.m_conferenceBridgeId));
+                                var t = new Task(() => AnswerCall(myCCo.m_conferenceBridgeId.ToString()));
                                 t.Start();
                             }
                         }

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using PopcV3.MODULEPOPC;
 using Unigone.Asn1RT.Type;
-using Unigone.Asn1RT.Controller;
 using Telvirex.TWS.GenericClass;
-using Telvirex.TWS.VTI.Message;
-using Telvirex.TWS.VTI;
 using Telvirex.TWS.Server;
 using TWS_Logger;
 using Prironor.Trace;
@@ -14,7 +11,6 @@ using TWS_Constants;
 using TWS_Database;
 using TWS_Interfaces;
 using SelleNia;
-using TWS_GenericServicesClass;
 using System.Linq;
 
 namespace Telvirex.TWS.Server.VTI

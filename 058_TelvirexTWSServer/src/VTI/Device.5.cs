@@ -1,7 +1,6 @@
 namespace Telvirex.TWS.Server.VTI
 {
     using Telvirex.TWS.GenericClass;
-    using Telvirex.TWS.GenericClass.Audio;
     using System;
     using TWS_Database;
     using SelleNia;
@@ -273,7 +272,7 @@ namespace Telvirex.TWS.Server.VTI
                 try
                 {
                     Prironor.Trace.ClTrace.WriteLine(1, "CDevice::ChangeProviderMonitor - Device:{0}", m_Device);
-                    CResetProvider resetprovider = new CResetProvider(this as IDevice);
+                    CResetProvider resetprovider = new CResetProvider(this);
                     resetprovider.StopMonitor();
                 }
                 catch (Exception ex)
@@ -294,7 +293,7 @@ namespace Telvirex.TWS.Server.VTI
                 try
                 {
                     Prironor.Trace.ClTrace.WriteLine(1, "CDevice::ResetMonitor - Device:{0}", m_Device);
-                    CResetMonitor resetmonitor = new CResetMonitor(this as IDevice);
+                    CResetMonitor resetmonitor = new CResetMonitor(this);
                     resetmonitor.StopMonitor();
                 }
                 catch (Exception ex)

@@ -13,9 +13,6 @@ using Prironor.Trace;
 using Unigone.Asn1RT.Type;
 
 using PopcV3.MODULEPOPC;
-using PopcV3.POPC_Formats;
-using PopcV3.POPC_CallData;
-using PopcV3.POPC_ServiceData;
 using PopcV3.Remote_Operations_Generic_ROS_PDUs;
 using PopcV3.Remote_Operations_Information_Objects;
 

@@ -1,5 +1,5 @@
 using System;
-using Telvirex.Unigone.PopcTwsCti;
+using Unigone.PopcTwsCti;
 using Telvirex.TWS.GenericClass;
 using PopcV3.MODULEPOPC;
 using TWS_Constants;

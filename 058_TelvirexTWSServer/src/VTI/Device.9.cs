@@ -1,16 +1,14 @@
-using Telvirex.TWS.Server.VTI.OmniPCX_Api;
 using System.Collections.Generic;
 using System;
 using System.Runtime.CompilerServices;
 using PopcV3;
 using PopcV3.MODULEPOPC;
-using Telvirex.TWS.Server.VTI.PopcModule;
 using System.ServiceModel;
 using Telvirex.TWS.GenericClass;
 using TWS_Database;
 using Telvirex.TWS.Server.VTI;
-using TWS_Supv;
 using Unigone.Asn1RT.Type;
+using ForwardInfo = PopcV3.MODULEPOPC.ForwardInfo;
 using TWS_Constants;
 using TWS_Constants;
 

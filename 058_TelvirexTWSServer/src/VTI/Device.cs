@@ -4,7 +4,6 @@ using System.Collections;
 using System.IO.Ports;
 using System.Runtime.CompilerServices;
 using Telvirex.TWS.GenericClass;
-using PopcInterface;
 using PopcV3;
 using PopcV3.MODULEPOPC;
 using PopcV3.Remote_Operations_Generic_ROS_PDUs;

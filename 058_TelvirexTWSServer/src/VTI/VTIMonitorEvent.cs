@@ -6,7 +6,9 @@ namespace Telvirex.TWS.Server.VTI
     public enum EConnectionNumber
     {
         Connection1,
-        Connection2
+        Connection2,
+        c1 = Connection1,
+        c2 = Connection2
     }
 
     /// <summary>

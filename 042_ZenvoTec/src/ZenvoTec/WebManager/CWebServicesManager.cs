@@ -137,7 +137,7 @@ namespace ZenvoTec.WebManager
             }
         }
 
-#if OUTSIDE_SERVICES // social collaboration (ValnoVia), media and audio (BelmeVo), licensing: no server here, proxies are fragments
+#if OUTSIDE_SERVICES // social collaboration (ValnoVia), media (BelmeVo), licensing: no server here, proxies are fragments
         public CSocialCollaborationWebSvc SocialCollaboration
         {
             get
@@ -169,6 +169,7 @@ namespace ZenvoTec.WebManager
                 }
             }
         }
+#endif
         
         public CAudioWebSvc Audio
         {
@@ -185,6 +186,7 @@ namespace ZenvoTec.WebManager
                 }
             }
         }
+#if OUTSIDE_SERVICES
 
         /// <summary>
         /// The licensing wrapper receives the same arguments as the others, but its constructor
@@ -215,9 +217,9 @@ namespace ZenvoTec.WebManager
 #if OUTSIDE_SERVICES
         private CSocialCollaborationWebSvc _socialCollaboration;
         private CMediaWebSvc _media;
-        private CAudioWebSvc _audio;
         private CLicensingWebSvc _license;
 #endif
+        private CAudioWebSvc _audio;
         private CAdminWebSvc _admin;
         
         public CAdminWebSvc Admin

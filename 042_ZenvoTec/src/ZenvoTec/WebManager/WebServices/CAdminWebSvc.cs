@@ -37,7 +37,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                return Client.TWS_GetMiniParameterAsync(parameterName, userGuid, domainGuid);
+                return Task.Run(() => Client.TWS_GetMiniParameter(parameterName, userGuid, domainGuid));
             }
         }
 
@@ -49,7 +49,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                return Client.TWS_GetVersionAsync();
+                return Task.Run(() => Client.TWS_GetVersion());
             }
         }
 

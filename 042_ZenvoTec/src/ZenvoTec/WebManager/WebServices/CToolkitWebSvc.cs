@@ -34,7 +34,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                return Client.TWS_GetBisNumberAsync(guidToken, device);
+                return Task.Run(() => Client.TWS_GetBisNumber(guidToken, device));
             }
         }
 
@@ -46,7 +46,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                return Client.TWS_NormalizeNumberAsync(guidToken, to);
+                return Task.Run(() => Client.TWS_NormalizeNumber(guidToken, to));
             }
         }
 
@@ -55,7 +55,7 @@ namespace ZenvoTec.WebManager.WebServices
             lock (_locker)
             {
                 CLogger.Info();
-                return Client.TWS_WebRegisterVirtualSipAsync(guidToken, app, device);
+                return Task.Run(() => Client.TWS_WebRegisterVirtualSip(guidToken, app, device));
             }
         }
     }

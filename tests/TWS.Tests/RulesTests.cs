@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Web.Services;
+using System.Web.Services.Protocols;
+using RalvaNex;
+using SelleNia;
+using TWS_Constants;
+using TWS_Database;
+using TWS_Factory;
+using TWS_Interfaces;
+using Xunit;
+
+namespace TWS.Tests
+{
+    /// <summary>
+    /// The asmx client of TWS_RulesWebSvc (046), as the web host serves it.
+    /// </summary>
+    [WebServiceBinding(Name = "TWS_RulesWebSvcSoap", Namespace = "http://tws.example/")]
+    public class RulesWebSvcClient : SoapHttpClientProtocol
+    {
+        const string Ns = "http://tws.example/";
+
+        public RulesWebSvcClient()
+        {
+            Url = WebHostFixture.Root + "/tws/TWS_RulesWebSvc/TWS_RulesWebSvc.asmx";
+        }
+
+        [SoapDocumentMethod(Ns + "TWS_SaveProfile", RequestNamespace = Ns, ResponseNamespace = Ns)]
+        public CResult<CProfile> TWS_SaveProfile(string guidToken, CProfile profile) { return (CResult<CProfile>)Invoke("TWS_SaveProfile", new object[] { guidToken, profile })[0]; }
+
+        [SoapDocumentMethod(Ns + "TWS_SaveRule", RequestNamespace = Ns, ResponseNamespace = Ns)]
+        public CResult<CProfile> TWS_SaveRule(string applicationShortName, string guidProfile, string guidToken, CRule rule) { return (CResult<CProfile>)Invoke("TWS_SaveRule", new object[] { applicationShortName, guidProfile, guidToken, rule })[0]; }
+
+        [SoapDocumentMethod(Ns + "TWS_GetUserRules", RequestNamespace = Ns, ResponseNamespace = Ns)]
+        public CResult<CProfile> TWS_GetUserRules(string applicationShortName, string guidProfile, string guidToken) { return (CResult<CProfile>)Invoke("TWS_GetUserRules", new object[] { applicationShortName, guidProfile, guidToken })[0]; }
+
+        [SoapDocumentMethod(Ns + "TWS_GetProfiles", RequestNamespace = Ns, ResponseNamespace = Ns)]
+        public CResult<CProfile[]> TWS_GetProfiles(string guidToken) { return (CResult<CProfile[]>)Invoke("TWS_GetProfiles", new object[] { guidToken })[0]; }
+
+        [SoapDocumentMethod(Ns + "TWS_SetActiveProfile", RequestNamespace = Ns, ResponseNamespace = Ns)]
+        public CResult<CProfile> TWS_SetActiveProfile(string guidToken, string guidProfile) { return (CResult<CProfile>)Invoke("TWS_SetActiveProfile", new object[] { guidToken, guidProfile })[0]; }
+    }
+
+    /// <summary>
+    /// Rules and profiles through the rules web service of the web host, and the rule that the
+    /// script service (048) picks for a call.
+    /// </summary>
+    [Collection("Servers")]
+    public class RulesTests : IClassFixture<WebHostFixture>
+    {
+        static readonly object channelLock = new object();
+        static bool channelRegistered;
+        readonly RulesWebSvcClient rules = new RulesWebSvcClient();
+        readonly string domain = Guid.NewGuid().ToString();
+
+        public RulesTests()
+        {
+            CFactory.Init(ServerFixture.ConnectionString);
+        }
+
+        string NewUser(string number)
+        {
+            string user = Guid.NewGuid().ToString();
+            CContext.Database.Save(new CContact
+            {
+                Guid = user, PersonGuid = user, DomainGuid = domain, IsUser = true,
+                Devices = new List<CDevice> { new CDevice { Guid = user + "-device", DomainGuid = domain, Number = number } },
+                Phones = new List<CContactInfo> { new CContactInfo { Type = EContactInfoType.PHONE, Key = "WK", Value = number } },
+                DirectoryInfos = new CDirectoryInfos { Reverses = new List<string> { number } },
+            });
+            CContext.Database.Save(new CToken { Guid = "token-" + user, UserGuid = user, DomainGuid = domain, DeliveryTime = DateTime.Now });
+            return user;
+        }
+
+        static CRule Rule(string name, string forwardNumber, EForwardType type, DateTime start, DateTime end)
+        {
+            return new CRule
+            {
+                Name = name, ForwardType = type, ForwardNumber = forwardNumber, ActivationState = ERuleActivationState.AlwaysEnabled, InstantType = EPresenceType.NONE,
+                IsDateFiltered = true, DateStart = start.ToUniversalTime(), DateEnd = end.ToUniversalTime(), TimeStart = 0, TimeEnd = 86399,
+                Days = Enum.GetValues(typeof(ERuleDaysOfWeek)).Cast<ERuleDaysOfWeek>().Distinct().ToList(),
+            };
+        }
+
+        void ActiveProfileWithRules(string user, params CRule[] userRules)
+        {
+            string profile = rules.TWS_SaveProfile("token-" + user, new CProfile { Name = "Office" }).Result.Guid;
+            foreach (CRule rule in userRules)
+                rules.TWS_SaveRule("TWS-RUL", profile, "token-" + user, rule);
+            rules.TWS_SetActiveProfile("token-" + user, profile);
+        }
+
+        static IRulesController ScriptService()
+        {
+            lock (channelLock)
+            {
+                if (!channelRegistered)
+                    ChannelServices.RegisterChannel(new TcpClientChannel(), false);
+                channelRegistered = true;
+            }
+            return (IRulesController)Activator.GetObject(typeof(Telvirex.TWS.ScriptService.CScriptManager), "tcp://127.0.0.1:9010/CScriptManager");
+        }
+
+        [Fact]
+        public void RuleAndProfile_AreCreatedListedAndActivated_AndABadTokenIsRefused()
+        {
+            string user = NewUser("301");
+            string profile = rules.TWS_SaveProfile("token-" + user, new CProfile { Name = "Office" }).Result.Guid;
+
+            rules.TWS_SaveRule("TWS-RUL", profile, "token-" + user, Rule("busy", "302", EForwardType.Busy, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1)));
+
+            Assert.Equal(new[] { "busy" }, rules.TWS_GetUserRules("TWS-RUL", profile, "token-" + user).Result.Rules.Select(r => r.Name));
+            Assert.Contains(rules.TWS_GetProfiles("token-" + user).Result, p => p.Guid == profile);
+            Assert.Equal(profile, rules.TWS_SetActiveProfile("token-" + user, profile).Result.Guid);
+            Assert.False(rules.TWS_GetProfiles("no-such-token").Ok);
+        }
+
+        [Fact]
+        public void ScriptService_PicksTheRuleOfTheCallDate()
+        {
+            string user = NewUser("311");
+            ActiveProfileWithRules(user, Rule("now", "312", EForwardType.Busy, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1)),
+                Rule("past", "0700000002", EForwardType.Busy, DateTime.Now.AddDays(-30), DateTime.Now.AddDays(-20)));
+
+            using (new HostProcess("048_Telvirex/bin/Debug/TWS_ScriptService.exe"))
+            {
+                IRulesController scriptService = ScriptService();
+                Assert.Equal("now", scriptService.FindTheRuleForRULScript(user, DateTime.Now, "0611111111", "", ENumMapNumberType.NumMapNum_MM, null).Result.Name);
+                Assert.Equal("past", scriptService.FindTheRuleForRULScript(user, DateTime.Now.AddDays(-25), "0611111111", "", ENumMapNumberType.NumMapNum_MM, null).Result.Name);
+                Assert.Null(scriptService.FindTheRuleForRULScript(user, DateTime.Now.AddDays(-10), "0611111111", "", ENumMapNumberType.NumMapNum_MM, null).Result);
+            }
+        }
+
+        [Fact]
+        public void RulScript_DetectsACircularForward()
+        {
+            string a = NewUser("321"), b = NewUser("322"), c = NewUser("323");
+            ActiveProfileWithRules(a, Rule("a-to-b", "322", EForwardType.Always, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1)));
+            ActiveProfileWithRules(b, Rule("b-to-a", "321", EForwardType.Always, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1)));
+            ActiveProfileWithRules(c, Rule("c-to-a", "321", EForwardType.Always, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1)));
+            var script = new Telvirex.Script.TWS_MainScriptRUL();
+            var fields = script.GetType();
+            fields.GetField("_domainGuid", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, domain);
+            fields.GetField("_ruleSearchDate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, DateTime.Now);
+            fields.GetField("_numberType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(script, ENumMapNumberType.NumMapNum_MM);
+
+            Assert.True(script.DectectCircularForward("322", "0611111111", ""));
+            Assert.False(script.DectectCircularForward("323", "0611111111", ""));
+        }
+
+        [Fact]
+        public void RuleTimes_WrapPastMidnight_AndDateBoundsAreInclusive()
+        {
+            var day = new DateTime(2024, 3, 13, 23, 0, 0, DateTimeKind.Local);
+            Assert.True(CRuleRangeDate.IsInsideHour(day, 79200, 21600));
+            Assert.False(CRuleRangeDate.IsInsideHour(day.AddHours(-11), 79200, 21600));
+            Assert.True(CRuleRangeDate.IsInsideDate(day, day.ToUniversalTime(), day.ToUniversalTime()));
+            Assert.False(CRuleRangeDate.IsInsideDate(day.AddSeconds(1), day.ToUniversalTime(), day.ToUniversalTime()));
+        }
+
+        [Fact]
+        public void Rule_IsNotApplicableOutOfItsWindow_ToTheCaller_OrWhenDisabled()
+        {
+            CRule rule = Rule("rule", "0600000009", EForwardType.Busy, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1));
+            Assert.True(CRuleIsApplicable.IsApplicable("nobody", rule, DateTime.Now, "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
+            Assert.False(CRuleIsApplicable.IsApplicable("nobody", rule, DateTime.Now.AddDays(2), "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
+            Assert.False(CRuleIsApplicable.IsApplicable("nobody", rule, DateTime.Now, "0600000009", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
+            rule.ActivationState = ERuleActivationState.DISABLED;
+            Assert.False(CRuleIsApplicable.IsApplicable("nobody", rule, DateTime.Now, "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
+        }
+
+        [Fact]
+        public void Rules_AreOrderedByPriority_AndMoveToARank()
+        {
+            var first = new CRule { Guid = "first", RuleType = ERuleType.User, Priority = 2 };
+            var second = new CRule { Guid = "second", RuleType = ERuleType.User, Priority = 1 };
+            var rules = new CRules("nobody", new List<CRule> { first, second });
+            rules.Sort(new CRulesSorter());
+            Assert.Equal("second", rules[0].Guid);
+
+            Assert.Equal(EError.NoError, rules.RuleMoveToRank("first", 1));
+            Assert.Equal(new[] { "first", "second" }, rules.Select(r => r.Guid));
+            Assert.Equal(new[] { 1, 2 }, rules.Select(r => r.Priority));
+        }
+    }
+}
