@@ -64,7 +64,7 @@ namespace TWS_CtiController
 
         public static CCtiController Instance;
 
-        private ZenvoTec.ToolkitWebSvc.ToolkitWebSvcClient ws_tlk;
+        private TWS_ToolkitService.ToolkitWebSvcClient ws_tlk;
 
         /// <summary>
         /// Requires the profile to have at least one device. Devices[0] is read without a count

@@ -9,6 +9,7 @@ namespace TWS_Database
     /// <summary>
     /// Call carried by a call-log document: device, direction, times and the speakers met.
     /// </summary>
+    [Serializable]
     [DataContract]
     public class CCall
     {

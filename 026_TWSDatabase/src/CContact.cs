@@ -15,6 +15,7 @@ namespace TWS_Database
     /// A directory also keeps a CContact as its field map (CDirectory.Fields).
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     [CTargetDatabase(ETwsDatabase.TWS_CONTACTS)]
     public class CContact
@@ -35,6 +36,7 @@ namespace TWS_Database
             Presences = new List<CPresenceInfo>();
             UserInfos = new CUserInfos();
             MergedInfos = new CMergedInfos();
+            DirectoryInfos = new CDirectoryInfos();
         }
 
         #endregion

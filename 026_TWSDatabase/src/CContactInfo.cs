@@ -9,6 +9,7 @@ namespace TWS_Database
     /// <summary>
     /// One field of a contact (phone, email, address, URL or custom): Key names the source field, Value holds the value.
     /// </summary>
+    [Serializable]
     [DataContract]
     public class CContactInfo
     {

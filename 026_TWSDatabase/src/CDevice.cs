@@ -9,6 +9,7 @@ namespace TWS_Database
     /// <summary>
     /// Phone or media device of a domain, monitored through a PBX link or registered as a SIP account.
     /// </summary>
+    [Serializable]
     [DataContract]
     [BsonIgnoreExtraElements]
     [CTargetDatabase(ETwsDatabase.TWS_ADMIN)]

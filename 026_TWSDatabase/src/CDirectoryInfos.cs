@@ -9,6 +9,7 @@ namespace TWS_Database
     /// <summary>
     /// Where a contact comes from: its directory, its key there and, for a personal contact, its owner.
     /// </summary>
+    [Serializable]
     [DataContract]
     public class CDirectoryInfos
     {

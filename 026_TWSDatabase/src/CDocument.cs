@@ -10,6 +10,7 @@ namespace TWS_Database
     /// Document of a user's history: call, SMS, voice mail, fax, note... Acls list who may read it;
     /// follow-up documents hang under their root.
     /// </summary>
+    [Serializable]
     [DataContract]
     [BsonIgnoreExtraElements]
     [CTargetDatabase(ETwsDatabase.TWS_COLLABORATION)]

@@ -9,6 +9,7 @@ namespace TWS_Database
     /// <summary>
     /// Account of a contact on an outside system.
     /// </summary>
+    [Serializable]
     [DataContract]
     public class CExternalUserInfos
     {

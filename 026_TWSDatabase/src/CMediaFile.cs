@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Media file (announcement, record, music...) stored on the server and owned by a user or a domain.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     [CTargetDatabase(ETwsDatabase.TWS_USER)]
     public class CMediaFile

@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Where a merged person comes from: the merged contacts, their directories and keys.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CMergedInfos
     {

@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Chat message kept in a document: author, picture, time and text.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CMessage
     {

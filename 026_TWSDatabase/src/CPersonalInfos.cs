@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Personal information of the current user on a contact, embedded in the contact sent to the client.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CPersonalInfos
     {

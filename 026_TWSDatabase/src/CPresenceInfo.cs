@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Presence of a contact for an application (calendar, telephony, mobile...).
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CPresenceInfo
     {

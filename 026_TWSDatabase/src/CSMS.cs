@@ -12,6 +12,7 @@ namespace TWS_Database
     /// SMS part of a document: number, direction, provider ids and answer code.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CSMS
     {

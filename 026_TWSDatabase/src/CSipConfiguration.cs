@@ -12,6 +12,7 @@ namespace TWS_Database
     /// SIP account of a device: proxy, credentials, transports, codecs and whether the server monitors it.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CSipConfiguration
     {

@@ -12,6 +12,7 @@ namespace TWS_Database
     /// Party of a call: who it is (person, user, company, phone, picture), the kind of party, why it joined and when.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CSpeaker
     {

@@ -12,6 +12,7 @@ namespace TWS_Database
     /// User part of a contact: login, culture, state and telephony settings.
     /// </summary>
     [BsonIgnoreExtraElements]
+    [Serializable]
     [DataContract]
     public class CUserInfos
     {

@@ -110,6 +110,7 @@ namespace SytaTec
             {
                 switch (Protocol)
                 {
+                    case TWS_Constants.EProtocol.CSTA:
                     case TWS_Constants.EProtocol.MITEL_AL_CONTROLLED_PROTOCOL:
                         ActiveControl = CcstaMonitors.getControl(Contact.DomainGuid);
                         break;

@@ -852,12 +852,14 @@ namespace PopcV3.MODULEPOPC
     }
     public partial class TypeOfTelCom : global::Unigone.Asn1RT.Type.Asn1SequenceType
     {
-        public const int _ACTIVATESuperAppel = 0;
-        public const int _DESACTIVATESuperAppel = 1;
-        public const int _OFFERINGConsole = 2;
-        public const int _OFFERINGDTMF = 3;
-        public const int _OFFERINGHandSet = 4;
-        public const int _OFFERINGHandsfree = 5;
+        // The device hands the offering types to its telcom handler, which reads the same value
+        // as ETelComType (0 to 3), and the super-call types to its supervision handler (4, 5).
+        public const int _OFFERINGConsole = 0;
+        public const int _OFFERINGDTMF = 1;
+        public const int _OFFERINGHandSet = 2;
+        public const int _OFFERINGHandsfree = 3;
+        public const int _ACTIVATESuperAppel = 4;
+        public const int _DESACTIVATESuperAppel = 5;
     }
     public partial class VariousParameters : global::Unigone.Asn1RT.Type.Asn1SequenceType
     {

@@ -4,8 +4,12 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
-using System.Web.Services;
-using System.Web.Services.Protocols;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Xml;
+using System.Xml.Linq;
+using System.Xml.Serialization;
 using RalvaNex;
 using SelleNia;
 using TWS_Constants;
@@ -17,32 +21,40 @@ using Xunit;
 namespace TWS.Tests
 {
     /// <summary>
-    /// The asmx client of TWS_RulesWebSvc (046), as the web host serves it.
+    /// A SOAP client of the asmx TWS_RulesWebSvc (046), as the web host serves it: document/literal,
+    /// arguments and result written by XmlSerializer.
     /// </summary>
-    [WebServiceBinding(Name = "TWS_RulesWebSvcSoap", Namespace = "http://tws.example/")]
-    public class RulesWebSvcClient : SoapHttpClientProtocol
+    public class RulesWebSvcClient
     {
         const string Ns = "http://tws.example/";
 
-        public RulesWebSvcClient()
+        static T Call<T>(string operation, params object[] namesAndValues)
         {
-            Url = WebHostFixture.Root + "/tws/TWS_RulesWebSvc/TWS_RulesWebSvc.asmx";
+            var body = new StringBuilder("<" + operation + " xmlns=\"" + Ns + "\">");
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                var writer = new StringWriter();
+                new XmlSerializer(namesAndValues[i + 1].GetType(), new XmlRootAttribute((string)namesAndValues[i]) { Namespace = Ns })
+                    .Serialize(XmlWriter.Create(writer, new XmlWriterSettings { OmitXmlDeclaration = true }), namesAndValues[i + 1]);
+                body.Append(writer);
+            }
+            body.Append("</" + operation + ">");
+            using (var client = new WebClient())
+            {
+                client.Headers["Content-Type"] = "text/xml; charset=utf-8";
+                client.Headers["SOAPAction"] = "\"" + Ns + operation + "\"";
+                string response = client.UploadString(WebHostFixture.Root + "/tws/TWS_RulesWebSvc/TWS_RulesWebSvc.asmx",
+                    "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" + body + "</soap:Body></soap:Envelope>");
+                var result = XDocument.Parse(response).Descendants(XName.Get(operation + "Result", Ns)).First();
+                return (T)new XmlSerializer(typeof(T), new XmlRootAttribute(operation + "Result") { Namespace = Ns }).Deserialize(result.CreateReader());
+            }
         }
 
-        [SoapDocumentMethod(Ns + "TWS_SaveProfile", RequestNamespace = Ns, ResponseNamespace = Ns)]
-        public CResult<CProfile> TWS_SaveProfile(string guidToken, CProfile profile) { return (CResult<CProfile>)Invoke("TWS_SaveProfile", new object[] { guidToken, profile })[0]; }
-
-        [SoapDocumentMethod(Ns + "TWS_SaveRule", RequestNamespace = Ns, ResponseNamespace = Ns)]
-        public CResult<CProfile> TWS_SaveRule(string applicationShortName, string guidProfile, string guidToken, CRule rule) { return (CResult<CProfile>)Invoke("TWS_SaveRule", new object[] { applicationShortName, guidProfile, guidToken, rule })[0]; }
-
-        [SoapDocumentMethod(Ns + "TWS_GetUserRules", RequestNamespace = Ns, ResponseNamespace = Ns)]
-        public CResult<CProfile> TWS_GetUserRules(string applicationShortName, string guidProfile, string guidToken) { return (CResult<CProfile>)Invoke("TWS_GetUserRules", new object[] { applicationShortName, guidProfile, guidToken })[0]; }
-
-        [SoapDocumentMethod(Ns + "TWS_GetProfiles", RequestNamespace = Ns, ResponseNamespace = Ns)]
-        public CResult<CProfile[]> TWS_GetProfiles(string guidToken) { return (CResult<CProfile[]>)Invoke("TWS_GetProfiles", new object[] { guidToken })[0]; }
-
-        [SoapDocumentMethod(Ns + "TWS_SetActiveProfile", RequestNamespace = Ns, ResponseNamespace = Ns)]
-        public CResult<CProfile> TWS_SetActiveProfile(string guidToken, string guidProfile) { return (CResult<CProfile>)Invoke("TWS_SetActiveProfile", new object[] { guidToken, guidProfile })[0]; }
+        public CResult<CProfile> TWS_SaveProfile(string guidToken, CProfile profile) { return Call<CResult<CProfile>>("TWS_SaveProfile", "guidToken", guidToken, "profile", profile); }
+        public CResult<CProfile> TWS_SaveRule(string applicationShortName, string guidProfile, string guidToken, CRule rule) { return Call<CResult<CProfile>>("TWS_SaveRule", "applicationShortName", applicationShortName, "guidProfile", guidProfile, "guidToken", guidToken, "rule", rule); }
+        public CResult<CProfile> TWS_GetUserRules(string applicationShortName, string guidProfile, string guidToken) { return Call<CResult<CProfile>>("TWS_GetUserRules", "applicationShortName", applicationShortName, "guidProfile", guidProfile, "guidToken", guidToken); }
+        public CResult<CProfile[]> TWS_GetProfiles(string guidToken) { return Call<CResult<CProfile[]>>("TWS_GetProfiles", "guidToken", guidToken); }
+        public CResult<CProfile> TWS_SetActiveProfile(string guidToken, string guidProfile) { return Call<CResult<CProfile>>("TWS_SetActiveProfile", "guidToken", guidToken, "guidProfile", guidProfile); }
     }
 
     /// <summary>

@@ -7,7 +7,6 @@ namespace TWS_Constants
     /// </summary>
     public enum ESystemVersion
     {
-        TWS = 0,
         WorkGroup = 1,
         TWSv4 = 4000,
         TWSv41 = 4100,
@@ -19,6 +18,11 @@ namespace TWS_Constants
         s420 = TWSv42,
         s430 = TWSv43,
         s500 = TWSv5,
-        TWS50 = TWSv5
+        TWS50 = TWSv5,
+        /// <summary>
+        /// The current 4.3 client: BelmeRa's profile of a 4.3.x client is GetProfile(token), which
+        /// passes TWS; the parameters controller answers the 4.x versions only.
+        /// </summary>
+        TWS = TWSv43
     }
 }

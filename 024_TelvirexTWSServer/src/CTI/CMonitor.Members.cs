@@ -631,6 +631,48 @@ namespace Telvirex.TWS.Server.CTI
         }
 
         #endregion
+
+        #region LCS gateway (037)
+
+        /// <summary>CSTA phase of the monitor's first PBX link (0 for CSTA-XML), 2 when it has none.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int getCSTAVersion()
+        {
+            foreach (object provider in genericProvider.Values)
+                if (provider is CProvider)
+                    return ((CProvider)provider).CstaPhase;
+            return 2;
+        }
+
+        /// <summary>
+        /// Sends a PDU of the LCS gateway to the PBX through the link of the device (or the
+        /// monitor's first link when the device has none).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SendCSTAPdu(string szDevice, Unigone.Asn1RT.Type.Asn1Type pdu)
+        {
+            Device device = GetDevice(szDevice);
+            CGenericProvider provider = device != null ? device.m_provider as CGenericProvider : null;
+            if (provider == null)
+                foreach (object any in genericProvider.Values)
+                {
+                    provider = any as CGenericProvider;
+                    if (provider != null)
+                        break;
+                }
+            if (provider != null)
+                provider.SendPDUFromLCS(pdu);
+        }
+
+        /// <summary>Monitor cross reference of a device (hex string), null when it is not monitored.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public string GetDeviceCrossId(string szDevice)
+        {
+            Device device = GetDevice(szDevice);
+            return device != null ? device.m_CrossId : null;
+        }
+
+        #endregion
     }
 
     /// <summary>

@@ -407,6 +407,17 @@ namespace Telvirex.TWS.Server.CTI
             return Request(14, argument, EDeviceAction.DEVICE_CMD_ACTION_RETRIEVE);
         }
 
+        /// <summary>Retrieves the device's held call.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override EError RetrieveCallHeld()
+        {
+            if (p_genericCCos != null)
+                foreach (CGenericCCo cco in p_genericCCos.Values)
+                    if (cco.m_ccoState == ECCoState.EState_Held)
+                        return RetrieveCall(cco.m_ccoId);
+            return EError.EE_BadParameter;
+        }
+
         private CGenericConnection getGenericConnectionSafe(string szCall)
         {
             return p_genericConnections == null || szCall == null ? null : getGenericConnection(szCall);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using System.Net;
+using System.Runtime.Remoting;
 
 using TWS_Constants;
 using TWS_Database;
@@ -17,8 +18,10 @@ namespace Telvirex.TWS.Server.CTI.Host
 {
     /// <summary>
     /// CSTA monitor service host: one CMonitor per domain that has PBX links of the CSTA protocol,
-    /// its events pushed to the event server (EventServerIp:EventServerPort, 9001); runs until
-    /// Enter is pressed, then shuts the monitors down.
+    /// its events pushed to the event server (EventServerIp:EventServerPort, 9001); the monitors
+    /// are registered by domain in CCSTAMonitors, published over .NET Remoting as the App.config
+    /// says (the toolkit service reaches them there); runs until Enter is pressed, then shuts the
+    /// monitors down.
     /// </summary>
     internal static class Program
     {
@@ -35,6 +38,8 @@ namespace Telvirex.TWS.Server.CTI.Host
             socketClient.AddConnector("TWS_EventServices", new IPEndPoint(IPAddress.Parse(eventServerIp), eventServerPort), EncryptType.None, CompressionType.None, null, 65000, 30000);
             socketClient.Start();
 
+            RemotingConfiguration.Configure(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, false);
+            CCSTAMonitors cstaMonitors = new CCSTAMonitors();
             List<CMonitor> monitors = new List<CMonitor>();
             foreach (CDomain domain in CContext.Database.Queryable<CDomain>().ToArray())
             {
@@ -44,6 +49,7 @@ namespace Telvirex.TWS.Server.CTI.Host
                 ClTrace.WriteLine("Monitor for {0} ({1} links)", domain.Name, pbxLinks.Length);
                 CMonitor monitor = new CMonitor(EMonitorType.MONITOR_VOCAL);
                 monitor.Init(ref eventProvider, domain, pbxLinks);
+                cstaMonitors.Add(domain.Guid, monitor);
                 monitor.Start(true);
                 monitors.Add(monitor);
             }
