@@ -4,9 +4,6 @@ using TWS_Logger;
 using RaldaNo;
 using TWS_Interfaces;
 using SipCSTA;
-using TWS_GenericServicesClass;
-using TWS_GenericServicesClass.CSTAMonitor;
-using TWS_GenericServicesClass.CSTAOutboundCallMonitor;
 
 namespace TWS_LCSProxy
 {

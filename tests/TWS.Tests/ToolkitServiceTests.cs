@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Reflection;
+using System.ServiceModel;
+using System.Threading;
+using SelleNia;
+using TWS_Constants;
+using TWS_Database;
+using TWS_Factory;
+using Xunit;
+
+namespace TWS.Tests
+{
+    /// <summary>
+    /// Calls through the toolkit web service (053 SytaTec) of the web host, which reaches the
+    /// monitors of the CSTA monitor service over Remoting, on the PBX stand-in.
+    /// </summary>
+    [Collection("Servers")]
+    public class ToolkitServiceTests
+    {
+        static ECCoState StateOf(TWS_ToolkitService.ToolkitWebSvcClient toolkit, string token, string device)
+        {
+            var ccos = toolkit.TWS_QueryCCosByDevice(token, device);
+            return ccos == null || ccos.Length == 0 ? ECCoState.EState_Idle : ccos[0].m_ccoState;
+        }
+
+        static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+                Thread.Sleep(100);
+        }
+
+        [Fact]
+        public void CallByDefaultDevice_IsMadeHeldRetrievedAndCleared_OverSoapRestAndTWS_MakeCall()
+        {
+            CFactory.Init(ServerFixture.ConnectionString);
+            string domain = Guid.NewGuid().ToString(), link = Guid.NewGuid().ToString();
+            CContext.Database.Save(new CDomain { Guid = domain, Name = "toolkit-" + domain });
+            CContext.Database.Save(new CPbxLink { Guid = link, DomainGuid = domain, PbxType = EPbxType.eAlcatel4400, Protocol = EProtocol.CSTA, Ip = "127.0.0.1", Port = 3211, Capacity = 100, Audit = 5 });
+            var tokens = new Dictionary<string, string>();
+            foreach (string number in new[] { "201", "202" })
+            {
+                var user = new CContact { Guid = domain + "-" + number, DomainGuid = domain, IsUser = true, Firstname = "ext", Lastname = number };
+                user.UserInfos.Enabled = true;
+                user.Devices = new List<CDevice> { new CDevice { Guid = Guid.NewGuid().ToString(), DomainGuid = domain, Number = number, Protocole = EProtocol.CSTA, PbxLinkGuid = link } };
+                CContext.Database.Save(user);
+                tokens[number] = CContext.Controllers.Tokens.GetTokenByUser(user.Guid).Guid;
+            }
+
+            using (new HostProcess("stubs/PbxCsta/bin/Debug/PbxCsta.exe", "listening", "3211", false))
+            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("024_TelvirexTWSServer/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
+            using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
+            using (var web = new WebClient())
+            {
+                var toolkit = new TWS_ToolkitService.ToolkitWebSvcClient(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, new EndpointAddress(WebHostFixture.Root + "/tws/SytaTec/SytaTec.svc"));
+                string rest = WebHostFixture.Root + "/tws/SytaTec/SytaTec.svc/Json/TWS_MakeCallByDefaultDevice?szTo=202&tokenGuid=";
+                Assert.Equal((int)EError.Not_Connected, toolkit.TWS_MakeCallByDefaultDevice("no-such-token", "202"));
+                Assert.Equal(((int)EError.Not_Connected).ToString(), web.DownloadString(rest + "no-such-token").Trim('"'));
+
+                for (int i = 0; i < 100 && toolkit.TWS_WebStartMonitor(tokens["201"], "TWF", "201") != 0; i++)
+                    Thread.Sleep(200);
+                Assert.Equal(0, toolkit.TWS_WebStartMonitor(tokens["202"], "TWF", "202"));
+
+                Assert.Equal(0, toolkit.TWS_MakeCallByDefaultDevice(tokens["201"], "202"));
+                WaitFor(() => StateOf(toolkit, tokens["202"], "202") == ECCoState.EState_Established);
+                Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["201"], "201"));
+                Assert.Equal(0, toolkit.TWS_HoldCallActiveByDefaultDevice(tokens["201"]));
+                WaitFor(() => StateOf(toolkit, tokens["201"], "201") == ECCoState.EState_Held);
+                Assert.Equal(ECCoState.EState_Held, StateOf(toolkit, tokens["201"], "201"));
+                Assert.Equal(0, toolkit.TWS_RetrieveCallHeldByDefaultDevice(tokens["201"]));
+                WaitFor(() => StateOf(toolkit, tokens["201"], "201") == ECCoState.EState_Established);
+                Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["201"], "201"));
+                Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["201"]));
+                WaitFor(() => StateOf(toolkit, tokens["201"], "201") == ECCoState.EState_Idle);
+                Assert.Equal(ECCoState.EState_Idle, StateOf(toolkit, tokens["201"], "201"));
+
+                Assert.Equal("0", web.DownloadString(rest + tokens["201"]).Trim('"'));
+                WaitFor(() => StateOf(toolkit, tokens["202"], "202") == ECCoState.EState_Established);
+                Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["202"], "202"));
+                Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["201"]));
+                WaitFor(() => StateOf(toolkit, tokens["201"], "201") == ECCoState.EState_Idle);
+
+                typeof(TWS_MakeCall.CDatasUtils).Assembly.GetType("TWS_MakeCall.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { new[] { "-s", "127.0.0.1", "-t", tokens["201"], "tel:202" } });
+                WaitFor(() => StateOf(toolkit, tokens["202"], "202") == ECCoState.EState_Established);
+                Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["202"], "202"));
+                toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["201"]);
+            }
+        }
+    }
+}
