@@ -86,15 +86,6 @@ namespace TWS.Tests
         }
 
         [Fact]
-        public void CallControl_ReachesTheToolkitService()
-        {
-            CToken token = new CUserManager().Tws_GetMyToken(username, "secret");
-
-            Assert.Equal("0612345678", CWebServicesManager.Instance.ToolKit.TWS_NormalizeNumber(token.Guid, "0612345678").Result);
-            Assert.Equal((int)EError.Not_Connected, CWebServicesManager.Instance.ToolKit.Client.TWS_MakeCallByDefaultDevice(token.Guid, "0612345678"));
-        }
-
-        [Fact]
         public void XmlStore_SavesAndReloadsSettingsAndContacts()
         {
             CConfig.Instance.PathDataBase = Path.Combine(Path.GetTempPath(), "tws-store-" + Guid.NewGuid().ToString("N"));

@@ -32,7 +32,7 @@ namespace TWS.Tests
         }
 
         [Fact]
-        public void CallByDefaultDevice_IsMadeHeldRetrievedAndCleared_OverSoapRestAndTWS_MakeCall()
+        public void CallByDefaultDevice_IsMadeHeldRetrievedAndCleared_OverSoapRestTWS_MakeCallAndTheClientLibrary()
         {
             CFactory.Init(ServerFixture.ConnectionString);
             string domain = Guid.NewGuid().ToString(), link = Guid.NewGuid().ToString();
@@ -84,6 +84,16 @@ namespace TWS.Tests
 
                 typeof(TWS_MakeCall.CDatasUtils).Assembly.GetType("TWS_MakeCall.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic)
                     .Invoke(null, new object[] { new[] { "-s", "127.0.0.1", "-t", tokens["201"], "tel:202" } });
+                WaitFor(() => StateOf(toolkit, tokens["202"], "202") == ECCoState.EState_Established);
+                Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["202"], "202"));
+                Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["201"]));
+                WaitFor(() => StateOf(toolkit, tokens["201"], "201") == ECCoState.EState_Idle);
+
+                // the client library's call-control wrapper (042), on the same service
+                ZenvoTec.Utils.CDataUtils.Host = "127.0.0.1";
+                ZenvoTec.Utils.CSettings.Instance.Servername = "127.0.0.1";
+                ZenvoTec.Utils.CSettings.Instance.Port = 8000;
+                Assert.Equal(0, ZenvoTec.WebManager.CWebServicesManager.Instance.ToolKit.Client.TWS_MakeCallByDefaultDevice(tokens["201"], "202"));
                 WaitFor(() => StateOf(toolkit, tokens["202"], "202") == ECCoState.EState_Established);
                 Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["202"], "202"));
                 toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["201"]);
