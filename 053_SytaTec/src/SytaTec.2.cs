@@ -147,6 +147,7 @@ namespace SytaTec
                 EProtocol protocol = Protocol;
                 switch (protocol)
                 {
+                    case EProtocol.CSTA:
                     case EProtocol.MITEL_AL_CONTROLLED_PROTOCOL:
                         bool isNetsapiens = false;
                         if (!string.IsNullOrEmpty(PbxLinkGuid))

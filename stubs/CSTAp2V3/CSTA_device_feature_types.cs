@@ -83,5 +83,14 @@ namespace CSTAp2V3.CSTA_device_feature_types
         {
             return IsSelected("Forward");
         }
+        public bool MsgWaitingOn
+        {
+            get { return GetMember<bool>("MsgWaitingOn"); }
+            set { SetMember("MsgWaitingOn", value); }
+        }
+        public bool IsMsgWaitingOn()
+        {
+            return IsSelected("MsgWaitingOn");
+        }
     }
 }

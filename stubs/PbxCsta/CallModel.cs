@@ -132,6 +132,18 @@ namespace PbxCsta
                 m_Monitors.RemoveAll(m => m.Sink == sink);
         }
 
+        private readonly Dictionary<string, bool> m_Lamps = new Dictionary<string, bool>();
+
+        /// <summary>Sets the message-waiting lamp of an extension (set feature msgWaitingOn).</summary>
+        public bool SetLamp(string device, bool on, out PbxError error)
+        {
+            error = IsExtension(device) ? PbxError.None : PbxError.InvalidDevice;
+            if (error == PbxError.None)
+                lock (m_Lock)
+                    m_Lamps[device] = on;
+            return error == PbxError.None;
+        }
+
         public int MonitorCount
         {
             get { lock (m_Lock) return m_Monitors.Count; }

@@ -22,6 +22,7 @@ namespace PbxCsta
         public const int OpHoldCall = 9;
         public const int OpMakeCall = 10;
         public const int OpRetrieveCall = 14;
+        public const int OpSetFeature = 15;
         public const int OpEventReport = 21;
         public const int OpSystemStatus = 52;
         /// <summary>The code the monitor service's audit sends its system status request under.</summary>
@@ -99,6 +100,17 @@ namespace PbxCsta
                 ConnectionID c = arg is CSTAp2V3.CSTA_retrieve_call.RetrieveCallArgument ? ((CSTAp2V3.CSTA_retrieve_call.RetrieveCallArgument)arg).CallToBeRetrieved : null;
                 model.Retrieve(CallIdOf(c), DeviceOf(c), events, out error);
                 result = new CSTAp2V3.CSTA_retrieve_call.RetrieveCallResult();
+            }
+            else if (arg is CSTAp2V3.CSTA_set_feature.SetFeatureArgument || opcode == OpSetFeature)
+            {
+                // only the message-waiting lamp is served
+                CSTAp2V3.CSTA_set_feature.SetFeatureArgument sf = arg as CSTAp2V3.CSTA_set_feature.SetFeatureArgument;
+                string device = sf != null ? DeviceOf(sf.Device) : null;
+                if (sf == null || !sf.Feature.IsMsgWaitingOn() || !model.SetLamp(device, sf.Feature.MsgWaitingOn, out error))
+                    error = PbxError.InvalidDevice;
+                else
+                    Console.WriteLine("PBX: lamp {0} {1}", device, sf.Feature.MsgWaitingOn ? "on" : "off");
+                result = new CSTAp2V3.CSTA_set_feature.SetFeatureResult();
             }
             else if (argName.StartsWith("SystemStatus") || opcode == OpSystemStatus || opcode == OpSystemStatusAudit)
             {

@@ -1,8 +1,9 @@
 // Stand-in for the PBX (the telephone switch and its CSTA CTI link), which a test bed does not have.
 // It listens on 127.0.0.1 and speaks CSTA through the same stand-in codec as the monitor service
 // (stubs/Unigone.Asn1RT with stubs/CSTAp2V3 and stubs/CSTAp3V3): it accepts the ACSE association,
-// answers monitor start/stop, make call, answer call, clear connection, clear call, hold, retrieve and
-// system status (the monitor's audit), and sends service initiated, originated, delivered,
+// answers monitor start/stop, make call, answer call, clear connection, clear call, hold, retrieve,
+// set feature (the message-waiting lamp, logged "PBX: lamp <device> on|off") and system status (the
+// monitor's audit), and sends service initiated, originated, delivered,
 // established, connection cleared, call cleared, held and retrieved events to the monitors of the
 // devices involved. Devices are extension numbers (1 to 8 digits); a called device rings and answers
 // by itself after a short delay.

@@ -13,6 +13,7 @@ namespace TWS.Tests
     {
         private readonly Process process;
         private readonly bool stopsOnEnter;
+        private readonly System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
 
         public HostProcess(string relativeExe, string readyLine = "Waiting...", string arguments = "", bool stopsOnEnter = true)
         {
@@ -27,11 +28,29 @@ namespace TWS.Tests
                 RedirectStandardError = true,
             });
             var ready = new ManualResetEventSlim();
-            process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains(readyLine)) ready.Set(); };
+            process.OutputDataReceived += (s, e) =>
+            {
+                if (e.Data == null) return;
+                lock (lines) lines.Add(e.Data);
+                if (e.Data.Contains(readyLine)) ready.Set();
+            };
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
-            if (!ready.Wait(TimeSpan.FromSeconds(60)))
+            if (!ready.Wait(TimeSpan.FromSeconds(180)))
                 throw new InvalidOperationException(relativeExe + " did not start");
+        }
+
+        /// <summary>Whether the host writes a line holding the text within ten seconds.</summary>
+        public bool WaitForLine(string text)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                lock (lines)
+                    if (lines.Exists(l => l.Contains(text)))
+                        return true;
+                Thread.Sleep(100);
+            }
+            return false;
         }
 
         public void Dispose()

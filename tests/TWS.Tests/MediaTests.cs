@@ -20,7 +20,7 @@ namespace TWS.Tests
     public class MediaTests : IClassFixture<WebHostFixture>
     {
         readonly IAudioService audio = WebHostFixture.Channel<IAudioService>("/tws/BelmeVo/TWS_AudioWebSvc.svc");
-        readonly string domain = Guid.NewGuid().ToString(), user = Guid.NewGuid().ToString(), username = "media" + Guid.NewGuid().ToString("N");
+        readonly string domain = Guid.NewGuid().ToString(), user = Guid.NewGuid().ToString(), link = Guid.NewGuid().ToString(), username = "media" + Guid.NewGuid().ToString("N");
 
         public MediaTests()
         {
@@ -33,7 +33,7 @@ namespace TWS.Tests
             {
                 Guid = user, DomainGuid = domain, IsUser = true, Firstname = "Ann", Lastname = "Lee",
                 UserInfos = new CUserInfos { Culture = "en-US", Username = username, Password = "secret", Enabled = true },
-                Devices = new List<CDevice> { new CDevice { Guid = Guid.NewGuid().ToString(), DomainGuid = domain, Number = "401" } },
+                Devices = new List<CDevice> { new CDevice { Guid = Guid.NewGuid().ToString(), DomainGuid = domain, Number = "401", Protocole = EProtocol.CSTA, PbxLinkGuid = link } },
             });
             CContext.Database.Save(new CAuthorization { Guid = Guid.NewGuid().ToString(), GuidWho = user, GuidWhoType = EGuidType.CONTACT, GuidWhat = CTwsApplicationsGuids.MAL, GuidWhatType = EGuidType.APPLICATION });
         }
@@ -71,17 +71,26 @@ namespace TWS.Tests
         }
 
         [Fact]
-        public void Voicemail_IsListedThenDeleted()
+        public void Voicemail_IsListedAndLightsTheLamp_DeletingItTurnsTheLampOff()
         {
             string token = WebHostFixture.Channel<IUserService>("/tws/BelmeRa/BelmeRa.svc").TWS_GetMyToken(username, "secret").Guid;
-            CDocument message = CContext.Controllers.MediaFiles.AddMessage(domain, user, Wav(2), "0601020304", "", "", DateTime.Now.AddSeconds(-2), DateTime.Now, 2000, EMailMessageState.New).Result;
-            Assert.Contains(CContext.Controllers.MediaFiles.GetAllUserMessagesByState(user, EMailMessageState.New).Result, m => m.Guid == message.Guid);
+            CContext.Database.Save(new CPbxLink { Guid = link, DomainGuid = domain, PbxType = EPbxType.eAlcatel4400, Protocol = EProtocol.CSTA, Ip = "127.0.0.1", Port = 3211, Capacity = 100, Audit = 5 });
+            using (var pbx = new HostProcess("stubs/PbxCsta/bin/Debug/PbxCsta.exe", "listening", "3211", false))
+            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("024_TelvirexTWSServer/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
+            {
+                CDocument message = CContext.Controllers.MediaFiles.AddMessage(domain, user, Wav(2), "0601020304", "", "", DateTime.Now.AddSeconds(-2), DateTime.Now, 2000, EMailMessageState.New).Result;
+                Assert.Contains(CContext.Controllers.MediaFiles.GetAllUserMessagesByState(user, EMailMessageState.New).Result, m => m.Guid == message.Guid);
 
-            Assert.True(audio.TWS_MailChangeMessageStateAndSendEvent(token, message.Guid, EMailMessageState.New).Ok);
-            Assert.False(audio.TWS_MailChangeMessageStateAndSendEvent("no-such-token", message.Guid, EMailMessageState.DELETED).Ok);
-            Assert.True(audio.TWS_MailChangeMessageStateAndSendEvent(token, message.Guid, EMailMessageState.DELETED).Ok);
+                Assert.True(pbx.WaitForLine("PBX: link"));
+                Assert.True(audio.TWS_MailChangeMessageStateAndSendEvent(token, message.Guid, EMailMessageState.New).Ok);
+                Assert.True(pbx.WaitForLine("PBX: lamp 401 on"));
+                Assert.False(audio.TWS_MailChangeMessageStateAndSendEvent("no-such-token", message.Guid, EMailMessageState.DELETED).Ok);
+                Assert.True(audio.TWS_MailChangeMessageStateAndSendEvent(token, message.Guid, EMailMessageState.DELETED).Ok);
 
-            Assert.Equal(0, CContext.Controllers.MediaFiles.CountAllUserMessagesByState(user, EMailMessageState.New));
+                Assert.Equal(0, CContext.Controllers.MediaFiles.CountAllUserMessagesByState(user, EMailMessageState.New));
+                Assert.True(pbx.WaitForLine("PBX: lamp 401 off"));
+            }
         }
     }
 }

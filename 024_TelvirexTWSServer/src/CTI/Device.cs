@@ -418,6 +418,16 @@ namespace Telvirex.TWS.Server.CTI
             return EError.EE_BadParameter;
         }
 
+        /// <summary>Sets the device's message-waiting lamp (set feature msgWaitingOn).</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override EError SetMessageLight(bool bState)
+        {
+            P2.CSTA_set_feature.SetFeatureArgument argument = new P2.CSTA_set_feature.SetFeatureArgument();
+            argument.Device.DialingNumber = m_Device;
+            argument.Feature.MsgWaitingOn = bState;
+            return Request(15, argument, EDeviceAction.NONE);
+        }
+
         private CGenericConnection getGenericConnectionSafe(string szCall)
         {
             return p_genericConnections == null || szCall == null ? null : getGenericConnection(szCall);
