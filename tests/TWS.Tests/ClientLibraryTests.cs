@@ -68,12 +68,7 @@ namespace TWS.Tests
                     {
                         foreach (string body in new[] { "<TWS_WaitForGenericEvent><tokenGuid>CTI</tokenGuid></TWS_WaitForGenericEvent>",
                             "{\"javaClass\":\"com.csc.event.Event\",\"eventType\":\"generic\",\"userGuid\":\"" + token.UserGuid + "\",\"objectGuid\":\"\",\"objectName\":\"100\",\"creationDate\":\"2026-12-14T00:10:00\",\"genericMessageEvent\":{\"Class\":\"notice\",\"Application\":\"CTI\",\"Message\":\"hello client\"}}" })
-                        {
-                            byte[] payload = Encoding.UTF8.GetBytes(body);
-                            int length = payload.Length + 7;
-                            byte[] frame = new byte[] { 13, 10, 13, 10, (byte)(length >> 16), (byte)(length >> 8), (byte)length }.Concat(payload).ToArray();
-                            cti.GetStream().Write(frame, 0, frame.Length);
-                        }
+                            EventSockets.Push(cti.GetStream(), body);
                         Assert.True(received.Wait(TimeSpan.FromSeconds(15)));
                     }
                 }

@@ -32,18 +32,6 @@ namespace TWS.Tests
             CFactory.Init(ServerFixture.ConnectionString);
         }
 
-        /// <summary>Reads one frame of the all-events port: delimiter, 3-byte length, body.</summary>
-        static string ReadFrame(TcpClient client)
-        {
-            var header = new byte[7];
-            for (int read = 0; read < header.Length; )
-                read += client.GetStream().Read(header, read, header.Length - read);
-            var body = new byte[(header[4] << 16) + (header[5] << 8) + header[6] - 7];
-            for (int read = 0; read < body.Length; )
-                read += client.GetStream().Read(body, read, body.Length - read);
-            return Encoding.UTF8.GetString(body);
-        }
-
         static ECCoState StateOf(CMonitor monitor, string device)
         {
             var cco = ((CGenericDevice)monitor.GetDevice(device)).genericCCos.FirstOrDefault();
@@ -71,9 +59,7 @@ namespace TWS.Tests
 
                 // as the monitor service's host joins them
                 var eventProvider = new CGenericEventProvider("CTI-TEST");
-                var socketClient = new SocketClient(eventProvider, DelimiterType.String, CDelimiter.STATICDELIMITER, 2048, 65535, 20 * 60 * 1000);
-                socketClient.AddConnector("TWS_EventServices", new IPEndPoint(IPAddress.Loopback, 9001), EncryptType.None, CompressionType.None, null, 65000, 30000);
-                socketClient.Start();
+                var socketClient = EventSockets.ConnectProvider(eventProvider);
                 var monitor = new CMonitor(EMonitorType.MONITOR_VOCAL);
                 CDomain domainRecord = CContext.Database.Queryable<CDomain>().First(d => d.Guid == domain);
                 monitor.Init(ref eventProvider, domainRecord, CContext.Controllers.Admin.GetPbxLinksByProtocol(domain, EProtocol.CSTA));
@@ -90,7 +76,7 @@ namespace TWS.Tests
                         Thread.Sleep(100);
                     Assert.Equal(ECCoState.EState_Established, StateOf(monitor, "201"));
                     Assert.Equal(ECCoState.EState_Established, StateOf(monitor, "202"));
-                    Assert.Contains("202", ReadFrame(allEvents));
+                    Assert.Contains("202", EventSockets.ReadFrame(allEvents));
 
                     string call = ((CGenericDevice)monitor.GetDevice("201")).genericCCos.First().m_ccoId;
                     Assert.Equal(EError.eSuccess, control.ClearConnection(call, "201"));

@@ -32,17 +32,6 @@ namespace TWS.Tests
             return cco == null ? ECCoState.IDLE : cco.m_ccoState;
         }
 
-        static string ReadFrame(TcpClient client)
-        {
-            var header = new byte[7];
-            for (int read = 0; read < header.Length; )
-                read += client.GetStream().Read(header, read, header.Length - read);
-            var body = new byte[(header[4] << 16) + (header[5] << 8) + header[6] - 7];
-            for (int read = 0; read < body.Length; )
-                read += client.GetStream().Read(body, read, body.Length - read);
-            return Encoding.UTF8.GetString(body);
-        }
-
         [Fact]
         public void Call_IsPlacedAndClearedThroughThePopcLink_AndTheMonitoredDevicesAreSaved()
         {
@@ -63,9 +52,7 @@ namespace TWS.Tests
             using (var allEvents = new TcpClient("127.0.0.1", 9002) { ReceiveTimeout = 10000 })
             {
                 var eventProvider = new CGenericEventProvider("VTI-TEST");
-                var socketClient = new SocketClient(eventProvider, DelimiterType.String, CDelimiter.STATICDELIMITER, 2048, 65535, 20 * 60 * 1000);
-                socketClient.AddConnector("TWS_EventServices", new IPEndPoint(IPAddress.Loopback, 9001), EncryptType.None, CompressionType.None, null, 65000, 30000);
-                socketClient.Start();
+                var socketClient = EventSockets.ConnectProvider(eventProvider);
                 var monitor = new VtiMonitor(EMonitorType.VTIXML_SERVER);
                 monitor.Init(eventProvider, CContext.Database.Queryable<CDomain>().First(d => d.Guid == domain), CContext.Controllers.Admin.GetPbxLinksByProtocol(domain, EProtocol.TAPI));
                 monitor.Start(false);
@@ -84,7 +71,7 @@ namespace TWS.Tests
                     Assert.Equal(ECCoState.CONNECTED, StateOf(monitor, "200"));
                     string frames = "";
                     for (int i = 0; i < 20 && !frames.Contains("<m_publicUserNumber>200</m_publicUserNumber>"); i++)
-                        frames += ReadFrame(allEvents);
+                        frames += EventSockets.ReadFrame(allEvents);
 
                     Assert.Equal(EError.eSuccess, control.ClearConnectionActive("100"));
                     for (int i = 0; i < 50 && StateOf(monitor, "100") != ECCoState.IDLE; i++)
