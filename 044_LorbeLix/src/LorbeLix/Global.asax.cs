@@ -22,7 +22,6 @@ using System.Web.Services.Protocols;
 using TWS_Database;
 using TWS_Constants;
 using TWS_Factory;
-using DTF_Trace_Net2;
 using TWS_Interfaces;
 using SelleNia;
 
