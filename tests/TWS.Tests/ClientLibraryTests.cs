@@ -50,7 +50,7 @@ namespace TWS.Tests
         [Fact]
         public void EventManager_ReceivesTheUsersEventsFromTheEventServer()
         {
-            CContext.Database.Save(new CParameter { Guid = Guid.NewGuid().ToString(), ApplicationGuid = CTwsApplicationsGuids.CAL, Category = "EVENT", Name = "Event-TCPFlexDelimiter", DefaultValue = "True", ParameterType = (int)EParameterType.CLIENT });
+            WebHostFixture.Channel<TWS_Interfaces.IAdminService>("/tws/SelraLin/SelraLin.svc").TWS_SaveParameter(new CParameter { ApplicationGuid = CTwsApplicationsGuids.CAL, Category = "EVENT", Name = "Event-TCPFlexDelimiter", DefaultValue = "True", ParameterType = (int)EParameterType.CLIENT });
             CToken token = new CUserManager().Tws_GetMyToken(username, "secret");
             ViewModelLocator.Instance.Datas.Token = token;
             ViewModelLocator.Instance.Datas.UserProfile = new CUserManager().Tws_GetMyProfile(token.Guid);

@@ -25,7 +25,6 @@ namespace TWS.Tests
         public MediaTests()
         {
             CFactory.Init(ServerFixture.ConnectionString);
-            CContext.Controllers.Parameters.SetValueForInstall("DATAURL", "http://[-ServerName-]/tws/TWS_Data");
             string company = Guid.NewGuid().ToString();
             CContext.Database.Save(new CCompany { Guid = company, Name = "media" });
             CContext.Database.Save(new CDomain { Guid = domain, Name = "media-" + domain, CompanyGuid = company });
