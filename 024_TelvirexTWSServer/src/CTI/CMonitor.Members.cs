@@ -180,6 +180,9 @@ namespace Telvirex.TWS.Server.CTI
                             break;
                         }
                 }
+                // the LCS proxy (037) gets every PDU of the CSTA links as well
+                if (lcsDispatchEvent != null)
+                    lcsDispatchEvent(sender, e);
             }
             catch (Exception ex)
             {

@@ -13,6 +13,7 @@ using SelleNia;
 using Prironor.Trace;
 using Telvirex.TWS.GenericClass;
 using Telvirex.TWS.Server.CTI;
+using TWS_LCSProxy;
 
 namespace Telvirex.TWS.Server.CTI.Host
 {
@@ -20,8 +21,9 @@ namespace Telvirex.TWS.Server.CTI.Host
     /// CSTA monitor service host: one CMonitor per domain that has PBX links of the CSTA protocol,
     /// its events pushed to the event server (EventServerIp:EventServerPort, 9001); the monitors
     /// are registered by domain in CCSTAMonitors, published over .NET Remoting as the App.config
-    /// says (the toolkit service reaches them there); runs until Enter is pressed, then shuts the
-    /// monitors down.
+    /// says (the toolkit service reaches them there); one LCS proxy (037) per domain that has RCC
+    /// connections, on that table, listening on LCSProxyPort; runs until Enter is pressed, then
+    /// shuts the monitors down.
     /// </summary>
     internal static class Program
     {
@@ -52,6 +54,15 @@ namespace Telvirex.TWS.Server.CTI.Host
                 cstaMonitors.Add(domain.Guid, monitor);
                 monitor.Start(true);
                 monitors.Add(monitor);
+            }
+            int lcsPort = int.Parse(ConfigurationManager.AppSettings["LCSProxyPort"] ?? "5060");
+            foreach (CDomain domain in CContext.Database.Queryable<CDomain>().ToArray())
+            {
+                CRccConnection[] rccConnections = CContext.Controllers.Admin.GetRccConnectionsByDomain(domain.Guid);
+                if (rccConnections == null || rccConnections.Length == 0)
+                    continue;
+                ClTrace.WriteLine("LCS proxy for {0} on port {1}", domain.Name, lcsPort);
+                new CLCSProxyServer(ref cstaMonitors, domain.Guid, rccConnections[0].OcsIp, lcsPort).Start();
             }
 
             Console.WriteLine("Waiting...");
