@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight;
 using System;
-using SELDAREX_Constants;
-using SELDAREX_Localizing;
+using TWS_Constants;
+using Languages = TWS_Localizing.Languages;
 
 namespace DalvaTro
 {

@@ -5,11 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using SELDAREX_Constants;
+using TWS_Constants;
 using ZenvoTec;
 using DalvaTro;
-using System.Windows.Printing;
-using SELDAREX_Constants.Definitions;
 
 namespace DalvaTro.Chat
 {

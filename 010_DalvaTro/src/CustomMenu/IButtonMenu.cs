@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using ZenvoTec.ViewModels;
-using SELDAREX_GenericClass_SL;
 
 namespace DalvaTro.CustomMenu
 {

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
-using ZenvoTec.ViewModels.CallerModels.Documents;
 
 namespace DalvaTro.Documents
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using SELDAREX_Constants;
-using SELDAREX_GenericClass;
+using TWS_Constants;
+using Telvirex.TWS.GenericClass;
 
 namespace DalvaTro.Helpers
 {

@@ -2,8 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using System.Windows.Controls.Theming;
-using SELDAREX_Localizing.Languages;
+using TWS_Localizing.Languages;
 
 namespace DalvaTro.Helpers
 {

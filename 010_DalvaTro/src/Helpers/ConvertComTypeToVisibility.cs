@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Data;
 using System.Windows;
-using SELDAREX_Constants;
+using TWS_Constants;
 
 namespace DalvaTro.Helpers
 {

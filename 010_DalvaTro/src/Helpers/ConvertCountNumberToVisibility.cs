@@ -1,8 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using SELDAREX_Database;
-using SELDAREX_Logger;
+using TWS_Database;
+using TWS_Logger;
 using ZenvoTec;
 
 namespace DalvaTro.Helpers

@@ -1,5 +1,5 @@
 using System;
-using SilverlightMarkupExtensions;
+using System.Windows.Data;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,15 +1,11 @@
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows;
-using SELDAREX_Constants;
-using SELDAREX_Database;
-using SELDAREX_GenericClass;
-using SELDAREX_Localizing.Languages;
-using SELDAREX_Logger;
+using TWS_Constants;
+using TWS_Database;
+using Telvirex.TWS.GenericClass;
+using TWS_Localizing.Languages;
+using TWS_Logger;
 using ZenvoTec;
-using ZenvoTec.ViewModels.CallerModels.Contacts;
-using ZenvoTec.ViewModels.CallerModels.MessagingRules;
-using DalvaTro.Notifications;
-using DalvaTro.StatusBar;
 
 namespace DalvaTro.Helpers
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Data;
 using System.Windows;
-using SELDAREX_Localizing;
+using TWS_Localizing;
 
 namespace DalvaTro.Helpers
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Data;
-using SELDAREX_Constants;
+using TWS_Constants;
 using System.Windows;
 
 namespace DalvaTro.Helpers

@@ -5,7 +5,7 @@ using System.Windows.Interactivity;
 using System.Windows.Controls.Primitives;
 using GalaSoft.MvvmLight.Threading;
 using System.Windows.Threading;
-using SELDAREX_Logger;
+using TWS_Logger;
 
 namespace DalvaTro.ToolTip
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using TWS_Logger;
-using ZenvoTec.Handlers;
 using ZenvoTec.Utils.CustomEventArgs;
 using TWS_Constants;
 
