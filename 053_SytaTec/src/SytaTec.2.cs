@@ -114,6 +114,7 @@ namespace SytaTec
                     case TWS_Constants.EProtocol.MITEL_AL_CONTROLLED_PROTOCOL:
                         ActiveControl = CcstaMonitors.getControl(Contact.DomainGuid);
                         break;
+                    case TWS_Constants.EProtocol.TAPI:
                     case TWS_Constants.EProtocol.TS_IAL_PROTOCOL:
                         ActiveControl = MonitorsSecondary.getControl(Contact.DomainGuid);
                         break;
@@ -194,6 +195,7 @@ namespace SytaTec
                     case TWS_Constants.EProtocol.MITEL_AL_CONTROLLED_PROTOCOL:
                         genericMonitor = CcstaMonitors.getControl(domainGuid);
                         break;
+                    case TWS_Constants.EProtocol.TAPI:
                     case TWS_Constants.EProtocol.TS_IAL_PROTOCOL:
                         genericMonitor = MonitorsSecondary.getControl(domainGuid);
                         break;

@@ -484,6 +484,7 @@ namespace SytaTec
                                 case EProtocol.CSTA:
                                     ActiveControl = CcstaMonitors.getControl(Contact.DomainGuid);
                                     break;
+                                case EProtocol.TAPI:
                                 case EProtocol.CISCO:
                                     ActiveControl = MonitorsSecondary.getControl(Contact.DomainGuid);
                                     break;
@@ -565,6 +566,7 @@ namespace SytaTec
                         case EProtocol.CSTA:
                             ActiveControl = CcstaMonitors.getControl(domainGuid);
                             break;
+                        case EProtocol.TAPI:
                         case EProtocol.CISCO:
                             ActiveControl = MonitorsSecondary.getControl(domainGuid);
                             break;

@@ -8,13 +8,14 @@ using SelleNia;
 using TWS_Constants;
 using TWS_Database;
 using TWS_Factory;
+using TWS_Interfaces;
 using Xunit;
 
 namespace TWS.Tests
 {
     /// <summary>
     /// Calls through the toolkit web service (053 SytaTec) of the web host, which reaches the
-    /// monitors of the CSTA monitor service over Remoting, on the PBX stand-in.
+    /// monitors of the CSTA monitor service and of the VTI server over Remoting, on the PBX stand-ins.
     /// </summary>
     [Collection("Servers")]
     public class ToolkitServiceTests
@@ -29,6 +30,32 @@ namespace TWS.Tests
         {
             for (int i = 0; i < 100 && !condition(); i++)
                 Thread.Sleep(100);
+        }
+
+        static TWS_ToolkitService.ToolkitWebSvcClient Toolkit()
+        {
+            return new TWS_ToolkitService.ToolkitWebSvcClient(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, new EndpointAddress(WebHostFixture.Root + "/tws/SytaTec/SytaTec.svc"));
+        }
+
+        /// <summary>
+        /// A new domain with the PBX link and a user per number, through the admin service of the
+        /// running web host; the users' tokens from its user service.
+        /// </summary>
+        static Dictionary<string, string> NewDomainUsers(CPbxLink link, params string[] numbers)
+        {
+            var admin = WebHostFixture.Channel<IAdminService>("/tws/SelraLin/SelraLin.svc");
+            CCompany company = admin.TWS_SaveCompany(new CCompany { Name = "company-" + Guid.NewGuid() });
+            link.DomainGuid = admin.TWS_CreateDomain(new CDomain { Name = "toolkit-" + Guid.NewGuid(), CompanyGuid = company.Guid }, 3, "33", "0", "00").Guid;
+            link = admin.TWS_SavePbxLink(link);
+            var tokens = new Dictionary<string, string>();
+            foreach (string number in numbers)
+            {
+                string username = "ext" + number + Guid.NewGuid().ToString("N");
+                admin.TWS_SaveUser(new CContact { IsUser = true, DomainGuid = link.DomainGuid, Firstname = "ext", Lastname = number, UserInfos = new CUserInfos { Username = username, Password = "secret", Enabled = true },
+                    Devices = new List<CDevice> { new CDevice { Guid = Guid.NewGuid().ToString(), DomainGuid = link.DomainGuid, Number = number, Protocole = link.Protocol, PbxLinkGuid = link.Guid } } });
+                tokens[number] = WebHostFixture.Channel<IUserService>("/tws/BelmeRa/BelmeRa.svc").TWS_GetMyToken(username, "secret").Guid;
+            }
+            return tokens;
         }
 
         [Fact]
@@ -97,6 +124,31 @@ namespace TWS.Tests
                 WaitFor(() => StateOf(toolkit, tokens["202"], "202") == ECCoState.EState_Established);
                 Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["202"], "202"));
                 toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["201"]);
+            }
+        }
+
+        [Fact]
+        public void VtiCallByDefaultDevice_IsMadeAndClearedThroughTheVtiServer()
+        {
+            using (var pbx = new HostProcess("stubs/PbxPopc/bin/Debug/PbxPopc.exe", "listening", "2555", false))
+            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
+            {
+                // the VTI server reads the domains at its start
+                var tokens = NewDomainUsers(new CPbxLink { Protocol = EProtocol.TAPI, PbxType = EPbxType.ALCATEL_OXE, Ip = "127.0.0.1", Port = 2555, Capacity = 100 }, "101", "102");
+                using (new HostProcess("059_TelvirexTWSServerVTI/bin/Debug/TWS_VTIServiceDll.exe"))
+                {
+                    var toolkit = Toolkit();
+                    for (int i = 0; i < 100 && toolkit.TWS_WebStartMonitor(tokens["101"], "TWF", "101") != 0; i++)
+                        Thread.Sleep(200);
+                    Assert.Equal(0, toolkit.TWS_WebStartMonitor(tokens["102"], "TWF", "102"));
+
+                    // the VTI monitor gives no calls to TWS_QueryCCosByDevice: the PBX stand-in tells of them
+                    Assert.Equal(0, toolkit.TWS_MakeCallByDefaultDevice(tokens["101"], "102"));
+                    Assert.True(pbx.WaitForLine("answered by 102"));
+                    Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["101"]));
+                    Assert.True(pbx.WaitForLine("cleared by 101"));
+                }
             }
         }
     }
