@@ -36,7 +36,7 @@ namespace TWS_WebHost
                 if (web)
                     host.AddServiceEndpoint(_contract, new WebHttpBinding { HostNameComparisonMode = HostNameComparisonMode.Exact,
                         MaxReceivedMessageSize = int.MaxValue, MaxBufferSize = int.MaxValue }, root + path + "/Json")
-                        .Behaviors.Add(new WebHttpBehavior { DefaultOutgoingResponseFormat = WebMessageFormat.Json });
+                        .Behaviors.Add(new CJsonBehavior { DefaultOutgoingResponseFormat = WebMessageFormat.Json });
                 host.AddServiceEndpoint(_contract, new BasicHttpBinding { HostNameComparisonMode = HostNameComparisonMode.Exact,
                     MaxReceivedMessageSize = int.MaxValue, MaxBufferSize = int.MaxValue, ReaderQuotas = XmlDictionaryReaderQuotas.Max }, root + path);
             }

@@ -151,5 +151,17 @@ namespace TWS.Tests
                 }
             }
         }
+
+        [Fact]
+        public void RestDeviceOperation_AnswersAsItsSoapTwin()
+        {
+            using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
+            using (var web = new WebClient())
+            {
+                string token = NewDomainUsers(new CPbxLink { Protocol = EProtocol.TAPI, Ip = "127.0.0.1", Port = 2555 }, "111")["111"];
+                Assert.True(Toolkit().TWS_IsMyDevice(token, "111"));
+                Assert.Equal("true", web.DownloadString(WebHostFixture.Root + "/tws/SytaTec/SytaTec.svc/Json/TWS_IsMyDevice?tokenGuid=" + token + "&Device=111"));
+            }
+        }
     }
 }
