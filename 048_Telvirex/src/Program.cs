@@ -24,6 +24,8 @@ namespace Telvirex.TWS.ScriptService
             CScriptManager manager = new CScriptManager();
             manager.Start();
             RemotingServices.Marshal(manager, "CScriptManager");
+            // Mono ends a lease of time zero at its first check (.NET never does): a sponsor renews it.
+            new ClientSponsor(TimeSpan.FromDays(1)).Register(manager);
 
             Console.WriteLine("Waiting...");
             Console.ReadLine();
