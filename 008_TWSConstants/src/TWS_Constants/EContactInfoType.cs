@@ -2,6 +2,7 @@ namespace TWS_Constants
 {
     public enum EContactInfoType
     {
+        INFO = 0,
         PHONE = 1,
         Phone = PHONE,
         Mobile = 2,

@@ -24,7 +24,7 @@ namespace TWS_Constants
         ContactsList = CONTACTS_LIST,
         Undefined = 21,
         AudioboosterGroup = 22,
-        cDirectory = 23,
+        cDirectory = DIRECTORY,
         CompleteObject = 24,
         CONTACT = 25,
         Contact = CONTACT,
