@@ -45,6 +45,9 @@ namespace EvlaNex
                 // Creation d'un contact fusionnÃ©
                 var merge = new CContact();
                 merge.PersonGuid = group.Key;
+                // A person who is no user is known by its person guid (SearchPeople keeps only
+                // entries with a Guid); a user takes its own contact's Guid below.
+                merge.Guid = group.Key;
                 merge.MergedInfos = new CMergedInfos();
                 merge.MergedInfos.DirectoriesGuids = cs.Select(item => item.DirectoryInfos.DirectoryGuid).ToList();
                 merge.MergedInfos.DirectoriesNames = cs.Select(item => item.DirectoryInfos.DirectoryName).ToList();
