@@ -53,10 +53,10 @@ namespace EvlaNex
                         // exists on disk.
                         _reader = DirectoryReader.Open(_directory);
                     }
-                    else if (_updateReader == true)
+                    else if (_reader != null)
                     {
-                        // Reopen returns a reader that reflects the writer's latest commits. It
-                        // runs only after Directory or Contact has set _updateReader.
+                        // Reopen returns a reader that reflects the latest commits, of this
+                        // program's writer or of another program's on the shared data folder.
                         _reader = DirectoryReader.OpenIfChanged((DirectoryReader)_reader) ?? _reader;
                     }
 
@@ -135,6 +135,10 @@ namespace EvlaNex
             // The commit makes the added documents visible to a reopened reader.
             Writer.Commit();
             Writer.ForceMerge(1);
+            // The writer is closed after each update, so the next one (of this program or of
+            // another program on the shared data folder) starts from the last commit.
+            Writer.Dispose();
+            _writer = null;
 
             // The next Reader access reopens the reader to include this rebuild.
             _updateReader = true;
@@ -164,6 +168,9 @@ namespace EvlaNex
                     _updateReader = true;
                 }
             }
+
+            Writer.Dispose();
+            _writer = null;
         }
 
         /// <summary>

@@ -8,7 +8,8 @@ namespace SelleNia
 {
     /// <summary>
     /// Folders, variant and version of the running program: from the AppSettings ConfigPath,
-    /// DataPath and TWSVariant where they are set, else folders beside the program.
+    /// DataPath and TWSVariant where they are set, else the Config folder beside the program and
+    /// one Data folder for all programs of the machine.
     /// </summary>
     public static class CPathManager
     {
@@ -30,10 +31,10 @@ namespace SelleNia
             return GetPath(CONFIG_PATH_KEY, "Config");
         }
 
-        /// <summary>Data folder: AppSettings DataPath, else "Data" beside the program.</summary>
+        /// <summary>Data folder: AppSettings DataPath, else TWS/Data in the common application data folder (shared by all programs).</summary>
         public static string GetDataPath()
         {
-            return GetPath(DATA_PATH_KEY, "Data");
+            return GetPath(DATA_PATH_KEY, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "TWS", "Data"));
         }
 
         /// <summary>Variant of the product: AppSettings TWSVariant, else Tws.</summary>
