@@ -1383,7 +1383,7 @@ namespace Telvirex.TWS.Common
                                     drEntry["Redlist"] = "1";
                                 }
                             
-                                foreach (TWS_Database.CContactInfo phone in contacts[0].Phones)
+                                foreach (TWS_Database.CContactInfo phone in contacts[0].Phones.Where(p => nr(domainGuid, p.Value) == nr(domainGuid, Phone)))
                                 {
                                     if (phone.Key.ToLower().StartsWith("home"))
                                         drEntry["PhoneType"] = 0;
