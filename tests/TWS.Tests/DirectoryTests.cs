@@ -2,10 +2,12 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using SelleNia;
 using TWS_Constants;
 using TWS_Database;
 using TWS_Factory;
+using TWS_Interfaces;
 using Xunit;
 
 namespace TWS.Tests
@@ -45,7 +47,7 @@ namespace TWS.Tests
         }
 
         [Fact]
-        public void LdapDirectory_IsSyncedIntoTheStore()
+        public void LdapDirectory_SyncedByTheGenericServicesHost_IsFoundByAUsersSearch()
         {
             const int port = 3896;
             string folder = Path.Combine(Path.GetTempPath(), "tws-ldap-" + Guid.NewGuid().ToString("N"));
@@ -60,21 +62,34 @@ namespace TWS.Tests
                 string ldif = Path.Combine(ServerFixture.RepositoryRoot, "tests", "TWS.Tests", "Data", "people.ldif");
                 Assert.Equal(0, Run("ldapadd", "-x -H ldap://127.0.0.1:" + port + " -D cn=admin,dc=example,dc=org -w secret -f " + ldif));
 
-                string directory = Guid.NewGuid().ToString();
-                var fields = new CContact { Firstname = "givenName", Lastname = "sn", Company = "o", DirectoryInfos = new CDirectoryInfos { ExternalKey = "uid" }, UserInfos = null };
-                fields.Phones.Add(new CContactInfo { Key = "work", Value = "telephoneNumber" });
-                CContext.Database.Save(new CDirectory
+                using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
                 {
-                    Guid = directory, DomainGuid = domain, Name = "ldap", Type = EDirectoryType.Public, ServerType = EDirectoryServerType.ldapServer,
-                    Host = "127.0.0.1", Port = port, Username = "cn=admin,dc=example,dc=org", Password = CHelps.Crypt("secret"),
-                    ConnectionString = "ou=people,dc=example,dc=org", Filter = "(objectClass=inetOrgPerson)", Fields = fields,
-                });
+                    var admin = WebHostFixture.Channel<IAdminService>("/tws/SelraLin/SelraLin.svc");
+                    var users = WebHostFixture.Channel<IUserService>("/tws/BelmeRa/BelmeRa.svc");
+                    string name = "ldap-" + Guid.NewGuid().ToString("N");
+                    CDomain ldapDomain = admin.TWS_CreateDomain(new CDomain { Name = name, CompanyGuid = admin.TWS_SaveCompany(new CCompany { Name = name }).Guid }, 3, "33", "0", "00");
+                    var fields = new CContact { Firstname = "givenName", Lastname = "sn", Company = "o", DirectoryInfos = new CDirectoryInfos { ExternalKey = "uid" }, UserInfos = null };
+                    fields.Phones.Add(new CContactInfo { Key = "work", Value = "telephoneNumber" });
+                    CDirectory directory = admin.TWS_SaveDirectory(new CDirectory
+                    {
+                        DomainGuid = ldapDomain.Guid, Name = "ldap", Type = EDirectoryType.Public, ServerType = EDirectoryServerType.ldapServer, SynchroTimespan = 1,
+                        Host = "127.0.0.1", Port = port, Username = "cn=admin,dc=example,dc=org", Password = CHelps.Crypt("secret"),
+                        ConnectionString = "ou=people,dc=example,dc=org", Filter = "(objectClass=inetOrgPerson)", Fields = fields,
+                    });
+                    CContact user = admin.TWS_SaveUser(new CContact { IsUser = true, DomainGuid = ldapDomain.Guid, Firstname = "Ann", Lastname = "Lee", UserInfos = new CUserInfos { Username = name, Password = "secret", Enabled = true } });
+                    admin.TWS_AddAuthorizations(new[] { new CAuthorization { GuidWho = user.Guid, GuidWhoType = EGuidType.User, GuidWhoDomainGuid = ldapDomain.Guid, GuidWhat = directory.Guid, GuidWhatType = EGuidType.Directory } });
+                    string token = users.TWS_GetMyToken(name, "secret").Guid;
 
-                CContext.Controllers.Contacts.SyncDirectory(directory);
+                    CSearchResult found = null;
+                    using (new HostProcess("020_TelvirexTWSServerTWSGenericServi/bin/Debug/TWS_GenericServices.exe"))
+                        for (int i = 0; i < 100 && (found == null || found.Count == 0); i++, Thread.Sleep(300))
+                            found = users.TWS_SearchPeople(token, "martin");
 
-                var synced = CContext.Database.Queryable<CContact>().Where(c => c.DirectoryInfos.DirectoryGuid == directory).ToArray();
-                Assert.Equal(new[] { "Claire Bernard", "Paul Martin" }, synced.Select(c => c.Firstname + " " + c.Lastname).OrderBy(n => n));
-                Assert.Contains(synced, c => c.Phones.Any(p => p.Value == "+33 4 11 22 33 44"));
+                    Assert.Equal(new[] { "Paul Martin" }, found.Results.Select(c => c.Firstname + " " + c.Lastname));
+                    var synced = users.TWS_GetContactsByDirectory(token, directory.Guid);
+                    Assert.Equal(new[] { "Claire Bernard", "Paul Martin" }, synced.Select(c => c.Firstname + " " + c.Lastname).OrderBy(n => n));
+                    Assert.Contains(synced, c => c.Phones.Any(p => p.Value == "+33 4 11 22 33 44"));
+                }
             }
             finally
             {
