@@ -66,7 +66,7 @@ namespace TWS.Tests
                         Thread.Sleep(100);
 
                     Assert.Equal(EError.eSuccess, control.MakeCall("100", "200"));
-                    for (int i = 0; i < 50 && StateOf(monitor, "100") != ECCoState.CONNECTED; i++)
+                    for (int i = 0; i < 50 && (StateOf(monitor, "100") != ECCoState.CONNECTED || StateOf(monitor, "200") != ECCoState.CONNECTED); i++)
                         Thread.Sleep(100);
                     Assert.Equal(ECCoState.CONNECTED, StateOf(monitor, "200"));
                     string frames = "";
