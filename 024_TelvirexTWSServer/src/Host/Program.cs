@@ -43,7 +43,8 @@ namespace Telvirex.TWS.Server.CTI.Host
             RemotingConfiguration.Configure(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, false);
             CCSTAMonitors cstaMonitors = new CCSTAMonitors();
             List<CMonitor> monitors = new List<CMonitor>();
-            foreach (CDomain domain in CContext.Database.Queryable<CDomain>().ToArray())
+            CDomain[] domains = CContext.Database.Queryable<CDomain>().ToArray();
+            foreach (CDomain domain in domains)
             {
                 CPbxLink[] pbxLinks = CContext.Controllers.Admin.GetPbxLinksByProtocol(domain.Guid, EProtocol.CSTA);
                 if (pbxLinks == null || pbxLinks.Length == 0)
@@ -56,7 +57,7 @@ namespace Telvirex.TWS.Server.CTI.Host
                 monitors.Add(monitor);
             }
             int lcsPort = int.Parse(ConfigurationManager.AppSettings["LCSProxyPort"] ?? "5060");
-            foreach (CDomain domain in CContext.Database.Queryable<CDomain>().ToArray())
+            foreach (CDomain domain in domains)
             {
                 CRccConnection[] rccConnections = CContext.Controllers.Admin.GetRccConnectionsByDomain(domain.Guid);
                 if (rccConnections == null || rccConnections.Length == 0)
