@@ -16,6 +16,8 @@ namespace PbxPopc
             public string Caller;
             public string Callee;
             public bool Answered;
+            /// <summary>The party that holds the call; null while it is not held.</summary>
+            public string Holder;
         }
 
         /// <summary>Delay before a called device answers by itself; 0 means never.</summary>
@@ -97,6 +99,25 @@ namespace PbxPopc
             SendTo(call.Caller, PopcPdus.OpVoiceOrders, PopcPdus.VoiceOrder(call.Caller, rtpPort));
             SendTo(call.Callee, PopcPdus.OpTelCom, PopcPdus.TelCom(call.Callee, refCCO, PopcPdus.TypeProgress, PopcPdus.StatusActive, PopcPdus.CallEstablished, call.Caller, PopcPdus.RemoteAnswered));
             SendTo(call.Callee, PopcPdus.OpVoiceOrders, PopcPdus.VoiceOrder(call.Callee, rtpPort));
+        }
+
+        /// <summary>A party pressed the hold key: the answered call goes on hold, or comes back
+        /// when that party holds it; both parties are told.</summary>
+        public void Hold(string device, long refCCO)
+        {
+            PbxCall call;
+            bool held;
+            lock (m_Lock)
+            {
+                if (!m_Calls.TryGetValue(refCCO, out call) || !call.Answered || (call.Holder != null && call.Holder != device))
+                    return;
+                held = call.Holder == null;
+                call.Holder = held ? device : null;
+            }
+            string other = device == call.Caller ? call.Callee : call.Caller;
+            Console.WriteLine("PbxPopc: call {0} {1} by {2}", refCCO, held ? "held" : "retrieved", device);
+            SendTo(device, PopcPdus.OpTelCom, PopcPdus.TelCom(device, refCCO, PopcPdus.TypeProgress, PopcPdus.StatusActive, held ? PopcPdus.CallHeld : PopcPdus.CallEstablished, other, held ? PopcPdus.RemoteAnswered : PopcPdus.RemoteRetrieved));
+            SendTo(other, PopcPdus.OpTelCom, PopcPdus.TelCom(other, refCCO, PopcPdus.TypeProgress, PopcPdus.StatusActive, held ? PopcPdus.CallRemote : PopcPdus.CallEstablished, device, held ? PopcPdus.RemoteHolding : PopcPdus.RemoteRetrieved));
         }
 
         /// <summary>A party released the call: both parties get the clear and an idle line.</summary>

@@ -75,8 +75,11 @@ namespace PbxPopc
             else if (argument is TelComArgument)
             {
                 TelComArgument telCom = (TelComArgument)argument;
-                if (PopcPdus.IsRelease(telCom))
-                    m_Model.Release(PopcPdus.Number(telCom.directoryNumber()), telCom.refCCO().LongValue);
+                string device = PopcPdus.Number(telCom.directoryNumber());
+                if (PopcPdus.HasKey(telCom, PopcPdus.KeyRelease))
+                    m_Model.Release(device, telCom.refCCO().LongValue);
+                else if (PopcPdus.HasKey(telCom, PopcPdus.KeyHold) || PopcPdus.HasKey(telCom, PopcPdus.KeyRetrieve))
+                    m_Model.Hold(device, telCom.refCCO().LongValue);
             }
         }
 

@@ -25,16 +25,23 @@ namespace PbxPopc
         public const int StatusOffering = 2;
         public const int StatusStopped = 7;
         // Status of the call (Call.Status): 0 established, 1 delivered (ringing here), 2 see the
-        // remote user's status.
+        // remote user's status, 3 held by this device.
         public const int CallEstablished = 0;
         public const int CallDelivered = 1;
         public const int CallRemote = 2;
-        // Status of the remote user: 1 answered, 4 ringing, 6 idle.
+        public const int CallHeld = 3;
+        // Status of the remote user: 1 answered, 2 retrieved, 4 ringing, 5 holding, 6 idle.
         public const int RemoteAnswered = 1;
+        public const int RemoteRetrieved = 2;
         public const int RemoteRinging = 4;
+        public const int RemoteHolding = 5;
         public const int RemoteIdle = 6;
         /// <summary>Special key that releases the call.</summary>
         public const int KeyRelease = 100;
+        /// <summary>Special key that puts the call on hold or takes it back.</summary>
+        public const int KeyHold = 110;
+        /// <summary>The key that the VTI device's retrieve sends for the hold key.</summary>
+        public const int KeyRetrieve = 1;
 
         public static byte[] ToDigits(string number)
         {
@@ -96,7 +103,8 @@ namespace PbxPopc
         }
 
         /// <summary>A telcom of one call on the device's line: com1 is the call, with the remote
-        /// party and the release key offered while the call lasts.</summary>
+        /// party, the release key offered while the call lasts and the hold key once it is
+        /// answered.</summary>
         public static TelComArgument TelCom(string device, long refCCO, int type, int status, int callStatus, string remote, int remoteStatus)
         {
             TelComArgument telCom = new TelComArgument();
@@ -114,6 +122,12 @@ namespace PbxPopc
                 ActionChoice release = new ActionChoice();
                 release.SetValue(KeyRelease);
                 call.actionCallList().action_SpecialKeys().Add(release);
+            }
+            if (status == StatusActive)
+            {
+                ActionChoice hold = new ActionChoice();
+                hold.SetValue(KeyHold);
+                call.actionCallList().action_SpecialKeys().Add(hold);
             }
             return telCom;
         }
@@ -134,8 +148,8 @@ namespace PbxPopc
             return voiceOrder;
         }
 
-        /// <summary>True when the telcom asks for the release key on its first call.</summary>
-        public static bool IsRelease(TelComArgument telCom)
+        /// <summary>True when the telcom asks for the special key on its first call.</summary>
+        public static bool HasKey(TelComArgument telCom, int key)
         {
             if (telCom.Com1 == null || !telCom.Com1.IsComCall())
                 return false;
@@ -144,7 +158,7 @@ namespace PbxPopc
                 return false;
             ActionChoiceSeqOf3 keys = actions.action_SpecialKeys();
             for (int i = 0; i < keys.Count; i++)
-                if (keys.Get(i).IntValue == KeyRelease)
+                if (keys.Get(i).IntValue == key)
                     return true;
             return false;
         }

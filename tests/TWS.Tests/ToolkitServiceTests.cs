@@ -32,6 +32,13 @@ namespace TWS.Tests
                 Thread.Sleep(100);
         }
 
+        static int UntilZero(Func<int> operation)
+        {
+            int result = -1;
+            WaitFor(() => (result = operation()) == 0);
+            return result;
+        }
+
         static TWS_ToolkitService.ToolkitWebSvcClient Toolkit()
         {
             return new TWS_ToolkitService.ToolkitWebSvcClient(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, new EndpointAddress(WebHostFixture.Root + "/tws/SytaTec/SytaTec.svc"));
@@ -128,7 +135,7 @@ namespace TWS.Tests
         }
 
         [Fact]
-        public void VtiCallByDefaultDevice_IsMadeAndClearedThroughTheVtiServer()
+        public void VtiCallByDefaultDevice_IsMadeHeldRetrievedAndClearedThroughTheVtiServer()
         {
             using (var pbx = new HostProcess("stubs/PbxPopc/bin/Debug/PbxPopc.exe", "listening", "2555", false))
             using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
@@ -146,7 +153,14 @@ namespace TWS.Tests
                     // the VTI monitor gives no calls to TWS_QueryCCosByDevice: the PBX stand-in tells of them
                     Assert.Equal(0, toolkit.TWS_MakeCallByDefaultDevice(tokens["101"], "102"));
                     Assert.True(pbx.WaitForLine("answered by 102"));
-                    Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["101"]));
+                    // the device acts on the last telcom it has read from the stand-in: asked again until it has it
+                    Assert.Equal(0, UntilZero(() => toolkit.TWS_HoldCallActive(tokens["101"], "101")));
+                    Assert.True(pbx.WaitForLine("held by 101"));
+                    string retrieve = WebHostFixture.Root + "/tws/SytaTec/SytaTec.svc/Json/TWS_RetrieveCallHeld?szDevice=101&tokenGuid=" + tokens["101"];
+                    using (var web = new WebClient())
+                        Assert.Equal(0, UntilZero(() => int.Parse(web.DownloadString(retrieve).Trim('"'))));
+                    Assert.True(pbx.WaitForLine("retrieved by 101"));
+                    Assert.Equal(0, UntilZero(() => toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["101"])));
                     Assert.True(pbx.WaitForLine("cleared by 101"));
                 }
             }
