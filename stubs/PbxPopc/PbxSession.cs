@@ -78,7 +78,7 @@ namespace PbxPopc
                 string device = PopcPdus.Number(telCom.directoryNumber());
                 if (PopcPdus.HasKey(telCom, PopcPdus.KeyRelease))
                     m_Model.Release(device, telCom.refCCO().LongValue);
-                else if (PopcPdus.HasKey(telCom, PopcPdus.KeyHold) || PopcPdus.HasKey(telCom, PopcPdus.KeyRetrieve))
+                else if (PopcPdus.HasKey(telCom, PopcPdus.KeyHold))
                     m_Model.Hold(device, telCom.refCCO().LongValue);
             }
         }

@@ -40,8 +40,6 @@ namespace PbxPopc
         public const int KeyRelease = 100;
         /// <summary>Special key that puts the call on hold or takes it back.</summary>
         public const int KeyHold = 110;
-        /// <summary>The key that the VTI device's retrieve sends for the hold key.</summary>
-        public const int KeyRetrieve = 1;
 
         public static byte[] ToDigits(string number)
         {

@@ -4,10 +4,10 @@
 // stand-in's tag 0x30, a 4-byte big-endian length and the body. It answers a device's service
 // connection (ServiceCx) with a ServiceCx and a PreTelCom offering the make-call action, places a
 // call on a PreTelCom make-call, clears it on a TelCom carrying the release special key (100), puts
-// the answered call on hold or takes it back on one carrying the hold key (110, or the 1 that the VTI
-// device's retrieve sends), and sends the TelCom events (progress, answer, hold, retrieve, clear) and
-// a VoiceOrders event (media of the answered call) to the devices involved. Devices are extension
-// numbers; a called device answers by itself after a short delay. A small in-memory call model only.
+// the answered call on hold or takes it back on one carrying the hold key (110), and sends the
+// TelCom events (progress, answer, hold, retrieve, clear) and a VoiceOrders event (media of the
+// answered call) to the devices involved. Devices are extension numbers; a called device answers by
+// itself after a short delay. A small in-memory call model only.
 //   PbxPopc.exe [port] [--auto-answer <ms>]      (port 2555, auto-answer 1000 ms; 0 = never)
 using System;
 using System.Threading;

@@ -18,7 +18,7 @@ namespace Telvirex.TWS.Server.VTI
     /// <summary>Special keys of the POPC keyboard action.</summary>
     public enum EPopcKeyboardSpecialAction
     {
-        POPC_KEYBOARD_SPECIAL_HOLD = 1
+        POPC_KEYBOARD_SPECIAL_HOLD = 110
     }
 
     /// <summary>Status of the remote party of a call.</summary>
