@@ -80,6 +80,7 @@ namespace TWS.Tests
                     admin.TWS_AddAuthorizations(new[] { new CAuthorization { GuidWho = user.Guid, GuidWhoType = EGuidType.User, GuidWhoDomainGuid = ldapDomain.Guid, GuidWhat = directory.Guid, GuidWhatType = EGuidType.Directory } });
                     string token = users.TWS_GetMyToken(name, "secret").Guid;
 
+                    ServiceCheckTests.SetServiceCheck(admin, false);
                     CSearchResult found = null;
                     using (new HostProcess("020_TelvirexTWSServerTWSGenericServi/bin/Debug/TWS_GenericServices.exe"))
                         for (int i = 0; i < 100 && (found == null || found.Count == 0); i++, Thread.Sleep(300))
