@@ -29,6 +29,10 @@ namespace Telvirex.TWS.Toolkit
         /// </summary>
         public CSipTLKControl(IGenericDeviceList devices, string deviceNber)
         {
+            if (Devices == null)
+            {
+                Devices = devices;
+            }
             this.deviceNber = deviceNber;
         }
 
