@@ -274,7 +274,11 @@ namespace Prironor.Trace
 				}
 				else
 				{
-					DefineStreamWriter_C();
+					if (countAccess == 0)
+					{
+						countAccess++;
+						DefineStreamWriter_C();
+					}
 				}
 			}
 		}
@@ -437,8 +441,12 @@ namespace Prironor.Trace
 			flgConnected = false;
 			flgSysLog = false;
 			tabDate = new ArrayList();
+			curDate = null;
+			countAccess = 0;
 			TraceType = ConfigurationSettings.AppSettings["TraceType"];
 			TraceFile = ConfigurationSettings.AppSettings["TraceFile"];
+			if (TraceFile != null)
+				TraceFile = TraceFile.Replace("%CD%", AppDomain.CurrentDomain.BaseDirectory);
 			TraceMake = ConfigurationSettings.AppSettings["TraceMake"];
 			TraceFileOriginal = TraceFile;
 			try
