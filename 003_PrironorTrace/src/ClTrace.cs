@@ -291,7 +291,7 @@ namespace Prironor.Trace
                 fs.Close();
             }
 
-            if (!Directory.Exists(traceFileDir))
+            if (traceFileDir != null && traceFileDir != "" && !Directory.Exists(traceFileDir))
             {
                 Directory.CreateDirectory(traceFileDir);
             }
@@ -326,7 +326,7 @@ namespace Prironor.Trace
             {
                 fs.Close();
             }
-            if (!Directory.Exists(traceFileDir))
+            if (traceFileDir != null && traceFileDir != "" && !Directory.Exists(traceFileDir))
             {
                 Directory.CreateDirectory(traceFileDir);
             }
@@ -619,6 +619,7 @@ namespace Prironor.Trace
             {
                 return;
             }
+            string failMessage = null;
             lock (typeof(ClTrace))
             {
                 try
@@ -645,8 +646,12 @@ namespace Prironor.Trace
                 {
                     ClTraceEvt.WriteEvt("Exception: {0}\n{1}\n{2}", EventLogEntryType.Error, e.Message, e.Source, e.StackTrace);
                     // A mail failure is echoed to the trace, which never mails, so no loop forms.
-                    ClTrace.WriteLine("ClTrace->SendMail->Exception: {0}", e.Message);
+                    failMessage = e.Message;
                 }
+            }
+            if (failMessage != null)
+            {
+                ClTrace.WriteLine("ClTrace->SendMail->Exception: {0}", failMessage);
             }
         }
     }
