@@ -549,7 +549,7 @@ namespace FenlaRo
                 // Adds the SMTP servers into Smtp collection.
                 if (string.IsNullOrWhiteSpace(smtpUser))
                 {
-                    mg = new SmtpServer(smtpServer, smtpPort, SslStartupMode.OnConnect);
+                    mg = new SmtpServer(smtpServer, smtpPort, SslStartupMode.UseStartTlsIfSupported);
                     smtp.SmtpServers.Add(mg);
                 }
                 else
@@ -582,9 +582,9 @@ namespace FenlaRo
             catch (Exception e)
             {
                 CLogger.Error(e);
+                res = EError.Failed;
                 if (isLooping == false)
                     res = SendEmailToSmtp(smtpServer, smtpPort, smtpUser, smtpPass, msg, true, isCopyToSend, userEmail);
-                res = EError.Failed;
             }
 
             return res;
@@ -786,7 +786,7 @@ namespace FenlaRo
 
             CDocument res = CContext.Database.Queryable<CDocument>()
                                     .Where(d => d.ActionType == EActionType.SMS && d.Sms != null && d.Sms.answerCode == codeSMS && d.Sms.direction == ESMSDirectionType.Send)
-                                    .OrderBy(d=> d.Sms.sentOn)
+                                    .OrderByDescending(d=> d.Sms.sentOn)
                                     .FirstOrDefault();
 
             if(res != null)
@@ -1083,7 +1083,7 @@ namespace FenlaRo
                     while (Isnew)
                     {
                         if (Isnew)
-                            answerCode += Generate(user.DomainGuid);
+                            answerCode = Generate(user.DomainGuid);
                         Isnew = CContext.Database.Queryable<CDocument>().Any(d => d.ActionType == EActionType.SMS && d.Sms != null && d.Sms.answerCode == answerCode);
                     }
                     newCode = true;
