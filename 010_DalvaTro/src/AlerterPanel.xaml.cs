@@ -204,8 +204,8 @@ namespace DalvaTro
             if (vip != null)
             {
                 // The VIP background applies only when the template opts in and the person is
-                // flagged VIP. This assumes person is not null.
-                isVip = vip.Value.ToLower() == "true" && person.IsVip;
+                // flagged VIP. A missing person never counts as VIP.
+                isVip = vip.Value.ToLower() == "true" && person != null && person.IsVip;
             }
             // Descendants include nested elements, so children of any element are also rendered as
             // flat items.
@@ -295,7 +295,7 @@ namespace DalvaTro
                             // Tag layout is "tws|window|personGuid|connectionId|title".
                             // alerterButton_Click reads indexes 1 to 4, so a pipe inside any of
                             // these values would shift the fields.
-                            cmdOrTag = string.Format("tws|{0}|{1}|{2}|{3}", win, person.PersonGuid, connection?.m_connectionId, targetWindowTitle);
+                            cmdOrTag = string.Format("tws|{0}|{1}|{2}|{3}", win, person?.PersonGuid, connection?.m_connectionId, targetWindowTitle);
                         }
                         else if (!string.IsNullOrWhiteSpace(url))
                         {
@@ -425,17 +425,18 @@ namespace DalvaTro
 
         private async void runList(ItemsControl itemsControl, string url, double itemSize = 12, bool isBold = false)
         {
+            var contact = ViewModel.Contact;
             var webapiResult = await TaskEx.Run(() =>
             {
                 // The form fields come from ViewModel.Contact and not from the person the template
                 // was filled for.
                 var fm = new System.Net.Http.FormUrlEncodedContent(new[]{
-                    new KeyValuePair<string, string>("publicUserNumber", ViewModel.Contact?.Contactable.PublicUserNumber),
-                    new KeyValuePair<string, string>("lastname", ViewModel.Contact?.Lastname), 
-                    new KeyValuePair<string, string>("firstname", ViewModel.Contact?.Firstname),
-                    new KeyValuePair<string, string>("company", ViewModel.Contact?.Company), 
-                    new KeyValuePair<string, string>("userGuid", ViewModel.Contact?.Contactable.Guid),
-                    new KeyValuePair<string, string>("personGuid", ViewModel.Contact?.Contactable.PersonGuid)
+                    new KeyValuePair<string, string>("publicUserNumber", contact?.Contactable.PublicUserNumber),
+                    new KeyValuePair<string, string>("lastname", contact?.Lastname), 
+                    new KeyValuePair<string, string>("firstname", contact?.Firstname),
+                    new KeyValuePair<string, string>("company", contact?.Company), 
+                    new KeyValuePair<string, string>("userGuid", contact?.Contactable.Guid),
+                    new KeyValuePair<string, string>("personGuid", contact?.Contactable.PersonGuid)
                 });
                 return TWS_Database.CDatabase.Instance.DB.GetPostResult(url, fm);
             });
