@@ -238,6 +238,8 @@ namespace DalvaTro.Behavior
         void UpdateWatermark()
         {
             var textBox = AssociatedObject;
+            if (textBox.GetBindingExpression(Control.BackgroundProperty) != null)
+                OnOriginalBackgroundSet(null, null);
             var image = new WriteableBitmap(_watermarkHolder, null);
             var imgBrush = new ImageBrush() {ImageSource = image};
             imgBrush.Stretch = Stretch.None;
