@@ -311,7 +311,7 @@ namespace DalvaTro.Behavior
                 }
                 else
                 {
-                    _cut.IsEnabled = true;
+                    _cut.IsEnabled = !textBox.IsReadOnly && textBox.IsEnabled;
                     _copy.IsEnabled = true;
                 }
             }
