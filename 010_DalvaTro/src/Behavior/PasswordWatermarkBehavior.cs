@@ -186,6 +186,11 @@ namespace DalvaTro.Behavior
             _watermarkHolder.Width = e.NewSize.Width;
             _watermarkHolder.Height = e.NewSize.Height;
 
+            if (this.AssociatedObject.GetBindingExpression(Control.BackgroundProperty) != null)
+            {
+                OnOriginalBackgroundSet(null, null);
+            }
+
             UpdateWatermark();
         }
 
