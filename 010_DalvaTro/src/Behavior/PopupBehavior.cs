@@ -56,12 +56,13 @@ namespace DalvaTro.Behavior
         }
 
         /// <summary>
-        /// Setting Items makes the collection the content's DataContext, so Content must be set
-        /// before Items or this throws.
+        /// Setting Items makes the collection the content's DataContext once Content is set.
         /// </summary>
         private static void UpdateItems(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            (d as PopupBehavior).Content.DataContext = e.NewValue;
+            var content = (d as PopupBehavior).Content;
+            if (content != null)
+                content.DataContext = e.NewValue;
         }
 
         protected override void OnAttached()
@@ -115,6 +116,10 @@ namespace DalvaTro.Behavior
                 {
                     this.Content.DataContext = this.Item;
                 }
+                else
+                {
+                    this.Content.DataContext = this.Items;
+                }
 
                 if (this.Item != null)
                 {
@@ -129,6 +134,7 @@ namespace DalvaTro.Behavior
                 {
                     // Detaches the content from the earlier popup, because an element can have
                     // only one parent.
+                    PopupBehavior.ClosePopup();
                     popup.Child = null;
                 }
 
@@ -184,7 +190,7 @@ namespace DalvaTro.Behavior
 
                 this.Content.MouseLeftButtonUp += (sender, e) =>
                 {
-                    popup.IsOpen = false;
+                    PopupBehavior.ClosePopup();
                 };
 
                 (window.Content as UIElement).MouseLeftButtonDown += this.Content_MouseLeftButtonDown;
@@ -192,8 +198,7 @@ namespace DalvaTro.Behavior
                 popup.SetWindow(window as Window);
                 popup.Child = this.Content;
                 popup.IsOpen = true;
-                // The counter goes up here and down only in ClosePopup. A close through the
-                // content's mouse-up does not lower it.
+                // The counter goes up here and down only in ClosePopup.
                 ViewModelLocator.CountOpenedPopup++;
             }
             catch (Exception e)
