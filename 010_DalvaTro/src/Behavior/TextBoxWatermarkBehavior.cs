@@ -234,6 +234,8 @@ namespace DalvaTro.Behavior
             // The TextBlock must sit inside the holder before any snapshot, because
             // UpdateWatermark renders only the holder.
             _watermarkHolder.Children.Add(_watermark);
+            if (textBox.Text.Length > 0)
+                _watermark.Visibility = Visibility.Collapsed;
 
 
 
@@ -242,9 +244,8 @@ namespace DalvaTro.Behavior
             textBox.SizeChanged += OnSizeChanged;
             textBox.TextChanged += OnTextBoxTextChanged;
 
-            // When Background is data-bound, attach stops here: the holder gets no copy of the
-            // brush and no first snapshot is drawn, so nothing shows until the first size or text
-            // change.
+            // When Background is data-bound, attach stops here: its source is not resolved yet,
+            // so the binding is moved to the holder by the first snapshot.
             if (textBox.GetBindingExpression(TextBox.BackgroundProperty) != null)
                 return;
 
@@ -288,6 +289,8 @@ namespace DalvaTro.Behavior
         private void UpdateWatermark()
         {
             var textBox = this.AssociatedObject;
+            if (textBox.GetBindingExpression(Control.BackgroundProperty) != null)
+                OnOriginalBackgroundSet(null, null);
             // WriteableBitmap with a null transform renders the holder once at its current size;
             // later changes in the holder are not seen until this runs again.
             var wb = new WriteableBitmap(_watermarkHolder, null);
@@ -322,7 +325,7 @@ namespace DalvaTro.Behavior
 
         /// <summary>
         /// The hint is redrawn only when emptiness flips, not on every keystroke; a box starting
-        /// with text keeps the hint until its first text change.
+        /// with text has the hint hidden at attach.
         /// </summary>
         private void OnTextBoxTextChanged(object sender, TextChangedEventArgs e)
         {
