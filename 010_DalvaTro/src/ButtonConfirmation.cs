@@ -229,8 +229,12 @@ namespace DalvaTro
                         (this.ConfirmationContent as FrameworkElement).Loaded += onConfirmationLoaded;
                     }
 
-                    // Any earlier instance in this field is replaced, not closed. A second click
-                    // while a box is open leaves the first box on screen.
+                    // Any earlier instance in this field is closed before being replaced. A second
+                    // click while a box is open removes the first box from the screen.
+                    if (confirmation != null)
+                    {
+                        CloseConfirmation();
+                    }
                     confirmation = new ConfirmationCaller((parent as Grid), this.ConfirmationContent, this.ConfirmationAction, posY, this.ConfirmationTitle, onConfirmartionEvent);
                     // Closing is left to this control, so validation errors and CanExecute can
                     // keep the box open.
