@@ -82,6 +82,7 @@ namespace DalvaTro
 
             // Returns null when Parent is not a Grid (or a ContentControl holding one). Show then
             // does nothing and isOpen stays false.
+            if (isOpen || maskRectangle.Parent != null) return;
             Grid rootGrid = GetRootGrid();
 
             if (rootGrid != null)
@@ -291,8 +292,8 @@ namespace DalvaTro
 
             if (this.IsAllModalWindow)
             {
-                // Walks up to the topmost element. The loop only ends if every Parent along the
-                // way is a FrameworkElement; any other parent type leaves element unchanged.
+                // Walks up to the topmost element. The walk stops at the first Parent that is not
+                // a FrameworkElement.
                 while (element != null && element.Parent != null)
                 {
                     FrameworkElement el = element;
@@ -300,10 +301,12 @@ namespace DalvaTro
                     {
                         element = (FrameworkElement)el.Parent;
                     }
+                    else break;
                 }
                 // The top must be a ContentControl whose Content is a Grid. Otherwise the result
-                // is null (or a null dereference when the top is not a ContentControl).
-                return ((element as ContentControl).Content as Grid);
+                // is null.
+                ContentControl contentControl = element as ContentControl;
+                return contentControl != null ? (contentControl.Content as Grid) : null;
             }
             else
             {
