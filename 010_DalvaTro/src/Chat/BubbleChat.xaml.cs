@@ -40,6 +40,10 @@ namespace DalvaTro.Chat
 						// CurrentMessage stays null until Loaded; a data context that is not a
 						// CRoomMessage leaves it null.
 						_currentMessage=this.DataContext as CRoomMessage;
+						if(CurrentMessage==null)
+						{
+							return;
+						}
 						// LEFT gives LeftState; any other orientation gives RightState.
 						if(CurrentMessage.Orientation==CRoomMessage.EOrientation.LEFT)
 						{
