@@ -257,6 +257,29 @@ namespace DalvaTro
             _add = GetTemplateChild(MyAdd) as Button;
             _clear = GetTemplateChild(MyClear) as Button;
 
+            if (_titleEdition != null)
+            {
+                _titleEdition.KeyUp += new KeyEventHandler(_titleEdition_KeyUp);
+                _titleEdition.LostFocus += new RoutedEventHandler(_titleEdition_LostFocus);
+            }
+
+            if (_edit != null)
+            {
+                _edit.Click += new RoutedEventHandler(_edit_Click);
+            }
+
+            if (_editValidation != null)
+            {
+                _editValidation.Click += new RoutedEventHandler(_editValidation_Click);
+            }
+
+            if (_clear != null)
+            {
+                _clear.Click += new RoutedEventHandler(_clear_Click);
+                _clear.MouseEnter += new MouseEventHandler(_clear_MouseEnter);
+                _clear.MouseLeave += new MouseEventHandler(_clear_MouseLeave);
+            }
+
             // Throws if the template has no "MyTitle" TextBlock while Title is non-empty; an empty
             // title leaves the template's own text.
             if (!string.IsNullOrEmpty(this.Title))
