@@ -82,7 +82,7 @@ namespace DalvaTro.CustomMenu
         void checkElements()
         {
             double _actualWidth = 0;
-            // Room for the menu button is reserved only if the previous pass showed it. Example:
+            // Room for the menu button is reserved whenever the buttons do not all fit. Example:
             // width 320, menu button 40, four 100-wide buttons: without the reserve three fit (sum
             // 300 < 320); with it only two fit (limit 280).
             bool _containsMenu = this.Children.Contains(_menu);
@@ -96,7 +96,13 @@ namespace DalvaTro.CustomMenu
             Close();
 
             _menu.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
-            double _menuWidth = _containsMenu ? _menu.DesiredSize.Width : 0;
+            double _totalWidth = 0;
+            foreach (FrameworkElement fe in _allChildren)
+            {
+                fe.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
+                _totalWidth += fe.DesiredSize.Width;
+            }
+            double _menuWidth = (_containsMenu || _totalWidth >= this.ActualWidth) && _totalWidth >= this.ActualWidth ? _menu.DesiredSize.Width : 0;
             List<FrameworkElement> _insideMenu = new List<FrameworkElement>();
             foreach (FrameworkElement fe in _allChildren)
             {
