@@ -22,6 +22,8 @@ namespace DalvaTro.CustomMenu
         /// </summary>
         static Popup _popup;
         static Window _currentWindow;
+        static MouseButtonEventHandler _rightDownHandler;
+        static MouseButtonEventHandler _leftDownHandler;
 
         public Menu()
         {
@@ -58,14 +60,16 @@ namespace DalvaTro.CustomMenu
                 _currentWindow = Window.GetWindow(parentElement);
                 _popup.SetWindow(_currentWindow);
 
-                _currentWindow.Content.MouseRightButtonDown += delegate(object sender, MouseButtonEventArgs e)
+                _rightDownHandler = delegate(object sender, MouseButtonEventArgs e)
                 {
                     e.Handled = true;
                 };
-                _currentWindow.Content.MouseLeftButtonDown += delegate(object sender, MouseButtonEventArgs e)
+                _leftDownHandler = delegate(object sender, MouseButtonEventArgs e)
                 {
                     Close();
                 };
+                _currentWindow.Content.MouseRightButtonDown += _rightDownHandler;
+                _currentWindow.Content.MouseLeftButtonDown += _leftDownHandler;
 
                 // Get the position on the screen relative to the control.
                 Point relativePoint = parentElement.TransformToVisual(Application.Current.RootVisual).Transform(new Point(0, 0));
@@ -154,9 +158,14 @@ namespace DalvaTro.CustomMenu
                 _popup.ReleaseMouseCapture();
                 _popup.IsOpen = false;
                 _popup = null;
+                if (_currentWindow != null && _currentWindow.Content != null)
+                {
+                    _currentWindow.Content.MouseRightButtonDown -= _rightDownHandler;
+                    _currentWindow.Content.MouseLeftButtonDown -= _leftDownHandler;
+                }
+                // Decremented only when an open popup is actually closed.
+                ViewModelLocator.CountOpenedPopup -= 1;
             }
-            // Decremented on every call, including when no popup was open.
-            ViewModelLocator.CountOpenedPopup -= 1;
         }
     }
 }
