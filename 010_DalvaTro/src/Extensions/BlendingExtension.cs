@@ -66,6 +66,13 @@ namespace DalvaTro.Extensions
 
         private static void onParentColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            var tb = d as TextBlock;
+            if (tb != null && !tb.IsLoaded && GetBlendingMode(tb))
+            {
+                tb.Loaded -= Tb_Loaded;
+                tb.Loaded += Tb_Loaded;
+                return;
+            }
             changeColor(d as TextBlock);
         }
 
