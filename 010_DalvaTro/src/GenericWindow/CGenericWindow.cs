@@ -182,19 +182,21 @@ namespace DalvaTro.GenericWindow
                             {
                                 cGenericWindow.OnClosing(sender, e);
 
-                                // The position is saved and the id removed even when OnClosing
-                                // keeps the window open, so a window that stays open is no longer
+                                // The position is saved and the id removed only when OnClosing
+                                // lets the window close, so a window that stays open is still
                                 // found by IsOpen, Close or Show.
-                                if (cGenericWindow.SavePosition)
-                                    CWindowParameter.SavePositionWindow(id, window);
-
-                                CAllOpenedWindows.Remove(id);
-                                
                                 if (!e.Cancel)
-                                    CLogger.Info("Window " + id + " is closed");
-                                else CLogger.Info("Close Window " + id + " is stopped");
+                                {
+                                    if (cGenericWindow.SavePosition)
+                                        CWindowParameter.SavePositionWindow(id, window);
 
-                                genericWindow.Clear();
+                                    CAllOpenedWindows.Remove(id);
+
+                                    CLogger.Info("Window " + id + " is closed");
+
+                                    genericWindow.Clear();
+                                }
+                                else CLogger.Info("Close Window " + id + " is stopped");
                             }
                             else e.Cancel = false;
                         }
@@ -207,10 +209,10 @@ namespace DalvaTro.GenericWindow
             }
             finally
             {
-                // Runs in finally so the language handler and popup listeners are detached even
-                // when an exception was thrown above, keeping the registry of LangHelper from
-                // holding this object.
-                if (cGenericWindow != null)
+                // Runs in finally so the language handler and popup listeners are detached, when
+                // the close goes ahead, even if an exception was thrown above, keeping the
+                // registry of LangHelper from holding this object.
+                if (cGenericWindow != null && !e.Cancel)
                 {
                     LangHelper.OnChangedLanguage -= cGenericWindow.onChangedLanguage;
                     cGenericWindow.OnConfirmationPopupOpenedEvent = null;
