@@ -63,8 +63,8 @@ namespace DalvaTro.GenericWindow
                             // The dictionary has no defined order, so LastOrDefault is not
                             // guaranteed to be the most recently added toast. The new window is
                             // placed above that one's Top.
-                            CNotificationToaster lastWindow = windows.LastOrDefault().Value;
-                            if (lastWindow != null)
+                            CNotificationToaster lastWindow = windows.Where(u => u.Key != "TWS_INIT").LastOrDefault().Value;
+                            if (lastWindow != null && notification.Id != "TWS_INIT")
                             {
                                 bottomWorkArea = lastWindow.Window.Top;
                             }
