@@ -92,8 +92,8 @@ namespace DalvaTro.GenericWindow
                 Messenger.Default.Register<GalaSoft.MvvmLight.Messaging.NotificationMessage>(this, "WebServiceError", OpenErrorScreen);
 
                 // On Windows the language handler is held weakly so the static event does not keep
-                // this window alive. Elsewhere the subscription is strong and is never removed
-                // here.
+                // this window alive. Elsewhere the subscription is strong and is removed in
+                // Clear.
                 if (CSettings.PlatformOS == EPlatformOS.Windows)
                 {
                     WeakEventListener<GenericWindow, LangHelper, EventArgs>.SubscribeToWeakGenericEvent(this, null, "OnChangedLanguage", LangHelper_OnChangedLanguage);
@@ -128,7 +128,7 @@ namespace DalvaTro.GenericWindow
         /// <summary>
         /// Drops template parts and unregisters the messenger handlers. It must run before the
         /// window is discarded, since the Messenger registrations target this instance. The
-        /// language subscription is not removed here.
+        /// strong language subscription made outside Windows is removed here as well.
         /// </summary>
         public void Clear()
         {
@@ -148,6 +148,11 @@ namespace DalvaTro.GenericWindow
             Messenger.Default.Unregister<GalaSoft.MvvmLight.Messaging.NotificationMessage>(this, "ScaleChanged", onScaleChanged);
             Messenger.Default.Unregister<GalaSoft.MvvmLight.Messaging.NotificationMessage>(this, "WebServiceAlive", CloseErrorScreen);
             Messenger.Default.Unregister<GalaSoft.MvvmLight.Messaging.NotificationMessage>(this, "WebServiceError", OpenErrorScreen);
+
+            if (CSettings.PlatformOS != EPlatformOS.Windows)
+            {
+                LangHelper.OnChangedLanguage -= LangHelper_OnChangedLanguage;
+            }
         }
 
         public void LangHelper_OnChangedLanguage(object sender, EventArgs e)
