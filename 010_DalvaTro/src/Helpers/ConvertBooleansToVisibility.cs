@@ -19,8 +19,10 @@ namespace DalvaTro.Helpers
             {
                 bool toTest = false;
                 // Values that do not parse as booleans are skipped, so they never hide the
-                // element; a null value throws on ToString.
-                if (Boolean.TryParse(value.ToString(), out toTest))
+                // element; a null value counts as false.
+                if (value == null)
+                    result = false;
+                else if (Boolean.TryParse(value.ToString(), out toTest))
                     result &= toTest;
 
                 // Stops at the first false, because the AND can no longer become true.
