@@ -29,7 +29,7 @@ namespace DalvaTro.Helpers
             {
                 initials += displayname.ToUpper()[0];
             }
-            else if (!String.IsNullOrWhiteSpace(firstname) && enduser.StartsWith(firstname))
+            else if (!String.IsNullOrWhiteSpace(firstname) && enduser != null && enduser.StartsWith(firstname))
             {
                 if (!String.IsNullOrWhiteSpace(firstname))
                     initials += firstname.ToUpper()[0];
