@@ -40,7 +40,7 @@ namespace DalvaTro.Helpers
                 string param = value.ToString();
                 //In converter convert OXE in Alcatel OXE so if we want a OXE
                 if (param.ToLower() == "alcatel oxe")
-                    return "Alcatel4400";
+                    return TWD_Constants.EServerType.ALCATEL4400;
                 
                 if (param == LangHelper.GetString(TWD_Constants.EServerType.ALCATEL4400.ToString()))
                     return TWD_Constants.EServerType.ALCATEL4400;
