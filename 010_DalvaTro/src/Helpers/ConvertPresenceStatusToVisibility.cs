@@ -14,8 +14,8 @@ namespace DalvaTro.Helpers
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             bool inverse;
-            // A parameter that does not parse leaves inverse false; a null parameter throws.
-            Boolean.TryParse(parameter.ToString(), out inverse);
+            // A parameter that is null or does not parse leaves inverse false.
+            Boolean.TryParse(System.Convert.ToString(parameter), out inverse);
 
             if ((string)value == "NONE")
             {
