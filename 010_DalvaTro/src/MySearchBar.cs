@@ -194,7 +194,7 @@ namespace DalvaTro
         }
 
         public static readonly DependencyProperty BisCommandParameterProperty =
-            DependencyProperty.Register("BisParameter", typeof(String), typeof(MySearchBar), new PropertyMetadata(null, new PropertyChangedCallback(OnBisCommandParameterProperty)));
+            DependencyProperty.Register("BisCommandParameter", typeof(String), typeof(MySearchBar), new PropertyMetadata(null, new PropertyChangedCallback(OnBisCommandParameterProperty)));
 
         private static void OnBisCommandParameterProperty(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -776,10 +776,10 @@ namespace DalvaTro
                 {
                     // Keeps only dialable characters: digits, + * # ( ) [ ] . - and space. For
                     // example, "tel 01 23" gives the matches " 01 23", which are joined and
-                    // called. Fewer than two matches means the drop is treated as search text
-                    // instead.
+                    // called. Fewer than two matches, or fewer than two digits, means the drop is
+                    // treated as search text instead.
                     MatchCollection matches = Regex.Matches(resultAsset, "[0-9\\+\\*\\#\\(\\)\\[\\]\\.\\- ]");
-                    if (matches.Count >= 2)
+                    if (matches.Count >= 2 && Regex.Matches(resultAsset, "[0-9]").Count >= 2)
                     {
                         String tmp = String.Empty;
                         foreach (Match match in matches)    //Clean up string if content was not link but plain text
