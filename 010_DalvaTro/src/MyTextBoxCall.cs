@@ -89,15 +89,16 @@ namespace DalvaTro
         {
             // Runs on every left-button release, so with both preferences on, a double click also
             // passes here.
-            if (ViewModelLocator.Preferences.ContactsParameter.EnabledSimpleClic)
+            if (ViewModelLocator.Preferences.ContactsParameter.EnabledSimpleClic && pressClickCount < 2)
             {
                 makecall();
             }
         }
         private void MyTextBoxCall_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            pressClickCount = e.ClickCount;
             // ClickCount 2 is the second press of a double click.
-            if (e.ClickCount == 2 && ViewModelLocator.Preferences.ContactsParameter.EnabledDoubleClic)
+            if (e.ClickCount == 2 && ViewModelLocator.Preferences.ContactsParameter.EnabledDoubleClic && !ViewModelLocator.Preferences.ContactsParameter.EnabledSimpleClic)
             {
                 makecall();
             }
@@ -135,13 +136,15 @@ namespace DalvaTro
             // "*" is shown as a fixed label instead of the raw symbol.
             if (this.Text == "*")
             {
-                this.Text = "Numéro masqué";
+                this.textBlock.Text = "Numéro masqué";
+                return;
             }
             // Needed when Text did not change, because UpdateText then does not run.
             this.textBlock.Text = Text;
         }
 
         private TextBlock textBlock;
+        private int pressClickCount;
         private BehaviorCollection behavior;
         private ToolTipBehavior tooltip;
     }
