@@ -295,6 +295,10 @@ namespace DalvaTro.PopUp
 
                 Deployment.Current.Dispatcher.BeginInvoke(() =>
                 {
+                    if (!_isOpen)
+                    {
+                        return;
+                    }
 
                     Point p = this.TransformToVisual(Application.Current.RootVisual).Transform(new Point(0, 0));
 
@@ -354,7 +358,11 @@ namespace DalvaTro.PopUp
                
                Deployment.Current.Dispatcher.BeginInvoke(() =>
                {
-                   Window.GetWindow(this).Activate();
+                   Window window = Window.GetWindow(this);
+                   if (window != null)
+                   {
+                       window.Activate();
+                   }
                });
            });
            #endregion
@@ -379,10 +387,16 @@ namespace DalvaTro.PopUp
        {
            if (CanUseKeyboard && e.Key == Key.Enter)
            {
-               // Enter always reports IsOk true and closes, skipping CheckWhenOk and
-               // AutomaticClosure.
-               sendConfirmation(true);
-               Close();
+               // Enter acts like the Close button when it is shown, otherwise like a confirm
+               // click.
+               if (ButtonClose.Visibility == Visibility.Visible)
+               {
+                   ButtonCloseClick(sender, e);
+               }
+               else
+               {
+                   ButtonConfirmClick(sender, e);
+               }
            }
 
            if (CanUseKeyboard && e.Key == Key.Escape)
