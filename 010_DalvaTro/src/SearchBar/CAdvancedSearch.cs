@@ -26,7 +26,7 @@ namespace DalvaTro.SearchBar
 
         public override void OnApplyTemplate()
         {
-            (this.GetTemplateChild("MyCloseButton") as Button).Click += close_Click;
+            (this.GetTemplateChild("MyCloseButton") as ButtonBase).Click += close_Click;
 
             base.OnApplyTemplate();
         }
