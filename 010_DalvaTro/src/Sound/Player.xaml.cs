@@ -50,7 +50,7 @@ namespace DalvaTro.Sound
                         // WAV files are not played directly; the server converts them to MP3 and
                         // the converted URL is used instead. URLs shorter than four characters
                         // make Substring throw, and that is caught below.
-                        if (soundFile.URL.Substring(soundFile.URL.Length-4).ToLower() == ".wav")
+                        if (!isUrl2 && soundFile.URL.Substring(soundFile.URL.Length-4).ToLower() == ".wav")
                         {
                             this.infoSound.Text = "Convert to mp3";
                             convertMediaFile(soundFile);
@@ -60,8 +60,7 @@ namespace DalvaTro.Sound
                             if (isUrl2)
                             {
                                 setUriSource(new Uri(soundFile.URL2));
-                                // Clears URL2 so the second file is not queued again once it ends.
-                                this._currentMedia.URL2 = null;
+                                // The flag set above keeps the second file from being queued again once it ends.
                             }
                             else
                                 setUriSource(new Uri(soundFile.URL));
@@ -88,6 +87,8 @@ namespace DalvaTro.Sound
             // This runs as async void, so failures here never reach the try/catch in SetSource,
             // and playback starts only after the server reply comes back.
             CResult<CMediaFile> newSoundFile = await CWebServicesManager.Instance.Audio.SELDAREX_ConvertAnnouncementFile(soundFile.Guid, "MP3");
+            if (!object.ReferenceEquals(_currentMedia, soundFile))
+                return;
             if(newSoundFile != null && newSoundFile.Result != null)
             {
                 newSoundFile.Result.URL = newSoundFile.Result.URL.Replace("[-ServerName-]", CSettings.Instance.Servername);
