@@ -36,10 +36,11 @@ namespace DalvaTro.Sound
             InitializeComponent();
 
             // Rendering fires once per frame and keeps a reference to this instance, so the
-            // handler runs for as long as the application does.
+            // handler is removed on Unloaded and added again on Loaded.
             CompositionTarget.Rendering += new EventHandler(CompositionTarget_Rendering);
 
             this.Loaded += new RoutedEventHandler(onLoaded);
+            this.Unloaded += new RoutedEventHandler(onUnloaded);
         }
 
         #endregion
@@ -86,8 +87,15 @@ namespace DalvaTro.Sound
 
         #region Events
 
+        private void onUnloaded(object sender, RoutedEventArgs e)
+        {
+            CompositionTarget.Rendering -= new EventHandler(CompositionTarget_Rendering);
+        }
+
         private void onLoaded(object sender, RoutedEventArgs e)
         {
+            CompositionTarget.Rendering -= new EventHandler(CompositionTarget_Rendering);
+            CompositionTarget.Rendering += new EventHandler(CompositionTarget_Rendering);
             SetSource(Source);
             if (DisplayVolume)
             {
@@ -159,7 +167,7 @@ namespace DalvaTro.Sound
         {
             try
             {
-                if (e.Result != null && e.Result.Result != null)
+                if (e.Error == null && !e.Cancelled && e.Result != null && e.Result.Result != null)
                 {
                     CMediaFile soundFileMp3 = e.Result.Result;
                     soundFileMp3.URL = soundFileMp3.URL.Replace("[-ServerName-]", CSettings.Instance.Servername);
