@@ -190,7 +190,7 @@ namespace DalvaTro.ToolTip
             Window parent = Window.GetWindow(AssociatedObject);
             // This represents the FrameworkElements position relative to either the window in case of attached properties, or itself
             // This is needed when attaching the popup to the mouseposition to get the relative position
-            var generalTransform = AssociatedObject.TransformToVisual(null);
+            var generalTransform = AssociatedObject.TransformToVisual(parent.Content as UIElement);
 
             // Get the position depending on the position in the UI we want to equip the popup with
             Point position = getPosition(generalTransform, e);
@@ -272,10 +272,9 @@ namespace DalvaTro.ToolTip
                             popup.Margin = new Thickness(popup.Margin.Left, popup.Margin.Top - tooltipHeight - 3, popup.Margin.Right, popup.Margin.Bottom);
                         }
 
-                        // Forces top to 3 whenever the margin top is no more than the tip's
-                        // height, even if the tip would fit. For example, top 50 with a tip 60
-                        // high goes to 3.
-                        _width = popup.Margin.Top - toolTip.ActualHeight;
+                        // Forces top to 3 whenever the margin top is not above zero, so the tip
+                        // stays inside the top of the window.
+                        _width = popup.Margin.Top;
                         if (_width <= 0)
                             popup.Margin = new Thickness(popup.Margin.Left, 3, popup.Margin.Right, popup.Margin.Bottom);
                     };
