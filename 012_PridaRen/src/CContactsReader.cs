@@ -58,8 +58,8 @@ namespace PridaRen
         }
 
         /// <summary>
-        /// Returns an empty string when the read yields null or no contacts, so callers cannot tell
-        /// "no contacts" from a swallowed failure.
+        /// Returns an empty string when the read yields null or no contacts; read failures are
+        /// thrown to the caller.
         /// </summary>
         public string ConnectPrivate(string userGuid, string username, string email)
         {
@@ -78,7 +78,7 @@ namespace PridaRen
                 try
                 {
                     // The e-mail is tried first; only a token error falls through to the username,
-                    // and any other failure comes back as null from getContactsForUser.
+                    // and any other failure is thrown from getContactsForUser.
                     gAContacts = getContactsForUser(email, userGuid);
                 }
                 catch (Google.Apis.Auth.OAuth2.Responses.TokenResponseException ex)
@@ -108,8 +108,8 @@ namespace PridaRen
         }
 
         /// <summary>
-        /// Swallows every exception except TokenResponseException and returns null then, so
-        /// ConnectPrivate retries only on token errors.
+        /// Logs and rethrows every exception except TokenResponseException, which is rethrown as is,
+        /// so ConnectPrivate retries only on token errors.
         /// </summary>
         private GA_Contact[] getContactsForUser(string userEmail, string userGuid)
         {
@@ -141,6 +141,8 @@ namespace PridaRen
             {
                 if (ex is Google.Apis.Auth.OAuth2.Responses.TokenResponseException)
                     throw ex;
+                TWS_Logger.CLogger.ErrorLog(this.filename, ex);
+                throw;
             }
             return gAContacts;
         }
