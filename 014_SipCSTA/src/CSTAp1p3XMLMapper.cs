@@ -236,7 +236,7 @@ namespace SipCSTA
 		{
 			MonitorStartResponse msrP3 = new MonitorStartResponse();
 			msrP3.MonitorCrossRefID = Unigone.Asn1RT.Util.ByteArray.ByteArrayToHexString
-				(msrP1.CrossRefIdentifier, null, -1);
+				(msrP1.CrossRefIdentifier, "", -1);
 			return msrP3;
 		}
 
@@ -1615,7 +1615,7 @@ namespace SipCSTA
 
 		/// <summary>
 		/// Maps a binary connection ID to XML. The call ID becomes hex text with no separator. The
-		/// sequence form is used only when both call and device are present.
+		/// sequence form is used whenever a call is present.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapConnectionID(Ed3.ConnectionID ce, CSTAp1V3.CSTA_call_connection_identifiers.ConnectionID arg)
@@ -1630,17 +1630,21 @@ namespace SipCSTA
 
 			Ed3.LocalDeviceID dev = null;
 
-			if (arg.HasCall() && arg.HasDevice())
+			if (arg.HasCall())
 			{
 				// CallID
 				ce.Choice.Sequence.CallID = Unigone.Asn1RT.Util.ByteArray.ByteArrayToHexString(arg.Call, "", -1);
-				dev = ce.Choice.Sequence.DeviceID;
+				if (arg.HasDevice())
+					dev = ce.Choice.Sequence.DeviceID;
 			}
 			else if (arg.HasDevice())
 			{
 				dev = ce.Choice.DeviceID;
 			}
 
+
+			if (dev == null)
+				return;
 
 			// Device
 			if (arg.Device.IsStaticID())
