@@ -735,8 +735,7 @@ namespace SipCSTA
 		/// <summary>
 		/// Maps a conferenced event. When AddedParty is a dialing number, it is replaced with a
 		/// number taken from the conference connection list, as seen from the party identified by
-		/// dialingNumber. dialingNumber must be non-null whenever that branch runs, because both
-		/// GetConnectionListParticipants and the Equals call dereference it.
+		/// dialingNumber. dialingNumber may be null, in which case no party is left out.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAp2ConferencedEvent2CSTAp3XML(CSTAp2V3.CSTA_conferenced_event.ConferencedEvent eventP2, CSTAp3XMLEd3.Ed3.ConferencedEvent eventP3, string dialingNumber)
@@ -764,7 +763,7 @@ namespace SipCSTA
 				// If no other party is found and the added party's own number differs from the
 				// caller's number, that number becomes the only candidate. When the added party is
 				// the caller itself, the list stays empty.
-				if (otherParties.Count == 0 && !dialingNumber.Equals(realConfNumber))
+				if (otherParties.Count == 0 && !string.Equals(dialingNumber, realConfNumber))
 				{
 					otherParties.Add(realConfNumber);
 				}
@@ -2317,8 +2316,8 @@ namespace SipCSTA
 
 		/// <summary>
 		/// Returns, in list order, the dialing numbers of the parties named in connList, leaving
-		/// out skippedNumber. A null or empty list gives an empty result. skippedNumber must be
-		/// non-null once any element yields a dialing number. Duplicates are kept.
+		/// out skippedNumber. A null or empty list gives an empty result. A null skippedNumber
+		/// leaves out nothing. Duplicates are kept.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static System.Collections.IList GetConnectionListParticipants(string skippedNumber, CSTAp2V3.CSTA_connection_states.ConnectionList connList)
@@ -2361,7 +2360,7 @@ namespace SipCSTA
 
 					// Only dialing numbers count, so parties identified by a device number are
 					// silently left out.
-					if (realParty != null && realParty.IsDialingNumber() && !skippedNumber.Equals(realParty.DialingNumber))
+					if (realParty != null && realParty.IsDialingNumber() && !string.Equals(skippedNumber, realParty.DialingNumber))
 					{
 						participants.Add(realParty.DialingNumber);
 					}
