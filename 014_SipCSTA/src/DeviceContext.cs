@@ -812,9 +812,12 @@ namespace SipCSTA
 			{
 				return Map2to3SingleStepConferenceResult((CSTAp2V3.CSTA_single_step_conference.SingleStepConfResult) rrp2);
 			}
+			else if (rrp2 is CSTAp2V3.CSTA_send_DTMF_tones.SendDTMFTonesResult)
+			{
+				return Map2to3SendDTMFTonesResult((CSTAp2V3.CSTA_send_DTMF_tones.SendDTMFTonesResult) rrp2);
+			}
 			
-			// Digit-generation results are not dispatched here, so they give null even though a
-			// mapping method for them exists.
+			// Results of unlisted types give null.
 			return null;		
 		}
 		
