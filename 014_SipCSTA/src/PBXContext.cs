@@ -31,7 +31,22 @@ public class PBXContext
 		if (sipURI != null && crossRefID != null)
 		{
 			deviceContextsByCrossRefId.Remove(crossRefID);
-			sipUrisByInvokeId.Remove(sipURI);
+			lock (this)
+			{
+				object key = null;
+				foreach (DictionaryEntry entry in sipUrisByInvokeId)
+				{
+					if (sipURI.Equals(entry.Value))
+					{
+						key = entry.Key;
+						break;
+					}
+				}
+				if (key != null)
+				{
+					sipUrisByInvokeId.Remove(key);
+				}
+			}
 		}
 	}
 
@@ -79,9 +94,12 @@ public class PBXContext
 	/// </summary>
 	public string GetSipURI(long invokeID)
 	{
-		string result = (string)sipUrisByInvokeId[invokeID];
-		sipUrisByInvokeId.Remove(invokeID);
-		return result;
+		lock (this)
+		{
+			string result = (string)sipUrisByInvokeId[invokeID];
+			sipUrisByInvokeId.Remove(invokeID);
+			return result;
+		}
 	}
 
 	public DeviceContext GetDeviceContext(string crossRefID)
