@@ -334,6 +334,7 @@ namespace SipCSTA
                     string sipURI = pbxContext.GetSipURI(((CSTAp1V3.Remote_Operations_Generic_ROS_PDUs.InvokeId)(((CSTAp1V3.Remote_Operations_Generic_ROS_PDUs.Reject)(rosPDU.Reject)).InvokeId)).Present);
                     if (sipURI != null){
                         DeviceContext deviceContext = (DeviceContext)deviceContextsBySipURI[sipURI];
+                        if (deviceContext == null){ return; }
                         CSTAErrorCode cstaErrorCode = new CSTAErrorCode();
                         ((UniversalFailure)(cstaErrorCode.UniversalFailure)).Choice.Operation = UniversalFailure.operation.privilegeViolationOnSpecifiedDevice;
                         twsProxy.SendSipCSTAPDU(new SipCSTAEventArgs(sipURI, deviceContext.CallID, cstaErrorCode));
@@ -347,6 +348,7 @@ namespace SipCSTA
                         string sipURI = pbxContext.GetSipURI(((CSTAp1V3.Remote_Operations_Generic_ROS_PDUs.InvokeId)(rosPDU.ReturnError.InvokeId)).Present);
                         if (sipURI != null){
                             DeviceContext deviceContext = (DeviceContext)deviceContextsBySipURI[sipURI];
+                            if (deviceContext == null){ return; }
                             CSTAErrorCode cstaErrorCode = CSTAp1p3XMLMapper.MapCSTAp1UniversalFailure2CSTAp3XML((CSTAp1V3.CSTA_error_definition.UniversalFailure)(rosPDU.ReturnError.Parameter));
 
                             twsProxy.SendSipCSTAPDU(new SipCSTAEventArgs(sipURI, deviceContext.CallID, cstaErrorCode));
@@ -395,6 +397,7 @@ namespace SipCSTA
                             }
                             else if ( rosPDU.ReturnResult.Result.Result is CSTAp1V3.CSTA_monitor_stop.MonitorStopResult ) {
                                 DeviceContext deviceContext = (DeviceContext)deviceContextsBySipURI[sipURI];
+                                if (deviceContext == null){ return; }
 
                                 Asn1Type cstaPDU = CSTAp1p3XMLMapper.MapCSTAp1MonitorStopResult2CSTAp3XML((CSTAp1V3.CSTA_monitor_stop.MonitorStopResult)rosPDU.ReturnResult.Result.Result);
                                 twsProxy.SendSipCSTAPDU(new SipCSTAEventArgs(sipURI, deviceContext.CallID, cstaPDU));
@@ -455,6 +458,7 @@ namespace SipCSTA
                     string sipURI = pbxContext.GetSipURI(((CSTAp2V3.Remote_Operations_Generic_ROS_PDUs.InvokeId)(((CSTAp2V3.Remote_Operations_Generic_ROS_PDUs.Reject)(rosPDU.Reject)).InvokeId)).Present);
                     if (sipURI != null){
                         DeviceContext deviceContext = (DeviceContext)deviceContextsBySipURI[sipURI];
+                        if (deviceContext == null){ return; }
                         CSTAErrorCode cstaErrorCode = new CSTAErrorCode();
                         ((UniversalFailure)(cstaErrorCode.UniversalFailure)).Choice.Operation = UniversalFailure.operation.privilegeViolationOnSpecifiedDevice;
                         twsProxy.SendSipCSTAPDU(new SipCSTAEventArgs(sipURI, deviceContext.CallID, cstaErrorCode));
@@ -468,6 +472,7 @@ namespace SipCSTA
                         string sipURI = pbxContext.GetSipURI(((CSTAp2V3.Remote_Operations_Generic_ROS_PDUs.InvokeId)(rosPDU.ReturnError.InvokeId)).Present);
                         if (sipURI != null){
                             DeviceContext deviceContext = (DeviceContext)deviceContextsBySipURI[sipURI];
+                            if (deviceContext == null){ return; }
                             CSTAErrorCode cstaErrorCode = CSTAp2p3XMLMapper.MapCSTAp2UniversalFailure2CSTAp3XML((CSTAp2V3.CSTA_error_definition.UniversalFailure)(rosPDU.ReturnError.Parameter));
 
                             twsProxy.SendSipCSTAPDU(new SipCSTAEventArgs(sipURI, deviceContext.CallID, cstaErrorCode));
@@ -509,12 +514,14 @@ namespace SipCSTA
                             }
                             else if ( rosPDU.ReturnResult.Result.Result is CSTAp2V3.CSTA_monitor_stop.MonitorStopResult ) {
                                 DeviceContext deviceContext = (DeviceContext)deviceContextsBySipURI[sipURI];
+                                if (deviceContext == null){ return; }
 
                                 Asn1Type cstaPDU = CSTAp2p3XMLMapper.MapCSTAp2MonitorStopResult2CSTAp3XML((CSTAp2V3.CSTA_monitor_stop.MonitorStopResult)rosPDU.ReturnResult.Result.Result);
                                 twsProxy.SendSipCSTAPDU(new SipCSTAEventArgs(sipURI, deviceContext.CallID, cstaPDU));
                             }
                             else if ( rosPDU.ReturnResult.Result.Result is CSTAp2V3.CSTA_send_DTMF_tones.SendDTMFTonesResult ) {
                                 DeviceContext deviceContext = (DeviceContext)deviceContextsBySipURI[sipURI];
+                                if (deviceContext == null){ return; }
 
                                 Asn1Type cstaPDU = CSTAp2p3XMLMapper.MapCSTAp2SendDTMFTonesResult2CSTAp3XML((CSTAp2V3.CSTA_send_DTMF_tones.SendDTMFTonesResult)rosPDU.ReturnResult.Result.Result);
                                 twsProxy.SendSipCSTAPDU(new SipCSTAEventArgs(sipURI, deviceContext.CallID, cstaPDU));
@@ -538,6 +545,7 @@ namespace SipCSTA
                             // CSTA-set_feature.SetFeatureResult
                             if(rosPDU.ReturnResult.Result.Result is CSTAp2V3.CSTA_set_feature.SetFeatureResult){
                                 DeviceContext deviceContext = (DeviceContext)deviceContextsBySipURI[sipURI];
+                                if (deviceContext == null){ return; }
 
                                 EventPDU eventPDU = new EventPDU();
                                 ((ForwardingEvent)(eventPDU.ForwardingEvent)).MonitorCrossRefID = ByteArray.ByteArrayToHexString(deviceContext.CrossRefID);
