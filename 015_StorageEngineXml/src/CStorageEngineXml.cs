@@ -120,20 +120,22 @@ namespace StorageEngineXml
         }
         public CDialingPlan GetDialingPlan()
         {
-            // The dialing plan is read back from the file on every call and replaces the one held
-            // in memory.
-            MyDatabase.DialingPlan = CDatabase.Load().DialingPlan;
+            // The dialing plan is read back from the file on every call and, when the file can be
+            // read, replaces the one held in memory.
+            MyDatabase.DialingPlan = (CDatabase.Load() ?? MyDatabase).DialingPlan;
             
             return MyDatabase.DialingPlan;
         }
 
         public CContact[] GetContacts()
         {
-            return MyDatabase.Contacts.ToArray();
+            return MyDatabase.Contacts == null ? new CContact[0] : MyDatabase.Contacts.ToArray();
         }
 
         public void DeleteContactsByDirectory(string[] guids)
         {
+                        if (MyDatabase.Contacts == null)
+                            return;
                         var sds = MyDatabase.Contacts.Where(u => guids.Contains(u.DirectoryGuid)).ToArray();
                         if (sds != null && sds.Length > 0)
                         {
