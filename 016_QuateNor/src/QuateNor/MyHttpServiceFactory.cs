@@ -62,7 +62,7 @@ namespace QuateNor
             {
                 if (request.Headers["SOAPAction"] != null)
                 {
-                    string soapAction = request.Headers["SOAPAction"].Value;
+                    string soapAction = request.Headers["SOAPAction"].Value.Trim().Trim('"');
                     switch (soapAction)
                     {
                         case "http://www.telvirex.fr/GetName":
@@ -172,6 +172,10 @@ namespace QuateNor
 
                             httpResponse.Body.Position = 0;
 
+                            Send(httpResponse);
+                            break;
+                        default:
+                            httpResponse = request.CreateResponse(HttpStatusCode.BadRequest, "Unknown SOAPAction");
                             Send(httpResponse);
                             break;
                     }// switch
