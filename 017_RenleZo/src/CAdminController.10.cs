@@ -243,6 +243,11 @@ namespace RenleZo
                 }
 
                 // Create a valid file name
+                if (string.IsNullOrWhiteSpace(directory.Guid))
+                {
+                    directory.Guid = Guid.NewGuid().ToString().ToLower();
+                }
+
                 var validFileName = (directory.Guid + "_" + fileExtension.ToLower());
                 // The name is "<directory Guid>_<extension>", for example "abc_.csv". Spaces are
                 // removed before the check for invalid characters.
