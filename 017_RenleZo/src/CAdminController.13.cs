@@ -55,11 +55,13 @@ namespace RenleZo
                 // SaveBoundGroup is returned although the group is stored and clients are already
                 // notified.
                 if (result.Result != null)
+                {
                     CContext.Controllers.Update.SignalUpdate(EUpdateWhat.INTERCOM_GROUP, result.Result.Guid, true);
 
-                // The bound group takes the saved record's Guid, Name and DomainGuid, so it
-                // follows renames on every save.
-                SaveBoundGroup(result.Result.Guid, EGuidType.INTERCOM, result.Result.Name, result.Result.DomainGuid).ThrowIfError();
+                    // The bound group takes the saved record's Guid, Name and DomainGuid, so it
+                    // follows renames on every save.
+                    SaveBoundGroup(result.Result.Guid, EGuidType.INTERCOM, result.Result.Name, result.Result.DomainGuid).ThrowIfError();
+                }
             }
             catch(Exception ex)
             {
