@@ -23,11 +23,10 @@ namespace RenleZo
       CResult<string[]> res = new CResult<string[]>();
       try
       {
-        // Only the first device of each contact is matched, so a user whose PBX link sits on a
-        // later device is not returned; a contact with no devices depends on how the query
-        // provider handles the index.
+        // Every device of each contact is matched, so a user is returned when any of its devices
+        // carries the PBX link; a contact with no devices is not returned.
         res.Result = CContext.Database.Queryable<CContact>().Where(c => c.IsUser &&
-                                                                   c.Devices[0].PbxLinkGuid == guidPbxLink).
+                                                                   c.Devices.Any(d => d.PbxLinkGuid == guidPbxLink)).
                                                              Select(c => c.UserInfos.Username).
                                                              ToArray();
         // Surfaces any error already recorded on the result as an exception, so it is logged and
