@@ -106,7 +106,7 @@ namespace RenleZo
                     .ToArray();
 
                 //Delete domains
-                DeleteDomains(guidsDomains);
+                DeleteDomains(guidsDomains).ThrowIfError();
 
                 //Delete companies
                 result = CContext.Database.Delete<CCompany>(guidsCompanies, 10000);
