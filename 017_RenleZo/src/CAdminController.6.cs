@@ -17,7 +17,7 @@ namespace RenleZo
             try
             {
                 List<CDevice> lstDevices = new List<CDevice>();
-                CDevice[] devicesFromQueue = CContext.Database.Queryable<CPhoneQueue>().Where(m => m.DomainGuid == guidDomain).Select(m => m.Device).ToArray();
+                CDevice[] devicesFromQueue = CContext.Database.Queryable<CPhoneQueue>().Where(m => m.DomainGuid == guidDomain).Select(m => m.Device).ToList().Where(d => d != null).ToArray();
                 // The group Devices collections are loaded to a list first and only then flattened
                 // in memory.
                 CDevice[] devicesFromIntercoms = CContext.Database.Queryable<CIntercomGroup>().Where(m => m.DomainGuid == guidDomain).Select(m => m.Devices).ToList().SelectMany(m => m).ToArray();
