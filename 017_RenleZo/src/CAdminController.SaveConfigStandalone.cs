@@ -167,7 +167,7 @@ namespace RenleZo
 
                         // Save default link
                         // ---------------------------------------------------------
-                        pbxLinkPhone = pbxLinks.FirstOrDefault(x => x.Protocol == EProtocol.CISCO_JTAPI || x.Protocol == EProtocol.AVAYA_SOAP || x.Protocol == EProtocol.IPOFFICE_HELIOS);
+                        pbxLinkPhone = pbxLinks.FirstOrDefault(x => x.Protocol == EProtocol.UIP || x.Protocol == EProtocol.CISCO_JTAPI || x.Protocol == EProtocol.AVAYA_SOAP || x.Protocol == EProtocol.IPOFFICE_HELIOS);
                         // Reuses the first existing link matching one of these protocols. Without
                         // a match a new link is created.
                         if (pbxLinkPhone == null)
