@@ -106,8 +106,8 @@ namespace TwsInstaller
                     this.InstallXpert();
 
                     // This step is reached only if no earlier step threw. SaveApplications and
-                    // SaveParameters log their own errors and return, so a failure there does not
-                    // stop the flag from being cleared.
+                    // SaveParameters log their own errors and pass them on, so a failure there also
+                    // stops the flag from being cleared.
                     CContext.Controllers.Parameters.SetValueForInstall(Strings.CgAyK2YAwF(4438), false);
                 }
 
@@ -684,7 +684,7 @@ namespace TwsInstaller
 
         /// <summary>
         /// Same as SaveApplications: the first exception is logged, the remaining parameters are
-        /// skipped, and the method returns normally.
+        /// skipped, and the exception is passed on to the caller.
         /// </summary>
         private void SaveParameters()
         {
@@ -698,6 +698,7 @@ namespace TwsInstaller
             catch (Exception exp)
             {
                 CLogger.Error(exp);
+                throw;
             }
         }
 
@@ -860,7 +861,7 @@ namespace TwsInstaller
 
         /// <summary>
         /// Errors are logged and the loop stops. Applications after the failing one are not saved,
-        /// and the caller is not told about the failure.
+        /// and the exception is passed on to the caller.
         /// </summary>
         private void SaveApplications()
         {
@@ -874,6 +875,7 @@ namespace TwsInstaller
             catch (Exception exp)
             {
                 CLogger.Error(exp);
+                throw;
             }
         }
 
@@ -1314,13 +1316,16 @@ namespace TwsInstaller
             param.V4Name = v4Name;
             param.ParameterType = PridaRen.NotDirectoryDependent;
             // This Guid is kept only when no parameter with this name is indexed yet. Otherwise
-            // the BaseOnGuid of the sub-parameters refers to a Guid that is not the one stored.
+            // the sub-parameters take the Guid of the parameter already indexed under this name.
             param.Guid = Guid.NewGuid().ToString();
 
             this.UpdateParameterWithExistingAttributes(param);
 
             if (!string.IsNullOrEmpty(category))
             {
+                CParameter storedParam;
+                string parentGuid = (name != null && this.m_parameterIndexedByName.TryGetValue(name, out storedParam)) ? storedParam.Guid : param.Guid;
+
                 CParameter subParam = new CParameter();
                 subParam.ApplicationGuid = app;
                 subParam.Category = category;
@@ -1329,7 +1334,7 @@ namespace TwsInstaller
                 subParam.Level = level;
                 subParam.DefaultValue = Strings.CgAyK2YAwF(5382);
                 subParam.InstallType = installType;
-                subParam.BaseOnGuid = param.Guid;
+                subParam.BaseOnGuid = parentGuid;
                 subParam.V4Name = v4WebRootName;
                 subParam.ParameterType = PridaRen.FullyDirectoryDependent;
 
@@ -1343,7 +1348,7 @@ namespace TwsInstaller
                 subSubParam.Level = level;
                 subSubParam.DefaultValue = Strings.CgAyK2YAwF(5382);
                 subSubParam.InstallType = installType;
-                subSubParam.BaseOnGuid = param.Guid;
+                subSubParam.BaseOnGuid = parentGuid;
                 subSubParam.V4Name = v4ToAddressName;
                 subSubParam.ParameterType = PridaRen.DirectoryDependent;
 
