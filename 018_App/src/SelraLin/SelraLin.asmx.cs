@@ -2294,7 +2294,7 @@ namespace SelraLin
                         propertyExpression = Expression.Property(propertyExpression, propertyInfo);
                     }
                     Expression<Func<CContact, object>> keySelector;
-                    keySelector = Expression.Lambda<Func<CContact, object>>(propertyExpression, parameter);
+                    keySelector = Expression.Lambda<Func<CContact, object>>(Expression.Convert(propertyExpression, typeof(object)), parameter);
                     if (string.IsNullOrWhiteSpace(sortDirection) == false && sortDirection.ToLower() == "desc")
                     {
                         if (firstOrdering)
