@@ -76,7 +76,7 @@ namespace EvlaNex
                     if (string.IsNullOrEmpty(merge.DomainGuid)) merge.DomainGuid = c.DomainGuid;
 
                     // Fusion propriÃ©tÃ©s vectorielles
-                    if (c.Phones != null)
+                    if (c.Phones != null && !mergeAll)
                     {
                         foreach (var phone in c.Phones)
                         {
@@ -203,8 +203,8 @@ namespace EvlaNex
                     cs = group.OrderBy(item => item.DirectoryInfos.DirectoryPriority).OrderByDescending(item => item.IsProvider).ToList();
                     if (merge.Phones != null)
                     {
-                        // When merging lists is on, the phones collected above are discarded and
-                        // rebuilt in provider order, so provider numbers take the earlier
+                        // When merging lists is on, the phones are not collected above and are
+                        // built here in provider order, so provider numbers take the earlier
                         // positions.
                         merge.Phones.Clear();
 
