@@ -164,8 +164,8 @@ namespace EvlaNex
 
                 CContactsReaderDasTelefonBuch oReader;
 
-                // Each phone-book directory overwrites Results and Count, so only the last one
-                // matched is returned. Directories of other server types are ignored here.
+                // Each phone-book directory adds its contacts and count to the result. Directories
+                // of other server types are ignored here.
                 foreach (CDirectory oDirectory in oDirectories)
                 {
                     if (oDirectory.ServerType == EDirectoryServerType.cDasTelefonBuch)
@@ -180,10 +180,10 @@ namespace EvlaNex
                         // returned.
                         UpdateAllContacts(oContacts);
 
-                        oResult.Results = oContacts;
+                        oResult.Results = oResult.Results == null ? oContacts : oResult.Results.Concat(oContacts).ToArray();
                         // Count comes from the reader's total, not from the number of contacts
                         // returned.
-                        oResult.Count = oReader.ResultCount;
+                        oResult.Count += oReader.ResultCount;
                     }
                 }
 
