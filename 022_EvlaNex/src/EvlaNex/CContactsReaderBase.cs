@@ -305,7 +305,7 @@ namespace EvlaNex
                                 {
                                     if (label)
                                     {
-                                        fieldValue = option.Substring(2);
+                                        fieldValue = option.Substring("label:".Length);
                                     }
                                 }
                                 break;
