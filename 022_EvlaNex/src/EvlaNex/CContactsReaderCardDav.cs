@@ -54,6 +54,11 @@ namespace EvlaNex
                         _username = colab.Username;
                         _password = CHelps.Uncrypt(colab.Password);
                     }
+                    else
+                    {
+                        _username = _directory.Username;
+                        _password = CHelps.Uncrypt(_directory.Password);
+                    }
 
                     string url = _directory.ConnectionString;
                     url = url.Replace("{UserAtDomain}", user.UserInfos.Username);
@@ -97,8 +102,9 @@ namespace EvlaNex
                         // Points the client at this address book's URL before its cards are
                         // fetched.
                         client.SetServer(addr.Url.ToString());
+                        CardDav.Response.CardDavResponse bookResponse = client.Get();
 
-                        foreach (var card in response.Cards)
+                        foreach (var card in bookResponse.Cards)
                         {
                             CardDav.Card.vCard vcard = client.GetVCard(card.Id);
                             // Must be set before getCurrentContact, because getFieldRawValue reads
