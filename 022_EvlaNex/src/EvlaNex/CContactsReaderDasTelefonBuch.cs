@@ -104,10 +104,10 @@ namespace EvlaNex
                 {
                     CDialingPlan objDialingPlan = CContext.Controllers.DialingPlan.GetByDomain(this._directory.DomainGuid, true);
 
-                    // The prefix is cut by length alone, not checked against the text: with prefix
+                    // The prefix is cut only when the text begins with it: with prefix
                     // "0", "030 1234" becomes "30 1234". A search no longer than the prefix is
                     // passed on unchanged.
-                    if (objDialingPlan != null && objDialingPlan.ExternalPrefix != null && strSearch.Length > objDialingPlan.ExternalPrefix.Length)
+                    if (objDialingPlan != null && objDialingPlan.ExternalPrefix != null && strSearch.Length > objDialingPlan.ExternalPrefix.Length && strSearch.StartsWith(objDialingPlan.ExternalPrefix, StringComparison.Ordinal))
                     {
                         strSearch = strSearch.Substring(objDialingPlan.ExternalPrefix.Length);
                     }
