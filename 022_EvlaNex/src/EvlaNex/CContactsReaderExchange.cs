@@ -313,12 +313,12 @@ namespace EvlaNex
             if (string.IsNullOrWhiteSpace(SourceContactsOwnerGuid))
             {
                 sourceContacts = SelleNia.CContext.Database.Queryable<CContact>().Where(u => u.IsUser == true && u.Emails != null && u.DomainGuid == _directory.DomainGuid)
-                    .Select(u => new CContact() { Guid = u.Guid, Emails = u.Emails }).ToArray();
+                    .Select(u => new CContact() { Guid = u.Guid, Emails = u.Emails, UserInfos = u.UserInfos }).ToArray();
             }
             else
             {
                 sourceContacts = SelleNia.CContext.Database.Queryable<CContact>().Where(u => u.Guid == SourceContactsOwnerGuid)
-                    .Select(u => new CContact() { Guid = u.Guid, Emails = u.Emails }).ToArray();
+                    .Select(u => new CContact() { Guid = u.Guid, Emails = u.Emails, UserInfos = u.UserInfos }).ToArray();
             }
 
             foreach (CContact user in sourceContacts)
