@@ -323,12 +323,11 @@ namespace EvlaNex
                     List<Item> contacts = ir.Items.Cast<Item>().Where(c => c.ItemClass == ItemClass.Contact)
                         .Select(c => c.ItemId).Select(itemId => _service.GetItem(itemId)).ToList();
 
-                    // offset counts the contacts already returned, and it is the start of the next
-                    // page. A page of _limit items ends the loop only when a later FindItem
-                    // returns no contact items.
+                    // offset counts the items already read, contacts or not, and it is the start of
+                    // the next page. The loop ends only when a later FindItem returns no items.
                     int length = _limit;
                     int offset = 0;
-                    while (contacts.Count != 0)
+                    while (ir.Items.Count != 0)
                     {
                         for (int j = 0; j < contacts.Count; ++j)
                         {
@@ -366,6 +365,7 @@ namespace EvlaNex
                             yield return currentContact;
                         }
 
+                        offset += ir.Items.Count - contacts.Count;
                         ir = _service.FindItem(folder.Id, r, new ItemView(length, offset));
 
                         if (ir == null)
@@ -447,12 +447,12 @@ namespace EvlaNex
         {
             try
             {
-                var uri = new Uri(_directory.ConnectionString);
+                var uri = new Uri((String.IsNullOrEmpty(_directory.ConnectionString) == true) ? (@"https://" + _directory.Host + @"/EWS/Exchange.asmx") : _directory.ConnectionString);
                 var baseUrl = uri.Scheme + "://" + uri.Host + "/Item/";
                 string encodedId = null;
                 // Mailbox items are converted with the owning mailbox address, and public-folder
                 // items with their folder id.
-                if (_directory.Type == EDirectoryType.DAT_DOMAIN)
+                if (_directory.Type == EDirectoryType.DAT_DOMAIN || _folderMode.ToLower() == "me")
                 {
                     var sourceId = new AlternateId(IdFormat.EwsId, _currentContact.ItemId.Id, folder.UserName);
                     var alternateId = serv.ConvertId(sourceId, IdFormat.OwaId);
