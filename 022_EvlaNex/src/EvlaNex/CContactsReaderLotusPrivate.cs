@@ -139,7 +139,7 @@ namespace EvlaNex
                                 CLogger.InfoLog(filename, @"Mail Old " + mail_file + @" New " + newMailFile);
                                 lotus.domino.Database db = connector.getDatabase(name, newMailFile, false);
                                 CLogger.InfoLog(filename, @"Server name: " + newMailFile + @" Opened.");
-                                string currentInternetAddress = doc.getItemValue("InternetAddress").ToString();
+                                string currentInternetAddress = doc.getItemValue("InternetAddress").ToString().Trim(new[] {'[', ']'});
                                 if (!string.IsNullOrEmpty(currentInternetAddress))
                                 {
                                     // Both casings of the "smtp:" prefix are stripped so the
