@@ -38,6 +38,7 @@ namespace EvlaNex
 			string format = SelleNia.CContext.Controllers.Parameters.GetValue("Contacts", "[MailFile]", domainGuid, "");
 			string formatToReturn = "[MailFile]";
 			string[] formatRows = format.Split(';');
+			bool directoryMatched = false;
 			//####################################
 			// GESTION DES DIFFERENTS FORMAT DE FICHIER
 			//####################################
@@ -46,7 +47,7 @@ namespace EvlaNex
 				string[] formatDirectory = oneRow.Split(':');
 				// A bare row only sets the default; a later "directory:format" match can still
 				// override it, unless the loop has already stopped.
-				if (formatDirectory.Length == 1)
+				if (formatDirectory.Length == 1 && !string.IsNullOrEmpty(formatDirectory[0]) && formatToReturn == "[MailFile]")
 				{
 					//Default
 					formatToReturn = formatDirectory[0];
@@ -57,11 +58,12 @@ namespace EvlaNex
 				if (formatDirectory.Length == 2 && !string.IsNullOrEmpty(formatDirectory[0]) && directoryNameOrCalendarType.ToLower() == formatDirectory[0].ToLower())
 				{
 					formatToReturn = formatDirectory[1];
+					directoryMatched = true;
 				}
 
-				// The first row that yields anything other than "[MailFile]" wins, so row order in
-				// the parameter decides precedence.
-				if (formatToReturn != "[MailFile]")
+				// The first matching directory row wins; otherwise the first non-empty default is
+				// kept, so row order in the parameter decides precedence.
+				if (directoryMatched)
 				{
 					break;
 				}
