@@ -146,7 +146,7 @@ namespace EvlaNex
 
                     CPresenceInfo info = GetSessionStatus(item);
                     if(info != null)
-                        l_dReturn.Add(item.GetContact(), info);
+                        l_dReturn[item.GetContact()] = l_dReturn.ContainsKey(item.GetContact()) ? SelectEvent(l_dReturn[item.GetContact()], info) : info;
                     
                 }
             }
@@ -319,10 +319,10 @@ namespace EvlaNex
             var l_arrpColumns = p_dloSearchResult.Property;
             l_dloReturn.Type = EPresenceType.Presence;
 
-            // The entry is marked private when any of columns 9, 10 or 7 differs from "normal".
-            if (l_arrpColumns[9].Value != "normal"
+            // The entry is marked private when column 9 or 7 is true, or column 10 differs from "normal".
+            if (IsTrueValue(l_arrpColumns[9].Value)
                 || l_arrpColumns[10].Value != "normal"
-                    || l_arrpColumns[7].Value != "normal")
+                    || IsTrueValue(l_arrpColumns[7].Value))
             {
                 l_dloReturn.IsPrivate = true;
             }
@@ -359,6 +359,11 @@ namespace EvlaNex
             }
 
             return l_dloReturn;
+        }
+
+        private static bool IsTrueValue(string p_stzValue)
+        {
+            return p_stzValue == "1" || string.Equals(p_stzValue, "true", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
