@@ -80,11 +80,10 @@ namespace EvlaNex
             if (usersWithCustoms.Count() > 0)
                 SetAuthorizedUsersWithCustoms(usersWithCustoms);
 
-            users = users.Except(usersWithCustoms).ToArray();
             // Users with a custom containing the mail file name are kept here; only users without
             // such a custom went through the address-book lookup. A user still without any custom
-            // at this point has a null Customs list, and this call throws on it.
-            users = users.Where(c => c.Customs.Any(cc => cc.Value.ToLower().Contains(filename.ToLower()))).ToArray();
+            // at this point has a null Customs list and is left out.
+            users = users.Where(c => c.Customs != null && c.Customs.Any(cc => cc.Value.ToLower().Contains(filename.ToLower()))).ToArray();
 
             CLogger.InfoLog(filename, "Authorized users : " + users.Count());
 
@@ -228,9 +227,8 @@ namespace EvlaNex
                                     CLogger.InfoLog(filename, "EmailName Looking for -> " + emailName + " / " + email + " / " + lotusfileNameFormated);
 
                                     // The match is an exact, case-sensitive comparison between the
-                                    // cleaned FullName and a contact email value, not the
-                                    // InternetAddress item.
-                                    var user = users.FirstOrDefault(u => u.Emails.Any(v => v.Value == emailName));
+                                    // cleaned InternetAddress item and a contact email value.
+                                    var user = users.FirstOrDefault(u => u.Emails.Any(v => v.Value == email));
 
                                     if (user != null)
                                     {
@@ -455,8 +453,8 @@ namespace EvlaNex
                             lotus.domino.DateTime start = (lotus.domino.DateTime)startDateTime.elementAt(j);
                             lotus.domino.DateTime end = (lotus.domino.DateTime)endDateTime.elementAt(j);
 
-                            var prod = GetFormatedDateTime(start, domainGuid);
-                            var prodEnd = GetFormatedDateTime(end, domainGuid);
+                            var prod = GetFormatedDateTime(start);
+                            var prodEnd = GetFormatedDateTime(end);
 
                             // An instance whose start or end cannot be parsed is skipped and only
                             // logged. It never blocks the other instances of the same entry.
