@@ -76,6 +76,8 @@ namespace EvlaNex
                 CLogger.InfoLog(filename, users.Length + StringResources.wLjXTP3gch(17330));
                 foreach (CContact user in users)
                 {
+                    try
+                    {
                     // Built per user, so each user's accounts are tried independently and the
                     // first one with a current entry wins.
                     Dictionary<string, CSalesForce> services = new Dictionary<string, CSalesForce>();
@@ -142,6 +144,11 @@ namespace EvlaNex
                             presence.Type = EPresenceType.EMail;
                             presences.Add(user, presence);
                         }
+                    }
+                    }
+                    catch (Exception exn)
+                    {
+                        CLogger.ErrorLog(filename, exn);
                     }
                 }
             }
