@@ -30,8 +30,8 @@ namespace EvlaNex
         public void Connect()
         {
             CLogger.InfoLog(filename);
-            // Force the certificate policy
-            ServicePointManager.CertificatePolicy = new AcceptAllCertificatePolicy(); ;
+            // Require valid server certificates
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
         }
         public void OpenDatabase()
         {
@@ -88,7 +88,7 @@ namespace EvlaNex
         }
 
         /// <summary>
-        /// Maps StatusBusy codes "0" to "3" onto a ranking. Any other value, including null, ranks
+        /// Maps StatusBusy codes "0" to "3", or the matching ECalendarState names, onto a ranking. Any other value, including null, ranks
         /// as 0, the same as Free.
         /// </summary>
         private int getPresencePriority(CPresenceInfo pi)
@@ -98,15 +98,19 @@ namespace EvlaNex
             switch (pi.StatusBusy)
             {
                 case "0": //Free
+                case "Free":
                     priority = 0;
                     break;
                 case "1": //Busy
+                case "Busy":
                     priority = 1;
                     break;
                 case "2": //Tentative
+                case "Tentative":
                     priority = 2;
                     break;
                 case "3": //Out Of Office
+                case "OutOfOffice":
                     priority = 3;
                     break;
                 default:
