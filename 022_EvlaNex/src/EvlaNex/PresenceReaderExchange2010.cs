@@ -254,8 +254,8 @@ namespace EvlaNex
         }
 
         /// <summary>
-        /// Matches StatusBusy against fixed strings; anything not listed, including strings the
-        /// constants may produce, ranks 0 like Free.
+        /// Matches StatusBusy against the names of the calendar state constants; anything not
+        /// listed ranks 0 like Free.
         /// </summary>
         private int GetPriority(CPresenceInfo pInfo)
         {
@@ -263,19 +263,19 @@ namespace EvlaNex
 
             switch (pInfo.StatusBusy)
             {
-                case "Free":
+                case nameof(TWS_Constants.ECalendarState.FREE):
                     Priority = 0;
                     break;
 
-                case "Busy":
+                case nameof(TWS_Constants.ECalendarState.BUSY):
                     Priority = 1;
                     break;
 
-                case "Tentative":
+                case nameof(TWS_Constants.ECalendarState.TENTATIVE):
                     Priority = 2;
                     break;
 
-                case "OutOfOffice":
+                case nameof(TWS_Constants.ECalendarState.OOF):
                     Priority = 3;
                     break;
             }
