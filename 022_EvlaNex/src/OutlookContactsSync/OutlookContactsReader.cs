@@ -152,8 +152,13 @@ namespace OutlookContactsSync
         Read all contacts from Outlook, from the default contacts folder and its subfolders
         **/
 
-        foreach (ContactItem item in DefaultContacts.Items)
+        foreach (object entry in DefaultContacts.Items)
         {
+          ContactItem item = entry as ContactItem;
+          if (item == null)
+          {
+            continue;
+          }
           CContactOutlook o = getcCContactOutlookFromOutlookrecord(item);
           if (o != null)
           {
@@ -164,8 +169,13 @@ namespace OutlookContactsSync
         // Only one level of subfolders is read; folders nested deeper are not visited.
         foreach (Folder folder in DefaultContacts.Folders)
         {
-          foreach (ContactItem item in folder.Items)
+          foreach (object entry in folder.Items)
           {
+            ContactItem item = entry as ContactItem;
+            if (item == null)
+            {
+              continue;
+            }
             CContactOutlook o = getcCContactOutlookFromOutlookrecord(item);
             if (o != null)
             {
