@@ -23,7 +23,7 @@ namespace SelleNia
         private static CControllers _controllers;
         private static CServices _services;
         private static CCaches _caches;
-        private static IDatabase _database;
+        private static volatile IDatabase _database;
         private static IFilesStore _filesStore;
         private static string _twsConfigPath;
         private static string _dataPath;
@@ -93,8 +93,9 @@ namespace SelleNia
                     {
                         if (_database == null)
                         {
-                            _database = new CDatabaseMongo();
-                            _database.Initialize(_connectionString);
+                            IDatabase database = new CDatabaseMongo();
+                            database.Initialize(_connectionString);
+                            _database = database;
                         }
                     }
                 return _database;
