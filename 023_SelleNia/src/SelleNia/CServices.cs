@@ -136,10 +136,17 @@ namespace SelleNia
 
                     }
 
+                    object cached;
+                    if (m_cache[type].TryGetValue(guidDomainOrCompany, out cached) && cached is ICommunicationObject && ((ICommunicationObject)cached).State == CommunicationState.Faulted)
+                    {
+                        ((ICommunicationObject)cached).Abort();
+                        m_cache[type].Remove(guidDomainOrCompany);
+                    }
+
                     if (m_cache[type].ContainsKey(guidDomainOrCompany))
                     {
-                        // Clients are created once per key and never removed or replaced, even
-                        // after a failed call, for the life of this object.
+                        // Clients are created once per key and kept for the life of this object,
+                        // unless a client has faulted, in which case it is replaced.
                         return (T)m_cache[type][guidDomainOrCompany];
                     }
                     else
