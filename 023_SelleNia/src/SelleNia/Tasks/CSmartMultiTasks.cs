@@ -17,6 +17,7 @@ namespace SelleNia.Tasks
     {
         private ConcurrentQueue<T> m_Queue;
         private WorkerSlot[] m_Tasks = null;
+        private Int32[] m_Exiting = null;
         private Int32 m_nNBCoreBase = 2;
         private Int32 m_nMAXTaskAuthorized = 5;
         private Int32 m_nMinTaskDefault = 2;
@@ -134,6 +135,7 @@ namespace SelleNia.Tasks
             {
                 this.m_Tasks =
                     new WorkerSlot[this.m_nNBCoreBase];
+                this.m_Exiting = new Int32[this.m_nNBCoreBase];
             }
             for (
                 Int32 nCompteur = 0;
@@ -149,10 +151,15 @@ namespace SelleNia.Tasks
                     (
                     (this.m_Tasks[nCompteur].task.IsCompleted) &&
                         (this.m_Tasks[nCompteur].isAvailable)
+                    ) ||
+                    (
+                    (this.m_Tasks[nCompteur].isAvailable) &&
+                        (Interlocked.CompareExchange(ref this.m_Exiting[nCompteur], 0, 1) == 1)
                     )
                     )
                     )
                 {
+                    Interlocked.Exchange(ref this.m_Exiting[nCompteur], 0);
                     this.m_Tasks[nCompteur] = new WorkerSlot();
                     // Each new work item starts up to m_nNewTasksCurrentCount workers; each worker
                     // drains the shared queue, not just the enqueued item.
@@ -189,7 +196,7 @@ namespace SelleNia.Tasks
                     // and a queue longer than the threshold at that moment.
                     if (
                         (nQueueCount > this.m_nMinSwitchStateByConfig) &&
-                        (nLv2StatCountMax == this.m_nMinSwitchStateByConfig))
+                        (nLv2StatCountMax >= this.m_nMinSwitchStateByConfig))
                     {
                         this.m_nLv1StatCountMax = this.m_nLv2StatCountMax = 0;
                         this.m_nNewTasksCurrentCount =
@@ -268,6 +275,8 @@ namespace SelleNia.Tasks
             DateTime dtNow;
             // The loop ends as soon as the queue is empty, so each worker stops when idle and is
             // restarted by the next Enqueue.
+            while (true)
+            {
             while (this.TryPeek(out objToProcess, out dtNow))
             {
                 if (pParamTask != null)
@@ -277,6 +286,14 @@ namespace SelleNia.Tasks
                 }
                 // Time of elapse to add...
                 this.moyTreatEvts += (DateTime.Now - dtNow).TotalMilliseconds;
+            }
+                if (pParamTask == null) break;
+                Interlocked.Exchange(ref this.m_Exiting[pParamTask.workerIndex], 1);
+                if (this.m_Queue.IsEmpty ||
+                    Interlocked.CompareExchange(ref this.m_Exiting[pParamTask.workerIndex], 0, 1) != 1)
+                {
+                    break;
+                }
             }
             this.endStats = DateTime.Now;
         }
