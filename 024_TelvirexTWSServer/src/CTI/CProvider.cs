@@ -374,22 +374,22 @@ namespace Telvirex.TWS.Server.CTI
                 smb.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
                 pobjSrv.Description.Behaviors.Add(smb);
 
-                // Exception details are included in faults for Android clients, so the message of
-                // a server error reaches the client. A behaviour that is already present is
-                // updated rather than added a second time.
+                // Exception details are kept out of faults for Android clients, so internal
+                // server error details do not reach the client. A behaviour that is already
+                // present is updated rather than added a second time.
                 ServiceDebugBehavior sdb = pobjSrv.Description.Behaviors.Find<ServiceDebugBehavior>();
                 if (sdb == null)
                 {
                     // if not, add one
                     sdb = new ServiceDebugBehavior();
-                    sdb.IncludeExceptionDetailInFaults = true;
+                    sdb.IncludeExceptionDetailInFaults = false;
                     pobjSrv.Description.Behaviors.Add(sdb);
                 }
                 else
                 {
                     // make sure setting are correct
                     sdb.HttpHelpPageEnabled = true;
-                    sdb.IncludeExceptionDetailInFaults = true;
+                    sdb.IncludeExceptionDetailInFaults = false;
                 }
 
                 pobjSrv.AddServiceEndpoint(typeof(IMetadataExchange), MetadataExchangeBindings.CreateMexHttpBinding(), "mex");
