@@ -270,9 +270,12 @@ namespace Telvirex.TWS.Server.CTI
                 string key = getConnectionKey(mylocal, callid);
                               
 
-                if (calls.ContainsKey(key))
+                lock (calls)
                 {
-                    calls.Remove(key);
+                    if (calls.ContainsKey(key))
+                    {
+                        calls.Remove(key);
+                    }
                 }
 
                 updateHttpConnection(mylocal, callid, remote, EHttpState.cleared);
@@ -307,9 +310,12 @@ namespace Telvirex.TWS.Server.CTI
                 string key = getConnectionKey(mylocal, callid);
 
 
-                if (calls.ContainsKey(key))
+                lock (calls)
                 {
-                    calls.Remove(key);
+                    if (calls.ContainsKey(key))
+                    {
+                        calls.Remove(key);
+                    }
                 }
 
                 updateHttpConnection(mylocal, callid, remote, EHttpState.cleared);
