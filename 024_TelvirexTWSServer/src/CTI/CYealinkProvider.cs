@@ -123,7 +123,7 @@ namespace Telvirex.TWS.Server.CTI
                 string[] snum = sparm[1].Split("@".ToCharArray());
                 string num = String.Empty;
                 if (snum.Length > 1)
-                    num = snum[1];
+                    num = snum[0];
                 else
                     num = telURI;
                 return num;
@@ -156,7 +156,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.incomming);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -501,7 +502,8 @@ namespace Telvirex.TWS.Server.CTI
             CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
             if (d == null)
                 ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-            tdev = d.device;
+            else
+                tdev = d.device;
             lock (m_HTTPConnectionsByKey)
             {
                 CHTTPConnection c = null;
