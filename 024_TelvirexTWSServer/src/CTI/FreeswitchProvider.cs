@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Net;
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Text;
 using System.Threading.Tasks;
 using TWS_Sockets;
@@ -72,11 +73,12 @@ namespace Telvirex.TWS.Server.CTI
             // 60000 * 20 ms gives a 20-minute receive timeout.
             client = new SocketClient(theService, DelimiterType.dtEventSocket, prefix, bufferSize, bufferPoolSize: 65536, receiveTimeout: (60000 * 20) );
             client.AddConnector("conn1", new IPEndPoint(IPAddress.Parse(ip), port));
-            client.Start();
             // Waits for the switch's first auth message. Both the lowercase and the uppercase
             // content type complete this wait, but only the lowercase one goes on to send the
             // password below. With the uppercase form, Start returns false.
-            var auth = await messages.Where(x => x.ContenType == "auth/request" || x.ContenType == "auth/request".ToUpper()).FirstAsync();
+            var authWait = messages.Where(x => x.ContenType == "auth/request" || x.ContenType == "auth/request".ToUpper()).FirstAsync().ToTask();
+            client.Start();
+            var auth = await authWait;
             // Handled messages are taken out of tasks so the collection does not keep growing.
             // Removal raises a Remove action, which the Add filter in Start ignores.
             tasks.Remove(auth);
@@ -92,9 +94,10 @@ namespace Telvirex.TWS.Server.CTI
                 byte[] sresponse = Encoding.ASCII.GetBytes(commandString);
                 // connection is only assigned in onBasicMessageEvenHandler. By the time the auth
                 // request has been received it holds the socket connection that delivered it.
+                var replyWait = messages.Where(x => x.ContenType == "command/reply").FirstAsync().ToTask();
                 connection.BeginSend(sresponse);
 
-                auth = await messages.Where(x => x.ContenType == "command/reply").FirstAsync();
+                auth = await replyWait;
 
                 Console.WriteLine("Login was:{0}", auth.ToString());
                 tasks.Remove(auth);
@@ -102,16 +105,18 @@ namespace Telvirex.TWS.Server.CTI
                 // case with underscores. The reply is only logged, not checked.
                 commandString = string.Format("myevents event plain {0}\n\n", MessageParser.ToUpperWithUnderscores(EventName.ChannelState.ToString()));
                 sresponse = Encoding.ASCII.GetBytes(commandString);
+                replyWait = messages.Where(x => x.ContenType == "command/reply").FirstAsync().ToTask();
                 connection.BeginSend(sresponse);   // helps to get inbound answer events on all calls that arrive
 
-                auth = await messages.Where(x => x.ContenType == "command/reply").FirstAsync();
+                auth = await replyWait;
                 Console.WriteLine("Login was:{0}", auth.ToString());
 
                 commandString = string.Format("linger {0}\n\n", context);
                 sresponse = Encoding.ASCII.GetBytes(commandString);
+                replyWait = messages.Where(x => x.ContenType == "command/reply").FirstAsync().ToTask();
                 connection.BeginSend(sresponse);
 
-                auth = await messages.Where(x => x.ContenType == "command/reply").FirstAsync();
+                auth = await replyWait;
                 Console.WriteLine("Login was:{0}", auth.ToString());
 
                 // Set only after the login, event subscription and linger replies have all
@@ -311,15 +316,16 @@ namespace Telvirex.TWS.Server.CTI
             // The doubled braces produce literal braces around the channel variables.
             // CheckDialNumber has already rejected braces, commas and whitespace so a number
             // cannot close or extend that variable list.
-            var api = string.Format("originate {{ignore_early_media=true,origination_caller_id_number={0}}}user/{1} &park()", callingid, callingid, destination);
+            var api = string.Format("originate {{ignore_early_media=true,origination_caller_id_number={0}}}user/{1} {2}", callingid, callingid, destination);
             
 
 
             StringBuilder sb = new StringBuilder();
             //bgapi command[, arguments] [<body>]
             sb.Append("bgapi " + api);
-            sb.Append("\n\n");
+            sb.Append("\n");
             sb.Append(String.Format("bgapi-uuid: {0}", System.Guid.NewGuid().ToString()));
+            sb.Append("\n\n");
             byte[] cmd = Encoding.ASCII.GetBytes(sb.ToString());
 
             connection.BeginSend(cmd);
