@@ -368,7 +368,7 @@ namespace Telvirex.TWS.Server.CTI
                              ccos[0].m_Connections[1].m_NextActionCall == string.Empty)
                         {
                             Thread.Sleep(m_DelayOnTransfer);
-                            m_genericDevice.TransferCall(ccos[0].m_Connections[1].m_connectionId, ccos[0].m_Connections[0].m_connectionId);
+                            m_genericDevice.TransferCall(ccos[0].m_Connections[0].m_connectionId, ccos[0].m_Connections[1].m_connectionId);
                             m_szMode = "";
                             m_genericDevice.OnDeviceEvent = null;
                             return;
