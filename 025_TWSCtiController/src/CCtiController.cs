@@ -164,10 +164,17 @@ namespace TWS_CtiController
 
                         // Runs later on a pool thread, so the surrounding try only covers the
                         // queuing, not this call.
+                        try
+                        {
                         ws_tlk.TWS_MakeCall(ZenvoTec.Utils.CDataUtils.Token,
                          from,
                          to
                             );
+                        }
+                        catch (Exception ex)
+                        {
+                            ClTrace.WriteLine(ex.Message);
+                        }
                     });
 
             }
@@ -268,10 +275,10 @@ namespace TWS_CtiController
                     _tcpClient.Connect(ZenvoTec.Utils.CDataUtils.Host, (int)9000);
                     _nsData = _tcpClient.GetStream();
 
-                    _waitForEvent = _waitForEvent.Replace("[tokenGuid]", ZenvoTec.Utils.CDataUtils.Token);
-                    _waitForEvent += "82E51812-45C9-4733";
+                    string request = _waitForEvent.Replace("[tokenGuid]", ZenvoTec.Utils.CDataUtils.Token);
+                    request += "82E51812-45C9-4733";
 
-                    _msData.Write(Encoding.UTF8.GetBytes(_waitForEvent), 0, Encoding.UTF8.GetBytes(_waitForEvent).Length);
+                    _msData.Write(Encoding.UTF8.GetBytes(request), 0, Encoding.UTF8.GetBytes(request).Length);
                     // A zero byte ends each message on this socket, in both directions.
                     _msData.WriteByte(0);
                     _nsData.Write(_msData.GetBuffer(), 0, _msData.GetBuffer().Length);
@@ -288,10 +295,11 @@ namespace TWS_CtiController
                     _tcpClient.Connect(ZenvoTec.Utils.CDataUtils.Host, (int)9000);
                     _nsData = _tcpClient.GetStream();
 
-                    _waitForEvent = _waitForEvent.Replace("[tokenGuid]", ZenvoTec.Utils.CDataUtils.Token);
-                    _waitForEvent += "82E51812-45C9-4733";
+                    string request = _waitForEvent.Replace("[tokenGuid]", ZenvoTec.Utils.CDataUtils.Token);
+                    request += "82E51812-45C9-4733";
 
-                    _msData.Write(Encoding.UTF8.GetBytes(_waitForEvent), 0, Encoding.UTF8.GetBytes(_waitForEvent).Length);
+                    _msData = new MemoryStream();
+                    _msData.Write(Encoding.UTF8.GetBytes(request), 0, Encoding.UTF8.GetBytes(request).Length);
                     _msData.WriteByte(0);
                     _nsData.Write(_msData.GetBuffer(), 0, _msData.GetBuffer().Length);
 
@@ -358,6 +366,7 @@ namespace TWS_CtiController
             int j = 0;
             string textReceived;
             int i = 0;
+            dataOffset = 0;
             for (i = 0; i < dataLength; i++)
             {
                 if (buffer[dataOffset + j] == 0x00)
@@ -389,13 +398,17 @@ namespace TWS_CtiController
                     // that byte.
                     dataOffset = dataOffset + j + 1;
                     j = 0;
+                    continue;
                 }
                 j++;
             }
-            // After the loop i equals dataLength, so the next Read always writes from the start of
-            // buffer.
+            // Bytes after the last terminator are moved to the start of buffer, so the next Read
+            // appends to them.
             if (i == dataLength)
-                dataOffset = 0;
+            {
+                Array.Copy(buffer, dataOffset, buffer, 0, dataLength - dataOffset);
+                dataOffset = dataLength - dataOffset;
+            }
         }
         /// <summary>
         /// Background receive loop. It ends when the peer closes the socket or a read throws.
