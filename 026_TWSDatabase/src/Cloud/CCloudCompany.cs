@@ -56,11 +56,11 @@ namespace TWS_Database.Cloud
         [DataMember]
         public bool isActive;
         /// <summary>
-        /// Stored lowercased so comparisons ignore case. Assigning null throws
-        /// NullReferenceException.
+        /// Stored lowercased so comparisons ignore case. Assigning null stores
+        /// null.
         /// </summary>
         [DataMember]
-        public string Email { get { return _email; } set { _email = value.ToLower(); } }
+        public string Email { get { return _email; } set { _email = value == null ? null : value.ToLower(); } }
 
         #endregion
     }
