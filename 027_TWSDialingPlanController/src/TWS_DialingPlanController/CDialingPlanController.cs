@@ -364,15 +364,18 @@ namespace TWS_DialingPlanController
 
         private void dialingPlan_UPDATE(string guidDialingPlan)
         {
-            // Only domains that are already cached are refreshed. A plan that was never loaded is
-            // picked up on its first lookup.
-            string guidDomain = _dialingPlans.Values.Where(dp => dp.Guid == guidDialingPlan)
-                .Select(dp => dp.DomainGuid)
-                .FirstOrDefault();
-
-            if (guidDomain != null)
+            lock (this)
             {
-                _dialingPlans[guidDomain] = GetByDomain(guidDomain, false);
+                // Only domains that are already cached are refreshed. A plan that was never loaded is
+                // picked up on its first lookup.
+                string guidDomain = _dialingPlans.Values.Where(dp => dp != null && dp.Guid == guidDialingPlan)
+                    .Select(dp => dp.DomainGuid)
+                    .FirstOrDefault();
+
+                if (guidDomain != null)
+                {
+                    _dialingPlans[guidDomain] = GetByDomain(guidDomain, false);
+                }
             }
         }
 
@@ -381,7 +384,7 @@ namespace TWS_DialingPlanController
         /// </summary>
         private void dialingPlan_DELETE(string guidDialingPlan)
         {
-            string guidDomain = _dialingPlans.Values.Where(dp => dp.Guid == guidDialingPlan)
+            string guidDomain = _dialingPlans.Values.Where(dp => dp != null && dp.Guid == guidDialingPlan)
                 .Select(dp => dp.DomainGuid)
                 .FirstOrDefault();
 
