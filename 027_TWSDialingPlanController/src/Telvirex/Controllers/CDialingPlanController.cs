@@ -32,18 +32,19 @@ namespace Telvirex.Controllers
             // A null domain shares the cache entry of the empty domain, the same key Set and Save
             // use.
             if (guidDomain == null) guidDomain = "";
-            // Only the check-and-load is locked. The reads below happen outside the lock and rely
-            // on the entry having been filled.
+            // The check-and-load and the read of the entry happen under the same lock.
+            CDialingPlan dialingPlan;
             lock (this)
             {
                 // A null cache entry counts as missing, so Set(domain, null) forces a reload on
                 // the next Get.
                 if (!_dialingPlans.ContainsKey(guidDomain) || _dialingPlans[guidDomain] == null)
                     load(guidDomain);
+                dialingPlan = _dialingPlans[guidDomain];
             }
             if (_view != null)
-                _view.DialingPlan = _dialingPlans[guidDomain];
-            return _dialingPlans[guidDomain];
+                _view.DialingPlan = dialingPlan;
+            return dialingPlan;
         }
 
         private void load(string guidDomain)
@@ -78,7 +79,10 @@ namespace Telvirex.Controllers
         public void Set(string guidDomain, CDialingPlan dialingPlan)
         {
             if (guidDomain == null) guidDomain = "";
-            _dialingPlans[guidDomain] = dialingPlan;
+            lock (this)
+            {
+                _dialingPlans[guidDomain] = dialingPlan;
+            }
         }
 
         public void SetDefault(string guidDomain, string localCountryPrefix)
