@@ -60,7 +60,15 @@ namespace TWS_DirectoryController
                     {
                         // The result is also stored in the captured contactsWS because the checks
                         // below read that variable, not task2.Result.
-                        return contactsWS = CDataUtils.SearchWS(value.ToString());
+                        try
+                        {
+                            return contactsWS = CDataUtils.SearchWS(value.ToString());
+                        }
+                        catch (Exception exWS)
+                        {
+                            ClTrace.WriteLine("CContactsController - SearchContacts - WS ERROR : " + exWS.Message);
+                            return null;
+                        }
                     });
 
                     // add results
@@ -97,7 +105,7 @@ namespace TWS_DirectoryController
             }
             catch (Exception ex)
             {
-                // A failure in either task surfaces from WaitAll and is only traced, so the view
+                // A failure in the local task surfaces from WaitAll and is only traced, so the view
                 // gets no OnSearch call at all.
                 ClTrace.WriteLine("CContactsController - SearchContacts - ERROR : " + ex.Message);
             }
