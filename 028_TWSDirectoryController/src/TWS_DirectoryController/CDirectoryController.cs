@@ -114,7 +114,7 @@ namespace TWS_DirectoryController
             CDirectoryOutlook directoryOutlook = new CDirectoryOutlook();
             CDirectory directory = new CDirectory();
             directory.Guid = directoriesGuid["OUTLOOK"];
-            CContact[] contacts = directoryOutlook.GetContactsFromExternalDataBaseV2(new CDirectory());
+            CContact[] contacts = directoryOutlook.GetContactsFromExternalDataBaseV2(directory);
             return contacts;
         }
         #endregion
