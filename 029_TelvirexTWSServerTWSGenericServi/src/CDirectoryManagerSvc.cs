@@ -35,10 +35,12 @@ namespace Telvirex.TWS.Server.TWS_GenericServices.TWS_DirectoryManager
                     string minuteString = dt.Minute < 10 ? "0" + dt.Minute.ToString() : dt.Minute.ToString();
                     string time = hourString + ":" + minuteString;
                     synchroDirectories(time);
-                    // The loop sleeps one minute after each pass, so each minute's time string is
-                    // normally seen once. The time taken by the sync itself pushes later passes
-                    // back, and minutes can be skipped.
-                    Thread.Sleep(60000);
+                    // The loop sleeps until the start of the next minute after each pass, so each
+                    // minute's time string is normally seen once.
+                    DateTime next = new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, 0).AddMinutes(1);
+                    TimeSpan wait = next - DateTime.Now;
+                    if (wait > TimeSpan.Zero)
+                        Thread.Sleep(wait);
                 }
                 CLogger.Info("Stopped");
             }
@@ -76,8 +78,9 @@ namespace Telvirex.TWS.Server.TWS_GenericServices.TWS_DirectoryManager
                 //Sychronization directories paramétrée got par défaut
                 CDirectory[] synchroDirectories = CContext.Database.Queryable<CDirectory>().Where(d => d.SynchroTimespan > 0).ToArray();
 
-                // A failure inside any pass is caught below, which ends the remaining passes for
-                // that minute.
+                // A failure syncing one directory in the interval pass is logged and the pass goes
+                // on. Any other failure is caught below, which ends the remaining passes for that
+                // minute.
                 if (synchroDirectories != null && synchroDirectories.Length > 0)
                 {
                     foreach (CDirectory dir in synchroDirectories)
@@ -86,12 +89,10 @@ namespace Telvirex.TWS.Server.TWS_GenericServices.TWS_DirectoryManager
                             continue;
 
                         int mins = start.Minute;
-                        double frequence = dir.SynchroTimespan / 60;
+                        double frequence = dir.SynchroTimespan / 60.0;
 
-                        // SynchroTimespan / 60 is integer division before it becomes a double. So
-                        // frequence is above 1 only for spans of 120 or more, and only then is the
-                        // count taken from minutes since midnight. A span of 90 gives 1 and is
-                        // tested against the minute of the hour alone.
+                        // frequence is above 1 for spans of more than 60, and only then is the
+                        // count taken from minutes since midnight.
                         if (frequence > 1)
                             mins = start.Hour * 60 + start.Minute;
 
@@ -101,7 +102,14 @@ namespace Telvirex.TWS.Server.TWS_GenericServices.TWS_DirectoryManager
                         if (mins % dir.SynchroTimespan == 0)
                         {
                             ClTrace.WriteLine("TWS_GenericServices.TWS_DirectoryManager.CDirectoryManagerSvc()->Start-{0}-{1}", dir.Guid, dir.Name);
-                            CContext.Controllers.Contacts.SyncDirectory(dir.Guid);
+                            try
+                            {
+                                CContext.Controllers.Contacts.SyncDirectory(dir.Guid);
+                            }
+                            catch (Exception ex)
+                            {
+                                CLogger.Error(ex, true);
+                            }
                         }
                     }
                 }
