@@ -87,13 +87,16 @@ namespace ClientConnections
             {
                 // Duplicates are found with List.Contains, which uses the connection's equality,
                 // while the lookup tables are keyed by ConnectionId.
-                if (!connectionsByGroup[groupName].Contains(connection))
+                lock (connectionsByGroup[groupName])
                 {
-                    connectionsByGroup[groupName].Add(connection);
-                }
-                else
-                {
-                    added = false;
+                    if (!connectionsByGroup[groupName].Contains(connection))
+                    {
+                        connectionsByGroup[groupName].Add(connection);
+                    }
+                    else
+                    {
+                        added = false;
+                    }
                 }
             }
             else
@@ -131,13 +134,20 @@ namespace ClientConnections
                 return;
             // All entries sharing the ConnectionId are removed, not only the instance passed in,
             // so a duplicate added under another object is cleared too.
-            List<ISocketConnection> matches = connectionsByGroup[groupName].FindAll(item => item.ConnectionId == connection.ConnectionId);
+            List<ISocketConnection> matches;
+            lock (connectionsByGroup[groupName])
+            {
+                matches = connectionsByGroup[groupName].FindAll(item => item.ConnectionId == connection.ConnectionId);
+            }
             CLogger.Info(ResourceStrings.StringTable.AFphvT1ikI(14592), groupName, connection.ConnectionId, matches.Count());
             if (matches.Count > 0)
             {
                 foreach (ISocketConnection match in matches)
                 {
-                    connectionsByGroup[groupName].Remove(match);
+                    lock (connectionsByGroup[groupName])
+                    {
+                        connectionsByGroup[groupName].Remove(match);
+                    }
                     if (groupByConnectionId.ContainsKey(connection.ConnectionId))
                     {
                         string removedGroup = string.Empty;
@@ -149,6 +159,13 @@ namespace ClientConnections
                         CLogger.Info(ResourceStrings.StringTable.AFphvT1ikI(14748), groupName, connection.ConnectionId);
                         webSocketConnectionIds.Remove(connection.ConnectionId);
                     }
+                }
+            }
+            foreach (List<ISocketConnection> groupConnections in connectionsByGroup.Values)
+            {
+                lock (groupConnections)
+                {
+                    groupConnections.RemoveAll(item => item.ConnectionId == connection.ConnectionId);
                 }
             }
         }
@@ -166,7 +183,11 @@ namespace ClientConnections
             string report = string.Empty;
             // The indexer throws KeyNotFoundException for an unknown group, unlike
             // GetRemoteAddresses, which returns an empty array.
-            List<ISocketConnection> connections = connectionsByGroup[groupName];
+            List<ISocketConnection> connections;
+            lock (connectionsByGroup[groupName])
+            {
+                connections = new List<ISocketConnection>(connectionsByGroup[groupName]);
+            }
             for (int i = 0; i < connections.Count; i++)
             {
                 bool send = false;
@@ -233,7 +254,11 @@ namespace ClientConnections
 
             if (connectionsByGroup.ContainsKey(groupName))
             {
-                List<ISocketConnection> connections = connectionsByGroup[groupName];
+                List<ISocketConnection> connections;
+                lock (connectionsByGroup[groupName])
+                {
+                    connections = new List<ISocketConnection>(connectionsByGroup[groupName]);
+                }
 
                 for (int i = 0; i < connections.Count; i++)
                 {
