@@ -176,7 +176,7 @@ namespace ClientEventHandling
 					StringBuilder sb = new StringBuilder();
 					sb.Append("MARKET DISCONNECTED WITH CLIENT : ");
 					sb.Append("ID :" + e.Connection.ConnectionId + " ");
-					sb.Append(e.Connection.RemoteEndPoint.ToString());
+					sb.Append(Convert.ToString(e.Connection.RemoteEndPoint));
 					sb.Append("\r\n");
 					CEventMessage eventMessage = new CEventMessage(sb.ToString(), this._serverTypeDedicated, ESocketEventActionType.Disconnect);
 					this.RaiseEvent(e.Connection, eventMessage);
