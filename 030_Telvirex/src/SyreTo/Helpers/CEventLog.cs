@@ -164,15 +164,14 @@ namespace SyreTo.Helpers
                         (!isUserNotPo && LogEventToPO)
                         )
                     {
-                        // Resolved once on first use; the URI prefix is stripped so Path can parse
-                        // the entry assembly location.
+                        // Resolved once on first use; the code base URI is converted to a local
+                        // path so Path can parse the entry assembly location.
                         if (string.IsNullOrEmpty(_eventLogFolderPath))
                         {
                             _eventLogFolderPath = Path.GetDirectoryName(
-                              Assembly.GetEntryAssembly()
+                              new Uri(Assembly.GetEntryAssembly()
                                       .GetName()
-                                      .CodeBase.Replace(@"file:\", "")
-                                      .Replace(@"file:/", ""));
+                                      .CodeBase).LocalPath);
 
                             _eventLogFolderPath = Path.Combine(_eventLogFolderPath,
                                                                _eventLogFolder);
