@@ -501,7 +501,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
                 {
                     CGenericMessageEvent _genericMessageEvent = cEM.EventMessageGeneric.genericMessageEvent;
 
-                    if ((_genericMessageEvent.Application == "Server") && (_genericMessageEvent.Class.IndexOf("callback") >= 0))
+                    if ((_genericMessageEvent.Application == "Server") && (_genericMessageEvent.Class.IndexOf("callback") >= 0) && (_genericMessageEvent.Class.IndexOf("callbackAll") < 0))
                     {
                         String[] aGenericMessageEventMessage = null;
                         if (!String.IsNullOrEmpty(_genericMessageEvent.Message)) aGenericMessageEventMessage = _genericMessageEvent.Message.Split(new char[] { ';' });
@@ -668,6 +668,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
                     Boolean isMobile = !String.IsNullOrEmpty(sMobileGuid) && (sMobileGuid == CContext.Controllers.Tokens.MOBILE_TOKEN);
                     // Event to Users
                     String[] sCheckDispatcherL = new String[] { };
+                    lock (m_CheckDispatcher)
                     if (m_CheckDispatcher.ContainsKey(sTokenUser) == true)
                     {
                         sCheckDispatcherL = m_CheckDispatcher[sTokenUser].GetRemoteAddresses(sUser);
@@ -955,6 +956,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
                         {
                             bool isVerifiedForIntercom = true;
                             if (isAuthorized == false)
+                            lock (m_ListUserTimmer)
                             {
                                 if (m_ListUserTimmer.ContainsKey(loObjectGUID))
                                 {
@@ -1911,7 +1913,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
 
                                             if (cEM.EventType == StringTable.AFphvT1ikI(10392) && !IsInProvisionGroup(sUserGuid, cEM.UserGuid))
                                             {
-                                                lsIds = null;
+                                                lsIds.RemoveAt(lsIds.Count - 1);
                                             }
                                         }
                                     }
