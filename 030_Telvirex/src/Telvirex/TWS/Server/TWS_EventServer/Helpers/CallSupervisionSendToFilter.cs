@@ -151,7 +151,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
                         else
                         {
 
-                            string[] cachedUsersForThisConnectionId = (String[])cache.Get(key);
+                            string[] cachedUsersForThisConnectionId = (String[])cache.Get(key) ?? new string[0];
 
                             // Users already sent this event within the window.
                             List<string> intersectingUsers = cachedUsersForThisConnectionId.Intersect(userGuidsSendTo).ToList();
