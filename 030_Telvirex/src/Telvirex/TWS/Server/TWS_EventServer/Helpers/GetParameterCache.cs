@@ -44,7 +44,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
 
             // The key leaves out application and defaultValue, so within the 12 minutes the first
             // call's result is returned for every application and default.
-            string key = $"{parameter}_{whichGuid}";
+            string key = $"{parameter}_{whichGuid}_{typeof(T).FullName}";
 
             if (cache.Contains(key))
             {
@@ -57,8 +57,9 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
             {
                 result =  CContext.Controllers.Parameters.GetValue<T>(parameter, defaultValue, whichGuid, application);
 
-                // The value returned by the controller is cached, including a defaultValue it fell
+                // A non-null value returned by the controller is cached, including a defaultValue it fell
                 // back to.
+                if (result != null)
                 cache.Add(
                     key,
                     result,
