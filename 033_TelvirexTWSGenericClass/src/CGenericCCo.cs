@@ -157,7 +157,7 @@ namespace Telvirex.TWS.GenericClass
                         for (Int32 i = 0; i < ccos[j].m_Connections.Length; i++)
                         {
                             // The candidate is replaced when the priority rule returns a state
-                            // other than the candidate's raw state. The rule compares states with
+                            // other than the candidate's mapped state. The rule compares states with
                             // outgoing alerting mapped to originated.
                             if (ccos[j].m_Connections[i] != null && t_conn == null)
                             {
@@ -166,7 +166,7 @@ namespace Telvirex.TWS.GenericClass
                             else if (ccos[j].m_Connections[i] != null &&
                                         GetTopPriorityActiveConnectionStateForSupervisionEvent(GetConnState(t_conn.m_currentState, t_conn.m_connectionDirection),
                                                                                             GetConnState(ccos[j].m_Connections[i].m_currentState, ccos[j].m_Connections[i].m_connectionDirection)) !=
-                                                                                            t_conn.m_currentState)
+                                                                                            GetConnState(t_conn.m_currentState, t_conn.m_connectionDirection))
                             {
                                 t_conn = ccos[j].m_Connections[i];
                             }
@@ -391,11 +391,10 @@ namespace Telvirex.TWS.GenericClass
                             heldCount++;
                         }
 
-                        // Before the first originated connection is seen, heldCount is 0. That
-                        // makes isEstbl false for good, so an originated connection only counts if
-                        // it comes at index 0.
+                        // Slots before the first originated connection, and that connection itself,
+                        // are not checked; every slot after it must be established.
                         isEstbl &=
-                            (heldCount > 0 &&
+                            (heldCount == 0 || (heldCount == 1 && i == estblConnection) ||
                             cco.m_Connections[i] != null && cco.m_Connections[i].m_currentState == EConnectionState.ECONN_STATE_ESTABLISHED);
 
                     }
