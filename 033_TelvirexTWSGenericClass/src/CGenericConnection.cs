@@ -111,12 +111,14 @@ namespace Telvirex.TWS.GenericClass
                 {
                     // The end time is always stamped on failure, even when the call was never
                     // delivered.
+                    bool noTalking = m_timeEnd == m_timeStart1;
                     m_timeEnd = DateTime.Now;
 
-                    // When the call failed before any delivery moved the ringing mark, the mark is
-                    // moved to the end. The talking time then becomes 0, and save() sees m_timeEnd
-                    // == m_timeStart1 and records the call as unanswered.
-                    if (m_timeStart == m_timeStart1)
+                    // When the call failed before any delivery moved the ringing mark, or before
+                    // any talking phase moved the end past it, the mark is moved to the end. The
+                    // talking time then becomes 0, and save() sees m_timeEnd == m_timeStart1 and
+                    // records the call as unanswered.
+                    if (m_timeStart == m_timeStart1 || noTalking)
                         m_timeStart1 = m_timeEnd;
                 }
             }
@@ -801,9 +803,8 @@ namespace Telvirex.TWS.GenericClass
                 {
                     ClTrace.WriteLine("_________________CGenericHistoricReferentials.update Start__________________");
                     ClTrace.WriteLine("GetSpeaker " + genericConnexion.m_deviceNumber + " hasSpearkerToUpdate " + genericConnexion.hasSpearkerToUpdate());
-                    // This trace dereferences slot 0 without a null check. An empty slot throws
-                    // here, and the catch below ends the update before anything is resolved.
-                    ClTrace.WriteLine("GetSpeaker " + genericConnexion.m_deviceNumber + " Speaker0 needUpdate " + genericConnexion.p_genericSpeakers[0].m_needUpdate + " rawUserData" + genericConnexion.p_genericSpeakers[0].m_rawUserNumber + " PublicUserNumber " + genericConnexion.p_genericSpeakers[0].m_publicUserNumber);
+                    // This trace tolerates an empty slot 0; its fields are then written as empty.
+                    ClTrace.WriteLine("GetSpeaker " + genericConnexion.m_deviceNumber + " Speaker0 needUpdate " + genericConnexion.p_genericSpeakers[0]?.m_needUpdate + " rawUserData" + genericConnexion.p_genericSpeakers[0]?.m_rawUserNumber + " PublicUserNumber " + genericConnexion.p_genericSpeakers[0]?.m_publicUserNumber);
                     ClTrace.WriteLine("_________________CGenericHistoricReferentials.update Start__________________");
 
                     bool update = false;
