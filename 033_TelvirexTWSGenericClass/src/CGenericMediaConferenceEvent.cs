@@ -175,12 +175,11 @@ namespace Telvirex.TWS.GenericClass
             }
             if ((this.mediaDeviceEvent != null) && (this.mediaDeviceEvent._eventType == EGenericMediaDeviceEventType.eGenMediaDeviceConferenceEvent))
             {
-                // An active-talker event sets neither branch that writes isInConference, so it
-                // stays false and pisInConference is ignored. For example, an active-talker event
-                // with pisInConference true gives isTheActiveTalker true and isInConference false.
+                // An active-talker event keeps the caller's value for isInConference.
                 if (this.mediaDeviceEvent._confEvent == EGenericConferenceEvent.cifTheActiveTalker)
                 {
                     this.isTheActiveTalker = true;
+                    this.isInConference = pisInConference;
                 }
                 else if (this.mediaDeviceEvent._confEvent == EGenericConferenceEvent.cifTheConferenceHasStarted)
                 {
