@@ -29,6 +29,7 @@ namespace Telvirex.TWS.GenericClass
         [XmlIgnore]
         [IgnoreDataMember]
         public List<CRule> InitialRules;
+        [NonSerialized]
         private Timer _timerSendEvents;
         [IgnoreDataMember]
         [XmlIgnore]
