@@ -59,31 +59,39 @@ namespace Telvirex.TWS.GenericClass
                     // without restart; removed files keep their proxy in the map.
                     foreach (string assembly in GetExportedAssemblies())
                     {
-                        if (!map.ContainsKey(assembly))
+                        try
                         {
-                            CLogger.Info("[CGenericExportCallLog.Export] AppDomain creation with assembly : " + assembly);
+                            if (!map.ContainsKey(assembly))
+                            {
+                                CLogger.Info("[CGenericExportCallLog.Export] AppDomain creation with assembly : " + assembly);
 
-                            // The proxy is created in the current AppDomain, not a separate one,
-                            // so loaded assemblies stay in this process until it exits.
-                            ExportProxy.RemoteExportProxy loader =
-                                (ExportProxy.RemoteExportProxy)AppDomain.CurrentDomain.CreateInstanceAndUnwrap(typeof(ExportProxy.RemoteExportProxy).Assembly.FullName,
-                                typeof(ExportProxy.RemoteExportProxy).FullName);
+                                // The proxy is created in the current AppDomain, not a separate one,
+                                // so loaded assemblies stay in this process until it exits.
+                                ExportProxy.RemoteExportProxy loader =
+                                    (ExportProxy.RemoteExportProxy)AppDomain.CurrentDomain.CreateInstanceAndUnwrap(typeof(ExportProxy.RemoteExportProxy).Assembly.FullName,
+                                    typeof(ExportProxy.RemoteExportProxy).FullName);
 
-                            loader.LoadAssembly(assembly);
-                            map.Add(assembly, loader);
+                                loader.LoadAssembly(assembly);
+                                map.Add(assembly, loader);
 
-                            CLogger.Info("[CGenericExportCallLog.Export] Load assembly [" + assembly + "] in new AppDomain is End.");
+                                CLogger.Info("[CGenericExportCallLog.Export] Load assembly [" + assembly + "] in new AppDomain is End.");
+                            }
+
+                            // Only queues the work; plug-in failures are logged inside the proxy and
+                            // do not reach this caller.
+                            map[assembly].ExportAsync(callHistory, genericElement);
                         }
-
-                        // Only queues the work; plug-in failures are logged inside the proxy and
-                        // do not reach this caller.
-                        map[assembly].ExportAsync(callHistory, genericElement);
+                        catch (Exception ex)
+                        {
+                            // A file that cannot be loaded is skipped; the other plug-ins still export.
+                            CLogger.Error(ex);
+                        }
                     }
                 }
             }
             catch (Exception ex)
             {
-                // Any failure stops the remaining plug-ins for this record but never propagates to
+                // Failures outside a single plug-in are logged here and never propagate to
                 // the caller.
                 CLogger.Error(ex);
             }
