@@ -174,7 +174,7 @@ namespace Telvirex.TWS.GenericClass
                                     genericcco.m_Connections[0].m_callAction.Swaphold = true;
                                     genericcco.m_Connections[0].m_callAction.Conference = true;
                                 }
-                                else if (genericcco.m_Connections[1].m_currentState == TWS_Constants.EConnectionState.ECS_ACK)
+                                else if (genericcco.m_Connections[0].m_currentState == TWS_Constants.EConnectionState.ECS_ACK)
                                 {
                                     genericcco.m_Connections[0].m_callAction.Release = true;
                                 }
