@@ -45,7 +45,7 @@ namespace Telvirex.TWS.GenericClass
 					xml = xml + CConstants.APP + CConstants.EQUAL + wc.m_App + CConstants.EVT_END;  
 					xml = xml + CConstants.EVT_SERVEREVENT_BEGIN;
 					xml = xml + CConstants.DEVICE + CConstants.EQUAL + wc.m_Device + CConstants.EVT_END;  // Device
-					xml = xml + CConstants.TYPE + CConstants.EQUAL + EServerError.STATE_OVERFLOW + CConstants.EVT_END;
+					xml = xml + CConstants.TYPE + CConstants.EQUAL + EServerError.EPCI_OVERFLOW + CConstants.EVT_END;
 					xml = xml + CConstants.START_EVT_END;
 					xml = xml + CConstants.EVT_END;
 					break;
@@ -72,7 +72,7 @@ namespace Telvirex.TWS.GenericClass
 					xml = xml + CConstants.APP + CConstants.EQUAL + wc.m_App + CConstants.EVT_END;  
 					xml = xml + CConstants.EVT_SERVEREVENT_BEGIN;
 					xml = xml + CConstants.DEVICE + CConstants.EQUAL + wc.m_Device + CConstants.EVT_END;  // Device
-					xml = xml + CConstants.TYPE + CConstants.EQUAL + EServerError.STATE_OVERFLOW + CConstants.EVT_END;
+					xml = xml + CConstants.TYPE + CConstants.EQUAL + EServerError.UNKNOWN_ERROR + CConstants.EVT_END;
 					xml = xml + CConstants.START_EVT_END;
 					xml = xml + CConstants.EVT_END;
 					break;
@@ -81,7 +81,7 @@ namespace Telvirex.TWS.GenericClass
 					xml = xml + CConstants.APP + CConstants.EQUAL + wc.m_App + CConstants.EVT_END;  
 					xml = xml + CConstants.EVT_SERVEREVENT_BEGIN;
 					xml = xml + CConstants.DEVICE + CConstants.EQUAL + wc.m_Device + CConstants.EVT_END;  // Device
-					xml = xml + CConstants.TYPE + CConstants.EQUAL + EServerError.STATE_OVERFLOW + CConstants.EVT_END;
+					xml = xml + CConstants.TYPE + CConstants.EQUAL + EServerError.AGENT_CONNECTED + CConstants.EVT_END;
 					xml = xml + CConstants.START_EVT_END;
 					xml = xml + CConstants.EVT_END;
 					break;
