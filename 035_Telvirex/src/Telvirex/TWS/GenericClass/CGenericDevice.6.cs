@@ -240,6 +240,10 @@ namespace Telvirex.TWS.GenericClass
                 writeException(ex, "WebClientSendVoiceOrderEvent> Exception!");
 
             }
+            finally
+            {
+                udpClient.Close();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -272,6 +276,10 @@ namespace Telvirex.TWS.GenericClass
             catch (Exception ex)
             {
                 writeException(ex, "Error sending message to Web Client");
+            }
+            finally
+            {
+                udpClient.Close();
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
