@@ -439,7 +439,7 @@ namespace Telvirex.TWS.GenericClass
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CGenericMonitor(EMonitorType monitorType)
         {
-            callLogQueue = new Queue();
+            callLogQueue = Queue.Synchronized(new Queue());
             speakerUpdateQueue = new Queue();
             queueSpeakerUpdateQueue = new Queue();
 
@@ -2010,7 +2010,7 @@ namespace Telvirex.TWS.GenericClass
             {
                 ClTrace.WriteLine("StopDeviceMonitor called for device {0}", szDeviceGuid);
 
-                lock (Devices)
+                lock (Devices.SyncRoot)
                 {
                     for (int index = Devices.Count - 1; index >= 0; index--)
                     {
@@ -3162,7 +3162,7 @@ namespace Telvirex.TWS.GenericClass
             IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
             if (null != genericDevice)
             {
-                genericDevice.CallbackConnection(szCall);
+                return genericDevice.CallbackConnection(szCall);
             }
             return EError.EE_BadParameter;
         }
