@@ -253,11 +253,15 @@ namespace Telvirex.TWS.Server {
 			m_pbxLink = pbxLink;
             if (m_pbxLink.PbxType == TWS_Constants.EPbxType.PBX_ISDN_TONAGOS)
             {
-                remoteIp = pbxLink.Ip;
-                remotePort = pbxLink.Port;
-
-                pbxLink.Ip = "127.0.0.1";
-                pbxLink.Port = 2555;
+                setLocalRelay(pbxLink, "TonagosIsdnLocal", 2555);
+            }
+            if (m_pbxLink.PbxType == TWS_Constants.EPbxType.PBX_ISDN_NEVA)
+            {
+                setLocalRelay(pbxLink, "NevaIsdnLocal", 2556);
+            }
+            if (m_pbxLink.PbxType == TWS_Constants.EPbxType.PBX_ISDN_TONAGOS_ED4_1)
+            {
+                setLocalRelay(pbxLink, "Ed4_1IsdnLocal", 2557);
             }
 			m_Id		= pbxLink.Guid;
 			m_szDomain	= pbxLink.DomainGuid;
@@ -269,6 +273,18 @@ namespace Telvirex.TWS.Server {
 			host		= IPAddress.Parse(pbxLink.Ip);
 			endPoint	= new IPEndPoint(host, pbxLink.Port);
 			return b;
+		}
+		private void setLocalRelay(TWS_Database.CPbxLink pbxLink, string prefix, int defaultPort) {
+			remoteIp = pbxLink.Ip;
+			remotePort = pbxLink.Port;
+			pbxLink.Ip = "127.0.0.1";
+			if (global::System.Configuration.ConfigurationManager.AppSettings[prefix + "IP"] != null) {
+				pbxLink.Ip = global::System.Configuration.ConfigurationManager.AppSettings[prefix + "IP"];
+			}
+			pbxLink.Port = defaultPort;
+			if (global::System.Configuration.ConfigurationManager.AppSettings[prefix + "Port"] != null) {
+				pbxLink.Port = Convert.ToInt32(global::System.Configuration.ConfigurationManager.AppSettings[prefix + "Port"]);
+			}
 		}
 		private void traceException(Exception e, string msg) {
 			ClTrace.WriteLine("Exception(" + msg + ") {0} {1}", m_szId, e.Message);
@@ -423,6 +439,7 @@ namespace Telvirex.TWS.Server {
 					s = null;
 					if (oThReadStart != null) oThReadStart.Join(5000);
 					if (oThRead != null) oThRead.Join(5000);
+					oThRead = null;
 					
 					m_connectingProcessOn = false;
 				}
@@ -455,8 +472,8 @@ namespace Telvirex.TWS.Server {
 		public virtual void DelayedLogin() {
 		}
 		/// <summary>
-		/// Completion callback for BeginConnect. It signals m_connectionAllDone first, so the
-		/// waiting Connect thread is released even if EndConnect throws.
+		/// Completion callback for BeginConnect. It signals m_connectionAllDone after EndConnect,
+		/// in a finally block, so the waiting Connect thread is released even if EndConnect throws.
 		/// </summary>
 		public void ConnectCallback(IAsyncResult ar) {
             Socket client = null;
@@ -464,13 +481,13 @@ namespace Telvirex.TWS.Server {
 				// Retrieve the socket from the state object.
 				client = (Socket) ar.AsyncState;
 	
-				// Signal that the connection has been made.
-				m_connectionAllDone.Set();
-	
 				// Complete the connection.
 				client.EndConnect(ar);
             } catch (Exception e) {
                 CLogger.Error(e, "CGenericProvider.ConnectCallback exception {0} {1}", m_szId, client != null ? client.Connected.ToString() : ""); 
+            } finally {
+				// Signal that the connection attempt has completed.
+				m_connectionAllDone.Set();
             }
 		}
 		/// <summary>
@@ -510,9 +527,8 @@ namespace Telvirex.TWS.Server {
 							s.BeginConnect(endPoint, 
 								new AsyncCallback(ConnectCallback), s);
 							// Wakes as soon as ConnectCallback signals. The callback signals
-							// before EndConnect, so s.Connected may still be false at this point
-							// even if the connection is about to succeed. A false result replaces
-							// the socket and retries after the delay.
+							// after EndConnect, so s.Connected reflects this attempt's outcome.
+							// A false result replaces the socket and retries after the delay.
 							m_connectionAllDone.WaitOne();
 							if (s.Connected == true) {
 								if (s != null && s.Connected == true) {
@@ -547,7 +563,7 @@ namespace Telvirex.TWS.Server {
 								CLogger.Error(eIn, "CGenericProvider.Connect.s.Disconnect exception {0} {1}", m_szId, s.Connected.ToString());
 							}
 						}
-						Thread.Sleep(loginDelay_);
+						if (s.Connected == false) Thread.Sleep(loginDelay_);
 					}
 					m_connectingProcessOn = false;
 					ClTrace.WriteLine("CGenericProvider.Connect OUT {0} {1}", m_Id, m_connectingProcessOn);
