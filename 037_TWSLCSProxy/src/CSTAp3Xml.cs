@@ -201,7 +201,7 @@ namespace TWS_LCSProxy
             }
             if (fieldName.ToLower() == "npi")
             {
-                return isdn;
+                return dialedDigits;
             }
             if (fieldName.ToLower() == "phone-context")
             {
