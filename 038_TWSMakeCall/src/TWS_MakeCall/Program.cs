@@ -75,10 +75,10 @@ namespace TWS_MakeCall
 
         static void run()
         {
-            // The number is placed into the query string exactly as received after the "tel:"
-            // prefix is removed.
+            // The number is percent-encoded into the query string after the "tel:" prefix is
+            // removed.
             string url = "http://{0}:8000/tws/SytaTec/SytaTec.svc/Json/TWS_MakeCallByDefaultDevice?tokenGuid={1}&szTo={2}";
-            string tmp = string.Format(url, CDatasUtils.Host, CDatasUtils.Token, _number);
+            string tmp = string.Format(url, CDatasUtils.Host, CDatasUtils.Token, Uri.EscapeDataString(Uri.UnescapeDataString(_number ?? "")));
             WebRequest request = WebRequest.Create(tmp);
             // 600000 ms gives the dial request up to ten minutes.
             request.Timeout = 600000;
