@@ -165,7 +165,8 @@ namespace TWS_MediaFileController
                             media.Directory = culturePath;
                             // The URL is rewritten the same way around its last "/", so the
                             // localized URL mirrors the localized path.
-                            media.URL = media.URL.Substring(0, media.URL.LastIndexOf("/", media.URL.Length)) + "/" + culture + "/" + media.URL.Substring(media.URL.LastIndexOf("/", media.URL.Length) + 1, media.URL.Length - media.URL.LastIndexOf("/", media.URL.Length) - 1); ;
+                            if (media.URL != null)
+                                media.URL = media.URL.Substring(0, media.URL.LastIndexOf("/", media.URL.Length)) + "/" + culture + "/" + media.URL.Substring(media.URL.LastIndexOf("/", media.URL.Length) + 1, media.URL.Length - media.URL.LastIndexOf("/", media.URL.Length) - 1); ;
                             // Duration is derived from the file size as bytes times 8 divided by
                             // 128, so 16000 bytes gives 1000. Convert.ToInt32 throws above
                             // int.MaxValue, and the catch then reports the exception message.
@@ -204,7 +205,7 @@ namespace TWS_MediaFileController
                 // Without a user id, the lookup ignores culture.
                 if (!string.IsNullOrEmpty(userGuid))
                     user = CContext.Database.Queryable<CContact>().Where(
-                        obj => obj.Guid == userGuid).First();
+                        obj => obj.Guid == userGuid).FirstOrDefault();
                 if (user != null)
                     iResult = GetTelvirexMediaByName(name, user.UserInfos.Culture, appGuid);
                 else
