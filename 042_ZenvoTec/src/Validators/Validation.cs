@@ -42,8 +42,8 @@ namespace Validators
         private void satisfyImports()
         {
             // Rules are composed only when running out of browser. In the browser,
-            // CalculatorValidationRules stays null and IsPropertyValid would throw when it
-            // enumerates it.
+            // CalculatorValidationRules stays null and IsPropertyValid treats it as an empty
+            // rule list.
             if (Application.Current.IsRunningOutOfBrowser)
             {
                 CompositionInitializer.SatisfyImports(this);
@@ -68,7 +68,7 @@ namespace Validators
             // Rules are filtered by the requested types, and the first failing rule stops the
             // loop, so a property carries at most one error message. If no type matches, the value
             // counts as valid.
-            foreach (var rule in CalculatorValidationRules
+            foreach (var rule in (CalculatorValidationRules ?? Enumerable.Empty<IValidationRule>())
                                    .Where(u => type.Contains(u.Type)))
             {
                 if (!rule.IsValid(value))
