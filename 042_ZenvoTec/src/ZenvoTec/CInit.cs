@@ -386,19 +386,26 @@ namespace ZenvoTec
 
         private static async void initMyCulture()
         {
-            CLogger.Info("Set culture... ");
-            var myContact = ViewModelLocator.Instance.Datas.UserProfile.User;
-            // When the server has no culture for the user, or the local one is forced, the local
-            // culture is pushed to the server; otherwise the server value replaces the local one.
-            if (myContact == null || myContact.UserInfos == null || string.IsNullOrWhiteSpace(myContact.UserInfos.Culture) || COptions.Instance.ForceCulture)
-                await
-                    CWebServicesManager.Instance.User.SELDAREX_SetUserCulture(
-                        ViewModelLocator.Instance.Datas.Token.Guid,
-                        COptions.Instance.Culture);
-            else
-                COptions.Instance.Culture = myContact.UserInfos.Culture;
+            try
+            {
+                CLogger.Info("Set culture... ");
+                var myContact = ViewModelLocator.Instance.Datas.UserProfile.User;
+                // When the server has no culture for the user, or the local one is forced, the local
+                // culture is pushed to the server; otherwise the server value replaces the local one.
+                if (myContact == null || myContact.UserInfos == null || string.IsNullOrWhiteSpace(myContact.UserInfos.Culture) || COptions.Instance.ForceCulture)
+                    await
+                        CWebServicesManager.Instance.User.SELDAREX_SetUserCulture(
+                            ViewModelLocator.Instance.Datas.Token.Guid,
+                            COptions.Instance.Culture);
+                else
+                    COptions.Instance.Culture = myContact.UserInfos.Culture;
 
-            CLogger.Info("Set culture...(" + COptions.Instance.Culture + ") done");
+                CLogger.Info("Set culture...(" + COptions.Instance.Culture + ") done");
+            }
+            catch (Exception ex)
+            {
+                CLogger.Error(ex);
+            }
         }
 
         private static async void initBisNumberAndVmNumber()
