@@ -104,9 +104,9 @@ namespace ZenvoTec.Datas
         {
             get
             {
-                // Calls Replace on ContactLastName, so the name has to have been set at least
-                // once; the setter turns null into "".
-                return convertirChaineSansAccent(ContactLastName);
+                // Calls Replace on ContactLastName; a name never set is read as "", as the
+                // setter does for null.
+                return convertirChaineSansAccent(ContactLastName ?? "");
             }
         }
 
@@ -121,9 +121,8 @@ namespace ZenvoTec.Datas
         {
             get
             {
-                // Same requirement as Lastname: ContactFirstName has to have been set at least
-                // once.
-                return convertirChaineSansAccent(ContactFirstName);
+                // Same as Lastname: a ContactFirstName never set is read as "".
+                return convertirChaineSansAccent(ContactFirstName ?? "");
             }
         }
 
