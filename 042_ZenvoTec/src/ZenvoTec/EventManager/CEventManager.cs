@@ -159,6 +159,8 @@ namespace ZenvoTec.EventManager
 
                     this._endPoint = new DnsEndPoint(CSettings.Instance.Servername, _serverport);
                     this._socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                    lastBufferReceived = null;
+                    messageBufferRemaining = _lengthBuffer;
                     //Evenements de connexion sur le socket
                     var args = new SocketAsyncEventArgs();
                     args.UserToken = this._socket;
@@ -167,7 +169,10 @@ namespace ZenvoTec.EventManager
                     args.Completed += new EventHandler<SocketAsyncEventArgs>(args_Completed);
 
                     CLogger.Info($"socket.ConnectAsync {this._endPoint}");
-                    this._socket.ConnectAsync(args);
+                    if (!this._socket.ConnectAsync(args))
+                    {
+                        processConnect(args);
+                    }
                     // This blocks the caller until processConnect signals the shared autoEvent. No
                     // timeout is used.
                     autoEvent.WaitOne();
@@ -396,9 +401,10 @@ namespace ZenvoTec.EventManager
 
                     CLogger.Info("Socket.SendAsync");
                     // SendAsync returns false on synchronous completion without raising Completed,
-                    // so processSend is called directly to continue the send-then-receive chain.
+                    // so processSend is called directly for the connect event args to continue the
+                    // send-then-receive chain.
                     bool result = sock.SendAsync(eventArgs);
-                    if (!result)
+                    if (!result && !bIsEventLocal)
                     {
                         CLogger.Info("raiseEvent false processSend");
                         this.processSend(eventArgs);
@@ -510,6 +516,20 @@ namespace ZenvoTec.EventManager
                 bool doNotEmptyBuffer = false;
                 int delimiter = delimiterbuf.Length + 3;
 
+                //if there is something from last buffer put it at start of buffer
+                if (lastBufferReceived != null && messageBufferRemaining != _lengthBuffer)
+                {
+                    int lastDataLength = lastBufferReceived.Length - messageBufferRemaining;
+                    byte[] tempPaded = new byte[lastDataLength + dataOffset];
+                    System.Array.Copy(lastBufferReceived, tempPaded, lastDataLength);
+                    System.Array.Copy(buffer, 0, tempPaded, lastDataLength, dataOffset);
+                    buffer = tempPaded;
+                    // dataOffset becomes the kept leftover plus the bytes received.
+                    dataOffset = buffer.Length;
+
+                    messageBufferRemaining = _lengthBuffer;
+                }
+
                 do
                 {
                     cmdSpecificPart = null;
@@ -518,21 +538,6 @@ namespace ZenvoTec.EventManager
                     // kept and more is awaited.
                     if (dataOffset > delimiter)
                     {
-                        //if there is something from last buffer put it at start of buffer
-                        if (lastBufferReceived != null && messageBufferRemaining != _lengthBuffer)
-                        {
-                            byte[] tempPaded = new byte[lastBufferReceived.Length + buffer.Length];
-                            System.Array.Copy(lastBufferReceived, tempPaded, lastBufferReceived.Length);
-                            System.Array.Copy(buffer, 0, tempPaded, lastBufferReceived.Length, buffer.Length);
-                            buffer = tempPaded;
-                            // dataOffset becomes the full merged length, not leftover plus bytes
-                            // received. Any unused tail of the receive buffer is therefore counted
-                            // as data.
-                            dataOffset = buffer.Length;
-
-                            messageBufferRemaining = _lengthBuffer;
-                        }
-
                         for (int i = 0; i < delimiterbuf.Length; i++)
                         {
                             if (delimiterbuf[i] != buffer[i])
