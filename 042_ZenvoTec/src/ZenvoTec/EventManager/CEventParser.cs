@@ -668,6 +668,7 @@ namespace ZenvoTec.EventManager
         private static void onParsePluginMessage(string message)
         {
             
+            lock (lockMessageEvent)
             lock (lockCallEvent)
              {
                  try
@@ -1623,7 +1624,7 @@ namespace ZenvoTec.EventManager
             catch (WebException ex)
             {
                 string val1 = ex.Message;
-                System.Net.HttpStatusCode val2 = ((HttpWebResponse)ex.Response).StatusCode;
+                System.Net.HttpStatusCode val2 = ex.Response != null ? ((HttpWebResponse)ex.Response).StatusCode : default(System.Net.HttpStatusCode);
                 Deployment.Current.Dispatcher.BeginInvoke(() => MessageBox.Show(val1));
                 CLogger.Error(ex);
             }
