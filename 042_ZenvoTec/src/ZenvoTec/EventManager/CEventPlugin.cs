@@ -100,7 +100,11 @@ namespace ZenvoTec.EventManager
 			CEventTraces.AddPluginTrace("SendMessage", message);
 			// Duplicate messages are dropped here, so resending an identical XML command only
 			// works once the cache no longer holds it.
-			if(CPluginActionCache.Instance.TryAdd(message)) //Send 1 time for the same message
+			if(_socket == null || !_socket.Connected)
+			{
+				CEventTraces.AddPluginTrace("SendMessage", "Not connected");
+			}
+			else if(CPluginActionCache.Instance.TryAdd(message)) //Send 1 time for the same message
 			{
 				Task.Factory.StartNew(() => {
 					// The trailing 0x00 marks the end of the message for the plugin.
@@ -174,7 +178,7 @@ namespace ZenvoTec.EventManager
 			}
 			else
 			{
-				throw new SocketException((int)e.SocketError);
+				processException(e.SocketError);
 			}
 		}
 
@@ -190,6 +194,9 @@ namespace ZenvoTec.EventManager
 					{
 						processingMessage("PLUGIN_DISCONNECTED",EEventMessageType.INFORMATION);
 						System.Threading.Thread.Sleep(30000);
+						_socket.Close();
+						_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+						receiveByte.Clear();
 						connect();
 					}
 					else
