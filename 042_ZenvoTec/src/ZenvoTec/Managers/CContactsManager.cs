@@ -4,8 +4,8 @@ using ZenvoTec.Datas;
 namespace ZenvoTec.Managers
 {
     /// <summary>
-    /// Static gateway to the storage engine for contacts. Every call catches all exceptions, so a
-    /// failed save or delete returns normally.
+    /// Static gateway to the storage engine for contacts. Load and erase catch all exceptions, so a
+    /// failed delete returns normally; a failed save rethrows.
     /// </summary>
     public class CContactsManager
     {
@@ -18,6 +18,7 @@ namespace ZenvoTec.Managers
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
