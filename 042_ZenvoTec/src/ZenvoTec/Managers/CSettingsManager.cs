@@ -15,6 +15,7 @@ namespace ZenvoTec.Managers
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
