@@ -144,6 +144,10 @@ namespace ZenvoTec.Utils
         {
             using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall"))
             {
+                if (key == null)
+                {
+                    return null;
+                }
                 var subKey = key.GetSubKeyNames().FirstOrDefault(x => GetValue(key, x, @"DisplayName") == application);
                 if (subKey == null)
                 {
