@@ -37,12 +37,12 @@ namespace ZenvoTec.Utils.Messengers
                 throw new Exception("a media type SOUND can not loop");
             }
 
-            // The type argument is checked but not copied into the message, so Type keeps its
-            // default.
+            // The type argument is checked and copied into the message.
             var msg = new NotificationMessageMedia
                           {
                               URI = new Uri(url),
-                              PlayLoop = playLoop
+                              PlayLoop = playLoop,
+                              Type = type
                           };
             Messenger.Default.Send(msg, "Media_PlayMediaElement");
         }
