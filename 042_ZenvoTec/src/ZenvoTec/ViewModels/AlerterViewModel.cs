@@ -62,6 +62,7 @@ namespace ZenvoTec.ViewModels
             // A blank reply stores an empty string, which GetContent treats as "no template".
             // Invalid XML characters are replaced before parsing.
             _contentTemplate = !string.IsNullOrWhiteSpace(result) ? CUtils.ReplaceInvalidXmlCharacters(result) : string.Empty;
+            _autoResetEvent.Set();
             if (!debug)
             {
                 // Debug mode loads the template but does not subscribe, so no popups open from
