@@ -92,6 +92,7 @@ namespace ZenvoTec.ViewModels
         {
             this.isLoaded = false;
             DocumentsToDisplay.Clear();
+            this._page = 1;
         }
 
         public void onCallEvent(object sender, ZenvoTec.Utils.CustomEventArgs.CallEventArgs e)
@@ -639,7 +640,7 @@ namespace ZenvoTec.ViewModels
             {
                 if (e.Result != null)
                 {
-                    DocumentsToDisplay.ForEach(
+                    DocumentsToDisplay.ToList().ForEach(
                         u =>
                         {
                             if (e.Result.Contains(u.Document.Guid))
