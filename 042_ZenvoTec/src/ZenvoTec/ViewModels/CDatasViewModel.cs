@@ -152,6 +152,10 @@ namespace ZenvoTec.ViewModels
             _contactsLists = null;
             _people = null;
             _myContact = null;
+            _phoneQueues = null;
+            _customPresences = null;
+            // The presence menu listens to the custom presences, so it is rebuilt with them.
+            _presenceItem = null;
         }
 
         private void onReceiveParameter(NotificationMessage<ParametersWindowArgs> e)
@@ -274,6 +278,8 @@ namespace ZenvoTec.ViewModels
 
             ((Deployment.Current).Dispatcher).BeginInvoke(() =>
             {
+                People.Clear();
+
                 foreach (CContactExt contact in people)
                 {
                     AddPerson(contact);
