@@ -37,6 +37,8 @@ namespace ZenvoTec.ViewModels
     {
         private string _lastExpander = string.Empty;
         private static object locker = new object();
+        private static SemaphoreSlim loadGate = new SemaphoreSlim(1, 1);
+        private int _loadVersion;
 
         #region Constructors
         public CDocumentsViewModel(CContactExt contact)
@@ -655,6 +657,10 @@ namespace ZenvoTec.ViewModels
         /// </summary>
         private async void _onLoad()
         {
+            await loadGate.WaitAsync();
+            try
+            {
+            int version = _loadVersion;
             // Stops paging once more than 100 rows (expanders included) are shown; a later scroll
             // or filter change only loads again after onClear resets the list.
             if (this.DocumentsToDisplay.Count > 100)
@@ -686,6 +692,10 @@ namespace ZenvoTec.ViewModels
                 documents = await CWebServicesManager.Instance.SocialCollaboration.TWS_GetPersonDocumentsByTypeWithAcls(ViewModelLocator.MyContact.Guid, this._person.PersonGuid, this._page++, 10, EActionType.EXEC);
             else if (DisplayMissedCall)
                 documents = await CWebServicesManager.Instance.SocialCollaboration.TWS_GetPersonDocumentsByTypeWithAcls(ViewModelLocator.MyContact.Guid, this._person.PersonGuid, this._page++, 10, EActionType.MISSED_CALL);
+
+            // The list was cleared while this page was fetched; its rows belong to the old view.
+            if (version != _loadVersion)
+                return;
 
             List<CDocumentExt> tmp = new List<CDocumentExt>();
             if (documents != null)
@@ -758,6 +768,11 @@ namespace ZenvoTec.ViewModels
             {
                 this.RaisePropertyChanged("IsDocuments");
             }));
+            }
+            finally
+            {
+                loadGate.Release();
+            }
         }
 
         /// <summary>
@@ -858,6 +873,7 @@ namespace ZenvoTec.ViewModels
         /// </summary>
         private void onClear()
         {
+            _loadVersion++;
             _page = 1;
             _lastExpander = string.Empty;
             _documentsNoDisplay.Clear();
