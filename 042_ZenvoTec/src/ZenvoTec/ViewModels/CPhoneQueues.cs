@@ -33,6 +33,8 @@ namespace ZenvoTec.ViewModels
             // Closing the call queues window sends this message, which marks every queue as
             // internal.
             Messenger.Default.Register<GalaSoft.MvvmLight.Messaging.NotificationMessage>(this, "CloseCallQueuesWindow", onAllInternal);
+            // Pass the base add and remove notifications on to the interface event.
+            base.CollectionChanged += (s, e) => { if (CollectionChanged != null) CollectionChanged(this, e); };
         }
 
         private void onAllInternal(GalaSoft.MvvmLight.Messaging.NotificationMessage message)
