@@ -52,7 +52,7 @@ namespace ZenvoTec.ViewModels
             set
             {
                 _genericQueuedCCo = value;
-                RaisePropertyChanged("CGenericQueuedCCo");
+                RaisePropertyChanged("GenericQueuedCCo");
                 RaisePropertyChanged("Contact");
             }
         }
@@ -68,12 +68,12 @@ namespace ZenvoTec.ViewModels
                         // The contact is copied again from the queued user on every read, so edits
                         // to the copy are not kept.
                         _contact = CTools.CopyRecursive<CContactExt, CContact>(GenericQueuedCCo.m_QueueConnections.m_Users);
-                    }
-                    // If an unmatched contact has no guid and an Unknown name, the caller's raw
-                    // display text is shown instead.
-                    if (string.IsNullOrEmpty(_contact.Guid) && _contact.DisplayNameExt == Language.Unknown)
-                    {
-                        _contact.DisplayNameExt = GenericQueuedCCo.m_QueueConnections.m_Users.m_UserInfoDisplay;
+                        // If an unmatched contact has no guid and an Unknown name, the caller's raw
+                        // display text is shown instead.
+                        if (_contact != null && string.IsNullOrEmpty(_contact.Guid) && _contact.DisplayNameExt == Language.Unknown)
+                        {
+                            _contact.DisplayNameExt = GenericQueuedCCo.m_QueueConnections.m_Users.m_UserInfoDisplay;
+                        }
                     }
                     return _contact;
                 }
@@ -81,9 +81,6 @@ namespace ZenvoTec.ViewModels
                 {
                     _contact = new CContactExt()
                     {
-                        PersonGuid = GenericQueuedCCo.m_QueueConnections.m_Users.PersonGuid,
-                        DisplayNameExt = GenericQueuedCCo.m_QueueConnections.m_Users.m_UserInfoDisplay,
-
                         IsContactCompleted = false
                     };
                     return _contact;
