@@ -251,10 +251,10 @@ namespace ZenvoTec.ViewModels
         }
         static object searchLocker = new object();
         /// <summary>
-        /// Static and auto-reset: one waiting worker is released per Set, and several Sets before
+        /// Per instance and auto-reset: this instance's worker is released per Set, and several Sets before
         /// it wakes collapse into a single search.
         /// </summary>
-        static AutoResetEvent newRequestEvent = new AutoResetEvent(false);
+        AutoResetEvent newRequestEvent = new AutoResetEvent(false);
 
         string _oldSearchValue;
         DispatcherTimer _timer;
@@ -324,7 +324,7 @@ namespace ZenvoTec.ViewModels
             RaisePropertyChanged("DisplaySearchResult");
             RaisePropertyChanged("ContactsFounded");
         }
-        async void search()
+        void search()
         {
             // This method can run on the worker thread, so the configured culture is applied here
             // for localized messages and name ordering.
@@ -339,9 +339,9 @@ namespace ZenvoTec.ViewModels
                 TWS_Database.CSearchResult result = null;
 
                 if (AdvancedSearch != null && AdvancedSearch.IsActivated)
-                    result = await WebManager.CWebServicesManager.Instance.User.TWS_SearchPeopleAdvanced(ViewModelLocator.Instance.Datas.Token.Guid, ValueToSearch, AdvancedSearch.GetDirectoriesGuids());
+                    result = WebManager.CWebServicesManager.Instance.User.TWS_SearchPeopleAdvanced(ViewModelLocator.Instance.Datas.Token.Guid, ValueToSearch, AdvancedSearch.GetDirectoriesGuids()).GetAwaiter().GetResult();
                 else
-                    result = await WebManager.CWebServicesManager.Instance.User.TWS_SearchPeople(ViewModelLocator.Instance.Datas.Token.Guid, ValueToSearch);
+                    result = WebManager.CWebServicesManager.Instance.User.TWS_SearchPeople(ViewModelLocator.Instance.Datas.Token.Guid, ValueToSearch).GetAwaiter().GetResult();
 
                 if (result != null)
                 {
