@@ -120,7 +120,7 @@ namespace ZenvoTec.ViewModels
                 var directory = ViewModelLocator.Instance.Datas.Directories
                        .FirstOrDefault(u => u.Guid == user.DirectoryInfos.DirectoryGuid);
 
-                if (directory.ServerType == EDirectoryServerType.INTERNAL)
+                if (directory != null && directory.ServerType == EDirectoryServerType.INTERNAL)
                 {
                     var userExt = CTools.CopyObject<CContactExt, CContact>(user);
                     EditingUser = EditUser(userExt);
@@ -152,21 +152,22 @@ namespace ZenvoTec.ViewModels
 
 
             // Phone keys are grouped by stem: the first key containing the stem followed by "0"
-            // becomes the key for every phone of that stem, so "mobile0" and a later "mobile2"
+            // becomes the key for every phone of that stem from there on, so "mobile0" and a later "mobile2"
             // both end up as "mobile0".
             var stems = new[] { "work", "mobile", "home", "standard", "assistant" };
             var nextInt = new Dictionary<string, string>();
             foreach (CContactInfoExt phone in tempEditingUser.PhonesExt)
             {
-                string t = stems.First(u => phone.Key.Contains(u));
-                if (phone.Key.Contains(t))
+                string t = stems.FirstOrDefault(u => phone.Key.Contains(u));
+                if (t != null && phone.Key.Contains(t))
                 {
                     if (phone.Key.Contains(t + "0") && !nextInt.ContainsKey(t))
                     {
                         nextInt.Add(t, phone.Key);
                     }
 
-                    phone.Key = nextInt[t];
+                    if (nextInt.ContainsKey(t))
+                        phone.Key = nextInt[t];
                 }
             }
 
