@@ -242,7 +242,7 @@ namespace ZenvoTec.ViewModels.CallerModels
                     // The presence event can be raised off the UI thread, so the property that
                     // raises PropertyChanged is set on the dispatcher. The local copy keeps the
                     // value captured for the deferred delegate.
-                    Deployment.Current.Dispatcher.BeginInvoke(delegate { IsAppMobileConnected = presence.StatusBusy.ToLower() == "connected"; });
+                    Deployment.Current.Dispatcher.BeginInvoke(delegate { IsAppMobileConnected = presence.StatusBusy != null && presence.StatusBusy.ToLower() == "connected"; });
                 }
             }
             catch (Exception ex)
