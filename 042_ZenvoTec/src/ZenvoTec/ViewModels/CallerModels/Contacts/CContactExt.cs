@@ -433,7 +433,8 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
                     }
                     // For example, phones A (RedList "Y") and B, with A as the default: A is
                     // skipped and B's value is returned.
-                    return Phones.FirstOrDefault(u => u.RedList != "Y").Value;
+                    CContactInfo _cconfirst = Phones.FirstOrDefault(u => u.RedList != "Y");
+                    return _cconfirst != null ? _cconfirst.Value : null;
                 }
 
                 // With no personal info or no phones, the result is null. ConferenceDefaultPhone
@@ -813,7 +814,7 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
                 {
                     return false;
                 }
-                if (CurrentDevice.SipConfiguration == null || CurrentDevice.SipConfiguration.VideoCodec == null || CurrentDevice.SipConfiguration.VideoCodec.Count() == 0)
+                if (CurrentDevice == null || CurrentDevice.SipConfiguration == null || CurrentDevice.SipConfiguration.VideoCodec == null || CurrentDevice.SipConfiguration.VideoCodec.Count() == 0)
                 {
                     return false;
                 }
