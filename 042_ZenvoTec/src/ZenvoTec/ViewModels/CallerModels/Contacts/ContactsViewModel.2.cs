@@ -392,7 +392,11 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
         {
             CWebServicesManager.Instance.User.Client.TWS_SaveContactsListCompleted -= onSaveContactsListCompleted;
             // A null result leaves the lists and the selection unchanged.
-            if (e.Result != null)
+            if (e.Error != null)
+            {
+                CLogger.Error(e.Error);
+            }
+            else if (!e.Cancelled && e.Result != null)
             {
                 CContactsListExt2 contactsList = e.Result.CopyObject<CContactsListExt2, CContactsList>();
                 // The list was just returned by the server, so it starts unmodified.
@@ -415,7 +419,10 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
             // for the person, not a difference. Removing a guid that is absent does nothing.
             contact.PersonalInfos.ContactsListsGuids.Remove(this.SelectedList.Guid);
             ObservableCollection<String> contactsListsGuids = contact.PersonalInfos.ContactsListsGuids;
-            CWebServicesManager.Instance.User.Client.TWS_SetPersonContactsListsCompleted += onSetPersonContactsListsCompleted;
+            if (m_pendingSetPersonContactsLists++ == 0)
+            {
+                CWebServicesManager.Instance.User.Client.TWS_SetPersonContactsListsCompleted += onSetPersonContactsListsCompleted;
+            }
             CWebServicesManager.Instance.User.Client.TWS_SetPersonContactsListsAsync(ViewModelLocator.Instance.Datas.Token.Guid, contactsListsGuids, contact.PersonGuid);
         }
 
@@ -428,15 +435,23 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
             }
 
             ObservableCollection<String> contactsListsGuids = contact.PersonalInfos.ContactsListsGuids;
-            // The handler is attached before each call and detached in the completion handler, so
-            // it runs once per call.
-            CWebServicesManager.Instance.User.Client.TWS_SetPersonContactsListsCompleted += onSetPersonContactsListsCompleted;
+            // The handler is attached once while calls are pending and detached when the last
+            // one completes, so it runs once per call.
+            if (m_pendingSetPersonContactsLists++ == 0)
+            {
+                CWebServicesManager.Instance.User.Client.TWS_SetPersonContactsListsCompleted += onSetPersonContactsListsCompleted;
+            }
             CWebServicesManager.Instance.User.Client.TWS_SetPersonContactsListsAsync(ViewModelLocator.Instance.Datas.Token.Guid, contactsListsGuids, contact.PersonGuid);
         }
 
+        private int m_pendingSetPersonContactsLists = 0;
+
         private void onSetPersonContactsListsCompleted(object sender, TWS_SetPersonContactsListsCompletedEventArgs e)
         {
-            CWebServicesManager.Instance.User.Client.TWS_SetPersonContactsListsCompleted -= onSetPersonContactsListsCompleted;
+            if (--m_pendingSetPersonContactsLists == 0)
+            {
+                CWebServicesManager.Instance.User.Client.TWS_SetPersonContactsListsCompleted -= onSetPersonContactsListsCompleted;
+            }
             // A null result changes nothing here, and the local change made to ContactsListsGuids
             // stays in place.
             if (e.Result != null)
