@@ -93,8 +93,8 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
 
         private void onLoadListsManager()
         {
-            // The fill runs on a worker thread, so the property assignments below happen off the
-            // UI thread.
+            // The fill runs on a worker thread, so the property assignments below are dispatched
+            // to the UI thread.
             Thread fillListsThread = new Thread(onFillContactsListsToManage);
             fillListsThread.Start();
         }
@@ -106,10 +106,13 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
             if (nl > 0)
             {
                 var lists = await ContactsStatics.GetContactsLists(false, true);
-                ContactsListsToManage = fillContactsListsToManage(lists);
-                DisplayMessageNoListInManager = false;
+                Deployment.Current.Dispatcher.BeginInvoke(() =>
+                {
+                    ContactsListsToManage = fillContactsListsToManage(lists);
+                    DisplayMessageNoListInManager = false;
+                });
             }
-            else DisplayMessageNoListInManager = true;
+            else Deployment.Current.Dispatcher.BeginInvoke(() => DisplayMessageNoListInManager = true);
         }
 
         private void onAddNewList()
