@@ -295,7 +295,8 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
 				RaisePropertyChanged("SelectedContact");
 				// A non-empty multi-selection means this assignment adds to it instead of opening
 				// the details.
-				if (this.SelectedContacts.Count > 0 && value != null)
+				bool addToMultiSelection = this.SelectedContacts.Count > 0 && value != null;
+				if (addToMultiSelection)
 				{
 					// Multi selected / CTRL + A
 
@@ -346,9 +347,9 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
 					DisplayChooseList = true;
 					RaisePropertyChanged("SelectedContact");
 				}
-				// Any non-null value ends with the multi-selection emptied and the IsSelected flag
-				// of every contact in m_contacts cleared.
-				if (_selectedContact != null)
+				// A non-null value that opens the details ends with the multi-selection emptied and
+				// the IsSelected flag of every contact in m_contacts cleared.
+				if (_selectedContact != null && !addToMultiSelection)
 				{
 					// Deselect all Multi selected contacts
 
