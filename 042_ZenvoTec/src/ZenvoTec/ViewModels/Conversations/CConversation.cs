@@ -819,6 +819,7 @@ namespace ZenvoTec.ViewModels.Conversations
                         {
                             foreach (var item in this.Participants)
                             {
+                                if (item.Contact.Connection == null) continue;
                                 PlugIn.AddVideoOnCall command = new PlugIn.AddVideoOnCall();
                                 command.AccountId = "1";
                                 command.Cid = item.Contact.Connection.m_connectionId;
