@@ -186,6 +186,8 @@ namespace ZenvoTec.ViewModels.Conversations
                 }
                 else
                 {
+                    if (participant.PhoneState == null)
+                        addConnection(participant, connection);
                     participant.PhoneState.Connection = connection;
                     participant.PhoneState.CcoState = eCCoState;
                     participant.PhoneState.CcoType = eCCoType;
@@ -193,10 +195,11 @@ namespace ZenvoTec.ViewModels.Conversations
                     // On a user-type monitored device, a name that differs from the first
                     // connection user makes the contact get rebuilt from the matching connection
                     // user.
-                    if (ViewModelLocator.Instance.Datas.myMonitoredDevice.Type == TWS_Constants.EDeviceType.ECALUTILISATEUR && ZenvoTec.Utils.CUtils.DisplayContactName(participant.Contact, "") != ZenvoTec.Utils.CUtils.DisplayContactName(connection.m_Users[0], ""))
+                    if (ViewModelLocator.Instance.Datas.myMonitoredDevice.Type == TWS_Constants.EDeviceType.ECALUTILISATEUR && ZenvoTec.Utils.CUtils.DisplayContactName(participant.Contact, "") != ZenvoTec.Utils.CUtils.DisplayContactName(connection.m_Users[0], "")
+                        && connection.m_Users.Any(u => u != null && u.PersonGuid == participant.Contact.PersonGuid))
                     {
                         participant.Contact.ResetConnection();
-                        CGenericUser user = connection.m_Users.FirstOrDefault(u => u.PersonGuid == participant.Contact.PersonGuid);
+                        CGenericUser user = connection.m_Users.FirstOrDefault(u => u != null && u.PersonGuid == participant.Contact.PersonGuid);
 
                         CContactExt contact = CTools.CopyObject<CContactExt, CGenericUser>(user);
                         contact.IsContactCompleted = false;
@@ -233,7 +236,7 @@ namespace ZenvoTec.ViewModels.Conversations
         private List<CParticipant> findParticipants(CGenericConnection connection)
         {
             List<CParticipant> ret = new List<CParticipant>();
-            CParticipant[] ps = this.Where(u => u.PhoneState.Connection != null && u.PhoneState.Connection.m_callLogId == connection.m_callLogId).ToArray();
+            CParticipant[] ps = this.Where(u => u.PhoneState != null && u.PhoneState.Connection != null && u.PhoneState.Connection.m_callLogId == connection.m_callLogId).ToArray();
             ret.AddRange(ps);
 
             foreach (CGenericUser user in connection.m_Users)
@@ -257,6 +260,8 @@ namespace ZenvoTec.ViewModels.Conversations
             CParticipant participant = this.FirstOrDefault(u => u.Contact.PersonGuid == connection.m_Users[0].PersonGuid);
             if (participant != null)
             {
+                if (participant.PhoneState == null)
+                    addConnection(participant, connection);
                 participant.PhoneState.Connection = connection;
                 participant.PhoneState.CcoState = eCCoState;
                 participant.PhoneState.CcoType = eCCoType;
