@@ -498,6 +498,8 @@ namespace ZenvoTec.ViewModels
         {
             GalaSoft.MvvmLight.Messaging.NotificationMessageAction<bool> newParameter = parameter as GalaSoft.MvvmLight.Messaging.NotificationMessageAction<bool>;
 
+            try
+            {
             // Leaves collaboration only when the profile holds at least one collaboration guid.
             if (ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids != null && ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids.Count > 0)
             {
@@ -512,6 +514,11 @@ namespace ZenvoTec.ViewModels
                 && ViewModelLocator.Instance.Datas.myMonitoredDevice.SipConfiguration.IsMonitoredByServer)
             {
                 await CWebServicesManager.Instance.ToolKit.TWS_WebRegisterVirtualSip(ViewModelLocator.Instance.Datas.Token.Guid, "TWS-CAL", ViewModelLocator.MyContact.CurrentDevice.Number);
+            }
+            }
+            catch (Exception ex)
+            {
+                CLogger.Warn(ex.Message);
             }
 
             GalaSoft.MvvmLight.Messaging.NotificationMessageAction<bool> currentparameter = newParameter;
@@ -579,7 +586,7 @@ namespace ZenvoTec.ViewModels
                 // Methods are upper-cased before matching. The first entry alone decides
                 // WINDOWSSECURITY and WINDOWS mode, and Contains matches whole entries, so
                 // "WINDOWSSECURITY" does not count as "WINDOWS".
-                string[] AuthMethods = CSettings.AutoConnectInfos.AuthMethods.ToUpper().Split('|');
+                string[] AuthMethods = (CSettings.AutoConnectInfos.AuthMethods ?? string.Empty).ToUpper().Split('|');
                 if (AuthMethods[0] == "WINDOWSSECURITY")
                 {
                     CLogger.Info("Use WindowsSecurity AuthMethods");
