@@ -13,6 +13,7 @@ using System.Threading;
 using System.Windows.Browser;
 using System.IO;
 using Newtonsoft.Json;
+using System.Linq;
 
 namespace ZenvoTec.ViewModels.PbxConfig
 {
@@ -312,7 +313,7 @@ namespace ZenvoTec.ViewModels.PbxConfig
             TWS_Database.CPbxLink pbx = result.Result;
             // Does nothing unless the PBX exists and has device configuration enabled; other PBX
             // types are ignored.
-            if(pbx != null && pbx.InitDeviceConfiguration)
+            if(pbx != null && pbx.InitDeviceConfiguration && ViewModelLocator.MyContact.Devices.Any())
             {
                 if (pbx.PbxType == EPbxType.snom)
                 {
