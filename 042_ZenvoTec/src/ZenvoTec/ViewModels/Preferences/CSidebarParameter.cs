@@ -52,7 +52,11 @@ namespace ZenvoTec.ViewModels.Preferences
                     break;
             }
 
-            // Fields are written directly, so no property change is raised here.
+            // Fields are written directly, so the property changes are raised here.
+            RaisePropertyChanged("IsFreeDisplay");
+            RaisePropertyChanged("IsHideSidebar");
+            RaisePropertyChanged("IsOfficeIntegration");
+            RaisePropertyChanged("EnableChooseScreen");
             Save();
         }
         #endregion
