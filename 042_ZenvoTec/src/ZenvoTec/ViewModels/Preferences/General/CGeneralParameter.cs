@@ -150,6 +150,8 @@ namespace ZenvoTec.ViewModels.Preferences.General
             set
             {
                 _enabledNotificationPresence = value;
+                CPreferencesManager.SavePreference("EnabledNotificationPresences", _enabledNotificationPresence);
+                saveNotificationPresence();
                 this.RaisePropertyChanged("EnabledNotificationPresence");
             }
         }
@@ -166,6 +168,7 @@ namespace ZenvoTec.ViewModels.Preferences.General
             set
             {
                 _isNotificationOnline = value;
+                saveNotificationPresence();
                 this.RaisePropertyChanged("IsNotificationOnline");
             }
         }
@@ -182,6 +185,7 @@ namespace ZenvoTec.ViewModels.Preferences.General
             set
             {
                 _isNotificationOffline = value;
+                saveNotificationPresence();
                 this.RaisePropertyChanged("IsNotificationOffline");
             }
         }
@@ -198,6 +202,7 @@ namespace ZenvoTec.ViewModels.Preferences.General
             set
             {
                 _isNotificationBusy = value;
+                saveNotificationPresence();
                 this.RaisePropertyChanged("IsNotificationBusy");
             }
         }
@@ -214,6 +219,7 @@ namespace ZenvoTec.ViewModels.Preferences.General
             set
             {
                 _isNotificationAbsent = value;
+                saveNotificationPresence();
                 this.RaisePropertyChanged("IsNotificationAbsent");
             }
         }
