@@ -21,6 +21,7 @@ namespace ZenvoTec.ViewModels.Preferences.General
         private string _confirmPassword;
         private bool _oldPasswordError = false;
         private bool _newPasswordError = false;
+        private string _pendingPassword;
         
         #region properties
 
@@ -104,9 +105,9 @@ namespace ZenvoTec.ViewModels.Preferences.General
             get 
             {
                 _newPasswordError = false;
-                // Reading this getter clears HasError before rechecking, so whichever error getter
-                // the binding reads last decides HasError.
-                HasError = false;
+                // Reading this getter resets HasError from the old password field before rechecking,
+                // so whichever error getter the binding reads last decides HasError.
+                HasError = string.IsNullOrWhiteSpace(_oldPassword);
                 if (string.IsNullOrWhiteSpace(NewPassword) || string.IsNullOrWhiteSpace(ConfirmPassword))
                     HasError = true;
                 // Two null entries compare equal here, so empty fields raise no mismatch and are
@@ -142,6 +143,7 @@ namespace ZenvoTec.ViewModels.Preferences.General
         {
             // Only the encrypted form of the new password is sent to the server.
             string newPassword = _cryptage.EncrypterChaine(_newPassword);
+            _pendingPassword = newPassword;
             // The handler is added on each change and removed in the completion callback, so
             // repeated changes do not stack handlers.
             CWebServicesManager.Instance.User.Client.TWS_SetUserPasswordCompleted += onSetUserPasswordCompleted;
@@ -151,6 +153,12 @@ namespace ZenvoTec.ViewModels.Preferences.General
         void onSetUserPasswordCompleted(object sender, global::BelmeRa.TWS_SetUserPasswordCompletedEventArgs e)
         {
             CWebServicesManager.Instance.User.Client.TWS_SetUserPasswordCompleted -= onSetUserPasswordCompleted;
+            if (e.Error != null || e.Cancelled || e.Result == null || !e.Result.Ok)
+            {
+                MessageBox.Show("The password could not be changed.");
+                return;
+            }
+            ViewModelLocator.MyContact.UserInfos.Password = _pendingPassword;
         }
         
         #endregion Command_ChangePassword
