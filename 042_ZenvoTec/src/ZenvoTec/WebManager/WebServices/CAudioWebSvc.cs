@@ -41,6 +41,10 @@ namespace ZenvoTec.WebManager.WebServices
 
                 eventHandler = (s, e) =>
                 {
+                    if (!ReferenceEquals(e.UserState, tcs))
+                    {
+                        return;
+                    }
                     try
                     {
                         if (e.Error != null)
@@ -67,7 +71,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.TWS_MailChangeMessageStateAndSendEventCompleted += eventHandler;
-                Client.TWS_MailChangeMessageStateAndSendEventAsync(tokenGuid, docGuid, state);
+                Client.TWS_MailChangeMessageStateAndSendEventAsync(tokenGuid, docGuid, state, tcs);
 
                 return tcs.Task;
             }
@@ -88,6 +92,10 @@ namespace ZenvoTec.WebManager.WebServices
 
                 eventHandler = (s, e) =>
                 {
+                    if (!ReferenceEquals(e.UserState, tcs))
+                    {
+                        return;
+                    }
                     try
                     {
                         if (e.Error != null)
@@ -114,7 +122,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.TWS_ConvertAnnouncementFileCompleted += eventHandler;
-                Client.TWS_ConvertAnnouncementFileAsync(mediaFileId, mediaFileType);
+                Client.TWS_ConvertAnnouncementFileAsync(mediaFileId, mediaFileType, tcs);
 
                 return tcs.Task;
             }
