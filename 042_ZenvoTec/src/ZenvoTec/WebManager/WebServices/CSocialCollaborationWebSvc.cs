@@ -56,6 +56,7 @@ namespace ZenvoTec.WebManager.WebServices
                 // read only when neither is set.
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         // TrySet is used so a second raise of the event cannot throw on an already
@@ -75,10 +76,9 @@ namespace ZenvoTec.WebManager.WebServices
                 // The handler is attached before the call starts, so a completion raised straight
                 // away is not missed.
                 Client.TWS_ConnectToSocialNetworkCompleted += eventHandler;
-                // Every call shares one Completed event per operation, so two overlapping calls
-                // can each see the other's completion; the first event to arrive completes a task
-                // and detaches that handler.
-                Client.TWS_ConnectToSocialNetworkAsync(guiToken, guidInfo, state, status);
+                // Every call shares one Completed event per operation, so the task is passed as
+                // the user state and each handler only handles the completion of its own call.
+                Client.TWS_ConnectToSocialNetworkAsync(guiToken, guidInfo, state, status, tcs);
                 return tcs.Task;
             }
         }
