@@ -84,7 +84,6 @@ namespace Telvirex.TWS.Common
 
                 if (!_initiated)
                 {
-                    _initiated = true;
                     CFactory.Init();
                     myNbMax = int.Parse(System.Configuration.ConfigurationManager.AppSettings["nbMax"]);
                     limitMax = int.Parse(System.Configuration.ConfigurationManager.AppSettings["limitMax"]);
@@ -99,11 +98,12 @@ namespace Telvirex.TWS.Common
                     string[] login = uri.UserInfo.Split(new char[] { ':' });
                     mongoServer = MongoServer.Create(new MongoServerSettings
                     {
-                        Server = new MongoServerAddress(uri.Host),
+                        Server = uri.Port > 0 ? new MongoServerAddress(uri.Host, uri.Port) : new MongoServerAddress(uri.Host),
                         SafeMode = SafeMode.True,
-                        DefaultCredentials = new MongoCredentials(login[0], login[1], true)
+                        DefaultCredentials = login.Length > 1 ? new MongoCredentials(login[0], login[1], true) : null
                     });
                     targetDatabase = mongoServer.GetDatabase("TWS_CONTACTS");
+                    _initiated = true;
                 }
 
                 
@@ -116,9 +116,9 @@ namespace Telvirex.TWS.Common
                         timeLog(dtEnd),
                     });
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                _initiated = true;
+                ClTrace.WriteLine("PBX_Directories()->Exception: {0}", new object[] { ex.Message });
             }
         }
 
