@@ -99,7 +99,7 @@ namespace RalvaNex
         }
       if (callingFrame != null)
         {
-        method = (MethodInfo)callingFrame.GetMethod ();
+        method = callingFrame.GetMethod () as MethodInfo;
         }
       if (method != null)
         {
@@ -112,7 +112,7 @@ namespace RalvaNex
         }
       if (callingFrame != null)
         {
-        method = (MethodInfo)callingFrame.GetMethod ();
+        method = callingFrame.GetMethod () as MethodInfo;
         }
       if (method != null)
         {
