@@ -135,6 +135,10 @@ namespace RalvaNex
                     strOfficialNumber = fwdContact.Phones.Where(phone => phone.Key == fwdPhoneType)
                                                          .Select(phone => phone.Value)
                                                          .FirstOrDefault();
+                    if (!String.IsNullOrEmpty(strOfficialNumber))
+                    {
+                        strForwardNumber = strOfficialNumber;
+                    }
                 }
 
                 // If no official number was found, the caller's number is used. fwdPhoneType is
