@@ -384,13 +384,16 @@ namespace TWS_DialingPlanController
         /// </summary>
         private void dialingPlan_DELETE(string guidDialingPlan)
         {
-            string guidDomain = _dialingPlans.Values.Where(dp => dp != null && dp.Guid == guidDialingPlan)
-                .Select(dp => dp.DomainGuid)
-                .FirstOrDefault();
-
-            if (guidDomain != null)
+            lock (this)
             {
-                _dialingPlans.Remove(guidDomain);
+                string guidDomain = _dialingPlans.Values.Where(dp => dp != null && dp.Guid == guidDialingPlan)
+                    .Select(dp => dp.DomainGuid)
+                    .FirstOrDefault();
+
+                if (guidDomain != null)
+                {
+                    _dialingPlans.Remove(guidDomain);
+                }
             }
         }
 
