@@ -2375,7 +2375,7 @@ namespace SelraLin
                         propertyExpression = Expression.Property(propertyExpression, propertyInfo);
                     }
                     Expression<Func<CContact, object>> keySelector;
-                    keySelector = Expression.Lambda<Func<CContact, object>>(propertyExpression, parameter);
+                    keySelector = Expression.Lambda<Func<CContact, object>>(Expression.Convert(propertyExpression, typeof(object)), parameter);
                     if (string.IsNullOrWhiteSpace(sortDirection) == false && sortDirection.ToLower() == "desc")
                     {
                         if (firstOrdering)
@@ -2463,7 +2463,7 @@ namespace SelraLin
                         propertyExpression = Expression.Property(propertyExpression, propertyInfo);
                     }
                     Expression<Func<CContact, object>> keySelector;
-                    keySelector = Expression.Lambda<Func<CContact, object>>(propertyExpression, parameter);
+                    keySelector = Expression.Lambda<Func<CContact, object>>(Expression.Convert(propertyExpression, typeof(object)), parameter);
                     if (string.IsNullOrWhiteSpace(sortDirection) == false && sortDirection.ToLower() == "desc")
                     {
                         if (firstOrdering)
