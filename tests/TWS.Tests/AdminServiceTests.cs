@@ -99,6 +99,40 @@ namespace TWS.Tests
         }
 
         [Fact]
+        public void Users_AreListedWhenSortedByAYesNoField()
+        {
+            CDomain domain = NewDomain();
+            CContact user = admin.TWS_SaveUser(new CContact { IsUser = true, DomainGuid = domain.Guid, Firstname = "Bob", Lastname = "Ray", UserInfos = new CUserInfos { Username = "bob" + Guid.NewGuid().ToString("N"), Enabled = true } });
+
+            CSearchResult users = admin.TWS_GetUsers(domain.Guid, 1, 10, "IsUser,Lastname", "asc", null);
+
+            Assert.Contains(users.Results, c => c.Guid == user.Guid);
+        }
+
+        [Fact]
+        public void UserWhoseSecondDeviceIsOnAPbxLink_IsListedAsUsingIt()
+        {
+            CDomain domain = NewDomain();
+            CPbxLink first = admin.TWS_SavePbxLink(new CPbxLink { DomainGuid = domain.Guid, Ip = "127.0.0.1", Port = 2555, Protocol = EProtocol.CSTA });
+            CPbxLink second = admin.TWS_SavePbxLink(new CPbxLink { DomainGuid = domain.Guid, Ip = "127.0.0.1", Port = 2556, Protocol = EProtocol.CSTA });
+            string username = "eve" + Guid.NewGuid().ToString("N");
+            admin.TWS_SaveUser(new CContact { IsUser = true, DomainGuid = domain.Guid, Firstname = "Eve", Lastname = "Fox", UserInfos = new CUserInfos { Username = username, Enabled = true },
+                Devices = new List<CDevice> { new CDevice { Number = "301", PbxLinkGuid = first.Guid }, new CDevice { Number = "302", PbxLinkGuid = second.Guid } } });
+
+            Assert.Contains(username, admin.TWS_GetUsernamesUsedPbxLink(second.Guid));
+        }
+
+        [Fact]
+        public void TwoNewDirectoriesWithSource_KeepTheirOwnFile()
+        {
+            CDomain domain = NewDomain();
+            CDirectory first = admin.TWS_SaveDirectoryWithSource(new CDirectory { DomainGuid = domain.Guid, Name = "first", ServerType = EDirectoryServerType.Sql }, new byte[] { 1 }, ".txt");
+            CDirectory second = admin.TWS_SaveDirectoryWithSource(new CDirectory { DomainGuid = domain.Guid, Name = "second", ServerType = EDirectoryServerType.Sql }, new byte[] { 2 }, ".txt");
+
+            Assert.NotEqual(first.Table, second.Table);
+        }
+
+        [Fact]
         public void Number_IsNormalisedByTheDialingPlanOfTheDomain()
         {
             CDomain domain = NewDomain();
