@@ -47,6 +47,22 @@ namespace TWS.Tests
         }
 
         [Fact]
+        public void MergedPerson_WithListsMergedByDomain_KeepsItsHiddenNumber()
+        {
+            string directory = Guid.NewGuid().ToString();
+            CContext.Database.Save(new CDirectory { Guid = directory, DomainGuid = domain, Name = "public", Type = EDirectoryType.Public, ServerType = EDirectoryServerType.Csv, Fields = new CContact() });
+            CContext.Controllers.Parameters.SetValueForDomain("MB_CONTACT_MERGELISTSDOMAIN", domain, "True");
+            var contact = new CContact { DomainGuid = domain, Firstname = "Lea", Lastname = "Moreau", DirectoryInfos = new CDirectoryInfos { DirectoryGuid = directory } };
+            contact.Phones.Add(new CContactInfo { Key = "pro1", Value = "+33 1 23 45 67 00" });
+            contact.Phones.Add(new CContactInfo { Key = "mobil1", Value = "+33 6 12 34 56 78", RedList = "List" });
+            Assert.True(CContext.Controllers.Contacts.Save(contact, true).Ok);
+
+            CContact person = ((EvlaNex.CContactsController)CContext.Controllers.Contacts).GetPeopleForAdmin(null, new[] { contact.PersonGuid }).Single();
+            Assert.Equal(new[] { "+33 1 23 45 67 00", "+33 6 12 34 56 78" }, person.Phones.Select(p => p.RawValue ?? p.Value).OrderBy(v => v));
+            Assert.Contains(person.Phones, p => p.RawValue == "+33 6 12 34 56 78" && p.Value == "");
+        }
+
+        [Fact]
         public void LdapDirectory_SyncedByTheGenericServicesHost_IsFoundByAUsersSearch()
         {
             const int port = 3896;
