@@ -116,6 +116,50 @@ namespace TWS.Tests
             }
         }
 
+        [Fact]
+        public void LdapDirectory_PhoneMappedWithALabelOption_IsSyncedWithThatLabel()
+        {
+            const int port = 3897;
+            string folder = StartSlapd(port);
+            try
+            {
+                string ldif = Path.Combine(ServerFixture.RepositoryRoot, "tests", "TWS.Tests", "Data", "people.ldif");
+                Assert.Equal(0, Run("ldapadd", "-x -H ldap://127.0.0.1:" + port + " -D cn=admin,dc=example,dc=org -w secret -f " + ldif));
+                string directory = Guid.NewGuid().ToString();
+                var fields = new CContact { Firstname = "givenName", Lastname = "sn", DirectoryInfos = new CDirectoryInfos { ExternalKey = "uid" }, UserInfos = null };
+                fields.Phones.Add(new CContactInfo { Key = "work", Value = "telephoneNumber|Label:Office" });
+                CContext.Database.Save(new CDirectory
+                {
+                    Guid = directory, DomainGuid = domain, Name = "ldap", Type = EDirectoryType.Public, ServerType = EDirectoryServerType.ldapServer,
+                    Host = "127.0.0.1", Port = port, Username = "cn=admin,dc=example,dc=org", Password = CHelps.Crypt("secret"),
+                    ConnectionString = "ou=people,dc=example,dc=org", Filter = "(uid=pmartin)", Fields = fields,
+                });
+
+                CContext.Controllers.Contacts.SyncDirectory(directory);
+
+                CContact synced = CContext.Database.Queryable<CContact>().Where(c => c.DirectoryInfos.DirectoryGuid == directory).ToArray().Single();
+                Assert.Equal(new[] { "Office" }, synced.Phones.Select(p => p.Label));
+            }
+            finally
+            {
+                string pid = Path.Combine(folder, "slapd.pid");
+                if (File.Exists(pid))
+                    Process.GetProcessById(int.Parse(File.ReadAllText(pid).Trim())).Kill();
+            }
+        }
+
+        static string StartSlapd(int port)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "tws-ldap-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "db"));
+            File.WriteAllText(Path.Combine(folder, "slapd.conf"), string.Join("\n",
+                "include /etc/ldap/schema/core.schema", "include /etc/ldap/schema/cosine.schema", "include /etc/ldap/schema/inetorgperson.schema",
+                "pidfile " + folder + "/slapd.pid", "modulepath /usr/lib/ldap", "moduleload back_mdb", "database mdb",
+                "suffix \"dc=example,dc=org\"", "rootdn \"cn=admin,dc=example,dc=org\"", "rootpw secret", "directory " + folder + "/db") + "\n");
+            Run("slapd", "-f " + folder + "/slapd.conf -h ldap://127.0.0.1:" + port + "/");
+            return folder;
+        }
+
         static int Run(string program, string arguments)
         {
             using (var process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false }))
