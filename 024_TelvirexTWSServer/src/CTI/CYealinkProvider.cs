@@ -193,7 +193,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.outgoing);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -249,7 +250,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 string strKey = this.getConnectionKey(tdev, callid);
                 if (m_HTTPConnectionsByKey.ContainsKey(strKey))
                     m_HTTPConnectionsByKey.Remove(strKey);
@@ -316,7 +318,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.established);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -365,7 +368,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.hold);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -396,7 +400,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.established);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -539,7 +544,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 if (tdev != null)
                 {
                     updateHttpConnection(tdev, null, null, EHttpState.idle);
