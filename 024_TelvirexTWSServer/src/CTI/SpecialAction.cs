@@ -143,7 +143,7 @@ namespace Telvirex.TWS.Server.CTI
                                     // Cisco lines get an extra 150 ms before the transfer.
                                     if (m_genericDevice.m_pbxType == TWS_Constants.EPbxType.eCisco)
                                         Thread.Sleep(150);
-                                    m_genericDevice.TransferCall(ccos[0].m_Connections[1].m_connectionId, ccos[0].m_Connections[0].m_connectionId);
+                                    m_genericDevice.TransferCall(ccos[0].m_Connections[0].m_connectionId, ccos[0].m_Connections[1].m_connectionId);
                                     // Clearing the mode makes every later event a no-op.
                                     m_szMode = "";
                                     Thread.Sleep(300);
@@ -401,8 +401,8 @@ namespace Telvirex.TWS.Server.CTI
                         }
                     }
             }
-            // The two legs can also arrive as two calls with one connection each. The held leg's
-            // id is passed first and the active leg's second.
+            // The two legs can also arrive as two calls with one connection each. The active leg's
+            // id is passed first and the held leg's second.
             if (ccos.Length == 2)
             {
                 if ((ccos[0] != null)
@@ -417,7 +417,7 @@ namespace Telvirex.TWS.Server.CTI
                          ccos[1].m_Connections[0].m_NextActionCall == string.Empty)
                     {
                         Thread.Sleep(m_DelayOnTransfer);
-                        m_genericDevice.TransferCall(ccos[1].m_Connections[0].m_connectionId, ccos[0].m_Connections[0].m_connectionId);
+                        m_genericDevice.TransferCall(ccos[0].m_Connections[0].m_connectionId, ccos[1].m_Connections[0].m_connectionId);
                         m_szMode = "";
                         m_genericDevice.OnDeviceEvent = null;
                         return;
@@ -427,7 +427,7 @@ namespace Telvirex.TWS.Server.CTI
                          ccos[0].m_Connections[0].m_NextActionCall == string.Empty)
                     {
                         Thread.Sleep(m_DelayOnTransfer);
-                        m_genericDevice.TransferCall(ccos[0].m_Connections[0].m_connectionId, ccos[1].m_Connections[0].m_connectionId);
+                        m_genericDevice.TransferCall(ccos[1].m_Connections[0].m_connectionId, ccos[0].m_Connections[0].m_connectionId);
                         m_szMode = "";
                         m_genericDevice.OnDeviceEvent = null;
                         return;
