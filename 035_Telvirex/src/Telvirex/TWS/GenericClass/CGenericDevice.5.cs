@@ -111,6 +111,10 @@ namespace Telvirex.TWS.GenericClass
             {
             		writeException(ex, MethodInfo.GetCurrentMethod().Name);
             }
+            finally
+            {
+                udpClient.Close();
+            }
 		}
 
 		
@@ -170,6 +174,10 @@ namespace Telvirex.TWS.GenericClass
 			catch (Exception e)
 			{ 
 				writeException(e, "Method Send");	
+			}
+			finally
+			{
+				udpClient.Close();
 			}
          }
 		 
@@ -244,6 +252,10 @@ namespace Telvirex.TWS.GenericClass
 				{ 
 					writeException(e, "GenericDevice.WebClientSendAgentEvent: Method SendTo");	
 				}
+				finally
+				{
+					udpClient.Close();
+				}
 			}
 		 
 		 [MethodImpl (MethodImplOptions.NoInlining)]
@@ -311,6 +323,10 @@ namespace Telvirex.TWS.GenericClass
 			catch (Exception ex)
 			{
 				CLogger.Error(ex, true);
+			}
+			finally
+			{
+				udpClient.Close();
 			}
          	}
 
