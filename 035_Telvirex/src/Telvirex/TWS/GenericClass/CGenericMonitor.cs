@@ -1697,7 +1697,7 @@ namespace Telvirex.TWS.GenericClass
             {
                 Thread.Sleep(random.Next(10000, 20000));
 
-                lock (Devices)
+                lock (Devices.SyncRoot)
                 {
                     if (Devices.Contains(fakedevice))
                     {
@@ -2044,7 +2044,7 @@ namespace Telvirex.TWS.GenericClass
             {
                 ClTrace.WriteLine("StopUserMonitor called for user {0}", szUserGuid);
 
-                lock (Devices)
+                lock (Devices.SyncRoot)
                 {
                     for (int index = Devices.Count - 1; index >= 0; index--)
                     {
@@ -2127,7 +2127,7 @@ namespace Telvirex.TWS.GenericClass
             {
                 ClTrace.WriteLine("StopSupervisorMonitor called for device {0}", szIntercomGuid);
 
-                lock (Devices)
+                lock (Devices.SyncRoot)
                 {
                     for (int index = Devices.Count - 1; index >= 0; index--)
                     {
@@ -2300,7 +2300,7 @@ namespace Telvirex.TWS.GenericClass
             {
                 ClTrace.WriteLine("StopQueueMonitor called for device {0}", szQueueGuid);
 
-                lock (Devices)
+                lock (Devices.SyncRoot)
                 {
                     for (int index = Devices.Count - 1; index >= 0; index--)
                     {
@@ -2370,7 +2370,7 @@ namespace Telvirex.TWS.GenericClass
         public void SomethingsCacheUPDATE()
         {
             ClTrace.WriteLine("SomethingsCacheUpdate");
-            lock (Devices)
+            lock (Devices.SyncRoot)
             {
                 CGenericDevice genericDevice;
                 for (int index = Devices.Count - 1; index >= 0; index--)
