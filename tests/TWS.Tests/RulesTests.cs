@@ -165,6 +165,16 @@ namespace TWS.Tests
         }
 
         [Fact]
+        public void ForwardToAContact_GoesToTheContactsPhoneOfTheRulesType()
+        {
+            string user = NewUser("331");
+            var contact = new CContact { Guid = Guid.NewGuid().ToString(), DomainGuid = domain, Phones = new List<CContactInfo> { new CContactInfo { Type = EContactInfoType.PHONE, Key = "MOB", Value = "0622222222" } } };
+
+            Assert.Equal("0622222222", CRuleForwardAction.GetOfficialForwardNumber(user, contact.Guid, contact, "332", "MOB", false));
+            Assert.Equal("332", CRuleForwardAction.GetOfficialForwardNumber(user, contact.Guid, contact, "332", "HOME", false));
+        }
+
+        [Fact]
         public void RuleTimes_WrapPastMidnight_AndDateBoundsAreInclusive()
         {
             var day = new DateTime(2024, 3, 13, 23, 0, 0, DateTimeKind.Local);
