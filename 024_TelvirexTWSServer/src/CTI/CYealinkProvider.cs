@@ -284,7 +284,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog dlg = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (dlg == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = dlg.device;
+                else
+                    tdev = dlg.device;
                 string strKey = this.getConnectionKey(tdev, callid);
                 if (m_HTTPConnectionsByKey.ContainsKey(strKey))
                     m_HTTPConnectionsByKey.Remove(strKey);
