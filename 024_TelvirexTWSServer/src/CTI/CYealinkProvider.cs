@@ -253,8 +253,11 @@ namespace Telvirex.TWS.Server.CTI
                 else
                     tdev = d.device;
                 string strKey = this.getConnectionKey(tdev, callid);
-                if (m_HTTPConnectionsByKey.ContainsKey(strKey))
-                    m_HTTPConnectionsByKey.Remove(strKey);
+                lock (m_HTTPConnectionsByKey)
+                {
+                    if (m_HTTPConnectionsByKey.ContainsKey(strKey))
+                        m_HTTPConnectionsByKey.Remove(strKey);
+                }
                 updateHttpConnection(tdev, callid, remote, EHttpState.cleared);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -287,8 +290,11 @@ namespace Telvirex.TWS.Server.CTI
                 else
                     tdev = dlg.device;
                 string strKey = this.getConnectionKey(tdev, callid);
-                if (m_HTTPConnectionsByKey.ContainsKey(strKey))
-                    m_HTTPConnectionsByKey.Remove(strKey);
+                lock (m_HTTPConnectionsByKey)
+                {
+                    if (m_HTTPConnectionsByKey.ContainsKey(strKey))
+                        m_HTTPConnectionsByKey.Remove(strKey);
+                }
                 updateHttpConnection(tdev, callid, remote, EHttpState.cleared);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
