@@ -375,9 +375,12 @@ namespace Telvirex.TWS.Server.CTI
             {
                 string deviceTel = telFromTelURI(local);
                 string connectionkey = getConnectionKey(deviceTel, callid);
-                if (m_ConnectionList.ContainsKey(connectionkey))
+                lock (m_ConnectionList)
                 {
-                    m_ConnectionList.Remove(connectionkey);
+                    if (m_ConnectionList.ContainsKey(connectionkey))
+                    {
+                        m_ConnectionList.Remove(connectionkey);
+                    }
                 }
          
                 updateHttpConnection(deviceTel, callid, remote, EHttpState.cleared);
