@@ -103,7 +103,7 @@ namespace ClientEventHandling
 					sbClientConnectMsg.Append(e.Connection.Creator.Name + " ");
 					sbClientConnectMsg.Append(e.Connection.Creator.EncryptType.ToString() + " ");
 					sbClientConnectMsg.Append(e.Connection.Creator.CompressionType.ToString() + " ");
-					sbClientConnectMsg.Append(e.Connection.RemoteEndPoint.ToString());
+					sbClientConnectMsg.Append(Convert.ToString(e.Connection.RemoteEndPoint));
 					sbClientConnectMsg.Append("\r\n");
 					CEventMessage eventMessage1 = new CEventMessage(sbClientConnectMsg.ToString(), this._serverTypeDedicated, ESocketEventActionType.Connect);
 					this.RaiseEvent(e.Connection, eventMessage1);
@@ -215,7 +215,7 @@ namespace ClientEventHandling
                     sb.Append("MARKET EXCEPTION BY CLIENT : ");
                     if (e.Connection != null)
                     {
-                        sb.Append("ID :" + e.Connection.ConnectionId + " " + e.Connection.RemoteEndPoint.ToString() + " " + "\r\n");
+                        sb.Append("ID :" + e.Connection.ConnectionId + " " + Convert.ToString(e.Connection.RemoteEndPoint) + " " + "\r\n");
                     }
                     if (e.Exception != null)
                     {
