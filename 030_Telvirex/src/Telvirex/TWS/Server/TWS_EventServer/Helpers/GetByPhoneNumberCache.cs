@@ -63,7 +63,8 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
                 var contacts = CContext.Controllers.Contacts.GetByPhoneNumber(deviceNumber, domainGuid, true, null);
 
                 // The whole result array is stored, empty ones included, so negative lookups are
-                // cached too.
+                // cached too; a null result is not cached.
+                if (contacts != null)
                 cache.Add(
                     key,
                     contacts,
