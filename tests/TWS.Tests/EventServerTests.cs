@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using SelleNia;
 using Telvirex.TWS.Server.TWS_EventServer.Helpers;
 using TWS_Constants;
@@ -55,6 +56,28 @@ namespace TWS.Tests
                 Assert.Contains("hello A", json);
                 clientB.ReceiveTimeout = 2000;
                 Assert.Throws<IOException>(() => EventSockets.ReadZeroEnded(clientB));
+            }
+        }
+
+        [Fact]
+        public void AllEventsConnection_GetsOnlyTheEventTypesOfItsCallbackAll()
+        {
+            string user = NewUserWithToken().Split('|')[0];
+            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (var generic = new TcpClient("127.0.0.1", 9002) { ReceiveTimeout = 10000 })
+            using (var supervision = new TcpClient("127.0.0.1", 9002) { ReceiveTimeout = 2000 })
+            using (var cti = new TcpClient("127.0.0.1", 9001))
+            {
+                foreach (var subscription in new[] { Tuple.Create(generic, "generic"), Tuple.Create(supervision, "supervision") })
+                    EventSockets.Push(subscription.Item1.GetStream(), "{\"javaClass\":\"com.csc.event.Event\",\"eventType\":\"generic\",\"userGuid\":\"\",\"objectGuid\":\"\",\"objectName\":\"\","
+                        + "\"creationDate\":\"2026-12-14T00:10:00\",\"genericMessageEvent\":{\"Class\":\"callbackAll\",\"Application\":\"Server\",\"Message\":\"" + subscription.Item2 + "\"}}");
+                Thread.Sleep(2000);
+                EventSockets.Push(cti.GetStream(), "<TWS_WaitForGenericEvent><tokenGuid>CTI</tokenGuid></TWS_WaitForGenericEvent>");
+                EventSockets.Push(cti.GetStream(), "{\"javaClass\":\"com.csc.event.Event\",\"eventType\":\"generic\",\"userGuid\":\"" + user + "\",\"objectGuid\":\"\",\"objectName\":\"100\","
+                    + "\"creationDate\":\"2026-12-14T00:10:00\",\"genericMessageEvent\":{\"Class\":\"notice\",\"Application\":\"CTI\",\"Message\":\"hello all\"}}");
+
+                Assert.Contains("hello all", EventSockets.ReadFrame(generic));
+                Assert.Throws<IOException>(() => EventSockets.ReadFrame(supervision));
             }
         }
 
