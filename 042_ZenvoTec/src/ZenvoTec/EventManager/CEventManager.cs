@@ -161,6 +161,7 @@ namespace ZenvoTec.EventManager
                     this._socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                     lastBufferReceived = null;
                     messageBufferRemaining = _lengthBuffer;
+                    receiveByte.Clear();
                     //Evenements de connexion sur le socket
                     var args = new SocketAsyncEventArgs();
                     args.UserToken = this._socket;
