@@ -105,6 +105,7 @@ namespace ZenvoTec.WebManager.WebServices
                 // result, with the handler always removed.
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -118,7 +119,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.TWS_GetDocumentCompleted += eventHandler;
-                Client.TWS_GetDocumentAsync(userGuid, documentGuid);
+                Client.TWS_GetDocumentAsync(userGuid, documentGuid, tcs);
                 return tcs.Task;
             }
         }
@@ -154,6 +155,7 @@ namespace ZenvoTec.WebManager.WebServices
                 // The page and length are passed as given; no range check is made on this side.
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -167,7 +169,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.GetMyDocumentsByTypeWithAclsCompleted += eventHandler;
-                Client.GetMyDocumentsByTypeWithAclsAsync(userGuid, personGuid, page, length, actionType);
+                Client.GetMyDocumentsByTypeWithAclsAsync(userGuid, personGuid, page, length, actionType, tcs);
                 return tcs.Task;
             }
         }
@@ -202,6 +204,7 @@ namespace ZenvoTec.WebManager.WebServices
 
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -215,7 +218,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.GetMyDocumentsWithAclsCompleted += eventHandler;
-                Client.GetMyDocumentsWithAclsAsync(userGuid, personGuid, page, length, search);
+                Client.GetMyDocumentsWithAclsAsync(userGuid, personGuid, page, length, search, tcs);
                 return tcs.Task;
             }
         }
@@ -250,6 +253,7 @@ namespace ZenvoTec.WebManager.WebServices
 
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -263,7 +267,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.GetPersonDocumentsByTypeWithAclsCompleted += eventHandler;
-                Client.GetPersonDocumentsByTypeWithAclsAsync(userGuid, personGuid, page, length, actionType);
+                Client.GetPersonDocumentsByTypeWithAclsAsync(userGuid, personGuid, page, length, actionType, tcs);
                 return tcs.Task;
             }
         }
@@ -298,6 +302,7 @@ namespace ZenvoTec.WebManager.WebServices
                 // A null search is passed through unchanged to the service.
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -311,7 +316,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.GetPersonDocumentsWithAclsCompleted += eventHandler;
-                Client.GetPersonDocumentsWithAclsAsync(userGuid, personGuid, page, length, search);
+                Client.GetPersonDocumentsWithAclsAsync(userGuid, personGuid, page, length, search, tcs);
                 return tcs.Task;
             }
         }
@@ -334,6 +339,7 @@ namespace ZenvoTec.WebManager.WebServices
                 // left for the caller to inspect.
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -347,7 +353,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.TWS_SaveDocumentCompleted += eventHandler;
-                Client.TWS_SaveDocumentAsync(document);
+                Client.TWS_SaveDocumentAsync(document, tcs);
                 return tcs.Task;
             }
         }
@@ -369,6 +375,7 @@ namespace ZenvoTec.WebManager.WebServices
                 // be changed until the task completes.
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -382,7 +389,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.TWS_CreateNewDocumentCompleted += eventHandler;
-                Client.TWS_CreateNewDocumentAsync(userGuid, personGuid, rootGuid, type, subject, text, acls);
+                Client.TWS_CreateNewDocumentAsync(userGuid, personGuid, rootGuid, type, subject, text, acls, tcs);
                 return tcs.Task;
             }
         }
@@ -402,6 +409,7 @@ namespace ZenvoTec.WebManager.WebServices
                 // must use the same delegate instance.
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -415,7 +423,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.TWS_DisconnectFromSocialNetworkCompleted += eventHandler;
-                Client.TWS_DisconnectFromSocialNetworkAsync(tokenGuid, infoGuid);
+                Client.TWS_DisconnectFromSocialNetworkAsync(tokenGuid, infoGuid, tcs);
                 return tcs.Task;
             }
         }
@@ -437,6 +445,7 @@ namespace ZenvoTec.WebManager.WebServices
                 // as failed arrives as a normal CResult.
                 eventHandler = (s, e) =>
                 {
+                    if (e.UserState != tcs) return;
                     try
                     {
                         if (e.Error != null) tcs.TrySetException(e.Error);
@@ -450,7 +459,7 @@ namespace ZenvoTec.WebManager.WebServices
                 };
 
                 Client.TWS_SendSmsCompleted += eventHandler;
-                Client.TWS_SendSmsAsync(guidToken, guidContact, documentGuid, phoneNbr, subject, message, publicStatus);
+                Client.TWS_SendSmsAsync(guidToken, guidContact, documentGuid, phoneNbr, subject, message, publicStatus, tcs);
                 return tcs.Task;
             }
         }
