@@ -305,6 +305,8 @@ namespace ZenvoTec
         /// </summary>
         private static async void initMyProfiles()
         {
+            try
+            {
             await Task.Factory.StartNew(() =>
             {
                 var nbProfil = 0;
@@ -326,6 +328,11 @@ namespace ZenvoTec
                         ViewModelLocator.Preferences.ProfilesParameter.SetActive(macroProfile);
                 }
             });
+            }
+            catch (Exception ex)
+            {
+                CLogger.Error(ex);
+            }
         }
 
         /// <summary>
@@ -663,13 +670,20 @@ namespace ZenvoTec
 
         private static async void setSocialCollaboration(CPresenceInfo presenceInfo)
         {
-            if (ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids != null &&
-            ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids.Count > 0)
+            try
             {
-                LoginModelLocator.Instance.Login.SetValueProgress(92, Language.InitConnectingSocialNetwork);
-                await
-                    CWebServicesManager.Instance.SocialCollaboration.SELDAREX_ConnectToSocialNetwork(
-                        ViewModelLocator.Instance.Datas.Token.Guid, null, (ETWSState)Enum.Parse(typeof(ETWSState), presenceInfo.StatusBusy, true), presenceInfo.Summary);
+                if (ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids != null &&
+                ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids.Count > 0)
+                {
+                    LoginModelLocator.Instance.Login.SetValueProgress(92, Language.InitConnectingSocialNetwork);
+                    await
+                        CWebServicesManager.Instance.SocialCollaboration.SELDAREX_ConnectToSocialNetwork(
+                            ViewModelLocator.Instance.Datas.Token.Guid, null, (ETWSState)Enum.Parse(typeof(ETWSState), presenceInfo.StatusBusy, true), presenceInfo.Summary);
+                }
+            }
+            catch (Exception ex)
+            {
+                CLogger.Error(ex);
             }
         }
 
