@@ -93,5 +93,15 @@ namespace TWS.Tests
             Assert.Equal("alice", CSettingsManager.Load().Username);
             Assert.Equal(new[] { "Lee" }, CContactsManager.Load().Select(c => c.ContactLastName));
         }
+
+        [Fact]
+        public void XmlStore_ReadsNoContactsFromANewStore()
+        {
+            CConfig.Instance.PathDataBase = Path.Combine(Path.GetTempPath(), "tws-store-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(CConfig.Instance.PathDataBase);
+            CStorageEngineXml.MyDatabase = null;
+
+            Assert.Empty(CContactsManager.Load());
+        }
     }
 }
