@@ -454,7 +454,11 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
             }
             // A null result changes nothing here, and the local change made to ContactsListsGuids
             // stays in place.
-            if (e.Result != null)
+            if (e.Error != null)
+            {
+                CLogger.Error(e.Error);
+            }
+            else if (!e.Cancelled && e.Result != null)
             {
                 // The server's copy is the reference. A person that is not displayed yet is added,
                 // and a displayed one takes the returned personal infos.
