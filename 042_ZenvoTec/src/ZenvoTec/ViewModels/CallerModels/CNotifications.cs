@@ -449,9 +449,8 @@ namespace ZenvoTec.ViewModels.CallerModels
             MyNotificationViewExt.Where(u => u.ToGuid == ccExt.PersonGuid).ToObservableCollection();
 
             ObservableCollection<string> notifGuidCollection = new ObservableCollection<string>();
-            // Removes items from MyNotificationViewExt while iterating it; any change here must
-            // keep the items being enumerated separate from the collection being removed from.
-            MyNotificationViewExt.ForEach(u => {
+            // Iterates a copy, so items can be removed from MyNotificationViewExt on the way.
+            MyNotificationViewExt.ToList().ForEach(u => {
                 if (u.ToGuid == ccExt.PersonGuid)
                 {
                     MyNotificationViewExt.Remove(u);
