@@ -146,7 +146,7 @@ namespace ZenvoTec.ViewModels.Conversations
 
                 // delete users not in connection
                 // ie call initiated and the other person leave the chat
-                this.ForEach(u => 
+                this.ToList().ForEach(u => 
                 { 
                     if(!connection.m_Users.Any(v => v != null && v.PersonGuid == u.Contact.PersonGuid))
                     {
