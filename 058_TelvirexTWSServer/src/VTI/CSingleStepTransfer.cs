@@ -85,7 +85,7 @@ namespace Telvirex.TWS.Server.VTI
 				}
 				ClTrace.WriteLine(SnFog7hLWShZF12wgj.z1d9TMYxGLL2uDQH6d.ttxXWr9xFm(1472), genericCCos[0].m_Connections[0].m_currentState, genericCCos[0].m_Connections[1].m_currentState);
 				// The held and connected legs may show up in either order. Both orders pass
-				// connection 1 first and connection 0 second to TransferCall.
+				// the connected leg first and the held leg second to TransferCall.
 				if (genericCCos[0].m_Connections[0].m_currentState == EConnectionState.CONNECTIONSTATE_HELD && genericCCos[0].m_Connections[1].m_currentState == EConnectionState.CONNECTIONSTATE_CONNECTED)
 				{
 					m_genericDevice.TransferCall(genericCCos[0].m_Connections[1].m_connectionId, genericCCos[0].m_Connections[0].m_connectionId);
@@ -94,7 +94,7 @@ namespace Telvirex.TWS.Server.VTI
 				}
 				else if (genericCCos[0].m_Connections[1].m_currentState == EConnectionState.CONNECTIONSTATE_HELD && genericCCos[0].m_Connections[0].m_currentState == EConnectionState.CONNECTIONSTATE_CONNECTED)
 				{
-					m_genericDevice.TransferCall(genericCCos[0].m_Connections[1].m_connectionId, genericCCos[0].m_Connections[0].m_connectionId);
+					m_genericDevice.TransferCall(genericCCos[0].m_Connections[0].m_connectionId, genericCCos[0].m_Connections[1].m_connectionId);
 					m_state = string.Empty;
 					m_genericDevice.OnDeviceEvent = null;
 				}
