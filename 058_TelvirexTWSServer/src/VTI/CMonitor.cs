@@ -96,7 +96,7 @@ namespace Telvirex.TWS.Server.VTI
             try
             {
                 List<string> numbers = new List<string>();
-                lock (Devices)
+                lock (Devices.SyncRoot)
                 {
                     foreach (DictionaryEntry entry in (IDictionary)Devices)
                         numbers.Add((string)entry.Key);
