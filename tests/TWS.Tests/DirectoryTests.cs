@@ -66,17 +66,9 @@ namespace TWS.Tests
         public void LdapDirectory_SyncedByTheGenericServicesHost_IsFoundByAUsersSearch()
         {
             const int port = 3896;
-            string folder = Path.Combine(Path.GetTempPath(), "tws-ldap-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "db"));
-            File.WriteAllText(Path.Combine(folder, "slapd.conf"), string.Join("\n",
-                "include /etc/ldap/schema/core.schema", "include /etc/ldap/schema/cosine.schema", "include /etc/ldap/schema/inetorgperson.schema",
-                "pidfile " + folder + "/slapd.pid", "modulepath /usr/lib/ldap", "moduleload back_mdb", "database mdb",
-                "suffix \"dc=example,dc=org\"", "rootdn \"cn=admin,dc=example,dc=org\"", "rootpw secret", "directory " + folder + "/db") + "\n");
-            Run("slapd", "-f " + folder + "/slapd.conf -h ldap://127.0.0.1:" + port + "/");
+            string folder = StartSlapd(port);
             try
             {
-                string ldif = Path.Combine(ServerFixture.RepositoryRoot, "tests", "TWS.Tests", "Data", "people.ldif");
-                Assert.Equal(0, Run("ldapadd", "-x -H ldap://127.0.0.1:" + port + " -D cn=admin,dc=example,dc=org -w secret -f " + ldif));
 
                 using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
                 {
@@ -110,9 +102,7 @@ namespace TWS.Tests
             }
             finally
             {
-                string pid = Path.Combine(folder, "slapd.pid");
-                if (File.Exists(pid))
-                    Process.GetProcessById(int.Parse(File.ReadAllText(pid).Trim())).Kill();
+                StopSlapd(folder);
             }
         }
 
@@ -123,8 +113,6 @@ namespace TWS.Tests
             string folder = StartSlapd(port);
             try
             {
-                string ldif = Path.Combine(ServerFixture.RepositoryRoot, "tests", "TWS.Tests", "Data", "people.ldif");
-                Assert.Equal(0, Run("ldapadd", "-x -H ldap://127.0.0.1:" + port + " -D cn=admin,dc=example,dc=org -w secret -f " + ldif));
                 string directory = Guid.NewGuid().ToString();
                 var fields = new CContact { Firstname = "givenName", Lastname = "sn", DirectoryInfos = new CDirectoryInfos { ExternalKey = "uid" }, UserInfos = null };
                 fields.Phones.Add(new CContactInfo { Key = "work", Value = "telephoneNumber|Label:Office" });
@@ -142,9 +130,7 @@ namespace TWS.Tests
             }
             finally
             {
-                string pid = Path.Combine(folder, "slapd.pid");
-                if (File.Exists(pid))
-                    Process.GetProcessById(int.Parse(File.ReadAllText(pid).Trim())).Kill();
+                StopSlapd(folder);
             }
         }
 
@@ -157,7 +143,16 @@ namespace TWS.Tests
                 "pidfile " + folder + "/slapd.pid", "modulepath /usr/lib/ldap", "moduleload back_mdb", "database mdb",
                 "suffix \"dc=example,dc=org\"", "rootdn \"cn=admin,dc=example,dc=org\"", "rootpw secret", "directory " + folder + "/db") + "\n");
             Run("slapd", "-f " + folder + "/slapd.conf -h ldap://127.0.0.1:" + port + "/");
+            string ldif = Path.Combine(ServerFixture.RepositoryRoot, "tests", "TWS.Tests", "Data", "people.ldif");
+            Assert.Equal(0, Run("ldapadd", "-x -H ldap://127.0.0.1:" + port + " -D cn=admin,dc=example,dc=org -w secret -f " + ldif));
             return folder;
+        }
+
+        static void StopSlapd(string folder)
+        {
+            string pid = Path.Combine(folder, "slapd.pid");
+            if (File.Exists(pid))
+                Process.GetProcessById(int.Parse(File.ReadAllText(pid).Trim())).Kill();
         }
 
         static int Run(string program, string arguments)
