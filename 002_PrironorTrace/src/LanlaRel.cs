@@ -144,6 +144,8 @@ namespace Prironor.Trace
 			flgConnected = false;
 			flgSysLog = false;
 			tabDate = new ArrayList();
+			curDate = null;
+			countAccess = 0;
 			try
 			{
 				TraceType = traceType;
