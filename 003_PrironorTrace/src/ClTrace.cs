@@ -158,6 +158,8 @@ namespace Prironor.Trace
             flgConnected = false;
             flgSysLog = false;
             tabDate = new ArrayList();
+            curDate = null;
+            countAccess = 0;
             try
             {
                 TraceType = traceType;
@@ -217,8 +219,7 @@ namespace Prironor.Trace
         }
         /// <summary>
         /// Runs before every file write. DATE rolls when the day changes; SIZE rolls when the open
-        /// file reaches TraceLimit MB; any other mode truncates and reopens the same file on every
-        /// call.
+        /// file reaches TraceLimit MB; any other mode opens the file once, truncating it.
         /// </summary>
         private static void ChangeStreamWriter()
         {
@@ -274,9 +275,12 @@ namespace Prironor.Trace
                 }
                 else
                 {
-                    // FileMode.Create truncates, so each line overwrites the previous one in this
-                    // mode.
-                    DefineStreamWriter_C();
+                    // FileMode.Create truncates, so the file is opened once and kept open.
+                    if (countAccess == 0)
+                    {
+                        countAccess++;
+                        DefineStreamWriter_C();
+                    }
                 }
             }
         }
@@ -471,6 +475,8 @@ namespace Prironor.Trace
             flgConnected = false;
             flgSysLog = false;
             tabDate = new ArrayList();
+            curDate = null;
+            countAccess = 0;
 
             TraceType = System.Configuration.ConfigurationSettings.AppSettings["TraceType"];
             TraceFile = System.Configuration.ConfigurationSettings.AppSettings["TraceFile"];
