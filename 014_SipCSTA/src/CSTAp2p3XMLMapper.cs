@@ -281,7 +281,7 @@ namespace SipCSTA
 			CSTAp3XMLEd3.Ed3.MonitorStartResponse msrP3 = new CSTAp3XMLEd3.Ed3.MonitorStartResponse();
 			// The monitor cross reference goes out as hex text. MapCSTAp3XMLMonitorStop2CSTAp2
 			// decodes it back to bytes, so both must use the same hex form.
-			msrP3.MonitorCrossRefID = ByteArray.ByteArrayToHexString(msrP2.CrossRefIdentifier, null, -1);
+			msrP3.MonitorCrossRefID = ByteArray.ByteArrayToHexString(msrP2.CrossRefIdentifier, "", -1);
 			return msrP3;
 		}
 
@@ -1417,7 +1417,7 @@ namespace SipCSTA
 
 		/// <summary>
 		/// Copies a CSTAp2 connection ID into the XML form. The XML form takes the call/device pair
-		/// when both are present, and the bare device otherwise.
+		/// whenever a call is present, and the bare device otherwise.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAp2ConnId2CSTAp3XMLConnId(CSTAp3XMLEd3.Ed3.ConnectionID connIdP3, CSTAp2V3.CSTA_call_connection_identifiers.ConnectionID connIdP2)
@@ -1431,17 +1431,21 @@ namespace SipCSTA
 			}
 			CSTAp3XMLEd3.Ed3.LocalDeviceID deviceP3 = null;
 
-			if (connIdP2.HasCall() && connIdP2.HasDevice())
+			if (connIdP2.HasCall())
 			{
 				// The binary call identifier becomes a hex string.
 				// MapCSTAp3XMLConnectionId2CSTAp2ConnId turns it back with HexStringToByteArray.
 				connIdP3.Choice.Sequence.CallID = ByteArray.ByteArrayToHexString(connIdP2.Call, "", -1);
-				deviceP3 = connIdP3.Choice.Sequence.DeviceID;
+				if (connIdP2.HasDevice())
+					deviceP3 = connIdP3.Choice.Sequence.DeviceID;
 			}
 			else if (connIdP2.HasDevice())
 			{
 				deviceP3 = connIdP3.Choice.DeviceID;
 			}
+
+			if (deviceP3 == null)
+				return;
 
 			// TypeOfNumber records which CSTAp2 device form was used: 0 for a device number, 1 for
 			// a dialing number, 2 for a dynamic ID. The reverse mapping relies on exactly these
