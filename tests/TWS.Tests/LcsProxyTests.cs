@@ -44,7 +44,7 @@ namespace TWS.Tests
         }
 
         [Fact]
-        public void MakeCall_FromAnRccConnection_IsPlacedOnThePbxAndAnswered_AndAnUnlistedAddressIsClosed()
+        public void MakeCall_FromAnRccConnection_IsPlacedOnThePbxAnsweredAndCleared_AndAnUnlistedAddressIsClosed()
         {
             CFactory.Init(ServerFixture.ConnectionString);
             using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
@@ -89,6 +89,13 @@ namespace TWS.Tests
                 Assert.StartsWith("SIP/2.0 200", answer);
                 Assert.Contains("Call-ID: call-1", answer);
                 Assert.Contains("<MakeCallResponse", answer);
+
+                string connection = Regex.Match(answer, "<CallingDevice>(.*?)</CallingDevice>").Groups[1].Value;
+                Invite(sip, "clear-1", "<ClearConnection " + Csta + "><connectionToBeCleared>" + connection + "</connectionToBeCleared></ClearConnection>");
+                string message = ReadSip(sip);
+                while (!message.Contains("<CallClearedEvent"))
+                    message = ReadSip(sip);
+                Assert.Contains("<ClearedCall><Choice><Sequence><CallID>" + Regex.Match(connection, "<CallID>(.*?)</CallID>").Groups[1].Value + "</CallID>", message);
             }
         }
     }
