@@ -158,6 +158,8 @@ namespace Prironor.Trace
             flgConnected = false;
             flgSysLog = false;
             tabDate = new ArrayList();
+            curDate = null;
+            countAccess = 0;
             try
             {
                 TraceType = traceType;
@@ -217,8 +219,7 @@ namespace Prironor.Trace
         }
         /// <summary>
         /// Runs before every file write. DATE rolls when the day changes; SIZE rolls when the open
-        /// file reaches TraceLimit MB; any other mode truncates and reopens the same file on every
-        /// call.
+        /// file reaches TraceLimit MB; any other mode opens the file once, truncating it.
         /// </summary>
         private static void ChangeStreamWriter()
         {
@@ -274,9 +275,12 @@ namespace Prironor.Trace
                 }
                 else
                 {
-                    // FileMode.Create truncates, so each line overwrites the previous one in this
-                    // mode.
-                    DefineStreamWriter_C();
+                    // FileMode.Create truncates, so the file is opened once and kept open.
+                    if (countAccess == 0)
+                    {
+                        countAccess++;
+                        DefineStreamWriter_C();
+                    }
                 }
             }
         }
@@ -291,7 +295,7 @@ namespace Prironor.Trace
                 fs.Close();
             }
 
-            if (!Directory.Exists(traceFileDir))
+            if (traceFileDir != null && traceFileDir != "" && !Directory.Exists(traceFileDir))
             {
                 Directory.CreateDirectory(traceFileDir);
             }
@@ -326,7 +330,7 @@ namespace Prironor.Trace
             {
                 fs.Close();
             }
-            if (!Directory.Exists(traceFileDir))
+            if (traceFileDir != null && traceFileDir != "" && !Directory.Exists(traceFileDir))
             {
                 Directory.CreateDirectory(traceFileDir);
             }
@@ -471,6 +475,8 @@ namespace Prironor.Trace
             flgConnected = false;
             flgSysLog = false;
             tabDate = new ArrayList();
+            curDate = null;
+            countAccess = 0;
 
             TraceType = System.Configuration.ConfigurationSettings.AppSettings["TraceType"];
             TraceFile = System.Configuration.ConfigurationSettings.AppSettings["TraceFile"];
@@ -619,6 +625,7 @@ namespace Prironor.Trace
             {
                 return;
             }
+            string failMessage = null;
             lock (typeof(ClTrace))
             {
                 try
@@ -645,8 +652,12 @@ namespace Prironor.Trace
                 {
                     ClTraceEvt.WriteEvt("Exception: {0}\n{1}\n{2}", EventLogEntryType.Error, e.Message, e.Source, e.StackTrace);
                     // A mail failure is echoed to the trace, which never mails, so no loop forms.
-                    ClTrace.WriteLine("ClTrace->SendMail->Exception: {0}", e.Message);
+                    failMessage = e.Message;
                 }
+            }
+            if (failMessage != null)
+            {
+                ClTrace.WriteLine("ClTrace->SendMail->Exception: {0}", failMessage);
             }
         }
     }

@@ -281,7 +281,7 @@ namespace SipCSTA
 			CSTAp3XMLEd3.Ed3.MonitorStartResponse msrP3 = new CSTAp3XMLEd3.Ed3.MonitorStartResponse();
 			// The monitor cross reference goes out as hex text. MapCSTAp3XMLMonitorStop2CSTAp2
 			// decodes it back to bytes, so both must use the same hex form.
-			msrP3.MonitorCrossRefID = ByteArray.ByteArrayToHexString(msrP2.CrossRefIdentifier, null, -1);
+			msrP3.MonitorCrossRefID = ByteArray.ByteArrayToHexString(msrP2.CrossRefIdentifier, "", -1);
 			return msrP3;
 		}
 
@@ -735,8 +735,7 @@ namespace SipCSTA
 		/// <summary>
 		/// Maps a conferenced event. When AddedParty is a dialing number, it is replaced with a
 		/// number taken from the conference connection list, as seen from the party identified by
-		/// dialingNumber. dialingNumber must be non-null whenever that branch runs, because both
-		/// GetConnectionListParticipants and the Equals call dereference it.
+		/// dialingNumber. dialingNumber may be null, in which case no party is left out.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAp2ConferencedEvent2CSTAp3XML(CSTAp2V3.CSTA_conferenced_event.ConferencedEvent eventP2, CSTAp3XMLEd3.Ed3.ConferencedEvent eventP3, string dialingNumber)
@@ -764,7 +763,7 @@ namespace SipCSTA
 				// If no other party is found and the added party's own number differs from the
 				// caller's number, that number becomes the only candidate. When the added party is
 				// the caller itself, the list stays empty.
-				if (otherParties.Count == 0 && !dialingNumber.Equals(realConfNumber))
+				if (otherParties.Count == 0 && !string.Equals(dialingNumber, realConfNumber))
 				{
 					otherParties.Add(realConfNumber);
 				}
@@ -1418,7 +1417,7 @@ namespace SipCSTA
 
 		/// <summary>
 		/// Copies a CSTAp2 connection ID into the XML form. The XML form takes the call/device pair
-		/// when both are present, and the bare device otherwise.
+		/// whenever a call is present, and the bare device otherwise.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static void MapCSTAp2ConnId2CSTAp3XMLConnId(CSTAp3XMLEd3.Ed3.ConnectionID connIdP3, CSTAp2V3.CSTA_call_connection_identifiers.ConnectionID connIdP2)
@@ -1432,17 +1431,21 @@ namespace SipCSTA
 			}
 			CSTAp3XMLEd3.Ed3.LocalDeviceID deviceP3 = null;
 
-			if (connIdP2.HasCall() && connIdP2.HasDevice())
+			if (connIdP2.HasCall())
 			{
 				// The binary call identifier becomes a hex string.
 				// MapCSTAp3XMLConnectionId2CSTAp2ConnId turns it back with HexStringToByteArray.
 				connIdP3.Choice.Sequence.CallID = ByteArray.ByteArrayToHexString(connIdP2.Call, "", -1);
-				deviceP3 = connIdP3.Choice.Sequence.DeviceID;
+				if (connIdP2.HasDevice())
+					deviceP3 = connIdP3.Choice.Sequence.DeviceID;
 			}
 			else if (connIdP2.HasDevice())
 			{
 				deviceP3 = connIdP3.Choice.DeviceID;
 			}
+
+			if (deviceP3 == null)
+				return;
 
 			// TypeOfNumber records which CSTAp2 device form was used: 0 for a device number, 1 for
 			// a dialing number, 2 for a dynamic ID. The reverse mapping relies on exactly these
@@ -2317,8 +2320,8 @@ namespace SipCSTA
 
 		/// <summary>
 		/// Returns, in list order, the dialing numbers of the parties named in connList, leaving
-		/// out skippedNumber. A null or empty list gives an empty result. skippedNumber must be
-		/// non-null once any element yields a dialing number. Duplicates are kept.
+		/// out skippedNumber. A null or empty list gives an empty result. A null skippedNumber
+		/// leaves out nothing. Duplicates are kept.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static System.Collections.IList GetConnectionListParticipants(string skippedNumber, CSTAp2V3.CSTA_connection_states.ConnectionList connList)
@@ -2361,7 +2364,7 @@ namespace SipCSTA
 
 					// Only dialing numbers count, so parties identified by a device number are
 					// silently left out.
-					if (realParty != null && realParty.IsDialingNumber() && !skippedNumber.Equals(realParty.DialingNumber))
+					if (realParty != null && realParty.IsDialingNumber() && !string.Equals(skippedNumber, realParty.DialingNumber))
 					{
 						participants.Add(realParty.DialingNumber);
 					}

@@ -47,20 +47,28 @@ namespace TWS.Tests
         }
 
         [Fact]
+        public void MergedPerson_WithListsMergedByDomain_KeepsItsHiddenNumber()
+        {
+            string directory = Guid.NewGuid().ToString();
+            CContext.Database.Save(new CDirectory { Guid = directory, DomainGuid = domain, Name = "public", Type = EDirectoryType.Public, ServerType = EDirectoryServerType.Csv, Fields = new CContact() });
+            CContext.Controllers.Parameters.SetValueForDomain("MB_CONTACT_MERGELISTSDOMAIN", domain, "True");
+            var contact = new CContact { DomainGuid = domain, Firstname = "Lea", Lastname = "Moreau", DirectoryInfos = new CDirectoryInfos { DirectoryGuid = directory } };
+            contact.Phones.Add(new CContactInfo { Key = "pro1", Value = "+33 1 23 45 67 00" });
+            contact.Phones.Add(new CContactInfo { Key = "mobil1", Value = "+33 6 12 34 56 78", RedList = "List" });
+            Assert.True(CContext.Controllers.Contacts.Save(contact, true).Ok);
+
+            CContact person = ((EvlaNex.CContactsController)CContext.Controllers.Contacts).GetPeopleForAdmin(null, new[] { contact.PersonGuid }).Single();
+            Assert.Equal(new[] { "+33 1 23 45 67 00", "+33 6 12 34 56 78" }, person.Phones.Select(p => p.RawValue ?? p.Value).OrderBy(v => v));
+            Assert.Contains(person.Phones, p => p.RawValue == "+33 6 12 34 56 78" && p.Value == "");
+        }
+
+        [Fact]
         public void LdapDirectory_SyncedByTheGenericServicesHost_IsFoundByAUsersSearch()
         {
             const int port = 3896;
-            string folder = Path.Combine(Path.GetTempPath(), "tws-ldap-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "db"));
-            File.WriteAllText(Path.Combine(folder, "slapd.conf"), string.Join("\n",
-                "include /etc/ldap/schema/core.schema", "include /etc/ldap/schema/cosine.schema", "include /etc/ldap/schema/inetorgperson.schema",
-                "pidfile " + folder + "/slapd.pid", "modulepath /usr/lib/ldap", "moduleload back_mdb", "database mdb",
-                "suffix \"dc=example,dc=org\"", "rootdn \"cn=admin,dc=example,dc=org\"", "rootpw secret", "directory " + folder + "/db") + "\n");
-            Run("slapd", "-f " + folder + "/slapd.conf -h ldap://127.0.0.1:" + port + "/");
+            string folder = StartSlapd(port);
             try
             {
-                string ldif = Path.Combine(ServerFixture.RepositoryRoot, "tests", "TWS.Tests", "Data", "people.ldif");
-                Assert.Equal(0, Run("ldapadd", "-x -H ldap://127.0.0.1:" + port + " -D cn=admin,dc=example,dc=org -w secret -f " + ldif));
 
                 using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
                 {
@@ -94,10 +102,57 @@ namespace TWS.Tests
             }
             finally
             {
-                string pid = Path.Combine(folder, "slapd.pid");
-                if (File.Exists(pid))
-                    Process.GetProcessById(int.Parse(File.ReadAllText(pid).Trim())).Kill();
+                StopSlapd(folder);
             }
+        }
+
+        [Fact]
+        public void LdapDirectory_PhoneMappedWithALabelOption_IsSyncedWithThatLabel()
+        {
+            const int port = 3897;
+            string folder = StartSlapd(port);
+            try
+            {
+                string directory = Guid.NewGuid().ToString();
+                var fields = new CContact { Firstname = "givenName", Lastname = "sn", DirectoryInfos = new CDirectoryInfos { ExternalKey = "uid" }, UserInfos = null };
+                fields.Phones.Add(new CContactInfo { Key = "work", Value = "telephoneNumber|Label:Office" });
+                CContext.Database.Save(new CDirectory
+                {
+                    Guid = directory, DomainGuid = domain, Name = "ldap", Type = EDirectoryType.Public, ServerType = EDirectoryServerType.ldapServer,
+                    Host = "127.0.0.1", Port = port, Username = "cn=admin,dc=example,dc=org", Password = CHelps.Crypt("secret"),
+                    ConnectionString = "ou=people,dc=example,dc=org", Filter = "(uid=pmartin)", Fields = fields,
+                });
+
+                CContext.Controllers.Contacts.SyncDirectory(directory);
+
+                CContact synced = CContext.Database.Queryable<CContact>().Where(c => c.DirectoryInfos.DirectoryGuid == directory).ToArray().Single();
+                Assert.Equal(new[] { "Office" }, synced.Phones.Select(p => p.Label));
+            }
+            finally
+            {
+                StopSlapd(folder);
+            }
+        }
+
+        static string StartSlapd(int port)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "tws-ldap-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "db"));
+            File.WriteAllText(Path.Combine(folder, "slapd.conf"), string.Join("\n",
+                "include /etc/ldap/schema/core.schema", "include /etc/ldap/schema/cosine.schema", "include /etc/ldap/schema/inetorgperson.schema",
+                "pidfile " + folder + "/slapd.pid", "modulepath /usr/lib/ldap", "moduleload back_mdb", "database mdb",
+                "suffix \"dc=example,dc=org\"", "rootdn \"cn=admin,dc=example,dc=org\"", "rootpw secret", "directory " + folder + "/db") + "\n");
+            Run("slapd", "-f " + folder + "/slapd.conf -h ldap://127.0.0.1:" + port + "/");
+            string ldif = Path.Combine(ServerFixture.RepositoryRoot, "tests", "TWS.Tests", "Data", "people.ldif");
+            Assert.Equal(0, Run("ldapadd", "-x -H ldap://127.0.0.1:" + port + " -D cn=admin,dc=example,dc=org -w secret -f " + ldif));
+            return folder;
+        }
+
+        static void StopSlapd(string folder)
+        {
+            string pid = Path.Combine(folder, "slapd.pid");
+            if (File.Exists(pid))
+                Process.GetProcessById(int.Parse(File.ReadAllText(pid).Trim())).Kill();
         }
 
         static int Run(string program, string arguments)

@@ -123,7 +123,7 @@ namespace Telvirex.TWS.Server.CTI
                 string[] snum = sparm[1].Split("@".ToCharArray());
                 string num = String.Empty;
                 if (snum.Length > 1)
-                    num = snum[1];
+                    num = snum[0];
                 else
                     num = telURI;
                 return num;
@@ -156,7 +156,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.incomming);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -192,7 +193,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.outgoing);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -248,10 +250,14 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 string strKey = this.getConnectionKey(tdev, callid);
-                if (m_HTTPConnectionsByKey.ContainsKey(strKey))
-                    m_HTTPConnectionsByKey.Remove(strKey);
+                lock (m_HTTPConnectionsByKey)
+                {
+                    if (m_HTTPConnectionsByKey.ContainsKey(strKey))
+                        m_HTTPConnectionsByKey.Remove(strKey);
+                }
                 updateHttpConnection(tdev, callid, remote, EHttpState.cleared);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -281,10 +287,14 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog dlg = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (dlg == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = dlg.device;
+                else
+                    tdev = dlg.device;
                 string strKey = this.getConnectionKey(tdev, callid);
-                if (m_HTTPConnectionsByKey.ContainsKey(strKey))
-                    m_HTTPConnectionsByKey.Remove(strKey);
+                lock (m_HTTPConnectionsByKey)
+                {
+                    if (m_HTTPConnectionsByKey.ContainsKey(strKey))
+                        m_HTTPConnectionsByKey.Remove(strKey);
+                }
                 updateHttpConnection(tdev, callid, remote, EHttpState.cleared);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -315,7 +325,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.established);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -364,7 +375,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.hold);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -395,7 +407,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 updateHttpConnection(tdev, callid, remote, EHttpState.established);
 
                 CSTAp3XMLEd3.PDUS.EventPDU eventPdu = new CSTAp3XMLEd3.PDUS.EventPDU();
@@ -501,7 +514,8 @@ namespace Telvirex.TWS.Server.CTI
             CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
             if (d == null)
                 ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-            tdev = d.device;
+            else
+                tdev = d.device;
             lock (m_HTTPConnectionsByKey)
             {
                 CHTTPConnection c = null;
@@ -537,7 +551,8 @@ namespace Telvirex.TWS.Server.CTI
                 CHTTPDialog d = m_HTTPDialogs.Values.Where(r => r.ip == ip).FirstOrDefault();
                 if (d == null)
                     ClTrace.WriteLine("Achtung konnte Dialog nicht beim Yealink finden!!!");
-                tdev = d.device;
+                else
+                    tdev = d.device;
                 if (tdev != null)
                 {
                     updateHttpConnection(tdev, null, null, EHttpState.idle);

@@ -305,6 +305,8 @@ namespace ZenvoTec
         /// </summary>
         private static async void initMyProfiles()
         {
+            try
+            {
             await Task.Factory.StartNew(() =>
             {
                 var nbProfil = 0;
@@ -326,6 +328,11 @@ namespace ZenvoTec
                         ViewModelLocator.Preferences.ProfilesParameter.SetActive(macroProfile);
                 }
             });
+            }
+            catch (Exception ex)
+            {
+                CLogger.Error(ex);
+            }
         }
 
         /// <summary>
@@ -386,19 +393,26 @@ namespace ZenvoTec
 
         private static async void initMyCulture()
         {
-            CLogger.Info("Set culture... ");
-            var myContact = ViewModelLocator.Instance.Datas.UserProfile.User;
-            // When the server has no culture for the user, or the local one is forced, the local
-            // culture is pushed to the server; otherwise the server value replaces the local one.
-            if (myContact == null || myContact.UserInfos == null || string.IsNullOrWhiteSpace(myContact.UserInfos.Culture) || COptions.Instance.ForceCulture)
-                await
-                    CWebServicesManager.Instance.User.SELDAREX_SetUserCulture(
-                        ViewModelLocator.Instance.Datas.Token.Guid,
-                        COptions.Instance.Culture);
-            else
-                COptions.Instance.Culture = myContact.UserInfos.Culture;
+            try
+            {
+                CLogger.Info("Set culture... ");
+                var myContact = ViewModelLocator.Instance.Datas.UserProfile.User;
+                // When the server has no culture for the user, or the local one is forced, the local
+                // culture is pushed to the server; otherwise the server value replaces the local one.
+                if (myContact == null || myContact.UserInfos == null || string.IsNullOrWhiteSpace(myContact.UserInfos.Culture) || COptions.Instance.ForceCulture)
+                    await
+                        CWebServicesManager.Instance.User.SELDAREX_SetUserCulture(
+                            ViewModelLocator.Instance.Datas.Token.Guid,
+                            COptions.Instance.Culture);
+                else
+                    COptions.Instance.Culture = myContact.UserInfos.Culture;
 
-            CLogger.Info("Set culture...(" + COptions.Instance.Culture + ") done");
+                CLogger.Info("Set culture...(" + COptions.Instance.Culture + ") done");
+            }
+            catch (Exception ex)
+            {
+                CLogger.Error(ex);
+            }
         }
 
         private static async void initBisNumberAndVmNumber()
@@ -656,13 +670,20 @@ namespace ZenvoTec
 
         private static async void setSocialCollaboration(CPresenceInfo presenceInfo)
         {
-            if (ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids != null &&
-            ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids.Count > 0)
+            try
             {
-                LoginModelLocator.Instance.Login.SetValueProgress(92, Language.InitConnectingSocialNetwork);
-                await
-                    CWebServicesManager.Instance.SocialCollaboration.SELDAREX_ConnectToSocialNetwork(
-                        ViewModelLocator.Instance.Datas.Token.Guid, null, (ETWSState)Enum.Parse(typeof(ETWSState), presenceInfo.StatusBusy, true), presenceInfo.Summary);
+                if (ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids != null &&
+                ViewModelLocator.Instance.Datas.UserProfile.CollaborationGuids.Count > 0)
+                {
+                    LoginModelLocator.Instance.Login.SetValueProgress(92, Language.InitConnectingSocialNetwork);
+                    await
+                        CWebServicesManager.Instance.SocialCollaboration.SELDAREX_ConnectToSocialNetwork(
+                            ViewModelLocator.Instance.Datas.Token.Guid, null, (ETWSState)Enum.Parse(typeof(ETWSState), presenceInfo.StatusBusy, true), presenceInfo.Summary);
+                }
+            }
+            catch (Exception ex)
+            {
+                CLogger.Error(ex);
             }
         }
 

@@ -242,7 +242,7 @@ namespace ZenvoTec.ViewModels.CallerModels
                     // The presence event can be raised off the UI thread, so the property that
                     // raises PropertyChanged is set on the dispatcher. The local copy keeps the
                     // value captured for the deferred delegate.
-                    Deployment.Current.Dispatcher.BeginInvoke(delegate { IsAppMobileConnected = presence.StatusBusy.ToLower() == "connected"; });
+                    Deployment.Current.Dispatcher.BeginInvoke(delegate { IsAppMobileConnected = presence.StatusBusy != null && presence.StatusBusy.ToLower() == "connected"; });
                 }
             }
             catch (Exception ex)
@@ -449,9 +449,8 @@ namespace ZenvoTec.ViewModels.CallerModels
             MyNotificationViewExt.Where(u => u.ToGuid == ccExt.PersonGuid).ToObservableCollection();
 
             ObservableCollection<string> notifGuidCollection = new ObservableCollection<string>();
-            // Removes items from MyNotificationViewExt while iterating it; any change here must
-            // keep the items being enumerated separate from the collection being removed from.
-            MyNotificationViewExt.ForEach(u => {
+            // Iterates a copy, so items can be removed from MyNotificationViewExt on the way.
+            MyNotificationViewExt.ToList().ForEach(u => {
                 if (u.ToGuid == ccExt.PersonGuid)
                 {
                     MyNotificationViewExt.Remove(u);
