@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Net;
 using System.Reflection;
 using System.Threading;
@@ -16,10 +15,11 @@ namespace TWS.Tests
             program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
         }
 
-        [Fact]
-        public void MakeCall_SendsTheNumberOfTheTelLinkToTheToolkitOfTheHost()
+        /// <summary>Runs TWS_MakeCall against a listener in the place of the host's toolkit, and
+        /// returns the one request it received.</summary>
+        static HttpListenerRequest RequestOfMakeCall(params string[] args)
         {
-            var requests = new List<string>();
+            HttpListenerRequest request = null;
             using (var listener = new HttpListener())
             {
                 listener.Prefixes.Add("http://127.0.0.1:8000/tws/SytaTec/");
@@ -27,42 +27,31 @@ namespace TWS.Tests
                 var server = new Thread(() =>
                 {
                     var context = listener.GetContext();
-                    lock (requests) requests.Add(context.Request.Url.PathAndQuery);
+                    request = context.Request;
                     context.Response.StatusCode = 200;
                     context.Response.Close();
                 });
                 server.Start();
 
-                RunMakeCall("-s", "127.0.0.1", "-t", "token-1", "tel:0612345678");
+                RunMakeCall(args);
 
                 Assert.True(server.Join(10000));
             }
+            return request;
+        }
+
+        [Fact]
+        public void MakeCall_SendsTheNumberOfTheTelLinkToTheToolkitOfTheHost()
+        {
+            HttpListenerRequest request = RequestOfMakeCall("-s", "127.0.0.1", "-t", "token-1", "tel:0612345678");
             Assert.Equal("127.0.0.1", TWS_MakeCall.CDatasUtils.Host);
-            Assert.Equal(new[] { "/tws/SytaTec/SytaTec.svc/Json/TWS_MakeCallByDefaultDevice?tokenGuid=token-1&szTo=0612345678" }, requests);
+            Assert.Equal("/tws/SytaTec/SytaTec.svc/Json/TWS_MakeCallByDefaultDevice?tokenGuid=token-1&szTo=0612345678", request.Url.PathAndQuery);
         }
 
         [Fact]
         public void MakeCall_SendsAnInternationalNumberWithItsPlus()
         {
-            string number = null;
-            using (var listener = new HttpListener())
-            {
-                listener.Prefixes.Add("http://127.0.0.1:8000/tws/SytaTec/");
-                listener.Start();
-                var server = new Thread(() =>
-                {
-                    var context = listener.GetContext();
-                    number = context.Request.QueryString["szTo"];
-                    context.Response.StatusCode = 200;
-                    context.Response.Close();
-                });
-                server.Start();
-
-                RunMakeCall("-s", "127.0.0.1", "-t", "token-1", "tel:+33612345678");
-
-                Assert.True(server.Join(10000));
-            }
-            Assert.Equal("+33612345678", number);
+            Assert.Equal("+33612345678", RequestOfMakeCall("-s", "127.0.0.1", "-t", "token-1", "tel:+33612345678").QueryString["szTo"]);
         }
     }
 }

@@ -7,6 +7,11 @@ namespace TWS.Tests
 {
     public class TraceTests
     {
+        static string TraceFileOfToday()
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tws_trace_" + DateTime.Now.ToString("yyyy_MM_dd") + ".log");
+        }
+
         [Fact]
         public void WriteLine_WritesToTheDatedFileOfItsSettings()
         {
@@ -14,8 +19,7 @@ namespace TWS.Tests
             ClTrace.WriteLine("trace line {0}", marker);
             ClTrace.DisConnect();
 
-            string day = DateTime.Now.ToString("yyyy_MM_dd");
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tws_trace_" + day + ".log");
+            string file = TraceFileOfToday();
             Assert.True(File.Exists(file), file);
             Assert.Contains(" - trace line " + marker, File.ReadAllText(file));
         }
@@ -28,8 +32,7 @@ namespace TWS.Tests
             string marker = Guid.NewGuid().ToString("N");
             ClTrace.WriteLine("trace line {0}", marker);
 
-            string day = DateTime.Now.ToString("yyyy_MM_dd");
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tws_trace_" + day + ".log");
+            string file = TraceFileOfToday();
             using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                 Assert.Contains(" - trace line " + marker, reader.ReadToEnd());
         }
