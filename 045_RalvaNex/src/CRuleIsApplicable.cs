@@ -154,14 +154,14 @@ namespace RalvaNex
                                         // The presence status is compared without regard to case
                                         // against the name of the enum member stored in
                                         // InstantEnum. For example, a value whose member is named
-                                        // Busy matches "busy".
-                                        if (pr[i].StatusBusy.ToUpper() == ((ECalendarState)enumVal).ToString().ToUpper())
-                                            testOk &= testOk;
+                                        // Busy matches "busy". The user holds one presence per
+                                        // application, so the rule applies when one of them is in
+                                        // that state.
+                                        testOk &= pr.Any(p => p.StatusBusy != null && p.StatusBusy.ToUpper() == ((ECalendarState)enumVal).ToString().ToUpper());
 
                                         break;
                                     case EPresenceType.Tws:
-                                        if (pr[i].StatusBusy.ToUpper() == ((ETWSState)enumVal).ToString().ToUpper())
-                                            testOk &= testOk;
+                                        testOk &= pr.Any(p => p.StatusBusy != null && p.StatusBusy.ToUpper() == ((ETWSState)enumVal).ToString().ToUpper());
                                         break;
                                     case EPresenceType.Whatever:
                                         {
@@ -410,7 +410,7 @@ namespace RalvaNex
             // A filter wrapped in brackets is used as a regular expression without the brackets.
             // For example, "[^06]" tests the pattern "^06". Without anchors the pattern may match
             // anywhere in the number.
-            if ((numberToMatch.IndexOf('[') == 0) && (numberToMatch.IndexOf(']') == numberToMatch.Length - 1))
+            if (!string.IsNullOrEmpty(numberToMatch) && (numberToMatch.IndexOf('[') == 0) && (numberToMatch.IndexOf(']') == numberToMatch.Length - 1))
             {
                 Regex expr = new Regex(numberToMatch.Substring(1, numberToMatch.Length - 2));
                 if (expr.IsMatch(phoneNumber))
@@ -422,7 +422,7 @@ namespace RalvaNex
             {
                 // Both numbers go through the domain dialing plan before comparison, so different
                 // notations of the same number can be equal.
-                string tmpNberFtered = CContext.Controllers.DialingPlan.NormalizeNumberFromPbxToCaller(domainGuid, numberToMatch);
+                string tmpNberFtered = string.IsNullOrEmpty(numberToMatch) ? numberToMatch : CContext.Controllers.DialingPlan.NormalizeNumberFromPbxToCaller(domainGuid, numberToMatch);
                 string nberToMatchNorm = CContext.Controllers.DialingPlan.NormalizeNumberFromPbxToCaller(domainGuid, phoneNumber);
                 if (tmpNberFtered == nberToMatchNorm)
                 {
@@ -461,7 +461,7 @@ namespace RalvaNex
                     {
                         return true;
                     }
-                    else if (!string.IsNullOrEmpty(personPhoneType) && personPhoneType == ruleFiltered.PersonPhoneType)
+                    else if (!string.IsNullOrEmpty(personPhoneType) && personPhoneType == ruleFiltered.PersonPhoneType && thePersonsOfUser.Any(p => p.PersonGuid == ruleFiltered.WhatGuid))
                     {
                         return true;
                     }
