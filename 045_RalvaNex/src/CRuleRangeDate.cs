@@ -311,9 +311,9 @@ namespace RalvaNex
 
         public static bool IsInsideDay(DateTime dt, List<ERuleDaysOfWeek> ruleDays)
         {
-            DayOfWeek instantDayOfWeek = dt.ToUniversalTime().DayOfWeek;
+            DayOfWeek instantDayOfWeek = dt.ToLocalTime().DayOfWeek;
             // A null list means no weekday restriction. The cast assumes ERuleDaysOfWeek shares
-            // DayOfWeek's numbering (Sunday = 0), and the weekday is taken in UTC.
+            // DayOfWeek's numbering (Sunday = 0), and the weekday is taken in local time.
             if (ruleDays == null || ruleDays.Contains((ERuleDaysOfWeek)instantDayOfWeek)) { return true; }
             return false;
         }
@@ -324,7 +324,7 @@ namespace RalvaNex
         /// </summary>
         public static bool IsInsideHour(DateTime dt, int timeStart, int timeEnd)
         {
-            // Uses local time, unlike the UTC used by IsInsideDate and IsInsideDay, so the same
+            // Uses local time, like IsInsideDay and unlike the UTC used by IsInsideDate, so the same
             // moment can fall on a different day here.
             int instantHours = Convert.ToInt32(dt.ToLocalTime().TimeOfDay.TotalSeconds);
             if (timeStart != -1 && timeEnd != -1)
