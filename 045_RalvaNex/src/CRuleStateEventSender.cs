@@ -88,7 +88,10 @@ namespace RalvaNex
                         CGenericRuleEvent genericRuleEvent = new CGenericRuleEvent();
                         genericRuleEvent.UserGuid = guidUser;
 
-                        _dicGenericRuleEvent.Add(id, genericRuleEvent);
+                        lock (_dicGenericRuleEvent)
+                        {
+                            _dicGenericRuleEvent.Add(id, genericRuleEvent);
+                        }
                     }
                     else
                     {
@@ -202,6 +205,10 @@ namespace RalvaNex
                                 || (currentGenericRuleEvent.RuleGuidsToDelete != null && currentGenericRuleEvent.RuleGuidsToDelete.Count > 0)
                                 || (currentGenericRuleEvent.RuleStates != null && currentGenericRuleEvent.RuleStates.Count > 0))
                             {
+                                if (currentGenericRuleEvent.RuleStates == null)
+                                {
+                                    currentGenericRuleEvent.RuleStates = new List<SRuleState>();
+                                }
                                 foreach (CRule rule in _dicGenericRuleEvent[id].InitialRules)
                                 {
                                     // An initial rule is added only if it is not Off and its guid
@@ -238,7 +245,10 @@ namespace RalvaNex
                         // After removal, a later Register creates a fresh entry whose InitialRules
                         // is null, so SetInitialRules must run again before CompareState records
                         // anything.
-                        _dicGenericRuleEvent.Remove(id);
+                        lock (_dicGenericRuleEvent)
+                        {
+                            _dicGenericRuleEvent.Remove(id);
+                        }
                     }
                 }
                 catch (Exception ex)
