@@ -36,9 +36,9 @@ namespace ZaldeVex
             {
                 CLogger.Info("ZaldeVex -> using proxy : " + proxyAddress + ":" + proxyPort);
 
-                _ws.Proxy = new WebProxy(proxyAddress, proxyPort);
+                _ws.Proxy = new WebProxy(proxyAddress, proxyPort) { UseDefaultCredentials = true };
 
-                // Sends the current process user's default credentials along with proxied calls.
+                // Sends the current process user's default credentials to the proxy and along with proxied calls.
                 _ws.UseDefaultCredentials = true;
             }
 
