@@ -54,10 +54,10 @@ namespace PresenceRuleSync
         {
             if (_activationtimer != null)
             {
-                // Period -1 stops the periodic signalling before Dispose. The field is not
-                // cleared, so a callback already in flight still finds a non-null timer and calls
-                // Change on it.
-                _activationtimer.Change(0, -1);
+                // An infinite due time and period stop the timer before Dispose without a last
+                // run. The field is not cleared, so a callback already in flight still finds a
+                // non-null timer and calls Change on it.
+                _activationtimer.Change(Timeout.Infinite, Timeout.Infinite);
                 _activationtimer.Dispose();
             }
         }
