@@ -89,7 +89,7 @@ namespace RulScriptDispatch
                             {
                                 // A rejected duplicate returns from the whole method, so later
                                 // connections of the same call are not processed either.
-                                if (m_doubleDeliveredEvtsList.Authorized(ccoSender.m_Connections[cnIndex]) == false)
+                                if (m_ApplyDoubleDeliverEventCheck && m_doubleDeliveredEvtsList.Authorized(ccoSender.m_Connections[cnIndex]) == false)
                                 {
                                     ClTrace.WriteLine("Double delivered event avoided!!!");
                                     return;
@@ -118,10 +118,10 @@ namespace RulScriptDispatch
                                         var defaultScript = getDefaultScript();
 
                                         // Ensures each domain list holds one incoming-call
-                                        // EasyScript with no file, so an incoming call starts a
+                                        // EasyScript, so an incoming call starts a
                                         // script even if the domain configured none; the check
                                         // stops repeat inserts on later calls.
-                                        if (!lstScripts.Any(s => s.ApplicationGuid == defaultScript.ApplicationGuid && s.EventName == defaultScript.EventName && s.Type == defaultScript.Type && string.IsNullOrEmpty(s.File)))
+                                        if (!lstScripts.Any(s => s.EventName == defaultScript.EventName && s.Type == defaultScript.Type))
                                         {
                                             lstScripts.Add(defaultScript);
                                         }
