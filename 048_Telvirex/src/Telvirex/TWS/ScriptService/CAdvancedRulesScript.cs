@@ -32,8 +32,8 @@ namespace Telvirex.TWS.ScriptService
         static private Dictionary<string, List<CScript>> _domainScriptList; 
 
         /// <summary>
-        /// Read from the "RULESSCRIPTACTIVATED" parameter with a default of true; the shown code
-        /// only stores it.
+        /// Read from the "RULESSCRIPTACTIVATED" parameter with a default of true; when false, call
+        /// events start no rule scripts.
         /// </summary>
         private static bool _RULESScriptActivated = true;
         #region .Ctor
@@ -79,6 +79,9 @@ namespace Telvirex.TWS.ScriptService
                 if (objCCo is CGenericCCo)
                     cco = (CGenericCCo)objCCo;
                 else
+                    return;
+
+                if (!_RULESScriptActivated)
                     return;
 
                 var defaultScript = GetDefaultScript();
