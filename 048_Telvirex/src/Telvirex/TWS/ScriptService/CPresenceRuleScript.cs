@@ -77,7 +77,7 @@ namespace Telvirex.TWS.ScriptService
         {
             if (_timerRulesDate != null)
             {
-                _timerRulesDate.Change(0, -1);
+                _timerRulesDate.Change(Timeout.Infinite, Timeout.Infinite);
                 _timerRulesDate.Dispose();
             }
         }
