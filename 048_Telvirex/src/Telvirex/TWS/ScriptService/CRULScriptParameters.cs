@@ -76,9 +76,8 @@ namespace Telvirex.TWS.ScriptService
 
                 if (isThisPresent == true && isTobeAdded == false)
                 {
-                    // Remove uses reference equality, so it only drops an entry when this exact
-                    // instance was the one added.
-                    m_de_dup_ccoState_list.Remove(this);
+                    // Drops every entry whose domain GUID, device and first user number match.
+                    m_de_dup_ccoState_list.RemoveAll(c => ((c.scriptParmDomainGuid == this.scriptParmDomainGuid) && (c.scriptParmDevice == this.scriptParmDevice) && (c.scriptParmUser1 == this.scriptParmUser1)));
                 }
             }
 
