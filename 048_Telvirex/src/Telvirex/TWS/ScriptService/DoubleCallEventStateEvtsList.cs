@@ -70,22 +70,24 @@ namespace Telvirex.TWS.ScriptService
 				});
 				if (!string.IsNullOrWhiteSpace(id))
 				{
+					List<string> list;
 					lock (this)
 					{
 						if (!ContainsKey(deviceNumber))
 						{
 							Add(deviceNumber, new List<string>());
 						}
+						list = this[deviceNumber];
 					}
-					// The per-extension list is fetched outside the dictionary lock, so this
-					// relies on entries never being removed from the dictionary.
-					lock (this[deviceNumber])
+					// The per-extension list is fetched under the dictionary lock and then locked
+					// on its own, so this relies on entries never being removed from the dictionary.
+					lock (list)
 					{
-						if (this[deviceNumber].Contains(id))
+						if (list.Contains(id))
 						{
 							return false;
 						}
-						this[deviceNumber].Add(id);
+						list.Add(id);
 					}
 					// One background thread per accepted event clears its key later, so a repeat
 					// is rejected only within that window.
@@ -109,9 +111,14 @@ namespace Telvirex.TWS.ScriptService
 				// The split must use the same separator that joined device number and key; a
 				// separator character inside either part would break the removal.
 				string[] arr = s.Split(LocalizedStrings.StringLookup.DsHyLvDxOg(0x31C).ToCharArray());
-				lock (this[arr[0]])
+				List<string> list;
+				lock (this)
 				{
-					this[arr[0]].Remove(arr[1]);
+					list = this[arr[0]];
+				}
+				lock (list)
+				{
+					list.Remove(arr[1]);
 				}
 			}
 		}
