@@ -371,11 +371,13 @@ namespace Telvirex.TWS.ScriptService {
                                 _remoteUrl,
                                 ex.Message});
                     oRemoteObject = null;
-                    if (m_dicRecorderApp.ContainsKey(_remoteUrl)) {
-                        m_dicRecorderApp[_remoteUrl] = (LocalizedStrings.StringLookup.DsHyLvDxOg(796) + System.DateTime.Now.Ticks.ToString());
-                    }
-                    else {
-                        m_dicRecorderApp.Add(_remoteUrl, (LocalizedStrings.StringLookup.DsHyLvDxOg(796) + System.DateTime.Now.Ticks.ToString()));
+                    lock (m_dicRecorderApp) {
+                        if (m_dicRecorderApp.ContainsKey(_remoteUrl)) {
+                            m_dicRecorderApp[_remoteUrl] = (LocalizedStrings.StringLookup.DsHyLvDxOg(796) + System.DateTime.Now.Ticks.ToString());
+                        }
+                        else {
+                            m_dicRecorderApp.Add(_remoteUrl, (LocalizedStrings.StringLookup.DsHyLvDxOg(796) + System.DateTime.Now.Ticks.ToString()));
+                        }
                     }
                 }
             }
@@ -453,11 +455,13 @@ namespace Telvirex.TWS.ScriptService {
                                 _remoteUrl,
                                 ex.Message});
                     oRemoteObject = null;
-                    if (m_dicRecorderApp.ContainsKey(_remoteUrl)) {
-                        m_dicRecorderApp[_remoteUrl] = (LocalizedStrings.StringLookup.DsHyLvDxOg(796) + System.DateTime.Now.Ticks.ToString());
-                    }
-                    else {
-                        m_dicRecorderApp.Add(_remoteUrl, (LocalizedStrings.StringLookup.DsHyLvDxOg(796) + System.DateTime.Now.Ticks.ToString()));
+                    lock (m_dicRecorderApp) {
+                        if (m_dicRecorderApp.ContainsKey(_remoteUrl)) {
+                            m_dicRecorderApp[_remoteUrl] = (LocalizedStrings.StringLookup.DsHyLvDxOg(796) + System.DateTime.Now.Ticks.ToString());
+                        }
+                        else {
+                            m_dicRecorderApp.Add(_remoteUrl, (LocalizedStrings.StringLookup.DsHyLvDxOg(796) + System.DateTime.Now.Ticks.ToString()));
+                        }
                     }
                 }
             }
@@ -610,9 +614,11 @@ namespace Telvirex.TWS.ScriptService {
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void RemoveAppPoolRemoteObject(string guidDomain, TWS_Constants.ERecordingMode eMode) {
-            if ((m_httpRecorderApp.ContainsKey(guidDomain) 
-                        && m_httpRecorderApp[guidDomain].ContainsKey(eMode.ToString()))) {
-                m_httpRecorderApp[guidDomain].Remove(eMode.ToString());
+            lock (m_httpRecorderApp) {
+                if ((m_httpRecorderApp.ContainsKey(guidDomain) 
+                            && m_httpRecorderApp[guidDomain].ContainsKey(eMode.ToString()))) {
+                    m_httpRecorderApp[guidDomain].Remove(eMode.ToString());
+                }
             }
         }
         
@@ -633,7 +639,7 @@ namespace Telvirex.TWS.ScriptService {
             m_pRDeviceler.StopThreadUpdateParam = true;
             System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>.Enumerator keyRecord = m_dicRecordingDevice.GetEnumerator();
             while (keyRecord.MoveNext()) {
-                System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>> domainItem = keyRecord.Current;
+                System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>> domainItem = new System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>>(keyRecord.Current.Key, ((keyRecord.Current.Value == null) ? null : new System.Collections.Generic.List<string>(keyRecord.Current.Value)));
                 for (int iItemDevice = 0; ((domainItem.Value != null) 
                             && (iItemDevice < domainItem.Value.Count)); iItemDevice = (iItemDevice + 1)) {
                     EmptyClass.CRDevice transDevice = this.GetRecordDevice(domainItem.Key, domainItem.Value[iItemDevice]);
@@ -1085,7 +1091,9 @@ namespace Telvirex.TWS.ScriptService {
                         Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(7608), new object[] {
                                     deviceNber});
                         try {
-                            rQueue.EventQueues.Enqueue(cco);
+                            lock (rQueue) {
+                                rQueue.EventQueues.Enqueue(cco);
+                            }
                         }
                         catch (System.Exception ex) {
                             TWS_Logger.CLogger.Error(ex);
@@ -1098,8 +1106,7 @@ namespace Telvirex.TWS.ScriptService {
                         // The flag is set before the thread starts, so an event that arrives in
                         // the meantime is only enqueued. It is reset when the thread fails to
                         // start, so the next event can try again.
-                        if ((rQueue.DequeueEventThreadStarted == false)) {
-                            rQueue.DequeueEventThreadStarted = true;
+                        if (this.TryClaimDequeueThread(rQueue)) {
                             try {
                                 System.Threading.Thread deQueueCallEvtThread = new System.Threading.Thread(this.StartRecorderScriptQueueEventsThread);
                                 // A foreground thread, so the process does not exit while a device
@@ -1129,14 +1136,15 @@ namespace Telvirex.TWS.ScriptService {
             string domainGuid = string.Empty;
             string deviceNumber = ((string)(o));
             try {
-                while ((0 
-                            < m_dicRecordDeviceProcessQueue[deviceNumber].EventQueues.Count)) {
+                while (this.HasQueuedEventOrRelease(m_dicRecordDeviceProcessQueue[deviceNumber])) {
                     object objCCo = null;
                     Prironor.Trace.ClTrace.WriteLine(LocalizedStrings.StringLookup.DsHyLvDxOg(8248), new object[] {
                                 deviceNumber});
                     try {
-                        objCCo = m_dicRecordDeviceProcessQueue[deviceNumber].EventQueues.Dequeue();
-                        domainGuid = m_dicRecordDeviceProcessQueue[deviceNumber].DomainGuid;
+                        lock (m_dicRecordDeviceProcessQueue[deviceNumber]) {
+                            objCCo = m_dicRecordDeviceProcessQueue[deviceNumber].EventQueues.Dequeue();
+                            domainGuid = m_dicRecordDeviceProcessQueue[deviceNumber].DomainGuid;
+                        }
                     }
                     catch (System.Exception ex) {
                         TWS_Logger.CLogger.Error(ex);
@@ -1146,10 +1154,29 @@ namespace Telvirex.TWS.ScriptService {
                                 deviceNumber});
                     this.StartRecorderScriptForCallEvent(domainGuid, deviceNumber, ((Telvirex.TWS.GenericClass.CGenericCCo)(objCCo)));
                 }
-                m_dicRecordDeviceProcessQueue[deviceNumber].DequeueEventThreadStarted = false;
             }
             catch (System.Exception ex) {
                 TWS_Logger.CLogger.Error(ex);
+            }
+        }
+        
+        private bool HasQueuedEventOrRelease(RecordQueue rQueue) {
+            lock (rQueue) {
+                if ((0 < rQueue.EventQueues.Count)) {
+                    return true;
+                }
+                rQueue.DequeueEventThreadStarted = false;
+                return false;
+            }
+        }
+        
+        private bool TryClaimDequeueThread(RecordQueue rQueue) {
+            lock (rQueue) {
+                if ((rQueue.DequeueEventThreadStarted == false)) {
+                    rQueue.DequeueEventThreadStarted = true;
+                    return true;
+                }
+                return false;
             }
         }
         
@@ -1700,10 +1727,12 @@ namespace Telvirex.TWS.ScriptService {
                 }
             }
             catch (System.Net.Sockets.SocketException ex) {
-                // On a socket failure the recorder links for the device's mode are restarted
-                // without waiting, and the start is tried again outside the lock. The retry's
-                // GetAppPoolRemoteObject waits up to 10 s if the link is still missing.
+                // On a socket failure the device's cached recorder link is dropped, the recorder
+                // links for its mode are restarted without waiting, and the start is tried again
+                // outside the lock. The retry's GetAppPoolRemoteObject waits up to 10 s if the
+                // link is still missing.
                 TWS_Logger.CLogger.Error(ex, true);
+                this.RemoveAppPoolRemoteObject(pDevice.DomainGuid, pDevice.RecordMode);
                 this.StartServerAndRecorderApps(pDevice.RecordMode);
                 retVal = this.StartRecordNowByDevice(ref pDevice, false);
             }
