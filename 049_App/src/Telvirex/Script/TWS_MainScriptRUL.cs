@@ -518,6 +518,7 @@ namespace Telvirex.Script
                     _ruleSearchDate = DateTime.Now;
 
                     // Rules already rejected during this call are passed as exclusions.
+                    rule = null;
                     CResult<CRule> ruleResult = CContext.Controllers.Rules.FindTheRuleForRULScript(_userGuid, _ruleSearchDate, _callerNber, _contactNberWhoDivert, _numberType, excludedRules.ToArray());
 
                     if (ruleResult != null)
@@ -873,7 +874,8 @@ namespace Telvirex.Script
                     // The mail service authorizes users separately from the RUL service. A user
                     // absent from its list gets no mail contact and falls back to the voicemail
                     // prefix.
-                    List<string> mailUsers = new List<string>(CContext.Controllers.Authorizations.GetAuthorizedUsersGuidsBySomething(CTwsApplicationsGuids.MAL, EGuidType.Service));
+                    string[] mailGuids = CContext.Controllers.Authorizations.GetAuthorizedUsersGuidsBySomething(CTwsApplicationsGuids.MAL, EGuidType.Service);
+                    List<string> mailUsers = mailGuids != null ? new List<string>(mailGuids) : null;
                     if (mailUsers != null && mailUsers.Count > 0)
                     {
                         mailUser = mailUsers.Find(MatchesUserGuid);
@@ -1054,7 +1056,7 @@ namespace Telvirex.Script
                                 // When the played file is the user's default announcement, no
                                 // second message is played. Otherwise the announcement for the
                                 // file's state is looked up and played.
-                                if (rule.ForwardMediaFile.Guid != defaultAnnouncement.Guid)
+                                if (defaultAnnouncement == null || rule.ForwardMediaFile.Guid != defaultAnnouncement.Guid)
                                 {
                                     #region Le message a ete communique donc c'est different d'un message par defaut, chercher celui lie a l'etat
                                     Thread.Sleep(500);
