@@ -210,6 +210,12 @@ namespace TWS_SecurityController
 
                 if (count && apiKey.Type == EApiKeyType.NonTemporary && apiKey.IsValid)
                 {
+                    string storedKey = apiKey.Key.Replace("+", _DATETIME_SEPARATOR);
+                    CApiKey storedApiKey = CContext.Database.Queryable<CApiKey>().FirstOrDefault(ak => ak.Key == storedKey);
+                    if (storedApiKey != null)
+                    {
+                        apiKey.CountRequest = storedApiKey.CountRequest;
+                    }
                     apiKey.CountRequest++;
                     this.TaskCountSave(apiKey);
                 }
