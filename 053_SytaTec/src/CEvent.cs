@@ -40,9 +40,13 @@ namespace SytaTec
                         return;
 
                     userGuid1 = genericEvt1.userGuid;
-                    if (listUserEvent.ContainsKey(userGuid1))
+                    CUserEvent user;
+                    lock (listUserEvent)
                     {
-                        CUserEvent user = listUserEvent[userGuid1];
+                        listUserEvent.TryGetValue(userGuid1, out user);
+                    }
+                    if (user != null)
+                    {
 
                         if (genericEvt1.genericCallEvent != null)
                         {
@@ -166,30 +170,46 @@ namespace SytaTec
             String idGuid = idGuidList[0];
             String userGuid = idGuidList[1];
 
-            if (listUserEvent.ContainsKey(userGuid))
+            CUserEvent user;
+            lock (listUserEvent)
             {
-                CUserEvent user = listUserEvent[userGuid];
-                CClient client = user.AddClient(idGuid);
-
-                if (client.evtlist.Count > 0)
+                listUserEvent.TryGetValue(userGuid, out user);
+            }
+            if (user != null)
+            {
+                CClient client;
+                bool waitForEvent;
+                lock (this)
                 {
-                    evt1 = client.evtlist.Dequeue();
+                    client = user.AddClient(idGuid);
+                    waitForEvent = client.evtlist.Count == 0;
+                    if (!waitForEvent)
+                    {
+                        evt1 = client.evtlist.Dequeue();
+                    }
                 }
-                else
+
+                if (waitForEvent)
                 {
                     //Waiting for event
                     if (client.evtEvent.WaitOne(30000,true)) 
                     {
-                        if (client.evtlist.Count > 0)
+                        lock (this)
                         {
-                            evt1 = client.evtlist.Dequeue();
+                            if (client.evtlist.Count > 0)
+                            {
+                                evt1 = client.evtlist.Dequeue();
+                            }
                         }
                     }
                 }
 
-                if (client.evtlist.Count == 0)
+                lock (this)
                 {
-                    user.RemoveClient(client.eventTokenGuid);
+                    if (client.evtlist.Count == 0)
+                    {
+                        user.RemoveClient(client.eventTokenGuid);
+                    }
                 }
             }
 
