@@ -514,6 +514,10 @@ namespace SytaTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string TWS_ResolveNumberByUserGuid(string tokenGuid, string userGuid, string szTo)
         {
+            if (tokenGuid != CContext.Controllers.Tokens.MAGIC_TOKEN && !InitContext(tokenGuid, false, false).Ok)
+            {
+                return string.Empty;
+            }
             InitContextByUserGuid(userGuid);
             return TWS_ResolveNumber(szTo);
         }
