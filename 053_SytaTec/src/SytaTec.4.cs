@@ -78,7 +78,7 @@ namespace SytaTec
             if (string.IsNullOrEmpty(defaultDevice))
                 return (int)TWS_Constants.EError.ETWS_DEVICE_INVALID;
 
-            string szBisNumber = string.Empty;
+            string szBisNumber = ActiveControl.GetBisNumber(defaultDevice) ?? string.Empty;
             szBisNumber = NormalizeNumber(szBisNumber);
             return (int)ActiveControl.MakeCall(defaultDevice, szBisNumber);
         }
