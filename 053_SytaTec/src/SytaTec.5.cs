@@ -179,7 +179,7 @@ namespace SytaTec
                             if (p.Type == EPresenceType.EPT_IM)
                             {
                                 minipresence.PresenceType = EPresenceType.EPT_IM;
-                                if (p.StatusBusy == CMiniPresence.AVAILABLE)
+                                if (p.StatusBusy != CMiniPresence.AVAILABLE)
                                 {
                                     minipresence.PresenceValue = 0;  //borné offline
                                 }
