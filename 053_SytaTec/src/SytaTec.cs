@@ -77,7 +77,8 @@ namespace SytaTec
         {
             ClTrace.WriteLine("Destruction des parametres existants");
 
-            bool __msgGetMonitor = Monitor.TryEnter(InitLock, 1000);
+            bool __msgGetMonitor = false;
+            Monitor.Enter(InitLock, ref __msgGetMonitor);
 
             if (!__msgGetMonitor)
             {
@@ -182,7 +183,8 @@ namespace SytaTec
         {
             ClTrace.WriteLine("Destruction des parametres existants");
 
-            bool __msgGetMonitor = Monitor.TryEnter(InitLock, 1000);
+            bool __msgGetMonitor = false;
+            Monitor.Enter(InitLock, ref __msgGetMonitor);
 
             if (!__msgGetMonitor)
             {
@@ -420,6 +422,8 @@ namespace SytaTec
             catch (Exception e)
             {
                 CLogger.Error(e);
+                result.ErrorMessage = EError.ERR_CONTEXT_UNAVAILABLE.ToString();
+                return result;
             }
             IsContextInitialized = true;
 
