@@ -490,6 +490,16 @@ namespace SytaTec
                }
             }
 
+            if (!IsUserAuthorizedForPhone(tokenGuid, szDevice, false))
+            {
+               return Convert.ToInt32(TWS_Constants.EError.ERROR_INVALID_TOKEN);
+            }
+
+            if (!IsMyDevice(szDevice))
+            {
+               return Convert.ToInt32(TWS_Constants.EError.ERROR_INVALID_TOKEN);
+            }
+
          int agentloginRes = Convert.ToInt32(ActiveControl.AgentLogin(szDevice, agentDevice, agentID, agentGroup, password));
 
          return agentloginRes;
