@@ -829,7 +829,7 @@ namespace TWS_UserController
                 {
                     result.ErrorMessage = EError.EmptyNumber.ToString();
                 }
-                if (profile == null)
+                else if (profile == null)
                 {
                     result.ErrorMessage = EError.ProfileNotFound.ToString();
                 }
