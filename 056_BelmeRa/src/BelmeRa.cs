@@ -276,6 +276,7 @@ namespace BelmeRa
             TWS_Database.CResult result = new TWS_Database.CResult();
             try
             {
+                SelleNia.CContext.Controllers.Tokens.GetUserGuidByToken(guidToken, true);
                 result = SelleNia.CContext.Controllers.Notifications.SendNotification(notification, includeOwner);
             }
             catch (Exception ex)
@@ -1086,7 +1087,9 @@ namespace BelmeRa
             TWS_Database.CResult result = new TWS_Database.CResult();
             try
             {
-                result = SelleNia.CContext.Controllers.User.DeleteUserPresences(guidsUserPresences);
+                string userGuid = SelleNia.CContext.Controllers.Tokens.GetUserGuidByToken(guidToken, true);
+                string[] ownedGuids = SelleNia.CContext.Controllers.User.GetUserPresences(userGuid).Select(p => p.Guid).ToArray();
+                result = SelleNia.CContext.Controllers.User.DeleteUserPresences(guidsUserPresences.Where(g => ownedGuids.Contains(g)).ToArray());
             }
             catch (Exception ex)
             {
