@@ -137,10 +137,10 @@ namespace AlriMex
                 CVideo cVideo = videosKeeper[id];
 
                 // Non-short-circuit &, both sides are evaluated; with clear set and no connection
-                // id the stop is skipped entirely, leaving VideoStarted as it is.
+                // id the video is still stopped, but ClearCall is skipped as there is no call id.
                 if (string.IsNullOrEmpty(cVideo.ConnectionId) & clear)
                 {
-                    return;
+                    clear = false;
                 }
 
                 if (cVideo.VideoStarted)
