@@ -109,6 +109,12 @@ namespace AlriMex.Components
                     _currentPopupDlStatsViewer.ChangeValue(null);
                 });
 
+            if (e.Error != null || e.Cancelled)
+            {
+                _waiterDlProgress.Close();
+                return;
+            }
+
             if (!Directory.Exists(_pathToInstall)) Directory.CreateDirectory(_pathToInstall);
             new UnZip(e.Result).Extract(_pathToInstall);
 
