@@ -26,7 +26,7 @@ namespace AlriMex.Components
         {
             if (CSettings.PlatformOS == EPlatformOS.Windows)
             {
-                foreach (var button in stackRoot.Children)
+                foreach (var button in stackRoot.Children.OfType<DependencyObject>())
                 {
                     var b = Interaction.GetBehaviors(button).FirstOrDefault(u => u is ToolTipBehavior);
                     if (b != null) (b as ToolTipBehavior).ToolTipPosition = ToolTipBehavior.Position.Right;
