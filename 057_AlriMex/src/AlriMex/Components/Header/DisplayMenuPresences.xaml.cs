@@ -57,7 +57,7 @@ namespace AlriMex.Components.Header
                 myPopup.Child = myMenuPresences;
 
                 // Position du popup .
-                Double x = Application.Current.MainWindow.Content.ActualWidth - myMenuPresences.Width - 30;
+                Double x = ((FrameworkElement)Application.Current.MainWindow.Content).ActualWidth - myMenuPresences.Width - 30;
                 myPopup.Margin = new Thickness(x, 25, 0, 0);
 
                 myPopup.IsOpen = true;
