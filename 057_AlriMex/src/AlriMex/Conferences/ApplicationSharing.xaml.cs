@@ -356,7 +356,7 @@ namespace AlriMex.Conferences
                 horizontalScrollBar.Maximum = drawingWidth - newWidth;
                 horizontalScrollBar.SmallChange = horizontalScrollBar.Maximum / 100 > 1 ? horizontalScrollBar.Maximum / 100 : 1;
                 horizontalScrollBar.LargeChange = horizontalScrollBar.Maximum / 10 > 10 ? horizontalScrollBar.Maximum / 10 : 10;
-                horizontalScrollBar.ViewportSize = newWidth - horizontalScrollBar.Maximum;
+                horizontalScrollBar.ViewportSize = newWidth;
             }
 
             if (verticalScrollBar.Visibility == Visibility.Visible)
@@ -365,7 +365,7 @@ namespace AlriMex.Conferences
                 verticalScrollBar.Maximum = drawingHeight - newHeight;
                 verticalScrollBar.SmallChange = verticalScrollBar.Maximum / 100 > 1 ? verticalScrollBar.Maximum / 100 : 1;
                 verticalScrollBar.LargeChange = verticalScrollBar.Maximum / 10 > 10 ? verticalScrollBar.Maximum / 10 : 10;
-                verticalScrollBar.ViewportSize = newHeight - verticalScrollBar.Maximum;
+                verticalScrollBar.ViewportSize = newHeight;
             }
         }
 
