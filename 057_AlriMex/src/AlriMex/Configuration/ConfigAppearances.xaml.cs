@@ -49,7 +49,10 @@ namespace AlriMex.Configuration
 		{
 			if (_currentCulture != _oldCulture)
 				if (!String.IsNullOrEmpty(_oldCulture))
+				{
 					LocalizeDictionary.Instance.Culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.GetCultureInfo(_oldCulture);
+					DorreNo.CContext.Controllers.Settings.Culture = _oldCulture;
+				}
 			if (_currentAppearance != _oldAppearance)
 			{
 				new Thread(new ThreadStart(th_ActivateStyle)) { IsBackground = true }.Start();
