@@ -35,6 +35,8 @@ namespace AlriMex.Configuration
             }
             catch (System.Exception)
             {
+                if (_dialingPlan == null)
+                    IsEnabled = false;
             }
         }
 
