@@ -134,6 +134,7 @@ namespace AlriMex.Configuration
         {
             // Cleared on every close, whatever path closed the window.
             ConfigAppearances.IsAlreadyLoaded = false;
+            if (_instance == this) _instance = null;
         }
         private void btnMinimize_Click(object sender, RoutedEventArgs e) {
             this.WindowState = System.Windows.WindowState.Minimized;
