@@ -122,7 +122,7 @@ namespace AlriMex.Conversations {
                     }
                     // Once the connection is accepted and chat is active, the wait overlay is no
                     // longer needed.
-                    if (m_conversation.ConnectionState.CurrentConnection.m_currentState == EConnectionState.ACCEPT && m_conversation.ConversationWindow.IsActivatedChat) {
+                    if (m_conversation.ConnectionState.CurrentConnection.m_currentState == EConnectionState.ACCEPT && m_conversation.ConversationWindow != null && m_conversation.ConversationWindow.IsActivatedChat) {
                         CloseWaitScreen();
                     }
                 }
@@ -170,7 +170,7 @@ namespace AlriMex.Conversations {
                 if (m_conversation.ConversationWindow.IsActivatedDocument || m_conversation.ConversationWindow.IsActivatedCallLog) {
                     return true;
                 }
-                if (m_conversation.ConversationWindow.IsActivatedVideo && m_conversation.ConnectionState.CurrentConnection.m_currentState == EConnectionState.INPROGRESS) {
+                if (m_conversation.ConversationWindow.IsActivatedVideo && m_conversation.ConnectionState != null && m_conversation.ConnectionState.CurrentConnection.m_currentState == EConnectionState.INPROGRESS) {
                     if (m_conversation.ConnectionState.CurrentConnection.m_mediaType == EMediaType.Video || m_conversation.ConnectionState.CurrentConnection.m_mediaType == EMediaType.Webcam || !string.IsNullOrEmpty(m_conversation.associateVideoCallId)) {
                         return true;
                     }
@@ -367,6 +367,11 @@ namespace AlriMex.Conversations {
         public void CloseWaitScreen() {
             if (m_waitScreen != null) {
                 m_waitScreen.Close();
+                m_waitScreen = null;
+                // Shows again the browser view that OpenWaitScreen collapsed.
+                if (m_conversation != null && CConversationManager.WebBrowserKeeper != null && CConversationManager.WebBrowserKeeper.ContainsKey(m_conversation.ConversationId)) {
+                    CConversationManager.WebBrowserKeeper[m_conversation.ConversationId].Visibility = Visibility.Visible;
+                }
             }
         }
 
