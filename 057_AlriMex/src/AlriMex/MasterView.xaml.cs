@@ -205,6 +205,7 @@ namespace AlriMex
                         int monitorNumber = COptions.Instance.CallerPosition / 2;
                         if (CSettings.PlatformOS == SELDAREX_Datas.EPlatformOS.Windows)
                         {
+                            _resetEventOfficeIntegration.Reset();
                             Deployment.Current.Dispatcher.BeginInvoke(() =>
                                 {
                                     try
@@ -220,7 +221,6 @@ namespace AlriMex
                                         _resetEventOfficeIntegration.Set();
                                     }
                                 });
-                            _resetEventOfficeIntegration.Reset();
                             _resetEventOfficeIntegration.WaitOne();
                             _isOfficeIntegration = true;
                         }
@@ -257,6 +257,7 @@ namespace AlriMex
                 {
                     if (ViewModelLocator.Preferences.Display.Sidebar.IsOfficeIntegration && CSettings.PlatformOS == SELDAREX_Datas.EPlatformOS.Windows)
                     {
+                        _resetEventOfficeIntegration.Reset();
                         Deployment.Current.Dispatcher.BeginInvoke(() =>
                         {
                             try
@@ -272,7 +273,6 @@ namespace AlriMex
                                 _resetEventOfficeIntegration.Set();
                             }
                         });
-                        _resetEventOfficeIntegration.Reset();
                         _resetEventOfficeIntegration.WaitOne();
                         Thread.Sleep(500);
                         if (Deployment.Current.Dispatcher.CheckAccess())
@@ -650,7 +650,7 @@ namespace AlriMex
             {
                 String regularExpression = "[0-9\\+\\*\\#\\(\\)\\[\\]\\.\\- ]";
                 MatchCollection matches = Regex.Matches(phoneNumber, regularExpression);
-                if (matches.Count >= 2)
+                if (matches.Count >= 2 && Regex.Matches(phoneNumber, "[0-9]").Count >= 2)
                 {
                     string number = string.Empty;
                     foreach (Match item in matches)
