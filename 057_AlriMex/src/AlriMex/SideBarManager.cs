@@ -252,9 +252,8 @@ namespace AlriMex
                 if (barData.Edge == (int)ABEdge.ABE_LEFT)
                 {
                     barData.Rect.Left = displayInfo.MonitorArea.Left;
-                    // Right is the thickness itself, not Left plus thickness; on a monitor whose
-                    // left edge is 0 these match, e.g. 0 and 250.
-                    barData.Rect.Right = (int)widthOrHeight;
+                    // Right is Left plus the thickness, e.g. 0 and 250.
+                    barData.Rect.Right = barData.Rect.Left + (int)widthOrHeight;
                 }
                 else
                 {
@@ -270,7 +269,7 @@ namespace AlriMex
                 if (barData.Edge == (int)ABEdge.ABE_TOP)
                 {
                     barData.Rect.Top = displayInfo.MonitorArea.Top;
-                    barData.Rect.Bottom = (int)widthOrHeight;
+                    barData.Rect.Bottom = barData.Rect.Top + (int)widthOrHeight;
                 }
                 else
                 {
