@@ -12,6 +12,8 @@ namespace Encryption
 			byte[] plainTextBytes = System.Text.Encoding.UTF8.GetBytes(input);
 
 			byte[] keyBytes = Encoding.UTF8.GetBytes(password);
+			if (keyBytes.Length < 8)
+				Array.Resize(ref keyBytes, 8);
 			string encryptedString = String.Empty;
 			using (AesManaged aes = new AesManaged())
 			{
@@ -43,6 +45,8 @@ namespace Encryption
 			byte[] encryptedBytes = Convert.FromBase64String(input);
 
 			byte[] keyBytes = Encoding.UTF8.GetBytes(password);
+			if (keyBytes.Length < 8)
+				Array.Resize(ref keyBytes, 8);
 			string decryptedString = String.Empty;
 			using (AesManaged aes = new AesManaged())
 			{
