@@ -109,12 +109,16 @@ namespace RalmeVik.AudioLibrary.SoundList
             if (mediaFile != null)
             {
                 // For ActiveMedia with a State, URL2 is taken from the template with the same
-                // State. If no template matches, FirstOrDefault gives null and .URL throws.
+                // State. If no template matches, URL2 is left as it is.
                 if (mediaFile.MediaType == SELDAREX_Constants.EMediaSELDAREXType.ActiveMedia)
                 {
                     if (!string.IsNullOrEmpty(mediaFile.State))
                     {
-                        mediaFile.URL2 = ViewModelLocator.Preferences.AudioLibrary.MyTemplates.FirstOrDefault<CMediaFileExt>(u => u.State == mediaFile.State).URL;
+                        CMediaFileExt template = ViewModelLocator.Preferences.AudioLibrary.MyTemplates.FirstOrDefault<CMediaFileExt>(u => u.State == mediaFile.State);
+                        if (template != null)
+                        {
+                            mediaFile.URL2 = template.URL;
+                        }
                     }
                 }
 
