@@ -80,6 +80,7 @@ namespace RalmeVik.General.AvatarGeneral
             catch (Exception ex)
             {
                SELDAREX_Logger.CLogger.Error( ex);
+               dlg = null;
             }
         }
 
