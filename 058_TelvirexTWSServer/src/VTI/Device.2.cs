@@ -249,15 +249,15 @@ namespace Telvirex.TWS.Server.VTI
                         if (myCCoType == ECCoType.CCOTYPE_CALL)
                         {
                             myConnection1.m_currentState = EConnectionState.STATE_DISCONNECT;
-                            myConnection2.m_currentState = EConnectionState.STATE_DISCONNECT;
+                            if (myConnection2 != null) myConnection2.m_currentState = EConnectionState.STATE_DISCONNECT;
                             myConnection1.m_callAction = new CCallAction();
-                            myConnection2.m_callAction = new CCallAction();
+                            if (myConnection2 != null) myConnection2.m_callAction = new CCallAction();
                             updateCCoConnections(ref myCCo);
                             myCCo.m_ccoState = ECCoState.NONE;
                             if (isNameServiceEnable)
                             {
                                 CGenericConnection.save(myConnection1, false);
-                                CGenericConnection.save(myConnection2, false);
+                                if (myConnection2 != null) CGenericConnection.save(myConnection2, false);
                             }
                             sendGenericEvent(genericCCos);
                         }
@@ -266,7 +266,7 @@ namespace Telvirex.TWS.Server.VTI
                         myCCo.m_ccoState = ECCoState.STATE_NEW;
                         myCCo.m_ccoType = ECCoType.CCOTYPE_CONFERENCE;
                         myConnection1.m_currentState = EConnectionState.STATE_NEW;
-                        myConnection2.m_currentState = EConnectionState.STATE_NEW;
+                        if (myConnection2 != null) myConnection2.m_currentState = EConnectionState.STATE_NEW;
                         updateConnectionCallAction(myConnection1, telCom);
                         break;
                     #endregion
@@ -352,7 +352,7 @@ namespace Telvirex.TWS.Server.VTI
                     {
                         updateConversationSpeakers(myConnection2);
                         myConnection2.updateGenericUser();
-                        myConnection1.setCalledSpeaker(m_domainGuid, myConnection1.m_connectionDirection, myInitSpeaker);
+                        myConnection2.setCalledSpeaker(m_domainGuid, myConnection2.m_connectionDirection, myInitSpeaker);
                         if (this != null)
                         {
                             WebClientSendConnectionEvent(myConnection2);
@@ -381,10 +381,8 @@ namespace Telvirex.TWS.Server.VTI
                         myConnection3.m_connectionDirection = EConnectionDirection.DIR_OUTGOING;
                         myCCo2.m_Connections = new CGenericConnection[1];
                         myCCo2.m_Connections[0] = myConnection3;
-                        // Add throws if a CCo with this prefixed id already exists. The exception
-                        // is caught and logged by the outer handler, and the rest of the event is
-                        // skipped.
-                        p_genericCCos.Add(myCCo2.m_ccoId, myCCo2);
+                        // A CCo already stored with this prefixed id is replaced by the new one.
+                        p_genericCCos[myCCo2.m_ccoId] = myCCo2;
                     }
                 }
                 else if (p_genericCCos.ContainsKey(EPrefix.cTT + myCCo.m_ccoId))
@@ -483,7 +481,7 @@ namespace Telvirex.TWS.Server.VTI
                     }
 
                     // This connection was detected as a new one, whereas it was already created
-                    if (myConnection1.m_currentState == EConnectionState.STATE_DISCONNECT
+                    if (myConnection1 != null && myConnection1.m_currentState == EConnectionState.STATE_DISCONNECT
                         && myConnection2.m_currentState != EConnectionState.STATE_DISCONNECT)
                     {
                         p_genericConnections.Remove(myConnection2.m_connectionId);
