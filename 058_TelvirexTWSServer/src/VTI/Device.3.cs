@@ -429,9 +429,13 @@ namespace Telvirex.TWS.Server.VTI
 
                 cco.m_Connections = new CGenericConnection[nbConnection];
 
-                for (int i = 0; i < nbConnection; i++)
+                int j = 0;
+                for (int i = 0; i < connection.Length && j < nbConnection; i++)
                 {
-                    cco.m_Connections[i] = connection[i];
+                    if (connection[i] != null && (i == 1 || connection[i].m_currentState != EConnectionState.IDLE))
+                    {
+                        cco.m_Connections[j++] = connection[i];
+                    }
                 }
 
                 // With no live connection left, the CCo is dropped from p_genericCCos under the
