@@ -191,20 +191,19 @@ namespace Telvirex.TWS.Server.VTI
                         {
                             CGenericUser Speaker = connection.setSpeaker(1, m_domainGuid, connection.m_connectionDirection, this.getRemoteUserNumber(com2.comCall().remoteUser()));
 
-                            // The privacy flag and names for this second speaker come from the
-                            // primary call's RemoteUser2 identity, not from com2; the number alone
-                            // comes from com2's remote user.
-                            if (((Identity)com.ComCall.RemoteUser2.Identity).HasUnlisted())
+                            // The privacy flag, names and number for this second speaker all come
+                            // from com2's remote user.
+                            if (((Identity)com2.ComCall.RemoteUser.Identity).HasUnlisted())
                             {
-                                if (((Identity)com.ComCall.RemoteUser2.Identity).Unlisted == 1) Speaker.m_IsRedList = true;
+                                if (((Identity)com2.ComCall.RemoteUser.Identity).Unlisted == 1) Speaker.m_IsRedList = true;
                             }
 
-                            if (((Identity)com.ComCall.RemoteUser2.Identity).HasSNameAscii())
+                            if (((Identity)com2.ComCall.RemoteUser.Identity).HasSNameAscii())
                             {
-                                Speaker.m_PbxName = Encoding.ASCII.GetString(((Identity)com.ComCall.RemoteUser2.Identity).SNameAscii);
-                                if (((Identity)com.ComCall.RemoteUser2.Identity).HasGNameAscii())
+                                Speaker.m_PbxName = Encoding.ASCII.GetString(((Identity)com2.ComCall.RemoteUser.Identity).SNameAscii);
+                                if (((Identity)com2.ComCall.RemoteUser.Identity).HasGNameAscii())
                                 {
-                                    string gnameValue = Encoding.ASCII.GetString(((Identity)com.ComCall.RemoteUser2.Identity).GNameAscii);
+                                    string gnameValue = Encoding.ASCII.GetString(((Identity)com2.ComCall.RemoteUser.Identity).GNameAscii);
                                     if (!string.IsNullOrWhiteSpace(gnameValue))
                                     {
                                         Speaker.m_PbxName = (string.IsNullOrWhiteSpace(Speaker.m_PbxName)) ? gnameValue : gnameValue.Substring(0, 1) + "." + Speaker.m_PbxName;
