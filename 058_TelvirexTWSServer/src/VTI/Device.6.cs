@@ -27,7 +27,7 @@ namespace Telvirex.TWS.Server.VTI
             {
                 String p_password = getMyPassword();
 
-                ClTrace.WriteLine("7853", new Object[] { m_Device, p_password });
+                ClTrace.WriteLine("7853", new Object[] { m_Device, "****" });
 
                 // When the provider is not open, nothing is sent unless allwaysSend is true. The
                 // trace above is still written either way.
@@ -154,7 +154,7 @@ namespace Telvirex.TWS.Server.VTI
             {
                 String p_password = getMyPassword();
 
-                ClTrace.WriteLine("7853", new Object[] { m_Device, p_password });
+                ClTrace.WriteLine("7853", new Object[] { m_Device, "****" });
                 ClTrace.WriteLine("8008", new Object[] { m_cpNumber, m_Device, secondary });
 
                 Byte[] t_octetStringArray;
