@@ -193,7 +193,7 @@ namespace Telvirex.TWS.Server.VTI
                     return this.SendAction_SpecialKeys(ref telCom, 1, 38L);
                 else
                     if (isFactelActionOk(ref telCom, 41))
-                        return this.SendAction_SpecialKeys(ref telCom, 1, 41L);
+                        return this.SendAction_Factel(ref telCom, 1, 41L);
                 else
                 {
                         ClTrace.WriteLine("VTIDevice.AnswerCall - las extensiones no tienen habilitado consultation", m_Device);
