@@ -490,9 +490,9 @@ namespace Telvirex.TWS.Server.VTI
                     CDomain[] domains = CContext.Database.Queryable<CDomain>().ToArray();
                     for (int i = 0; i < domains.Length; i++)
                     {
-                        // Same filter as in Device_DELETE: when no instance domains are
-                        // configured, no user monitor is stopped.
-                        if (CStarter.domains.Contains(domains[i].Name))
+                        // As in SomethingsCache_UPDATE, every domain is reached when no
+                        // instance domains are configured.
+                        if (CStarter.domains.Contains(domains[i].Name) || CStarter.domains.Count <= 0)
                         {
                             CGenericMonitor pMonitor = m_CMonitors.getControl(domains[i].Guid) as CGenericMonitor;
                             if (pMonitor != null)
@@ -563,9 +563,9 @@ namespace Telvirex.TWS.Server.VTI
                     CDomain[] domains = CContext.Database.Queryable<CDomain>().ToArray();
                     for (int i = 0; i < domains.Length; i++)
                     {
-                        // Same filter as in Device_DELETE: when no instance domains are
-                        // configured, no queue monitor is stopped.
-                        if (CStarter.domains.Contains(domains[i].Name))
+                        // As in SomethingsCache_UPDATE, every domain is reached when no
+                        // instance domains are configured.
+                        if (CStarter.domains.Contains(domains[i].Name) || CStarter.domains.Count <= 0)
                         {
                             CGenericMonitor pMonitor = m_CMonitors.getControl(domains[i].Guid) as CGenericMonitor;
                             if (pMonitor != null)
@@ -600,14 +600,15 @@ namespace Telvirex.TWS.Server.VTI
 
             if (pPhoneQueue.Device.Protocole != EProtocol.TAPI)
             {
+                pMonitor.StopQueueMonitor(guid);
                 return;
             }
 
             if (pMonitor != null)
             {
                 // An update is done as stop plus create, so the queue's monitor is rebuilt from
-                // the row as it is now. A device that has left TAPI is not stopped, because the
-                // return above comes first.
+                // the row as it is now. A device that has left TAPI is stopped above and not
+                // recreated.
                 pMonitor.StopQueueMonitor(guid);
             }
 
@@ -663,9 +664,9 @@ namespace Telvirex.TWS.Server.VTI
                     CDomain[] domains = CContext.Database.Queryable<CDomain>().ToArray();
                     for (int i = 0; i < domains.Length; i++)
                     {
-                        // Same filter as in Device_DELETE: when no instance domains are
-                        // configured, no supervisor monitor is stopped.
-                        if (CStarter.domains.Contains(domains[i].Name))
+                        // As in SomethingsCache_UPDATE, every domain is reached when no
+                        // instance domains are configured.
+                        if (CStarter.domains.Contains(domains[i].Name) || CStarter.domains.Count <= 0)
                         {
                             CGenericMonitor pMonitor = m_CMonitors.getControl(domains[i].Guid) as CGenericMonitor;
                             if (pMonitor != null)
@@ -719,11 +720,9 @@ namespace Telvirex.TWS.Server.VTI
             // the handler.
             if (pbxLink != null)
             {
-                // This takes every link of the domain, whatever its protocol. Start passes only
-                // the TAPI links from GetPbxLinksByProtocol.
-                CPbxLink[] pbxLinks = CContext.Database.Queryable<CPbxLink>()
-                    .Where(obj => obj.DomainGuid == pbxLink.DomainGuid)
-                    .ToArray();
+                // This takes only the TAPI links of the domain, as Start does with
+                // GetPbxLinksByProtocol.
+                CPbxLink[] pbxLinks = CContext.Controllers.Admin.GetPbxLinksByProtocol(pbxLink.DomainGuid, EProtocol.TAPI);
 
                 if (pbxLinks.Length == 0)
                 {
