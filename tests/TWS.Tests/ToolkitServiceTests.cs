@@ -167,6 +167,51 @@ namespace TWS.Tests
         }
 
         [Fact]
+        public void BisByDefaultDevice_RedialsTheLastNumber()
+        {
+            using (new HostProcess("stubs/PbxCsta/bin/Debug/PbxCsta.exe", "listening", "3211", false))
+            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
+            {
+                // the CSTA monitor service reads the domains at its start
+                var tokens = NewDomainUsers(new CPbxLink { Protocol = EProtocol.CSTA, PbxType = EPbxType.eAlcatel4400, Ip = "127.0.0.1", Port = 3211, Capacity = 100, Audit = 5 }, "301", "302");
+                using (new HostProcess("024_TelvirexTWSServer/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
+                {
+                    var toolkit = Toolkit();
+                    for (int i = 0; i < 100 && toolkit.TWS_WebStartMonitor(tokens["301"], "TWF", "301") != 0; i++)
+                        Thread.Sleep(200);
+                    Assert.Equal(0, toolkit.TWS_WebStartMonitor(tokens["302"], "TWF", "302"));
+                    Assert.Equal(0, toolkit.TWS_MakeCallByDefaultDevice(tokens["301"], "302"));
+                    WaitFor(() => StateOf(toolkit, tokens["302"], "302") == ECCoState.EState_Established);
+                    Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["301"]));
+                    WaitFor(() => StateOf(toolkit, tokens["302"], "302") == ECCoState.EState_Idle);
+
+                    Assert.Equal(0, toolkit.TWS_BisByDefaultDevice(tokens["301"]));
+                    WaitFor(() => StateOf(toolkit, tokens["302"], "302") == ECCoState.EState_Established);
+                    Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["302"], "302"));
+                    toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["301"]);
+                }
+            }
+        }
+
+        [Fact]
+        public void UserPresence_OfAnAvailableImPresence_IsOnline()
+        {
+            using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
+            {
+                CFactory.Init(ServerFixture.ConnectionString);
+                string username = "im" + Guid.NewGuid().ToString("N");
+                var user = new CContact { Guid = Guid.NewGuid().ToString(), IsUser = true, DomainGuid = Guid.NewGuid().ToString(), UserInfos = new CUserInfos { Username = username, Enabled = true }, Devices = new List<CDevice>() };
+                user.Presences.Add(new CPresenceInfo { Type = EPresenceType.EPT_IM, StatusBusy = CMiniPresence.AVAILABLE });
+                CContext.Database.Save(user);
+
+                CMiniPresence presence = Toolkit().TWS_GetUserPresence(username);
+                Assert.Equal(1, presence.AllPresences[0].PresenceValue);
+                Assert.Equal(1, presence.PresenceValue);
+            }
+        }
+
+        [Fact]
         public void RestDeviceOperation_AnswersAsItsSoapTwin()
         {
             using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
