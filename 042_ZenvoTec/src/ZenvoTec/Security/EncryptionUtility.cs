@@ -11,6 +11,8 @@ namespace ZenvoTec.Security
         {
             byte[] inputBytes = Encoding.UTF8.GetBytes(input);
             byte[] passwordBytes = Encoding.UTF8.GetBytes(password);
+            if (passwordBytes.Length < 8)
+                Array.Resize(ref passwordBytes, 8);
             string results = string.Empty;
 
             using (AesManaged symetricKey = new AesManaged())
@@ -45,6 +47,8 @@ namespace ZenvoTec.Security
         {
             byte[] encryptBytes = Convert.FromBase64String(input);
             byte[] passwordBytes = Encoding.UTF8.GetBytes(password);
+            if (passwordBytes.Length < 8)
+                Array.Resize(ref passwordBytes, 8);
             string result = string.Empty;
 
             using (AesManaged symetricKey = new AesManaged())
