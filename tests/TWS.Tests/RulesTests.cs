@@ -196,6 +196,28 @@ namespace TWS.Tests
         }
 
         [Fact]
+        public void PresenceRule_AppliesOnlyWhenOneOfTheUsersPresencesIsInItsState()
+        {
+            string user = NewUser("341");
+            CContext.Controllers.Contacts.SetPresence(user, new CPresenceInfo { ApplicationGuid = "calendar", Login = user, Type = EPresenceType.Calendar, StatusBusy = "Free" }, false);
+            CContext.Controllers.Contacts.SetPresence(user, new CPresenceInfo { ApplicationGuid = "phone", Login = user, Type = EPresenceType.Tws, StatusBusy = "Ready" }, false);
+            CRule rule = Rule("presence", "0600000009", EForwardType.Busy, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1));
+            rule.UserGuid = user; rule.RuleType = ERuleType.Presence; rule.ActivationState = ERuleActivationState.Enabled;
+            rule.InstantType = EPresenceType.Calendar; rule.InstantEnum = (int)ECalendarState.Free;
+            Assert.True(CRuleIsApplicable.IsApplicable(user, rule, DateTime.Now, "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
+            rule.InstantEnum = (int)ECalendarState.Closed;
+            Assert.False(CRuleIsApplicable.IsApplicable(user, rule, DateTime.Now, "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
+        }
+
+        [Fact]
+        public void Rule_ExcludingAPerson_StillAppliesToOtherCallers()
+        {
+            CRule rule = Rule("rule", "0600000009", EForwardType.Busy, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1));
+            rule.RuleFiltersExclude = new List<CRuleFilter> { new CRuleFilter { SearchType = ERuleSearchType.SenderOnly, WhatType = ERuleFilterWhatType.ContactsList, WhatGuid = Guid.NewGuid().ToString() } };
+            Assert.True(CRuleIsApplicable.IsApplicable("nobody", rule, DateTime.Now, "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
+        }
+
+        [Fact]
         public void Rules_AreOrderedByPriority_AndMoveToARank()
         {
             var first = new CRule { Guid = "first", RuleType = ERuleType.User, Priority = 2 };
