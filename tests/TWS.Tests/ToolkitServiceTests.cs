@@ -66,7 +66,7 @@ namespace TWS.Tests
         }
 
         [Fact]
-        public void CallByDefaultDevice_IsMadeHeldRetrievedAndCleared_OverSoapRestTWS_MakeCallAndTheClientLibrary()
+        public void CallByDefaultDevice_IsMadeHeldRetrievedClearedAndRedialed_OverSoapRestTWS_MakeCallAndTheClientLibrary()
         {
             CFactory.Init(ServerFixture.ConnectionString);
             string domain = Guid.NewGuid().ToString(), link = Guid.NewGuid().ToString();
@@ -109,6 +109,11 @@ namespace TWS.Tests
                 Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["201"]));
                 WaitFor(() => StateOf(toolkit, tokens["201"], "201") == ECCoState.EState_Idle);
                 Assert.Equal(ECCoState.EState_Idle, StateOf(toolkit, tokens["201"], "201"));
+                Assert.Equal(0, toolkit.TWS_BisByDefaultDevice(tokens["201"]));
+                WaitFor(() => StateOf(toolkit, tokens["202"], "202") == ECCoState.EState_Established);
+                Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["202"], "202"));
+                Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["201"]));
+                WaitFor(() => StateOf(toolkit, tokens["201"], "201") == ECCoState.EState_Idle);
 
                 Assert.Equal("0", web.DownloadString(rest + tokens["201"]).Trim('"'));
                 WaitFor(() => StateOf(toolkit, tokens["202"], "202") == ECCoState.EState_Established);
@@ -162,34 +167,6 @@ namespace TWS.Tests
                     Assert.True(pbx.WaitForLine("retrieved by 101"));
                     Assert.Equal(0, UntilZero(() => toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["101"])));
                     Assert.True(pbx.WaitForLine("cleared by 101"));
-                }
-            }
-        }
-
-        [Fact]
-        public void BisByDefaultDevice_RedialsTheLastNumber()
-        {
-            using (new HostProcess("stubs/PbxCsta/bin/Debug/PbxCsta.exe", "listening", "3211", false))
-            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
-            using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
-            {
-                // the CSTA monitor service reads the domains at its start
-                var tokens = NewDomainUsers(new CPbxLink { Protocol = EProtocol.CSTA, PbxType = EPbxType.eAlcatel4400, Ip = "127.0.0.1", Port = 3211, Capacity = 100, Audit = 5 }, "301", "302");
-                using (new HostProcess("024_TelvirexTWSServer/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
-                {
-                    var toolkit = Toolkit();
-                    for (int i = 0; i < 100 && toolkit.TWS_WebStartMonitor(tokens["301"], "TWF", "301") != 0; i++)
-                        Thread.Sleep(200);
-                    Assert.Equal(0, toolkit.TWS_WebStartMonitor(tokens["302"], "TWF", "302"));
-                    Assert.Equal(0, toolkit.TWS_MakeCallByDefaultDevice(tokens["301"], "302"));
-                    WaitFor(() => StateOf(toolkit, tokens["302"], "302") == ECCoState.EState_Established);
-                    Assert.Equal(0, toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["301"]));
-                    WaitFor(() => StateOf(toolkit, tokens["302"], "302") == ECCoState.EState_Idle);
-
-                    Assert.Equal(0, toolkit.TWS_BisByDefaultDevice(tokens["301"]));
-                    WaitFor(() => StateOf(toolkit, tokens["302"], "302") == ECCoState.EState_Established);
-                    Assert.Equal(ECCoState.EState_Established, StateOf(toolkit, tokens["302"], "302"));
-                    toolkit.TWS_ClearConnectionActiveByDefaultDevice(tokens["301"]);
                 }
             }
         }
