@@ -92,9 +92,9 @@ namespace Telvirex.TWS.GenericClass
             String t_state = "";
             String t_deviceNumber = "";
             String t_publicUserNumber = "";
-            t_connId = (String)this.m_connectionId;
+            t_connId = this.m_connectionId;
             t_state = this.m_currentState.ToString();
-            t_deviceNumber = (String)this.m_deviceNumber;
+            t_deviceNumber = this.m_deviceNumber;
 
             if (this.m_Users != null && this.m_Users.Length > 0 && this.m_Users[0] != null && !String.IsNullOrEmpty(this.m_Users[0].m_publicUserNumber))
             {
