@@ -446,7 +446,7 @@ namespace Telvirex.TWS.GenericClass
                 return null;
             // Unlike getGenericActiveCco, there is no null check on the table. This assumes
             // p_genericConnections was created before any lookup.
-            if (p_genericConnections.Contains((String)szCall) == false)
+            if (p_genericConnections.Contains(szCall) == false)
                 return null;
             return (CGenericConnection)p_genericConnections[szCall];
         }
@@ -590,7 +590,7 @@ namespace Telvirex.TWS.GenericClass
             CGenericConnection conn = getGenericConnection(szCall);
             if (conn != null)
             {
-                return (String)conn.m_NextActionCall;
+                return conn.m_NextActionCall;
             }
 
             return null;
