@@ -1842,15 +1842,15 @@ namespace Telvirex.TWS.GenericClass
                                 if ((genericDevice.m_currentAction != EDeviceAction.EDA_WATCHDOGLOCAL) &&
                                     (genericDevice.m_currentAction != EDeviceAction.EDA_WATCHDOGMESSAGE))
                                 {
-                                    if (((IGenericDevice)genericDevice).m_LastError == EServerError.ESE_SocketDeconnected ||
-                                        ((IGenericDevice)genericDevice).m_LastError == EServerError.ESE_ThreadAbort)
+                                    if (genericDevice.m_LastError == EServerError.ESE_SocketDeconnected ||
+                                        genericDevice.m_LastError == EServerError.ESE_ThreadAbort)
                                     {
                                         //trouve le premier device a connecter
-                                        if (((IGenericDevice)genericDevice).m_cpNumber != null)
+                                        if (genericDevice.m_cpNumber != null)
                                         {
-                                            if (((IGenericDevice)genericDevice).m_DeviceType == EServiceDeviceType.ESD_Softphone)
+                                            if (genericDevice.m_DeviceType == EServiceDeviceType.ESD_Softphone)
                                             {
-                                                ((IGenericMonitor)(object)this).RestoreSoftphoneMonitor(((IGenericDevice)genericDevice).m_Device);
+                                                ((IGenericMonitor)(object)this).RestoreSoftphoneMonitor(genericDevice.m_Device);
                                             }
                                             else if (genericDevice.m_DeviceType != EServiceDeviceType.ESD_None)
                                             {
@@ -1874,9 +1874,9 @@ namespace Telvirex.TWS.GenericClass
                                         }
                                         else
                                         {
-                                            if (((IGenericDevice)genericDevice).m_DeviceType == EServiceDeviceType.ESD_Softphone)
+                                            if (genericDevice.m_DeviceType == EServiceDeviceType.ESD_Softphone)
                                             {
-                                                ((IGenericMonitor)(object)this).RestoreSoftphoneMonitor(((IGenericDevice)genericDevice).m_Device);
+                                                ((IGenericMonitor)(object)this).RestoreSoftphoneMonitor(genericDevice.m_Device);
                                             }
                                             else
                                             {
@@ -1933,7 +1933,7 @@ namespace Telvirex.TWS.GenericClass
                             m_Status = EServerStatus.ESS_STARTED;
                             try
                             {
-                                IGenericDevice genericDevice = (IGenericDevice)((DictionaryEntry)de).Value;
+                                IGenericDevice genericDevice = (IGenericDevice)de.Value;
                                 // The signal is cleared before each start, so the 2 s wait below
                                 // is satisfied only by that device's own connection.
                                 m_evtServiceCx.Reset();
@@ -1942,7 +1942,7 @@ namespace Telvirex.TWS.GenericClass
                                 {
                                     if (genericDevice.m_DeviceType != EServiceDeviceType.ESD_Softphone)
                                     {
-                                        error = this.StartAdminMonitor((IGenericDevice)((DictionaryEntry)de).Value);
+                                        error = this.StartAdminMonitor((IGenericDevice)de.Value);
                                     }
                                     else
                                     {
