@@ -169,7 +169,7 @@ namespace Telvirex.TWS.Server {
 				ClTrace.WriteLine("Entre In CGenericProvider... {0}", domain.Name);
 				m_domain  = domain;
 				// Trace Dev
-				bBinaryPduTrace = CContext.Controllers.Parameters.GetValue<bool>(domain.Name+"_TRACE_DEV", false, (string)null, (string)null);
+				bBinaryPduTrace = CContext.Controllers.Parameters.GetValue<bool>(domain.Name+"_TRACE_DEV", false, null, null);
                 if (m_pbxLink.PbxType == TWS_Constants.EPbxType.PBX_ISDN_TONAGOS) {
                     remoteIp = pbxLink.Ip;
                     remotePort = pbxLink.Port;
