@@ -2397,8 +2397,7 @@ namespace Telvirex.TWS.GenericClass
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IGenericDevice GetDevice(string szDevice)
         {
-            IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
-            return genericDevice;
+            return (IGenericDevice)Devices[szDevice];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
