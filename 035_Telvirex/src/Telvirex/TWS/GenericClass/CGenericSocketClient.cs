@@ -256,8 +256,7 @@ namespace Telvirex.TWS.GenericClass
                 System.Reflection.MethodBase sm = sf.GetMethod();
                 // Produces e.g. "App.exe (Dispatcher". Only the declaring type name is used, and
                 // the parenthesis is left open as written.
-                var res = (System.AppDomain.CurrentDomain.FriendlyName + @" (" + sm.DeclaringType.Name);
-                return res;
+                return (System.AppDomain.CurrentDomain.FriendlyName + @" (" + sm.DeclaringType.Name);
             }
             catch(Exception ex)
             {
