@@ -249,7 +249,7 @@ namespace Telvirex.TWS.Server {
 			}
 		}
 		public virtual bool updateProperties (TWS_Database.CPbxLink  pbxLink) {
-			bool b = false;
+			bool addressChanged = false;
 			m_pbxLink = pbxLink;
             if (m_pbxLink.PbxType == TWS_Constants.EPbxType.PBX_ISDN_TONAGOS)
             {
@@ -268,11 +268,11 @@ namespace Telvirex.TWS.Server {
 			m_maxDevices = pbxLink.Capacity;
 			ClTrace.WriteLine("{0} nbLinks={1}", m_szId, m_maxDevices);
 			if ((this.host.ToString() != pbxLink.Ip) || (endPoint.Port != pbxLink.Port)) {
-				b = true;
+				addressChanged = true;
 			}
 			host		= IPAddress.Parse(pbxLink.Ip);
 			endPoint	= new IPEndPoint(host, pbxLink.Port);
-			return b;
+			return addressChanged;
 		}
 		private void setLocalRelay(TWS_Database.CPbxLink pbxLink, string prefix, int defaultPort) {
 			remoteIp = pbxLink.Ip;
