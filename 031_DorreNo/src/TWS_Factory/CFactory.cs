@@ -119,24 +119,24 @@ namespace TWS_Factory
 			// Strips the leading "I" of the interface name and prefixes "C", e.g. IUserController
 			// becomes CUserController.
 			string className = "C" + name.Substring(1);
-			string className2 = "TWS_Controllers." + name.Substring(1);
-			string className3 = "TWS_Controllers." + name.Substring(1);
+			string namespaceName = "TWS_Controllers." + name.Substring(1);
+			string assemblyName = "TWS_Controllers." + name.Substring(1);
 			if (name == "ICallLogsController")
 			{
 				// Call log controllers live in a different library, so both the namespace and the
 				// assembly name are replaced.
-				className2 = "TWS_UserManagement.CallChangesLogsController";
-				className3 = "TWS_UserManagement.CallChangesLogsController";
+				namespaceName = "TWS_UserManagement.CallChangesLogsController";
+				assemblyName = "TWS_UserManagement.CallChangesLogsController";
 			}
 			// Assembly-qualified name "Namespace.User.Class, Assembly", e.g.
 			// "TWS_Controllers.UserController.User.CUserController,
 			// TWS_Controllers.UserController"; the namespace and assembly name always match.
-			Type type = Type.GetType(className2 + ".User." + className + ", " + className3);
+			Type type = Type.GetType(namespaceName + ".User." + className + ", " + assemblyName);
 			if (type == null)
 			{
 				// Type.GetType returns null when the assembly or type cannot be loaded, so a
 				// missing library surfaces here and not as a null controller.
-				throw new CTwsException("Class '" + className2 + ".User." + className + "' could not be found in assemblie '" + className3 + "'.");
+				throw new CTwsException("Class '" + namespaceName + ".User." + className + "' could not be found in assemblie '" + assemblyName + "'.");
 			}
 			// Needs a public parameterless constructor; every call builds a new, unshared
 			// instance.
