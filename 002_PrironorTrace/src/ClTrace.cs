@@ -55,7 +55,7 @@ namespace Prironor.Trace
 			}
 		}
 
-		static Socket s = null;
+		static Socket syslogSocket = null;
 		static IPEndPoint lcPoint;
 		static int syslogFacility = 0;
 		static int syslogLevel = 0;
@@ -414,7 +414,7 @@ namespace Prironor.Trace
 		public static void StartSysLog(string Ip, string Name)
 		{
 			SysLogName = Name;
-			s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+			syslogSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 			// The destination is UDP port 514. The Ip argument must be a literal address, because
 			// IPAddress.Parse does not resolve host names.
 			lcPoint = new IPEndPoint(IPAddress.Parse(Ip),514);
@@ -512,8 +512,8 @@ namespace Prironor.Trace
 				// setting as the tag.
 				string strTrace = String.Format("<{0}>{1} {2} {3}",syslogPriority,DateTime.Now.ToString("MMM dd HH:mm:ss"),syslogFilter,e);
 				Byte[] message = Encoding.ASCII.GetBytes(strTrace);
-				if (s != null)
-					s.SendTo(message,0,message.Length,SocketFlags.None,lcPoint);
+				if (syslogSocket != null)
+					syslogSocket.SendTo(message,0,message.Length,SocketFlags.None,lcPoint);
 			}
 			catch(System.Exception ex)
 			{
