@@ -2216,8 +2216,8 @@ namespace Telvirex.TWS.GenericClass
                 do
                 {
                     comparand = propertyChanged;
-                    PropertyChangedEventHandler handler3 = (PropertyChangedEventHandler)Delegate.Combine(comparand, value);
-                    propertyChanged = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChangedHandler, handler3, comparand);
+                    PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Combine(comparand, value);
+                    propertyChanged = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChangedHandler, combined, comparand);
                 }
                 while (!ReferenceEquals(propertyChanged, comparand));
             }
@@ -2231,8 +2231,8 @@ namespace Telvirex.TWS.GenericClass
                 do
                 {
                     comparand = propertyChanged;
-                    PropertyChangedEventHandler handler3 = (PropertyChangedEventHandler)Delegate.Remove(comparand, value);
-                    propertyChanged = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChangedHandler, handler3, comparand);
+                    PropertyChangedEventHandler remaining = (PropertyChangedEventHandler)Delegate.Remove(comparand, value);
+                    propertyChanged = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChangedHandler, remaining, comparand);
                 }
                 while (!ReferenceEquals(propertyChanged, comparand));
             }
