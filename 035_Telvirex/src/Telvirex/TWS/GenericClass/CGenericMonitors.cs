@@ -197,28 +197,28 @@ namespace Telvirex.TWS.GenericClass
         public CProviderInfos[] GetProvidersState()
         {
             Prironor.Trace.ClTrace.WriteLine("GetProvidersState   {0}", m_Monitors.Count);
-            List<CProviderInfos> R = new List<CProviderInfos>();
+            List<CProviderInfos> providers = new List<CProviderInfos>();
             foreach (DictionaryEntry Monitor in m_Monitors)
             {
-                CProviderInfos[] I = ((IGenericMonitor)Monitor.Value).GetProvidersState();
+                CProviderInfos[] monitorProviders = ((IGenericMonitor)Monitor.Value).GetProvidersState();
                 // AddRange throws on null, so every monitor must return an array, even an empty
                 // one.
-                R.AddRange(I);
+                providers.AddRange(monitorProviders);
             }
 
-            return R.ToArray();
+            return providers.ToArray();
         }
 
         public CDeviceInfos[] GetDevicesState(string firstNumber, string lastNumber)
         {
-            List<CDeviceInfos> R = new List<CDeviceInfos>();
+            List<CDeviceInfos> devices = new List<CDeviceInfos>();
             foreach (DictionaryEntry Monitor in m_Monitors)
             {
-                CDeviceInfos[] I = ((IGenericMonitor)Monitor.Value).GetDevicesState(firstNumber, lastNumber);
-                R.AddRange(I);
+                CDeviceInfos[] monitorDevices = ((IGenericMonitor)Monitor.Value).GetDevicesState(firstNumber, lastNumber);
+                devices.AddRange(monitorDevices);
             }
 
-            return R.ToArray();
+            return devices.ToArray();
         }
 
         /// <summary>
