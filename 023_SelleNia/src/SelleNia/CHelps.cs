@@ -89,7 +89,7 @@ namespace SelleNia
             {
                 // The parameter keys are spelled "SeverName" and must stay as they are to match
                 // the stored parameters.
-                bool domain = CContext.Controllers.Parameters.GetValue<bool>("SeverName_LocalHost_IsDomain", false);
+                bool isDomain = CContext.Controllers.Parameters.GetValue<bool>("SeverName_LocalHost_IsDomain", false);
                 string server = CContext.Controllers.Parameters.GetValue("SeverName_LocalHost", "");
 
                 // A configured name wins unless the caller asks for local use. For local use only
@@ -100,7 +100,7 @@ namespace SelleNia
                 }
 
                 IPGlobalProperties properties = IPGlobalProperties.GetIPGlobalProperties();
-                if (domain && !isForLocalUse)
+                if (isDomain && !isForLocalUse)
                 {
                     // This produces "host.domain". If the machine has no domain, the result ends
                     // with a trailing dot.
@@ -142,7 +142,7 @@ namespace SelleNia
                         isInList = list.Any(x =>
                         {
 
-                            bool isInList1 = false;
+                            bool contactInList = false;
 
                             if (x.Phones != null)
                             {
@@ -154,8 +154,8 @@ namespace SelleNia
                                     if(contactInfo.RedList == "true" && contactInfo.RawValue.Trim(new char[] {'+'}) == conn.m_deviceNumber)
                                     {
 
-                                        isInList1 = contactInfo.RedList == "true";
-                                        if(isInList1)
+                                        contactInList = contactInfo.RedList == "true";
+                                        if(contactInList)
                                         {
                                             // The format string has only {0}, so only the device
                                             // number shows up in the message. The other values are
@@ -167,7 +167,7 @@ namespace SelleNia
                                 }
                             }
 
-                            return isInList1;
+                            return contactInList;
                         });
                     }
                 }
@@ -214,10 +214,10 @@ namespace SelleNia
         // ------------------------------------------------------------------
         public static string Md5Hash(string text)
         {
-            // The text is encoded as UTF-8, despite the variable name, so non-ASCII text hashes
-            // differently than it would as ASCII.
-            byte[] asciiBytes = System.Text.Encoding.UTF8.GetBytes(text);
-            byte[] hashedBytes = new MD5CryptoServiceProvider().ComputeHash(asciiBytes);
+            // The text is encoded as UTF-8, so non-ASCII text hashes differently than it would as
+            // ASCII.
+            byte[] textBytes = System.Text.Encoding.UTF8.GetBytes(text);
+            byte[] hashedBytes = new MD5CryptoServiceProvider().ComputeHash(textBytes);
 
             StringBuilder sb = new StringBuilder();
 
