@@ -277,7 +277,7 @@ namespace SelleNia.Tasks
             // restarted by the next Enqueue.
             while (true)
             {
-            while (this.TryPeek(out objToProcess, out dtNow))
+            while (this.TryDequeue(out objToProcess, out dtNow))
             {
                 if (pParamTask != null)
                 {
@@ -300,21 +300,21 @@ namespace SelleNia.Tasks
         /// <summary>
         /// Try Dque element asynchronously by object.
         /// </summary>
-        /// <param name="objToString">Information</param>
+        /// <param name="item">Information</param>
         /// <param name="pdtStart">Start time.</param>
         /// <returns>True if ok.</returns>
-        private Boolean TryPeek(
-            out T objToString, out DateTime pdtStart)
+        private Boolean TryDequeue(
+            out T item, out DateTime pdtStart)
         {
             Boolean bRes = false;
-            objToString = default(T);
+            item = default(T);
             pdtStart = DateTime.Now;
             // request to get events...
             if (this.m_Queue.Count > 0)
             {
                 lock (this.m_Queue)
                 {
-                    bRes = this.m_Queue.TryDequeue(out objToString);
+                    bRes = this.m_Queue.TryDequeue(out item);
                 }
             }
             return bRes;
@@ -322,21 +322,21 @@ namespace SelleNia.Tasks
         /// <summary>
         /// Real doer...
         /// </summary>
-        /// <param name="onAvailable"></param>
-        private void RealDoTask(Object onAvailable)
+        /// <param name="workItem"></param>
+        private void RealDoTask(Object workItem)
         {
             // Task.Factory.StartNew passes its state as Object, so this overload casts it back to
             // the work item.
-            this.RealDoTask(onAvailable as WorkItem<T>);
+            this.RealDoTask(workItem as WorkItem<T>);
         }
         /// <summary>
         /// Do Task...
         /// </summary>
-        /// <param name="onAvailable"></param>
-        private void DOTaskNonBlocking(Object onAvailable)
+        /// <param name="workItem"></param>
+        private void DOTaskNonBlocking(Object workItem)
         {
             // Workers added by adaptive growth start here; they run the same loop as the others.
-            this.RealDoTask(onAvailable as WorkItem<T>);
+            this.RealDoTask(workItem as WorkItem<T>);
         }
     } // CSmartMultiTasks
 } // namespace...
