@@ -41,9 +41,9 @@ namespace SelleNia
             lock (_items)
             {
                 if (_items.ContainsKey(key)) return _items[key];
-                T obj = getItem(key);
-                if (obj != null) _items.Add(key, obj);
-                return obj;
+                T item = getItem(key);
+                if (item != null) _items.Add(key, item);
+                return item;
             }
         }
 
