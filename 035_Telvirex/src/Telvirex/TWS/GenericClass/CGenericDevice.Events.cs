@@ -479,14 +479,14 @@ namespace Telvirex.TWS.GenericClass
 					// with the enumerator gives that call.
 					if(p_genericCCos.Count ==1)
 					{
-						IEnumerator cengEnum = p_genericCCos.Values.GetEnumerator();
-						cengEnum.MoveNext();
-						CGenericCCo cen = cengEnum.Current as CGenericCCo;
-						if(cen.m_ccoState == ECCoState.NONE)
+						IEnumerator ccoEnum = p_genericCCos.Values.GetEnumerator();
+						ccoEnum.MoveNext();
+						CGenericCCo cco = ccoEnum.Current as CGenericCCo;
+						if(cco.m_ccoState == ECCoState.NONE)
 						{
 							supervision.m_currentState = EConnectionState.UNAVAILABLE;
 						}
-						else if (cen.m_ccoState == ECCoState.RINGING)
+						else if (cco.m_ccoState == ECCoState.RINGING)
 						{
 							supervision.m_currentState = EConnectionState.OFFERED;
 						}
