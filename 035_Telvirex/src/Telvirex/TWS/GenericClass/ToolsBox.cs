@@ -57,20 +57,20 @@ namespace Telvirex.TWS.GenericClass
     /// </summary>
     public static int IpToByte(string Ip, ref byte[] pszIp)
     {
-      int startIndex1 = 0;
+      int segmentStart = 0;
       if (string.IsNullOrEmpty(Ip))
         return -1;
       int index;
       for (index = 0; index < 4; ++index)
       {
-        int startIndex2 = Ip.IndexOf('.', startIndex1 + 1);
-        if (startIndex2 > 0)
-          pszIp[index] = Convert.ToByte(Ip.Substring(startIndex1, startIndex2 - startIndex1));
+        int nextDot = Ip.IndexOf('.', segmentStart + 1);
+        if (nextDot > 0)
+          pszIp[index] = Convert.ToByte(Ip.Substring(segmentStart, nextDot - segmentStart));
         else
-          pszIp[index] = Convert.ToByte(Ip.Substring(startIndex1, Ip.Length - startIndex1));
-        // After the last dot IndexOf returns -1, so startIndex1 becomes 0 and any further pass
+          pszIp[index] = Convert.ToByte(Ip.Substring(segmentStart, Ip.Length - segmentStart));
+        // After the last dot IndexOf returns -1, so segmentStart becomes 0 and any further pass
         // rereads from the start.
-        startIndex1 = startIndex2 + 1;
+        segmentStart = nextDot + 1;
       }
       return index;
     }
