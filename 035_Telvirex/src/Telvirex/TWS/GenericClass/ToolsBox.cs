@@ -80,7 +80,7 @@ namespace Telvirex.TWS.GenericClass
       string str = "";
       for (int index = 0; index < octs.Length; ++index)
       {
-        str += Convert.ToString(Convert.ToString(octs[index]));
+        str += Convert.ToString(octs[index]);
         if (index < octs.Length - 1)
           str += ".";
       }
