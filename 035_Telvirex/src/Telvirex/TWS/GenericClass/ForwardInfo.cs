@@ -1,6 +1,4 @@
 using System;
-#pragma warning disable 168
-#pragma warning restore 168
 namespace Telvirex.TWS.GenericClass
 {
   /// <summary>
