@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Threading;
 using TWS_Constants;
-#pragma warning disable 168
-#pragma warning restore 168
 namespace Telvirex.TWS.GenericClass
 {
   public class CRestartProvider
