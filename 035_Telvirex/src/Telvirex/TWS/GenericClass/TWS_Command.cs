@@ -1,6 +1,4 @@
 using TWS_Constants;
-#pragma warning disable 168
-#pragma warning restore 168
 namespace Telvirex.TWS.GenericClass
 {
   public class TWS_Command
