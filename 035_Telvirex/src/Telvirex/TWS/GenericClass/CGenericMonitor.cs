@@ -773,7 +773,7 @@ namespace Telvirex.TWS.GenericClass
                     }
                     else
                     {
-                        if (((IGenericMonitor)(object)this).GetMyProvider(genericDevice, true) == null)
+                        if (((IGenericMonitor)this).GetMyProvider(genericDevice, true) == null)
                             return EError.EE_DeviceNotAvailable;
                         genericDevice.ResetConnections();
                         // Web clients are not sent the previous error here. Other protocols get it
@@ -820,7 +820,7 @@ namespace Telvirex.TWS.GenericClass
                     }
                     else
                     {
-                        if (((IGenericMonitor)(object)this).GetMyProvider(genericDevice, true) == null)
+                        if (((IGenericMonitor)this).GetMyProvider(genericDevice, true) == null)
                             return EError.EE_DeviceNotAvailable;
                         genericDevice.ResetConnections();
                         if (genericDevice.m_ProtocolType != EProtocol.EP_Web)
@@ -864,7 +864,7 @@ namespace Telvirex.TWS.GenericClass
                     }
                     else
                     {
-                        var guid = ((IGenericMonitor)(object)this).GetMyProvider(genericDevice, true);
+                        var guid = ((IGenericMonitor)this).GetMyProvider(genericDevice, true);
                         if (string.IsNullOrEmpty(guid) || !string.IsNullOrEmpty(pbxLinkGuid) && guid.ToLower() != pbxLinkGuid.ToLower())
                             return EError.EE_DeviceNotAvailable;
                         genericDevice.ResetConnections();
@@ -906,7 +906,7 @@ namespace Telvirex.TWS.GenericClass
                 {
                     ClTrace.WriteLine("CGenericMonitor::StartAdminVoipMonitor for {0}:{1}", m_domain.Name, genericDevice.m_Device);
 
-                    if (((IGenericMonitor)(object)this).GetMyProvider(genericDevice, true) == null)
+                    if (((IGenericMonitor)this).GetMyProvider(genericDevice, true) == null)
                         return EError.EE_DeviceNotAvailable;
                     genericDevice.ResetConnections();
                     if (genericDevice.m_ProtocolType != EProtocol.EP_Web)
@@ -985,7 +985,7 @@ namespace Telvirex.TWS.GenericClass
                     IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
                     if (null == genericDevice)
                     {
-                        CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                        CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                         genericDevice = Devices.createDevice(szDevice, m_domain, EServiceDeviceType.ESD_Operator, ref application);
                         createDevice = true;
                     }
@@ -998,7 +998,7 @@ namespace Telvirex.TWS.GenericClass
                     // An existing device with auto-reset off keeps its running monitor.
                     if (createDevice || m_bAutoResetMonitor)
                     {
-                        ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                        ((IGenericMonitor)this).StartMonitor(genericDevice);
                     }
                     genericDevice.WebClientSendServerErrorEvent(genericDevice.m_LastError);
                     if (!createDevice && genericDevice.m_LastError == EServerError.ESE_ErrorNone)
@@ -1042,7 +1042,7 @@ namespace Telvirex.TWS.GenericClass
                     IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
                     if (null == genericDevice)
                     {
-                        CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                        CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                         genericDevice = Devices.createDevice(szDevice, m_domain, EServiceDeviceType.ESD_Operator, ref application);
                         createDevice = true;
                     }
@@ -1067,7 +1067,7 @@ namespace Telvirex.TWS.GenericClass
                         // comportement par defaut le device du loggon est automatique demarre via le Start general param monitor no on the way
                         // SIP: pas de demarrage monito SIP automatique, attente que le technicien groupe son device SIP ou pas
                         currentStartMonitor = genericDevice.m_Device;
-                        ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                        ((IGenericMonitor)this).StartMonitor(genericDevice);
                     }
                     else
                     {
@@ -1082,7 +1082,7 @@ namespace Telvirex.TWS.GenericClass
                     if (genericDevice.m_LastError == EServerError.ESE_NoEnoughSecurityThreads)
                     {
                         genericDevice.ResetConnections();
-                        ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                        ((IGenericMonitor)this).StartMonitor(genericDevice);
                     }
                     if (!genericDevice.m_VMTWSFIRST && genericDevice.m_vmNumberOfMessage > 0 && szApp == "IC")
                     {
@@ -1135,7 +1135,7 @@ namespace Telvirex.TWS.GenericClass
                 if (null == genericDevice)
                 {
                     ClTrace.WriteLine("WebStartCTIMonitorUserOneDevice: " + user.UserInfos.Username + " creation of device");
-                    CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                    CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                     genericDevice = Devices.createDevice(user, device, m_domain, ref application);
                     createDevice = true;
                 }
@@ -1165,7 +1165,7 @@ namespace Telvirex.TWS.GenericClass
                     // SIP: pas de demarrage monito SIP automatique, attente que le technicien groupe son device SIP ou pas
                     ClTrace.WriteLine("WebStartCTIMonitorUserOneDevice: " + user.UserInfos.Username + " monitor is about to start");
                     currentStartMonitor = genericDevice.m_Device;
-                    ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                    ((IGenericMonitor)this).StartMonitor(genericDevice);
                 }
                 else
                 {
@@ -1179,7 +1179,7 @@ namespace Telvirex.TWS.GenericClass
                 if (genericDevice.m_LastError == EServerError.ESE_NoEnoughSecurityThreads)
                 {
                     genericDevice.ResetConnections();
-                    ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                    ((IGenericMonitor)this).StartMonitor(genericDevice);
                 }
 
                 // Unlike the web overloads, the voicemail notice here does not depend on the
@@ -1533,7 +1533,7 @@ namespace Telvirex.TWS.GenericClass
                     genericDevice = (IGenericDevice)Devices[szDevice];
                     if (null == genericDevice)
                     {
-                        CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                        CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                         genericDevice = Devices.createDevice(szDevice, m_domain, EServiceDeviceType.ESD_Operator, ref application);
                         bStart = true;
                     }
@@ -1850,7 +1850,7 @@ namespace Telvirex.TWS.GenericClass
                                         {
                                             if (genericDevice.m_DeviceType == EServiceDeviceType.ESD_Softphone)
                                             {
-                                                ((IGenericMonitor)(object)this).RestoreSoftphoneMonitor(genericDevice.m_Device);
+                                                ((IGenericMonitor)this).RestoreSoftphoneMonitor(genericDevice.m_Device);
                                             }
                                             else if (genericDevice.m_DeviceType != EServiceDeviceType.ESD_None)
                                             {
@@ -1876,7 +1876,7 @@ namespace Telvirex.TWS.GenericClass
                                         {
                                             if (genericDevice.m_DeviceType == EServiceDeviceType.ESD_Softphone)
                                             {
-                                                ((IGenericMonitor)(object)this).RestoreSoftphoneMonitor(genericDevice.m_Device);
+                                                ((IGenericMonitor)this).RestoreSoftphoneMonitor(genericDevice.m_Device);
                                             }
                                             else
                                             {
@@ -1946,7 +1946,7 @@ namespace Telvirex.TWS.GenericClass
                                     }
                                     else
                                     {
-                                        error = ((IGenericMonitor)(object)this).RestoreSoftphoneMonitor(genericDevice.m_Device);
+                                        error = ((IGenericMonitor)this).RestoreSoftphoneMonitor(genericDevice.m_Device);
                                     }
                                     if (error == EError.EE_Ok)
                                     {
@@ -2099,7 +2099,7 @@ namespace Telvirex.TWS.GenericClass
                     IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
                     if (null == genericDevice)
                     {
-                        CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                        CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                         genericDevice = Devices.createDevice(szDevice, m_domain, deviceType, ref application);
                         createDevice = true;
                     }
@@ -2108,7 +2108,7 @@ namespace Telvirex.TWS.GenericClass
 
                     genericDevice.supervisorGuid = intercomGuid;
                     if (createDevice)
-                        ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                        ((IGenericMonitor)this).StartMonitor(genericDevice);
                 }
                 catch (Exception e)
                 {
@@ -2164,14 +2164,14 @@ namespace Telvirex.TWS.GenericClass
                     IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
                     if (null == genericDevice)
                     {
-                        CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                        CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                         genericDevice = Devices.createDevice(szDevice, m_domain, EServiceDeviceType.ESD_SIPMSR, ref application);
                         createDevice = true;
                     }
                     else
                         genericDevice.getMyProperties();
                     if (createDevice == true)
-                        ((IGenericMonitor)(object)this).StartMonitorOnly(genericDevice);
+                        ((IGenericMonitor)this).StartMonitorOnly(genericDevice);
                 }
                 catch (Exception e)
                 {
@@ -2240,7 +2240,7 @@ namespace Telvirex.TWS.GenericClass
                         IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
                         if (null == genericDevice)
                         {
-                            CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                            CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                             genericDevice = Devices.createDevice(szDevice, m_domain, EServiceDeviceType.ESD_Operator, ref application);
                             createDevice = true;
                         }
@@ -2260,7 +2260,7 @@ namespace Telvirex.TWS.GenericClass
                         if (genericDevice.m_pbxType != EPbxType.EPT_S50ML)
                         {
                             if (createDevice)
-                                ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                                ((IGenericMonitor)this).StartMonitor(genericDevice);
                         }
                         else
                             genericDevice.m_LastError = EServerError.ESE_ErrorNone;
@@ -2270,7 +2270,7 @@ namespace Telvirex.TWS.GenericClass
                         IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
                         if (null == genericDevice)
                         {
-                            CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                            CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                             genericDevice = Devices.createDevice(szDevice, m_domain, EServiceDeviceType.ESD_Softphone, ref application);
                             createDevice = true;
                         }
@@ -2280,7 +2280,7 @@ namespace Telvirex.TWS.GenericClass
                         if (genericDevice.m_UserGuid == null)
                             genericDevice.m_UserGuid = queueGuid;
                         if (createDevice)
-                            ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                            ((IGenericMonitor)this).StartMonitor(genericDevice);
                     }
                 }
                 catch (Exception e)
@@ -2341,14 +2341,14 @@ namespace Telvirex.TWS.GenericClass
                         IGenericDevice genericDevice = (IGenericDevice)Devices[szDevice];
                         if (null == genericDevice)
                         {
-                            CGenericApplication application = new CGenericApplication((IGenericMonitor)(object)this, m_genericEventProvider);
+                            CGenericApplication application = new CGenericApplication((IGenericMonitor)this, m_genericEventProvider);
                             genericDevice = Devices.createDevice(szDevice, m_domain, EServiceDeviceType.ESD_Softphone, ref application);
                             createDevice = true;
                         }
                         else
                             genericDevice.getMyProperties();
                         if (createDevice)
-                            ((IGenericMonitor)(object)this).StartMonitor(genericDevice);
+                            ((IGenericMonitor)this).StartMonitor(genericDevice);
                     }
                 }
                 catch (Exception e)
