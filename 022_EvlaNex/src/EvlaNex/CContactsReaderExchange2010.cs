@@ -66,8 +66,7 @@ namespace EvlaNex
                 
             // An empty url part falls back to the standard EWS endpoint on the directory host.
             string url = (String.IsNullOrEmpty(_directory.ConnectionString) == true) ? (@"https://" + _directory.Host + @"/EWS/Exchange.asmx") : _directory.ConnectionString;
-            Service webDAV = new Service(url, cr);
-            return webDAV;
+            return new Service(url, cr);
         }
 
         public void OpenDatabase()
@@ -383,8 +382,7 @@ namespace EvlaNex
 
         protected override string getFieldRawValue(string fieldName, string fieldMap, TWS_Database.CContact currentContact)
         {
-            string p = getObjectPropertyValue(this._currentContact, fieldName);
-            return p;
+            return getObjectPropertyValue(this._currentContact, fieldName);
         }
 
         private void _saveAttachments(Dictionary<string, string> attachmentsIds, Service service)

@@ -179,8 +179,7 @@ namespace EvlaNex
             // contact.
             try
             {
-                string obj = getObjectPropertyValue(_contact, fieldName);
-                return obj;
+                return getObjectPropertyValue(_contact, fieldName);
             }
             catch (Exception e)
             {

@@ -286,8 +286,7 @@ namespace EvlaNex
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-                CDirectory ret = new CDirectory();
-                return ret;
+                return new CDirectory();
             }
         }
     }

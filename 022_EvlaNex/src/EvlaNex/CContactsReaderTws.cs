@@ -74,8 +74,7 @@ namespace EvlaNex
         {
             get
             {
-                CDirectory dir = new CDirectory();
-                return dir;
+                return new CDirectory();
             }
         }
         #endregion

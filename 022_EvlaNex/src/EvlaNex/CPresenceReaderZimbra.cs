@@ -58,8 +58,7 @@ namespace EvlaNex
             // Local TimeZone
             OlsonTimeZone localZone = OlsonTimeZone.GetInstanceFromOlsonName(stdname);
             DateTime localDt = new DateTime(year, month, day, hour, minute, second);
-            DateTime utcDt = localZone.ToUniversalTime(localDt);
-            return utcDt;
+            return localZone.ToUniversalTime(localDt);
         }
         /// <summary>
         /// Starts from the server-wide login and overrides it with the contact's own credentials
