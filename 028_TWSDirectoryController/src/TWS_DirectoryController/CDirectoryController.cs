@@ -114,8 +114,7 @@ namespace TWS_DirectoryController
             CDirectoryOutlook directoryOutlook = new CDirectoryOutlook();
             CDirectory directory = new CDirectory();
             directory.Guid = directoriesGuid["OUTLOOK"];
-            CContact[] contacts = directoryOutlook.GetContactsFromExternalDataBaseV2(directory);
-            return contacts;
+            return directoryOutlook.GetContactsFromExternalDataBaseV2(directory);
         }
         #endregion
 
