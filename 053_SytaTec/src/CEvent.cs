@@ -125,8 +125,7 @@ namespace SytaTec
                     listUserEvent.Add(userGuid, new CUserEvent(userGuid));
             }
 
-            String eventToken = Guid.NewGuid().ToString() + "+" + userGuid;
-            return eventToken;
+            return Guid.NewGuid().ToString() + "+" + userGuid;
         }
 
         public int Disconnect(string idEventGuid)

@@ -247,8 +247,7 @@ namespace SytaTec
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CGenericServerEvent ATest()
         {
-            CGenericServerEvent anEvt = new CGenericServerEvent();
-            return anEvt;
+            return new CGenericServerEvent();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -442,9 +441,8 @@ namespace SytaTec
         public CContact EndResolve(IAsyncResult result)
         {
             MyEventState eventState = (MyEventState)result.AsyncState;
-            ResolveProcedureAsyncStub resolveAsyncStub = (ResolveProcedureAsyncStub)eventState.asyncResolveStub;
-            CContact ret = resolveAsyncStub.EndInvoke(result);
-            return ret;
+            ResolveProcedureAsyncStub resolveAsyncStub = eventState.asyncResolveStub;
+            return resolveAsyncStub.EndInvoke(result);
         }
 
         /// <summary>
