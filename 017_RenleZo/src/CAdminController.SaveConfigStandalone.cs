@@ -160,9 +160,9 @@ namespace RenleZo
                             pbxLinkTapi.PbxDomain = config.PbxDomain;
                             pbxLinkTapi.DomainGuid = domain.Guid;
 
-                            var result1 = SavePbxLink(pbxLinkTapi);
-                            result1.ThrowIfError();
-                            pbxLinkTapi = result1.Result;
+                            var tapiLinkSaved = SavePbxLink(pbxLinkTapi);
+                            tapiLinkSaved.ThrowIfError();
+                            pbxLinkTapi = tapiLinkSaved.Result;
                         }
 
                         // Save default link
@@ -193,9 +193,9 @@ namespace RenleZo
                         pbxLinkPhone.PbxDomain = config.PbxDomain;
                         pbxLinkPhone.DomainGuid = domain.Guid;
 
-                        CResult<CPbxLink> result2 = SavePbxLink(pbxLinkPhone);
-                        result2.ThrowIfError();
-                        pbxLinkPhone = result2.Result;
+                        CResult<CPbxLink> phoneLinkSaved = SavePbxLink(pbxLinkPhone);
+                        phoneLinkSaved.ThrowIfError();
+                        pbxLinkPhone = phoneLinkSaved.Result;
                     }
 
                     // Check User
@@ -360,9 +360,9 @@ namespace RenleZo
 
                     // The saved contact replaces the local one, and its Guid is used for every
                     // user parameter and authorization below.
-                    CResult<CContact> result3 = CContext.Controllers.Contacts.Save(contact, true);
-                    result3.ThrowIfError();
-                    contact = result3.Result;
+                    CResult<CContact> contactSaved = CContext.Controllers.Contacts.Save(contact, true);
+                    contactSaved.ThrowIfError();
+                    contact = contactSaved.Result;
 
                     // Check Default Directories
                     // -----------------------------------------------------------------
@@ -400,9 +400,9 @@ namespace RenleZo
                         directoryTapi.Fields.Picture = string.Empty;
                         directoryTapi.Password = config.PbxDirectoryPassword;
 
-                        CResult<CDirectory> result4 = SaveDirectory(directoryTapi);
-                        result4.ThrowIfError();
-                        directoryTapi = result4.Result;
+                        CResult<CDirectory> tapiDirectorySaved = SaveDirectory(directoryTapi);
+                        tapiDirectorySaved.ThrowIfError();
+                        directoryTapi = tapiDirectorySaved.Result;
 
                         // Save directory PBX WEB
                         // ---------------------------------------------------------
@@ -419,9 +419,9 @@ namespace RenleZo
                         directoryDSML.DomainGuid = domain.Guid;
                         directoryDSML.Password = config.PbxDirectoryPassword;
 
-                        CResult<CDirectory> result5 = SaveDirectory(directoryDSML);
-                        result5.ThrowIfError();
-                        directoryDSML = result5.Result;
+                        CResult<CDirectory> dsmlDirectorySaved = SaveDirectory(directoryDSML);
+                        dsmlDirectorySaved.ThrowIfError();
+                        directoryDSML = dsmlDirectorySaved.Result;
                     }
 
                     // Save directory XML PRIVATE
@@ -437,9 +437,9 @@ namespace RenleZo
                     directoryLocalPrivate.Type = EDirectoryType.WRITABLE;
                     directoryLocalPrivate.DomainGuid = domain.Guid;
 
-                    CResult<CDirectory> result6 = SaveDirectory(directoryLocalPrivate);
-                    result6.ThrowIfError();
-                    directoryLocalPrivate = result6.Result;
+                    CResult<CDirectory> localPrivateDirectorySaved = SaveDirectory(directoryLocalPrivate);
+                    localPrivateDirectorySaved.ThrowIfError();
+                    directoryLocalPrivate = localPrivateDirectorySaved.Result;
 
                     // Save directory XML PRIVATE GLOBAL
                     // ---------------------------------------------------------
@@ -456,9 +456,9 @@ namespace RenleZo
                     directoryGlobalPrivate.Type = EDirectoryType.WRITABLE;
                     directoryGlobalPrivate.DomainGuid = domain.Guid;
 
-                    CResult<CDirectory> result7 = SaveDirectory(directoryGlobalPrivate);
-                    result7.ThrowIfError();
-                    directoryGlobalPrivate = result7.Result;
+                    CResult<CDirectory> globalPrivateDirectorySaved = SaveDirectory(directoryGlobalPrivate);
+                    globalPrivateDirectorySaved.ThrowIfError();
+                    directoryGlobalPrivate = globalPrivateDirectorySaved.Result;
 
                     // Change default config parameters.
                     // ------------------------------------------------------------
