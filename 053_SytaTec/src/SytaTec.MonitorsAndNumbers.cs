@@ -302,8 +302,8 @@ namespace SytaTec
             CContact userData;
             string number = string.Empty;
             string domainGuid = string.Empty;
-            string myvmnumber1 = string.Empty;
-            string myvmnumber2 = string.Empty;
+            string deviceVmNumber = string.Empty;
+            string userVmNumber = string.Empty;
             userData = CContext.Database.Queryable<CContact>().FirstOrDefault(i => i.Guid == userGuid);
             if (userData != null)
             {
@@ -318,16 +318,16 @@ namespace SytaTec
 
                 if (ActiveControl != null)
                 {
-                    myvmnumber1 = ActiveControl.GetDevicevmNumber(defaultDevice);/*My current device number*/
+                    deviceVmNumber = ActiveControl.GetDevicevmNumber(defaultDevice);/*My current device number*/
                 }
-            myvmnumber2 = CContext.Controllers.Parameters.GetValue("", "", userGuid, TWS_Constants.CTwsApplicationsGuids.Parse(TWS_Constants.CTwsApplicationsGuids.CAL));
+            userVmNumber = CContext.Controllers.Parameters.GetValue("", "", userGuid, TWS_Constants.CTwsApplicationsGuids.Parse(TWS_Constants.CTwsApplicationsGuids.CAL));
             if (isAppWebAutoAdmin == true)
             {
-                number = string.IsNullOrEmpty(myvmnumber2) == false ? myvmnumber2 : myvmnumber1;
+                number = string.IsNullOrEmpty(userVmNumber) == false ? userVmNumber : deviceVmNumber;
             }
             else
             {
-                number = string.IsNullOrEmpty(myvmnumber1) == false ? myvmnumber1 : myvmnumber2;
+                number = string.IsNullOrEmpty(deviceVmNumber) == false ? deviceVmNumber : userVmNumber;
             }
             if (string.IsNullOrEmpty(number) == true)
             {

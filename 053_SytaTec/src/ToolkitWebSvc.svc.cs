@@ -23,9 +23,7 @@ namespace SytaTec
             if (String.IsNullOrEmpty(defaultDevice))
                 return Convert.ToInt32(EError.DefaultCallDevice_NotFound);
 
-            int res2 = (int)ActiveControl.HoldCallActive(defaultDevice);
-
-            return res2;
+            return (int)ActiveControl.HoldCallActive(defaultDevice);
         }
 
 
@@ -120,20 +118,20 @@ namespace SytaTec
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool IsSamePbxProtocol(CContact c, CContact f)
+        private bool IsSamePbxProtocol(CContact contact, CContact otherContact)
         {
-            bool erg = false;
-            if (c != null &&
-                c.Devices[0] != null &&
-                f != null &&
-                f.Devices[0] != null)
+            bool same = false;
+            if (contact != null &&
+                contact.Devices[0] != null &&
+                otherContact != null &&
+                otherContact.Devices[0] != null)
             {
-                CDevice dC = c.Devices[0];
-                CDevice dF = f.Devices[0];
-                erg = (dC.Protocole == dF.Protocole) &&
-                      (dC.PbxLinkGuid == dF.PbxLinkGuid);
+                CDevice device = contact.Devices[0];
+                CDevice otherDevice = otherContact.Devices[0];
+                same = (device.Protocole == otherDevice.Protocole) &&
+                      (device.PbxLinkGuid == otherDevice.PbxLinkGuid);
             }
-            return erg;
+            return same;
         }
 
 
