@@ -1156,24 +1156,24 @@ namespace FenlaRo
             CParameter p = CContext.Database.Queryable<CParameter>().FirstOrDefault(p1 => p1.Name == "SMSReceivers");
             if (p != null)
             {
-                CTargetedParameter[] tb = CContext.Controllers.Parameters.GetTargetedParametersByParameter(p.Guid, domainGuid);
+                CTargetedParameter[] targetedParameters = CContext.Controllers.Parameters.GetTargetedParametersByParameter(p.Guid, domainGuid);
 
                 if (CContext.Controllers.Parameters.GetValue<bool>("SMSReceivers", false, domainGuid, "TWS-CAL"))
                     admin_lst.Add(domainGuid);
                 else
                     notadmin_lst.Add(domainGuid);
-                if (tb != null && tb.Length > 0)
+                if (targetedParameters != null && targetedParameters.Length > 0)
                 {
-                    foreach (CTargetedParameter tp in tb)
+                    foreach (CTargetedParameter tp in targetedParameters)
                     {
-                        bool b = false;
-                        bool res1 = bool.TryParse(tp.Value, out b);
+                        bool isReceiver = false;
+                        bool parsed = bool.TryParse(tp.Value, out isReceiver);
                         if (tp.GuidWhoType == EGuidType.User)
                         {
                             CContact c = CContext.Database.Queryable<CContact>().FirstOrDefault(c1 => c1.Guid == tp.GuidWho);
                             if (c != null)
                             {
-                                if (res1 && b)
+                                if (parsed && isReceiver)
                                     admin_lst.Add(c.Guid);
                                 else
                                     notadmin_lst.Add(c.Guid);
@@ -1184,7 +1184,7 @@ namespace FenlaRo
                             CGroup g = CContext.Database.Queryable<CGroup>().FirstOrDefault(g1 => g1.Guid == tp.GuidWho);
                             if (g != null)
                             {
-                                if (res1 && b)
+                                if (parsed && isReceiver)
                                     admin_lst.Add(g.Guid);
                                 else
                                     notadmin_lst.Add(g.Guid);
