@@ -752,9 +752,9 @@ namespace TWS_AuthorizationsController
                         // ';' in names becomes ':' so that a name cannot add a column.
                         string companyName = company.Name.Replace(";", ":");
                         string domainName = domain.Name.Replace(";", ":");
-                        // Uses the first protocol-0 phone link of the domain as "ip:port". The
+                        // Uses the first CSTA phone link of the domain as "ip:port". The
                         // cell is empty if there is none.
-                        string endOfPhoneLink = CContext.Database.Queryable<CPbxLink>().Where(l => l.DomainGuid == domain.Guid && l.Protocol == 0).Select(l => l.Ip + ":" + l.Port).FirstOrDefault();
+                        string endOfPhoneLink = CContext.Database.Queryable<CPbxLink>().Where(l => l.DomainGuid == domain.Guid && l.Protocol == EProtocol.CSTA).Select(l => l.Ip + ":" + l.Port).FirstOrDefault();
                         sb.Append(companyName + ";" + domainName + ";" + CContext.Variant + ";" + endOfPhoneLink);
                         var guidAppsAuths = CContext.Database.Queryable<CAuthorization>().Where(
                             a => a.GuidWhatType == EGuidType.APPLICATION && a.GuidWhoDomainGuid == domain.Guid).ToArray();
