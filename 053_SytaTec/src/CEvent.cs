@@ -27,37 +27,37 @@ namespace SytaTec
             {
                 try
                 {
-                    CGenericEvent genericEvt1 = null;
+                    CGenericEvent genericEvent = null;
 
                     if (c is String)
-                        genericEvt1 = serializer_telvirex.deserializeXmlToGenericEvent((String)c);
+                        genericEvent = serializer_telvirex.deserializeXmlToGenericEvent((String)c);
                     else if (c is CGenericEvent)
-                        genericEvt1 = ((CGenericEvent)c);
+                        genericEvent = ((CGenericEvent)c);
 
-                    String userGuid1;
+                    String eventUserGuid;
 
-                    if (genericEvt1 == null || genericEvt1.objectName == null)
+                    if (genericEvent == null || genericEvent.objectName == null)
                         return;
 
-                    userGuid1 = genericEvt1.userGuid;
+                    eventUserGuid = genericEvent.userGuid;
                     CUserEvent user;
                     lock (listUserEvent)
                     {
-                        listUserEvent.TryGetValue(userGuid1, out user);
+                        listUserEvent.TryGetValue(eventUserGuid, out user);
                     }
                     if (user != null)
                     {
 
-                        if (genericEvt1.genericCallEvent != null)
+                        if (genericEvent.genericCallEvent != null)
                         {
-                            CGenericCCo[] genericCCos = genericEvt1.genericCallEvent;
+                            CGenericCCo[] genericCCos = genericEvent.genericCallEvent;
 
                             CTLKCallEvent callEvt = new CTLKCallEvent();
 
-                            callEvt.objectGuid = genericEvt1.objectGuid;
-                            callEvt.objectName = genericEvt1.objectName;
-                            callEvt.userGuid = genericEvt1.userGuid;
-                            callEvt.eventType = genericEvt1.eventType;
+                            callEvt.objectGuid = genericEvent.objectGuid;
+                            callEvt.objectName = genericEvent.objectName;
+                            callEvt.userGuid = genericEvent.userGuid;
+                            callEvt.eventType = genericEvent.eventType;
 
                             callEvt.genericCCOs = genericCCos;
 
@@ -66,38 +66,38 @@ namespace SytaTec
                             if (user.canRemove)
                                 lock (listUserEvent)
                                 {
-                                    listUserEvent.Remove(userGuid1);
+                                    listUserEvent.Remove(eventUserGuid);
                                 }
                         }
-                        else if (genericEvt1.genericCallSupervisionEvent != null)
+                        else if (genericEvent.genericCallSupervisionEvent != null)
                         {
-                            CGenericConnectionSupervision supEvt1 =
-                                genericEvt1.genericCallSupervisionEvent;
+                            CGenericConnectionSupervision supervision =
+                                genericEvent.genericCallSupervisionEvent;
 
                             CTLKConnectionSupervisionEvent callSupEvt = new CTLKConnectionSupervisionEvent();
-                            callSupEvt.objectGuid = genericEvt1.objectGuid;
-                            callSupEvt.objectName = genericEvt1.objectName;
-                            callSupEvt.userGuid = genericEvt1.userGuid;
-                            callSupEvt.eventType = genericEvt1.eventType;
+                            callSupEvt.objectGuid = genericEvent.objectGuid;
+                            callSupEvt.objectName = genericEvent.objectName;
+                            callSupEvt.userGuid = genericEvent.userGuid;
+                            callSupEvt.eventType = genericEvent.eventType;
 
-                            callSupEvt.genericConnectionSupervision = supEvt1;
+                            callSupEvt.genericConnectionSupervision = supervision;
 
                             user.AddEvent(callSupEvt);
 
                             if (user.canRemove)
                                 lock (listUserEvent)
                                 {
-                                    listUserEvent.Remove(userGuid1);
+                                    listUserEvent.Remove(eventUserGuid);
                                 }
                         }
-                        else if (genericEvt1.genericPresenceEvent != null)
+                        else if (genericEvent.genericPresenceEvent != null)
                         {
-                            CGenericPresence[] presenceEvt = genericEvt1.genericPresenceEvent;
+                            CGenericPresence[] presenceEvt = genericEvent.genericPresenceEvent;
                             CTLKPresenceEvent callPres = new CTLKPresenceEvent();
-                            callPres.objectGuid = genericEvt1.objectGuid;
-                            callPres.objectName = genericEvt1.objectName;
-                            callPres.userGuid = genericEvt1.userGuid;
-                            callPres.eventType = genericEvt1.eventType;
+                            callPres.objectGuid = genericEvent.objectGuid;
+                            callPres.objectName = genericEvent.objectName;
+                            callPres.userGuid = genericEvent.userGuid;
+                            callPres.eventType = genericEvent.eventType;
 
                             callPres.genericPresences = presenceEvt;
 
@@ -105,7 +105,7 @@ namespace SytaTec
                             if (user.canRemove)
                                 lock (listUserEvent)
                                 {
-                                    listUserEvent.Remove(userGuid1);
+                                    listUserEvent.Remove(eventUserGuid);
                                 }
                         }
                     }
@@ -160,7 +160,7 @@ namespace SytaTec
 
         public CTLKGenericEvent GetEvent(string idEventGuid)
         {
-            CTLKGenericEvent evt1 = null;
+            CTLKGenericEvent nextEvent = null;
 
             String[] idGuidList = idEventGuid.Split("+".ToCharArray());
 
@@ -184,7 +184,7 @@ namespace SytaTec
                     waitForEvent = client.evtlist.Count == 0;
                     if (!waitForEvent)
                     {
-                        evt1 = client.evtlist.Dequeue();
+                        nextEvent = client.evtlist.Dequeue();
                     }
                 }
 
@@ -197,7 +197,7 @@ namespace SytaTec
                         {
                             if (client.evtlist.Count > 0)
                             {
-                                evt1 = client.evtlist.Dequeue();
+                                nextEvent = client.evtlist.Dequeue();
                             }
                         }
                     }
@@ -212,7 +212,7 @@ namespace SytaTec
                 }
             }
 
-            return evt1;
+            return nextEvent;
         }
     }
 }
