@@ -18,13 +18,13 @@ namespace SelraLin
     [ServiceBehavior(Namespace="http://vendor.example")]
     public class SelraLin : System.Web.Services.WebService, IAdminService
     {
-        private Dictionary<string, object> couch;
+        private Dictionary<string, object> sessionWithoutHttpContext;
         
         private static object s_ServiceLockObject = new object();
         
         public SelraLin()
         {
-            this.couch = new Dictionary<string, object>();
+            this.sessionWithoutHttpContext = new Dictionary<string, object>();
             CFactory.Init();
         }
         
@@ -36,9 +36,9 @@ namespace SelraLin
             }
             else
             {
-                if (this.couch.ContainsKey(key))
+                if (this.sessionWithoutHttpContext.ContainsKey(key))
                 {
-                    return (this.couch[key]);
+                    return (this.sessionWithoutHttpContext[key]);
                 }
                 else
                 {
@@ -55,7 +55,7 @@ namespace SelraLin
             }
             else
             {
-                this.couch[key] = value;
+                this.sessionWithoutHttpContext[key] = value;
             }
         }
         
