@@ -446,14 +446,14 @@ namespace TWS_DialingPlanController
             CResult<CDialingPlan> result = new CResult<CDialingPlan>();
             try
             {
-                string dailingPlanPath = CContext.ConfigPath + Path.DirectorySeparatorChar + "DefaultDialingPlans" + Path.DirectorySeparatorChar;
-                string defaultFile1 = dailingPlanPath + localCountryPrefix + ".xml";
-                string defaultFile2 = dailingPlanPath + "default.xml";
+                string dialingPlansPath = CContext.ConfigPath + Path.DirectorySeparatorChar + "DefaultDialingPlans" + Path.DirectorySeparatorChar;
+                string countryPlanFile = dialingPlansPath + localCountryPrefix + ".xml";
+                string defaultPlanFile = dialingPlansPath + "default.xml";
 
                 // A file named after the country prefix takes precedence, otherwise default.xml is
                 // used.
-                string defaultFile = File.Exists(defaultFile1) ? defaultFile1 : defaultFile2;
-                string xml = File.ReadAllText(defaultFile);
+                string planFile = File.Exists(countryPlanFile) ? countryPlanFile : defaultPlanFile;
+                string xml = File.ReadAllText(planFile);
                 CDialingPlan dialingPlan = new CDialingPlan();
                 dialingPlan.DialingPlanRules = rulesFromXml(xml, EDialingPlanRuleType.Outbound);
 
