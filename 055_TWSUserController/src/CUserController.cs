@@ -228,8 +228,8 @@ namespace TWS_UserController
 
             try
             {
-                int nVml = Convert.ToInt32(newVoiceMailPassword);
-                if (nVml >= 0 && nVml <= 9999)
+                int passwordNumber = Convert.ToInt32(newVoiceMailPassword);
+                if (passwordNumber >= 0 && passwordNumber <= 9999)
                 {
                     // get user
                     CContact user = CContext.Database.Queryable<CContact>().FirstOrDefault(m => m.Guid == guidUser);
