@@ -740,15 +740,15 @@ namespace EvlaNex
                 }
 
                 // Url photo
-                String url2 = getFieldValue(_directory.Fields.Picture, "picture", currentContact);
+                String pictureUrl = getFieldValue(_directory.Fields.Picture, "picture", currentContact);
                 // A picture URL over 2048 characters is dropped and becomes an empty string rather
                 // than being cut short.
-                if (!string.IsNullOrEmpty(url2) && url2.Length > 2048)
-                    url2 = "";
+                if (!string.IsNullOrEmpty(pictureUrl) && pictureUrl.Length > 2048)
+                    pictureUrl = "";
                 // For user directories an existing picture is kept. Other directories always take
                 // the source value, even when it is empty.
                 if (string.IsNullOrWhiteSpace(currentContact.Picture) || _directory.Type != TWS_Constants.EDirectoryType.user)
-                    currentContact.Picture = url2;
+                    currentContact.Picture = pictureUrl;
 
                 // The phone count is logged before empty lists become null. This order avoids
                 // reading Count on a null list.
