@@ -268,22 +268,22 @@ namespace EvlaNex
         /// no known prefix, or has text that is not a number after the prefix, this throws. The
         /// caller catches and logs that.
         /// </summary>
-        private void AssignUniquePhoneKey(CContact c, CContactInfo phone)
+        private void AssignUniquePhoneKey(CContact contact, CContactInfo phone)
         {
-            var pts = new[] { "pro", "priv", "mobil", "other", "cust" };
-            var pt = pts.FirstOrDefault(item => phone.Key.StartsWith(item));
-            var ks = phone.Key.Split('_');
+            var prefixes = new[] { "pro", "priv", "mobil", "other", "cust" };
+            var prefix = prefixes.FirstOrDefault(item => phone.Key.StartsWith(item));
+            var keyParts = phone.Key.Split('_');
 
-            if (ks != null && ks.Length > 0)
+            if (keyParts != null && keyParts.Length > 0)
             {
-                var nb = ks[0].Replace(pt, "");
-                int inb = 0;
-                if (!string.IsNullOrEmpty(nb))
-                    inb = int.Parse(nb) + 1;
+                var numberText = keyParts[0].Replace(prefix, "");
+                int number = 0;
+                if (!string.IsNullOrEmpty(numberText))
+                    number = int.Parse(numberText) + 1;
 
                 // When the key has no "_" part, the contact's directory guid is used as the
                 // suffix.
-                phone.Key = pt + inb.ToString() + (ks.Length > 1 && ks[1] != null ? "_" + ks[1] : "_" + c.DirectoryInfos.DirectoryGuid);
+                phone.Key = prefix + number.ToString() + (keyParts.Length > 1 && keyParts[1] != null ? "_" + keyParts[1] : "_" + contact.DirectoryInfos.DirectoryGuid);
             }
         }
 
