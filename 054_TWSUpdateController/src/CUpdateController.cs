@@ -24,7 +24,7 @@ namespace TWS_UpdateController
         /// <summary>
         /// Records saved before this instance was created are never delivered.
         /// </summary>
-        private DateTime _lastUpdateCkeck = DateTime.Now;
+        private DateTime _lastUpdateCheck = DateTime.Now;
 
         private Dictionary<string, Action<string>> _methods = new Dictionary<string, Action<string>>();
         #endregion
@@ -138,7 +138,7 @@ namespace TWS_UpdateController
             try
             {
                 // Delay in milliseconds between checks, 30000 (30 seconds) unless configured.
-                int updateCkeckDelay = CContext.Controllers.Parameters.GetValue<int>("UpdateCkeckDelay", 30000);
+                int updateCheckDelay = CContext.Controllers.Parameters.GetValue<int>("UpdateCkeckDelay", 30000);
 
                 while (_updateCheckThread.IsAlive)
                 {
@@ -157,7 +157,7 @@ namespace TWS_UpdateController
                         CLogger.Error(ex);
                     }
 
-                    Thread.Sleep(updateCkeckDelay);
+                    Thread.Sleep(updateCheckDelay);
                 }
             }
             catch (Exception ex)
@@ -175,11 +175,11 @@ namespace TWS_UpdateController
                 // Picks up every record whose time is later than the previous pass, from any
                 // process sharing the database; records already delivered are only delivered again
                 // after SignalUpdate moves their time forward.
-                CUpdate[] updates = CContext.Database.Queryable<CUpdate>().Where(u => u.When > _lastUpdateCkeck).ToArray();
+                CUpdate[] updates = CContext.Database.Queryable<CUpdate>().Where(u => u.When > _lastUpdateCheck).ToArray();
 
                 // The cutoff is taken after the query, so a record saved between the query and
                 // this line is never delivered by this instance.
-                _lastUpdateCkeck = DateTime.Now;
+                _lastUpdateCheck = DateTime.Now;
                 foreach (CUpdate u in updates)
                 {
                     try
