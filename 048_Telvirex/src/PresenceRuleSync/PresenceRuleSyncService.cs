@@ -72,22 +72,22 @@ namespace PresenceRuleSync
             // désactivation des règles
             DisableRulesOnTimeInterval(now);
 
-            System.DateTime exDate2 = DateTime.Now;
-            // Despite the name, this counts seconds past the hour (minutes times 60 plus seconds),
+            System.DateTime finished = DateTime.Now;
+            // This counts seconds past the hour (minutes times 60 plus seconds),
             // so dividing by 900 gives the position inside the current fifteen-minute slot.
-            int todayMinutes2 = exDate2.Minute * 60 + exDate2.Second;
-            int rest2 = todayMinutes2 % 900;
+            int secondsPastHour = finished.Minute * 60 + finished.Second;
+            int secondsIntoQuarter = secondsPastHour % 900;
 
             // If the rule pass took fifteen minutes or more, the delay is zero and the next run
             // starts at once; otherwise it waits out the rest of the current quarter hour.
             // Example: finishing at 10:07:30 gives 450 seconds into the quarter, so 450 seconds
             // remain until 10:15:00.
-            int rest3 = (exDate2 - now).TotalMinutes >= 15 ? 0 : 900 - rest2;
+            int delaySeconds = (finished - now).TotalMinutes >= 15 ? 0 : 900 - secondsIntoQuarter;
             // The extra 10 or 15 seconds push the next run slightly past the quarter-hour
             // boundary, so the rules whose window starts at that boundary are already due when the
             // query runs.
-            if (_activationtimer == null) _activationtimer = new Timer(this.ActivationTimerCallback, null, (rest3 + 15) * 1000, 900000);
-            else _activationtimer.Change((rest3 + 10) * 1000, 900000);
+            if (_activationtimer == null) _activationtimer = new Timer(this.ActivationTimerCallback, null, (delaySeconds + 15) * 1000, 900000);
+            else _activationtimer.Change((delaySeconds + 10) * 1000, 900000);
         }
 
         private void DisableRulesOnTimeInterval(DateTime now)
