@@ -129,10 +129,10 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
                   else
                     if( aktTPForCallSupervision.GuidWhoType == EGuidType.Group )
                     {
-                      var userGuidsFinder1 = CContext.Database.Queryable<CGroup>().Where( t => t.Guid == aktTPForCallSupervision.GuidWho ).FirstOrDefault();
-                      if( userGuidsFinder1 != null )
+                      var groupFinder = CContext.Database.Queryable<CGroup>().Where( t => t.Guid == aktTPForCallSupervision.GuidWho ).FirstOrDefault();
+                      if( groupFinder != null )
                       {
-                        userGuidResults = CContext.Controllers.Admin.GetUsersGuidsByGroup( userGuidsFinder1.Guid );
+                        userGuidResults = CContext.Controllers.Admin.GetUsersGuidsByGroup( groupFinder.Guid );
                       }
                     }
                     else
@@ -259,8 +259,8 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
         string retVal = "";
         if( ev != null )
         {
-          string publicUserNumber1 = ( ev.m_Users != null && ev.m_Users.Length > 0 && ev.m_Users[0] != null && !string.IsNullOrEmpty( ev.m_Users[0].m_publicUserNumber ) ? ev.m_Users[0].m_publicUserNumber : "" );
-          retVal = string.Concat( userGuid, " , ",publicUserNumber, ", ", ev.m_connectionId, ", ", ev.m_currentState, ",", ev.m_deviceNumber, ",", publicUserNumber1 );
+          string firstUserNumber = ( ev.m_Users != null && ev.m_Users.Length > 0 && ev.m_Users[0] != null && !string.IsNullOrEmpty( ev.m_Users[0].m_publicUserNumber ) ? ev.m_Users[0].m_publicUserNumber : "" );
+          retVal = string.Concat( userGuid, " , ",publicUserNumber, ", ", ev.m_connectionId, ", ", ev.m_currentState, ",", ev.m_deviceNumber, ",", firstUserNumber );
         }    
         return retVal;
       }
@@ -311,8 +311,8 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
         string retVal = "";
         if( ev != null )
         {
-          string publicUserNumber1 = ( ev.m_Users != null && ev.m_Users.Length > 0 && ev.m_Users[0] != null && !string.IsNullOrEmpty( ev.m_Users[0].m_publicUserNumber ) ? ev.m_Users[0].m_publicUserNumber : "" );
-          retVal = "CONTACT_" + userGuid + "," + ev.m_deviceNumber + "," + publicUserNumber1;
+          string firstUserNumber = ( ev.m_Users != null && ev.m_Users.Length > 0 && ev.m_Users[0] != null && !string.IsNullOrEmpty( ev.m_Users[0].m_publicUserNumber ) ? ev.m_Users[0].m_publicUserNumber : "" );
+          retVal = "CONTACT_" + userGuid + "," + ev.m_deviceNumber + "," + firstUserNumber;
         }
         return retVal;
       }
