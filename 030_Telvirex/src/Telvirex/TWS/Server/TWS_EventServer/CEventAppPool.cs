@@ -2101,7 +2101,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
         private string GetEventAppNameBase(string sMessage)
         {
             string sName = string.Empty;
-            string sToken = CDelimiter.GetTokenGuid((object)sMessage);
+            string sToken = CDelimiter.GetTokenGuid(sMessage);
             if (!string.IsNullOrWhiteSpace(sToken))
             {
                 if (sToken == StringTable.AFphvT1ikI(10692)) sName = StringTable.AFphvT1ikI(11452);
