@@ -176,9 +176,8 @@ namespace RalvaNex
         {
             get
             {
-                var value = CContext.Controllers.Parameters.GetValue(CConstantUserParameters.AST_ACTIVATE_RULE_INACTIVITY,
+                return CContext.Controllers.Parameters.GetValue(CConstantUserParameters.AST_ACTIVATE_RULE_INACTIVITY,
                     false, UserGuid);
-                return value;
             }
         }       
         #endregion
