@@ -39,20 +39,20 @@ namespace Telvirex.TWS.ScriptService
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		bool IsRegistered(string deviceNumber, CGenericCCo cco)
 		{
-			var flag = false;
+			var registered = false;
 			string id = BuildCallId(cco);
 			if (!string.IsNullOrWhiteSpace(id))
 			{
 				lock (this)
 				{
-					flag = ContainsKey(deviceNumber);
-					if (flag)
+					registered = ContainsKey(deviceNumber);
+					if (registered)
 					{
-						flag = this[deviceNumber].Contains(id);
+						registered = this[deviceNumber].Contains(id);
 					}
 				}
 			}
-			return flag;
+			return registered;
 		}
 		/// <summary>
 		/// return false - if DN and cco present in dictionary
