@@ -11,7 +11,7 @@ namespace Telvirex.TWS.ScriptService {
     /// </summary>
     public class CScriptManager : System.MarshalByRefObject, TWS_Interfaces.IRulesController {
         
-        private static Telvirex.TWS.GenericClass.CGenericSocketClient m_pGenericSocketClient1;
+        private static Telvirex.TWS.GenericClass.CGenericSocketClient m_pRecorderSocketClient;
         
         private static Telvirex.TWS.GenericClass.CGenericSocketClient m_pGenericSocketClient;
         
@@ -675,7 +675,7 @@ namespace Telvirex.TWS.ScriptService {
                 if ((m_doubleCallevtIdAndState == null)) {
                     m_doubleCallevtIdAndState = new DoubleCallEventStateEvtsList();
                 }
-                m_pGenericSocketClient1 = new Telvirex.TWS.GenericClass.CGenericSocketClient(LocalizedStrings.StringLookup.DsHyLvDxOg(5470), new Telvirex.TWS.GenericClass.OnEventDelegate(this.OnClientConnectioEvent), true, true, TWS_Constants.ESocketServerType.RECORDER, (System.Net.IPEndPoint)null, 0);
+                m_pRecorderSocketClient = new Telvirex.TWS.GenericClass.CGenericSocketClient(LocalizedStrings.StringLookup.DsHyLvDxOg(5470), new Telvirex.TWS.GenericClass.OnEventDelegate(this.OnClientConnectioEvent), true, true, TWS_Constants.ESocketServerType.RECORDER, (System.Net.IPEndPoint)null, 0);
                 m_pGenericSocketClient = new Telvirex.TWS.GenericClass.CGenericSocketClient(LocalizedStrings.StringLookup.DsHyLvDxOg(5470), (Telvirex.TWS.GenericClass.OnEventDelegate)null, false, true, TWS_Constants.ESocketServerType.FACADE, (System.Net.IPEndPoint)null, 0);
             }
             catch (System.Exception ex) {
@@ -2522,7 +2522,7 @@ namespace Telvirex.TWS.ScriptService {
         /// dictionaries and the wait handle stay null until an instance is constructed.
         /// </summary>
         static CScriptManager() {
-            m_pGenericSocketClient1 = null;
+            m_pRecorderSocketClient = null;
             m_pGenericSocketClient = null;
             m_httpRecorderApp = null;
             m_dicRecorderApp = null;
