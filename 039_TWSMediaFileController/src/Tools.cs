@@ -35,7 +35,7 @@ namespace TWS_MediaFileController
             }
         }
 
-        // [06/22/2017] TWSRECORDER DB DIR CHANGE : change the dbObj Path to get the existing file in the TWS_DataDirectory
+        // Changes the dbObj Path to get the existing file in the TWS_DataDirectory
         public static List<T> ModifyFilePaths<T>(List<T> dbObj) where T: class
         {
             // The list is changed in place and returned. It is not a copy.
@@ -140,7 +140,7 @@ namespace TWS_MediaFileController
 
         
 
-        // [06/22/2017] TWSRECORDER DB DIR CHANGE : change the dbObj Path to get the existing record file in the TWS_DataDirectory
+        // Changes the dbObj Path to get the existing record file in the TWS_DataDirectory
         private static string GetCompleteRecordFilePath(string filePath, bool isTWSDataDirChanged)
         {
             // The file name after the last backslash is kept and moved under
@@ -158,7 +158,7 @@ namespace TWS_MediaFileController
             return newObj;
         }
 
-        // [06/22/2017] TWSRECORDER DB DIR CHANGE : change the dbObj Record Dir path to get the existing record file in the TWS_DataDirectory
+        // Changes the dbObj Record Dir path to get the existing record file in the TWS_DataDirectory
         private static string GetCompleteRecordDirPath(string dirPath, string filePath, bool isTWSDataDirChanged)
         {
             string newObj = dirPath;
@@ -174,7 +174,7 @@ namespace TWS_MediaFileController
             return newObj;
         }
 
-        // [06/22/2017] TWSRECORDER DB DIR CHANGE : change the dbObj Path to get the existing record file in the TWS_DataDirectory
+        // Changes the dbObj Path to get the existing record file in the TWS_DataDirectory
         private static string GetCompleteRecordURLPath(string URLPath, bool isTWSDataDirChanged)
         {
             string newObj = URLPath;
@@ -200,7 +200,7 @@ namespace TWS_MediaFileController
             return newObj;
         }
 
-        // [06/22/2017] TWSRECORDER DB DIR CHANGE : change the dbObj Path to get the existing media file in the TWS_DataDirectory
+        // Changes the dbObj Path to get the existing media file in the TWS_DataDirectory
         private static string GetCompleteMediaFilePath(string filePath, bool isTWSDataDirChanged)
         {
             string newObj = filePath;
@@ -217,7 +217,7 @@ namespace TWS_MediaFileController
             return newObj;
         }
 
-        // [06/22/2017] TWSRECORDER DB DIR CHANGE : change the dbObj Path to get the existing media file in the TWS_DataDirectory
+        // Changes the dbObj Path to get the existing media file in the TWS_DataDirectory
         private static string GetCompleteMediaURLPath(string URLPath, bool isTWSDataDirChanged)
         {
             string newObj = URLPath;
