@@ -105,8 +105,8 @@ namespace ClientEventHandling
 					sbClientConnectMsg.Append(e.Connection.Creator.CompressionType.ToString() + " ");
 					sbClientConnectMsg.Append(Convert.ToString(e.Connection.RemoteEndPoint));
 					sbClientConnectMsg.Append("\r\n");
-					CEventMessage eventMessage1 = new CEventMessage(sbClientConnectMsg.ToString(), this._serverTypeDedicated, ESocketEventActionType.Connect);
-					this.RaiseEvent(e.Connection, eventMessage1);
+					CEventMessage eventMessage = new CEventMessage(sbClientConnectMsg.ToString(), this._serverTypeDedicated, ESocketEventActionType.Connect);
+					this.RaiseEvent(e.Connection, eventMessage);
 					// The connection is stored after the handler has run. A timer tick can only
 					// use it once the timer is started below.
 					this._iSocketConnection = e.Connection;
