@@ -161,17 +161,17 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
                 // non-empty.
                 if( ( userGuidOwnersResults != null && userGuidOwnersResults.Length > 0 ) && ( userGuidResults != null && userGuidResults.Length > 0 ) )
                 {
-                  foreach( string userGuid1 in userGuidOwnersResults )
+                  foreach( string ownerGuid in userGuidOwnersResults )
                   {
-                    if( !retVal.ContainsKey( userGuid1 ) )
+                    if( !retVal.ContainsKey( ownerGuid ) )
                     {
-                      retVal.Add( userGuid1, userGuidResults );
+                      retVal.Add( ownerGuid, userGuidResults );
                     }
                     else
                     {
                       // An owner named by several parameters gets the union of their results, so
                       // guids are not repeated.
-                      retVal[userGuid1] = retVal[userGuid1].Union( userGuidResults ).ToArray();
+                      retVal[ownerGuid] = retVal[ownerGuid].Union( userGuidResults ).ToArray();
                     }
                   }
                 }
