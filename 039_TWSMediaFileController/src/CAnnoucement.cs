@@ -1378,10 +1378,10 @@ namespace TWS_MediaFileController
                 // not match on a first call.
                 if (string.IsNullOrEmpty(_defaultTelvirexAnnouncementGuid))
                 {
-                    TWS_Database.CMediaFile result2 = GetDefaultTELVIREXAnnouncement();
+                    TWS_Database.CMediaFile defaultAnnouncement = GetDefaultTELVIREXAnnouncement();
 
-                    if (result2 != null)
-                        _defaultTelvirexAnnouncementGuid = result2.Guid;
+                    if (defaultAnnouncement != null)
+                        _defaultTelvirexAnnouncementGuid = defaultAnnouncement.Guid;
                 }
 
                 // The default is routed through an empty mediaGuid. SaveTheOnlineMedia then picks
