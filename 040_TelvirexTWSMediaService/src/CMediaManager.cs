@@ -93,10 +93,10 @@ namespace Telvirex.TWS.MediaService
                 {
                     foreach (CCompany lCompany in lCompanies)
                     {
-                        CDomain[] lDomains2 = CContext.Controllers.Admin.GetDomainsByCompany(lCompany.Guid);
-                        if (lDomains2 != null && lDomains2.Length > 0)
+                        CDomain[] lCompanyDomains = CContext.Controllers.Admin.GetDomainsByCompany(lCompany.Guid);
+                        if (lCompanyDomains != null && lCompanyDomains.Length > 0)
                         {
-                            lDomaines.AddRange(lDomains2);
+                            lDomaines.AddRange(lCompanyDomains);
                         }
                     }
                 }
@@ -217,7 +217,7 @@ namespace Telvirex.TWS.MediaService
 
                         foreach (TWS_Database.CDevice dev in dg.Devices)
                         {
-                         	CDomain dom2 = CContext.Database.Queryable<CDomain>().FirstOrDefault(d => d.Guid == dev.DomainGuid);
+                         	CDomain deviceDomain = CContext.Database.Queryable<CDomain>().FirstOrDefault(d => d.Guid == dev.DomainGuid);
 							switch (dev.Protocole)
                             {							
                                 case EProtocol.SIP:
@@ -294,7 +294,7 @@ namespace Telvirex.TWS.MediaService
                                                 if (succeed && !_mediaDevices.ContainsKey(dev.Guid + ":" + deviceNumber))
                                                     _mediaDevices.Add(dev.Guid + ":" + deviceNumber, device);
                                                 else
-                                                    Prironor.Trace.ClTrace.WriteLine("CGenericMediaManager()->Start() device already exists or an error occured -> domain: {0}-{1}-{2}", dom2.Name, dev.Number, BotFriendlyName);
+                                                    Prironor.Trace.ClTrace.WriteLine("CGenericMediaManager()->Start() device already exists or an error occured -> domain: {0}-{1}-{2}", deviceDomain.Name, dev.Number, BotFriendlyName);
                                                 // These lists are updated even when room creation
                                                 // failed or the key already existed.
                                                 AddInMediaDevicesList(domain.Guid, dev.Number);
