@@ -134,16 +134,16 @@ namespace Telvirex.TWS.ScriptService
                                 // such as registered, leaves the user untouched.
                                 if (deviceInfo[0].State.ToLower() == EServerError.DeviceNotRegistered.ToString().ToLower())
                                 {
-                                    CResult res1 = CContext.Controllers.Rules.VerifyUserRulesAndPBXForwardSetAndCreate(user.Guid, user, string.Empty, null);
-                                    isCorrected |= res1.Ok;
-                                    Prironor.Trace.ClTrace.WriteLine("[{0}] Route correction (verify): {1}", user.UserInfos.Username, res1.ErrorMessage ?? string.Empty);
+                                    CResult result = CContext.Controllers.Rules.VerifyUserRulesAndPBXForwardSetAndCreate(user.Guid, user, string.Empty, null);
+                                    isCorrected |= result.Ok;
+                                    Prironor.Trace.ClTrace.WriteLine("[{0}] Route correction (verify): {1}", user.UserInfos.Username, result.ErrorMessage ?? string.Empty);
                                     // The short pause separates the forward and presence
                                     // corrections; the longer one after it spaces out users, so a
                                     // sweep of N unregistered users takes at least N times 1.1 s.
                                     Thread.Sleep(100);
-                                    res1 = CContext.Controllers.Rules.VerifyUserPresenceRulesAndSet(user.Guid, user);
-                                    isCorrected |= res1.Ok;
-                                    Prironor.Trace.ClTrace.WriteLine("[{0}] Presence correction (verify): {1}", user.UserInfos.Username, res1.ErrorMessage ?? string.Empty);
+                                    result = CContext.Controllers.Rules.VerifyUserPresenceRulesAndSet(user.Guid, user);
+                                    isCorrected |= result.Ok;
+                                    Prironor.Trace.ClTrace.WriteLine("[{0}] Presence correction (verify): {1}", user.UserInfos.Username, result.ErrorMessage ?? string.Empty);
                                     Thread.Sleep(1000);
                                     // The update is broadcast if either correction succeeded.
                                     if (isCorrected)
@@ -313,12 +313,12 @@ namespace Telvirex.TWS.ScriptService
         private void SendUpdateAllForwardRuleEvent(string c)
         {
             // UpdateAll asks receivers to refresh every forward rule of the user, not one rule.
-            CGenericRuleEvent forwardevent0 = new CGenericRuleEvent();
-            forwardevent0.UserGuid = c;
-            forwardevent0.UpdateAll = true;
-            CGenericEvent genericEvent0 = new CGenericEvent(EEventType.SomeForwardUpdateEvent, c, string.Empty, string.Empty, forwardevent0);
+            CGenericRuleEvent forwardEvent = new CGenericRuleEvent();
+            forwardEvent.UserGuid = c;
+            forwardEvent.UpdateAll = true;
+            CGenericEvent genericEvent = new CGenericEvent(EEventType.SomeForwardUpdateEvent, c, string.Empty, string.Empty, forwardEvent);
 
-            _genericSendEventProvider.SendGenericEvent(genericEvent0);
+            _genericSendEventProvider.SendGenericEvent(genericEvent);
         }
 
         
