@@ -1126,7 +1126,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
         {
             String sLogMessafe = String.Empty;
             string sName = GetEventAppName(oConn, cEM);
-            Boolean isLogMessafe = (cEM != null && cEM.EventMessageObject.GetType() != sLogMessafe.GetType()) ? true : false;
+            Boolean isBinaryMessage = (cEM != null && cEM.EventMessageObject.GetType() != sLogMessafe.GetType()) ? true : false;
 
             if (string.IsNullOrWhiteSpace(sName))
             {
@@ -1166,7 +1166,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
 
             if (sUserGuids != null && sUserGuids.Length != 0)
             {
-                smartMultiCoreBackgroundWorkerE.Enqueue(new Tuple<CEventMessage, string[], bool, DateTime>(cEM, sUserGuids, isLogMessafe, DateTime.Now), SendMetodBg);
+                smartMultiCoreBackgroundWorkerE.Enqueue(new Tuple<CEventMessage, string[], bool, DateTime>(cEM, sUserGuids, isBinaryMessage, DateTime.Now), SendMetodBg);
             }
 
             String[] sFilterUserGuids = null;
@@ -1175,7 +1175,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
                 foreach (ISocketConnection oConnBase in m_ListCallbackWebSocketPresenceEvent.Values)
                 {
                     int i = 0;
-                    if (isLogMessafe && IsEventTypeSubscribed(oConnBase.ConnectionId, cEM) && SendToAllDispatcherConnectionAVAILABLE(oConnBase.ConnectionId, cEM, ref sFilterUserGuids))
+                    if (isBinaryMessage && IsEventTypeSubscribed(oConnBase.ConnectionId, cEM) && SendToAllDispatcherConnectionAVAILABLE(oConnBase.ConnectionId, cEM, ref sFilterUserGuids))
                     {
                         try
                         {
@@ -1200,7 +1200,7 @@ namespace Telvirex.TWS.Server.TWS_EventServer
                 foreach (ISocketConnection oConnBase in m_ListCallbackAll.Values)
                 {
                     int i = 0;
-                    if (isLogMessafe)
+                    if (isBinaryMessage)
                     {
                         try
                         {
