@@ -116,7 +116,7 @@ namespace Telvirex.TWS.ScriptService {
         /// </summary>
         private static System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, EmptyClass.CRDevice>> DevicesByDomain {
             get {
-                return ((System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, EmptyClass.CRDevice>>)(m_pRDeviceler));
+                return m_pRDeviceler;
             }
         }
         
