@@ -14,10 +14,10 @@ namespace LorbeLix
 
             // Each category word becomes a single letter so ordinal-ish string order ranks work <
             // mobile < home < assistant < standard; e.g. "home2" becomes "c2", sorting after "b1".
-            string v_Strx = x.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
-            string v_Stry = y.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
+            string sortKeyX = x.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
+            string sortKeyY = y.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
 
-            return string.Compare(v_Strx, v_Stry);
+            return string.Compare(sortKeyX, sortKeyY);
         }
     }
 }
