@@ -39,11 +39,11 @@ namespace LorbeLix
             // Each known word becomes a single letter, so keys sort work, mobile, home, assistant,
             // standard, and any suffix breaks ties: "work2" gives "a2" and sorts before "mobile1",
             // which gives "b1". The match is case-sensitive, so "Work" is left unchanged.
-            string v = x.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
-            string w = y.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
+            string sortKeyX = x.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
+            string sortKeyY = y.Key.Replace("work", "a").Replace("mobile", "b").Replace("home", "c").Replace("assistant", "d").Replace("standard", "e");
             
             // This is a culture-sensitive comparison of the rewritten keys, not an ordinal one.
-            return String.Compare(v, w);
+            return String.Compare(sortKeyX, sortKeyY);
         }
     }//class CContactInfosComparer
 
