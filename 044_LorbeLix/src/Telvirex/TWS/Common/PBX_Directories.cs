@@ -294,10 +294,10 @@ namespace Telvirex.TWS.Common
 
                 if (userFound != null)
                 {
-                    CDevice Something = CContext.Controllers.Admin.GetDeviceByNumber(Device, userFound.DomainGuid, EGuidType.Undefined);
+                    CDevice foundDevice = CContext.Controllers.Admin.GetDeviceByNumber(Device, userFound.DomainGuid, EGuidType.Undefined);
                     CContact thisContact = CContext.Controllers.Contacts.GetByPhoneNumber(Device, userFound.DomainGuid, true, null).FirstOrDefault();
 
-                    if (Something != null && thisContact != null)
+                    if (foundDevice != null && thisContact != null)
                         user = thisContact;
                 }
             }
