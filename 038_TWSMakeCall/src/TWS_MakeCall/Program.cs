@@ -78,8 +78,8 @@ namespace TWS_MakeCall
             // The number is percent-encoded into the query string after the "tel:" prefix is
             // removed.
             string url = "http://{0}:8000/tws/SytaTec/SytaTec.svc/Json/TWS_MakeCallByDefaultDevice?tokenGuid={1}&szTo={2}";
-            string tmp = string.Format(url, CDatasUtils.Host, CDatasUtils.Token, Uri.EscapeDataString(Uri.UnescapeDataString(_number ?? "")));
-            WebRequest request = WebRequest.Create(tmp);
+            string requestUrl = string.Format(url, CDatasUtils.Host, CDatasUtils.Token, Uri.EscapeDataString(Uri.UnescapeDataString(_number ?? "")));
+            WebRequest request = WebRequest.Create(requestUrl);
             // 600000 ms gives the dial request up to ten minutes.
             request.Timeout = 600000;
             
@@ -226,15 +226,15 @@ namespace TWS_MakeCall
             };
             // Arguments that are not options are returned in order; the first one is the link or
             // number.
-            List<string> tmpList = _optionSet.Parse(args);
+            List<string> extraArgs = _optionSet.Parse(args);
 
             //是否使用本地文件
             if (_useDataFile)
                 CDatasUtils.ReadFile();
 
-            if (tmpList.Count > 0)
+            if (extraArgs.Count > 0)
             {
-                _number = tmpList[0];
+                _number = extraArgs[0];
                 // Only the "tel:" prefix (4 characters) is stripped.
                 if (_number.StartsWith("tel:"))
                 {
