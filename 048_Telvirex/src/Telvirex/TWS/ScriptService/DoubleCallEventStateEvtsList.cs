@@ -20,21 +20,21 @@ namespace Telvirex.TWS.ScriptService
 			// Stays empty when there are no connections, or when the first connection (or, with
 			// two or more, either of the first two) is null; callers treat an empty key as "not
 			// checkable".
-			string empty = string.Empty;
+			string callId = string.Empty;
 			if ((c != null) && (c.m_Connections != null) && (c.m_Connections.Length != 0))
 			{
 				if ((c.m_Connections.Length == 1) && (c.m_Connections[0] != null))
 				{
-					empty = (c.m_ccoId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_ccoState + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_deviceNumber + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_callLogId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_currentState);
+					callId = (c.m_ccoId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_ccoState + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_deviceNumber + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_callLogId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_currentState);
 				}
 				else if ((c.m_Connections[0] != null) && (c.m_Connections[1] != null))
 				{
 					// With two or more connections only the first two go into the key, so calls
 					// differing only in later connections produce the same key.
-					empty = (c.m_ccoId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_ccoState + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_deviceNumber + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_callLogId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_currentState + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[1].m_deviceNumber + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[1].m_callLogId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[1].m_currentState);
+					callId = (c.m_ccoId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_ccoState + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_deviceNumber + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_callLogId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[0].m_currentState + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[1].m_deviceNumber + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[1].m_callLogId + LocalizedStrings.StringLookup.DsHyLvDxOg(0x79C) + c.m_Connections[1].m_currentState);
 				}
 			}
-			return empty;
+			return callId;
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		bool IsRegistered(string deviceNumber, CGenericCCo cco)
