@@ -115,9 +115,9 @@ namespace Telvirex.TWS.ScriptService
                             this.Add(key, conn);
                         }
 
-                        Thread Ropid = new Thread(new ParameterizedThreadStart(RemoveOldId));
-                        Ropid.IsBackground = true;
-                        Ropid.Start(conn.m_deviceNumber + "|" + conn.m_callLogId + "|" + destPublicNumber);
+                        Thread removeThread = new Thread(new ParameterizedThreadStart(RemoveOldId));
+                        removeThread.IsBackground = true;
+                        removeThread.Start(conn.m_deviceNumber + "|" + conn.m_callLogId + "|" + destPublicNumber);
                         return true;
                     }
                     else

@@ -40,9 +40,9 @@ namespace Telvirex.TWS.ScriptService
                     Add(key);
                     // One sleeping thread per accepted key; the key, not the thread, is what
                     // blocks duplicates.
-                    Thread Ropid = new Thread(new ParameterizedThreadStart(RemoveOldId));
-                    Ropid.IsBackground = true;
-                    Ropid.Start(key);
+                    Thread removeThread = new Thread(new ParameterizedThreadStart(RemoveOldId));
+                    removeThread.IsBackground = true;
+                    removeThread.Start(key);
                     return true;
                 }
             }
