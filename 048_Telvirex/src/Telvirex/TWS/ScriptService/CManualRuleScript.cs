@@ -61,7 +61,7 @@ namespace Telvirex.TWS.ScriptService
             {
                 Thread.Sleep(DelayVerifyAllUserForwards);
 
-                List<string> DomainsGuidInstanceLocalVariab = new List<string>();
+                List<string> domainGuids = new List<string>();
 
                 List<CContact> allUsers = new List<CContact>();
                 // Only when no domain list was supplied: collects every domain of every company
@@ -87,10 +87,10 @@ namespace Telvirex.TWS.ScriptService
                     }
                 }
                 // This is the same list object as the static field, not a copy.
-                DomainsGuidInstanceLocalVariab = _domainsGuidInstance;
-                if (DomainsGuidInstanceLocalVariab != null && DomainsGuidInstanceLocalVariab.Count > 0)
+                domainGuids = _domainsGuidInstance;
+                if (domainGuids != null && domainGuids.Count > 0)
                 {
-                    DomainsGuidInstanceLocalVariab.ForEach(domain =>
+                    domainGuids.ForEach(domain =>
                     {
                         allUsers.AddRange(
                             CContext.Controllers.Contacts.GetByDomain(domain, true)
@@ -238,15 +238,15 @@ namespace Telvirex.TWS.ScriptService
                     else
                     {
                         
-                        CResult r3 = CContext.Controllers.Rules.VerifyUserRulesAndPBXForwardSetAndCreate(forwardEvent.userGuid, foundUser, forwardEvent.objectGuid, forwardEvent.genericForwardEvent.ForwardInfo);
-                        if (r3.Ok)
+                        CResult verifyResult = CContext.Controllers.Rules.VerifyUserRulesAndPBXForwardSetAndCreate(forwardEvent.userGuid, foundUser, forwardEvent.objectGuid, forwardEvent.genericForwardEvent.ForwardInfo);
+                        if (verifyResult.Ok)
                         {
                             SendUpdateAllForwardRuleEvent(forwardEvent.userGuid);
                         }
                         else
                         {
                             
-                            CLogger.Info( "Forward delete error: " + r3.ErrorMessage);
+                            CLogger.Info( "Forward delete error: " + verifyResult.ErrorMessage);
                         }
                     }
                 }
