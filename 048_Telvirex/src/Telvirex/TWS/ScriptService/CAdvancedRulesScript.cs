@@ -344,16 +344,16 @@ namespace Telvirex.TWS.ScriptService
                     var tempID = DateTime.Now.Ticks.ToString();
 
                     var cscript = new TWS_MainScriptRUL();
-                    var v = cscript.getVersion();
-                    ClTrace.WriteLine("Telvirex.Script.CScript({0}) ------------>", v.ToString());
+                    var version = cscript.getVersion();
+                    ClTrace.WriteLine("Telvirex.Script.CScript({0}) ------------>", version.ToString());
                     try
                     {
                         // DateTime.Now is wall-clock time, so a clock change during the run skews
                         // the logged duration.
-                        var d1 = DateTime.Now;
+                        var startTime = DateTime.Now;
                         cscript.StartScript(scriptParameter + ";" + tempID, null);
-                        var d2 = DateTime.Now;
-                        var ts = d2 - d1;
+                        var endTime = DateTime.Now;
+                        var ts = endTime - startTime;
                         ClTrace.WriteLine("cscript.StartScript() - Total script duration " + ts.TotalSeconds + " s");
                     }
                     catch (Exception ssEx)
