@@ -214,10 +214,10 @@ namespace Telvirex.TWS.ScriptService {
                 if ((sDomains != null)) {
                     // The parameter key is a fixed prefix followed by the configured domain
                     // setting. Its value is a separated list of domain names.
-                    string setx = SelleNia.CContext.Controllers.Parameters.GetValue((LocalizedStrings.StringLookup.DsHyLvDxOg(2736) + sDomains), string.Empty, (string)null, (string)null);
-                    if (((setx != string.Empty) 
-                                && (0 < setx.Length))) {
-                        string[] listArray = setx.Split(LocalizedStrings.StringLookup.DsHyLvDxOg(796).ToCharArray());
+                    string domainNames = SelleNia.CContext.Controllers.Parameters.GetValue((LocalizedStrings.StringLookup.DsHyLvDxOg(2736) + sDomains), string.Empty, (string)null, (string)null);
+                    if (((domainNames != string.Empty) 
+                                && (0 < domainNames.Length))) {
+                        string[] listArray = domainNames.Split(LocalizedStrings.StringLookup.DsHyLvDxOg(796).ToCharArray());
                         for (int iArray = 0; (iArray < listArray.Length); iArray = (iArray + 1)) {
                             toCheckDomainName.Add(listArray[iArray]);
                         }
