@@ -128,15 +128,15 @@ namespace RalvaNex
 
              //Checks The presences rule
                     //------------------------------------------
-                    CPresenceInfo[] pr = null;
+                    CPresenceInfo[] presences = null;
                     if (instantType != EPresenceType.Undefined)
                     {
                         // This blocks synchronously on the asynchronous presence lookup for the
                         // rule's owner, not for the caller.
-                        pr = CContext.Controllers.Contacts.GetContactActualPresence(rule.UserGuid).Result;
+                        presences = CContext.Controllers.Contacts.GetContactActualPresence(rule.UserGuid).Result;
                         // No presence data counts as a failed test. The loop below is then skipped
                         // because testOk is already false.
-                        if (pr == null || pr.Length == 0)
+                        if (presences == null || presences.Length == 0)
                         {
                             ClTrace.WriteLine(CTrWords.RulesController.Rule_IsApplicable_CannotGetPersonPresence);
                             testOk &= false;
@@ -146,7 +146,7 @@ namespace RalvaNex
                         {
                             int enumVal = rule.InstantEnum;
 
-                            for (int i = 0; i < pr.Length; ++i)
+                            for (int i = 0; i < presences.Length; ++i)
                             {
                                 switch (instantType)
                                 {
@@ -157,11 +157,11 @@ namespace RalvaNex
                                         // Busy matches "busy". The user holds one presence per
                                         // application, so the rule applies when one of them is in
                                         // that state.
-                                        testOk &= pr.Any(p => p.StatusBusy != null && p.StatusBusy.ToUpper() == ((ECalendarState)enumVal).ToString().ToUpper());
+                                        testOk &= presences.Any(p => p.StatusBusy != null && p.StatusBusy.ToUpper() == ((ECalendarState)enumVal).ToString().ToUpper());
 
                                         break;
                                     case EPresenceType.Tws:
-                                        testOk &= pr.Any(p => p.StatusBusy != null && p.StatusBusy.ToUpper() == ((ETWSState)enumVal).ToString().ToUpper());
+                                        testOk &= presences.Any(p => p.StatusBusy != null && p.StatusBusy.ToUpper() == ((ETWSState)enumVal).ToString().ToUpper());
                                         break;
                                     case EPresenceType.Whatever:
                                         {
