@@ -56,21 +56,21 @@ namespace RalvaNex
         }
 
         /// <summary>
-        /// Turns off each rule that appears in resA, removing it from the active profile first so
+        /// Turns off each rule that appears in authorizationRules, removing it from the active profile first so
         /// the profile no longer lists a rule that is inactive.
         /// </summary>
         private sealed class RuleDeactivator
         {
-            public List<CRule> resA;
+            public List<CRule> authorizationRules;
             public ProfileBuildContext Profile;
 
             internal void DeactivateRuleIfActive(CRule r)
             {
                 RuleGuidMatcher matcher = new RuleGuidMatcher();
                 matcher.Rule = r;
-                // Only rules whose Guid appears in resA are touched; all other rules pass through
+                // Only rules whose Guid appears in authorizationRules are touched; all other rules pass through
                 // unchanged.
-                if (resA.Any(matcher.IsSameRule))
+                if (authorizationRules.Any(matcher.IsSameRule))
                 {
                     // RulesGuids may be null on the active profile, so it is checked before the
                     // lookup and the removal.

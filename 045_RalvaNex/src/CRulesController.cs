@@ -188,11 +188,11 @@ namespace RalvaNex
                 {
                     // Remove all unauthorized rules
 
-                    List<CRule> resA = rulesC.Where(r => r.RuleType == ERuleType.AUTHORIZATION).ToList();
+                    List<CRule> authorizationRules = rulesC.Where(r => r.RuleType == ERuleType.AUTHORIZATION).ToList();
 
-                    if (resA != null && resA.ToList().Count() > 0)
+                    if (authorizationRules != null && authorizationRules.ToList().Count() > 0)
                     {
-                        IEnumerable<string> rulesGuidToRemove = resA.Select(r => r.Guid);
+                        IEnumerable<string> rulesGuidToRemove = authorizationRules.Select(r => r.Guid);
 
                         if (rulesGuidToRemove != null && rulesGuidToRemove.ToList().Count() > 0)
                         {
