@@ -79,8 +79,7 @@ namespace PridaRen
             try
             {
                 string json = System.IO.File.ReadAllText(keyFilePath);
-                JsonCredentialParameters jsonCrendiantial = JsonConvert.DeserializeObject<JsonCredentialParameters>(json);
-                return jsonCrendiantial;
+                return JsonConvert.DeserializeObject<JsonCredentialParameters>(json);
             }
             catch (Exception exc)
             {
