@@ -55,8 +55,8 @@ namespace StorageEngineXml
                     // Closing flushes the serializer's output into savDoc. Saving before this
                     // could write an incomplete or empty document.
                     writer.Close();
-                    var tmp = Path.Combine(CConfig.Instance.PathDataBase, filename);
-                    savDoc.Save(tmp);
+                    var path = Path.Combine(CConfig.Instance.PathDataBase, filename);
+                    savDoc.Save(path);
                 }
             }
         }
@@ -65,18 +65,17 @@ namespace StorageEngineXml
         {
             lock(_locker)
             {
-                var tmp = Path.Combine(CConfig.Instance.PathDataBase, filename);
-                if( File.Exists(tmp) )
+                var path = Path.Combine(CConfig.Instance.PathDataBase, filename);
+                if( File.Exists(path) )
                 {
                     // DTDs are refused and no resolver is set, so the file cannot pull in external
                     // entities.
                     var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
-                    using (var fileReader = XmlReader.Create(tmp, readerSettings))
+                    using (var fileReader = XmlReader.Create(path, readerSettings))
                     {
                         XDocument savDoc = XDocument.Load(fileReader);
                         XmlSerializer serializer = new XmlSerializer(typeof(CDatabase));
-                        var result = (CDatabase) serializer.Deserialize(savDoc.CreateReader());
-                        return result;
+                        return (CDatabase) serializer.Deserialize(savDoc.CreateReader());
                     }
                 }
                 // Callers must handle null when no file exists yet.

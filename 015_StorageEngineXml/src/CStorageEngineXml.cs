@@ -76,12 +76,12 @@ namespace StorageEngineXml
                         // does not break the running query. Every stored contact with the same
                         // ExternalKey is dropped before the new one is added, so if the input
                         // repeats a key, the last one wins.
-                        var sds = MyDatabase.Contacts.Where(u => u.ExternalKey == (data as CContact).ExternalKey).ToArray();
-                        if (sds != null)
+                        var sameKey = MyDatabase.Contacts.Where(u => u.ExternalKey == (data as CContact).ExternalKey).ToArray();
+                        if (sameKey != null)
                         {
-                            foreach (var ds in sds)
+                            foreach (var contact in sameKey)
                             {
-                                MyDatabase.Contacts.Remove(ds);
+                                MyDatabase.Contacts.Remove(contact);
                             }
                         }
 
@@ -136,12 +136,12 @@ namespace StorageEngineXml
         {
                         if (MyDatabase.Contacts == null)
                             return;
-                        var sds = MyDatabase.Contacts.Where(u => guids.Contains(u.DirectoryGuid)).ToArray();
-                        if (sds != null && sds.Length > 0)
+                        var inDirectories = MyDatabase.Contacts.Where(u => guids.Contains(u.DirectoryGuid)).ToArray();
+                        if (inDirectories != null && inDirectories.Length > 0)
                         {
-                            foreach (var ds in sds)
+                            foreach (var contact in inDirectories)
                             {
-                                MyDatabase.Contacts.Remove(ds);
+                                MyDatabase.Contacts.Remove(contact);
                             }
 
                             // The file is written only when at least one contact was removed.
