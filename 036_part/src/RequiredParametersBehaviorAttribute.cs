@@ -69,7 +69,7 @@ public class RequiredParametersBehaviorAttribute : Attribute, IContractBehavior,
     /// Filled by ExportContract and consumed, then cleared, by ExportEndpoint; each entry is a
     /// parameter without [Optional].
     /// </summary>
-    private List<RequiredParameterInfo> _optionalParameters;
+    private List<RequiredParameterInfo> _requiredParameters;
 
     void IContractBehavior.AddBindingParameters(ContractDescription contractDescription, ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
     { }
@@ -85,13 +85,13 @@ public class RequiredParametersBehaviorAttribute : Attribute, IContractBehavior,
 
     void IWsdlExportExtension.ExportContract(WsdlExporter exporter, WsdlContractConversionContext context)
     {
-        _optionalParameters = new List<RequiredParameterInfo>();
+        _requiredParameters = new List<RequiredParameterInfo>();
 
         // Identify all required parameters for each operation
         foreach (OperationDescription operation in context.Contract.Operations)
         {
             // First throws if an operation has no input message.
-            var rightMessage = operation.Messages.Where(m => m.Direction == MessageDirection.Input).First();
+            var inputMessage = operation.Messages.Where(m => m.Direction == MessageDirection.Input).First();
             var parameters = operation.SyncMethod.GetParameters();
             // Index i pairs method parameter i with body part i, so the parts must follow the
             // parameter order.
@@ -101,10 +101,10 @@ public class RequiredParametersBehaviorAttribute : Attribute, IContractBehavior,
                 if (parameters[i].GetCustomAttributes(typeof(OptionalAttribute), false).Length == 0)
                 {
                     var info = new RequiredParameterInfo();
-                    info.SetNamespaceName(rightMessage.Body.Parts[i].Namespace);
+                    info.SetNamespaceName(inputMessage.Body.Parts[i].Namespace);
                     info.SetOperationName(operation.Name);
-                    info.SetPartName(rightMessage.Body.Parts[i].Name);
-                    _optionalParameters.Add(info);
+                    info.SetPartName(inputMessage.Body.Parts[i].Name);
+                    _requiredParameters.Add(info);
                 }
             }
         }
@@ -113,29 +113,29 @@ public class RequiredParametersBehaviorAttribute : Attribute, IContractBehavior,
     void IWsdlExportExtension.ExportEndpoint(WsdlExporter exporter, WsdlEndpointConversionContext context)
     {
         // No entries are pending unless ExportContract ran since the last endpoint.
-        if (_optionalParameters == null)
+        if (_requiredParameters == null)
         {
             return;
         }
-        foreach (var optional in _optionalParameters)
+        foreach (var required in _requiredParameters)
         {
             // For each schema defined for this namespace...
-            foreach (XmlSchema schema in exporter.GeneratedXmlSchemas.Schemas(optional.GetNamespaceName()))
+            foreach (XmlSchema schema in exporter.GeneratedXmlSchemas.Schemas(required.GetNamespaceName()))
             {
                 // We get the detailed definition of this parameter in the generated metadata
-                var complexType = schema.Elements[optional.GetQualifiedName()] as XmlSchemaElement;
+                var wrapperElement = schema.Elements[required.GetQualifiedName()] as XmlSchemaElement;
                 // Assumes the wrapper's type is a complex type whose particle is a sequence of
                 // parameter elements.
-                var parameters = (complexType.ElementSchemaType as XmlSchemaComplexType).Particle as XmlSchemaSequence;
+                var parameters = (wrapperElement.ElementSchemaType as XmlSchemaComplexType).Particle as XmlSchemaSequence;
 
                 foreach (var it in parameters.Items)
                 {
-                    var tmp = it as XmlSchemaElement;
-                    if (tmp.Name == optional.GetPartName())
+                    var element = it as XmlSchemaElement;
+                    if (element.Name == required.GetPartName())
                     {
                         // minOccurs 1 means a caller's message must contain this element.
-                        tmp.MinOccurs = 1;
-                        tmp.MinOccursString = "1";
+                        element.MinOccurs = 1;
+                        element.MinOccursString = "1";
                         // Part names are unique within an operation, so the search stops at the
                         // first match.
                         break;
@@ -145,6 +145,6 @@ public class RequiredParametersBehaviorAttribute : Attribute, IContractBehavior,
         }
 
         // Cleared so the entries are applied only once.
-        _optionalParameters = null;
+        _requiredParameters = null;
     }
 }
