@@ -14,8 +14,6 @@ using Telvirex.TWS.GenericClass;
 
 using Prironor.Trace;
 
-using Telvirex.TWS.GenericClass;
-
 namespace TWS_CtiController
 {
     /// <summary>
@@ -272,7 +270,7 @@ namespace TWS_CtiController
                     _tcpClient = new TcpClient();
                     _msData = new MemoryStream();
                     // The event socket always uses port 9000 on the service host.
-                    _tcpClient.Connect(ZenvoTec.Utils.CDataUtils.Host, (int)9000);
+                    _tcpClient.Connect(ZenvoTec.Utils.CDataUtils.Host, 9000);
                     _nsData = _tcpClient.GetStream();
 
                     string request = _waitForEvent.Replace("[tokenGuid]", ZenvoTec.Utils.CDataUtils.Token);
@@ -292,7 +290,7 @@ namespace TWS_CtiController
                     _tcpClient.Close();
 
                     _tcpClient = new TcpClient();
-                    _tcpClient.Connect(ZenvoTec.Utils.CDataUtils.Host, (int)9000);
+                    _tcpClient.Connect(ZenvoTec.Utils.CDataUtils.Host, 9000);
                     _nsData = _tcpClient.GetStream();
 
                     string request = _waitForEvent.Replace("[tokenGuid]", ZenvoTec.Utils.CDataUtils.Token);
@@ -325,24 +323,24 @@ namespace TWS_CtiController
         /// <summary>
         /// A null event is ignored. Any type other than "CallEvent" is treated as a server event.
         /// </summary>
-        void genericEventReceived(CGenericEvent select)
+        void genericEventReceived(CGenericEvent genericEvent)
         {
-            if (select != null)
+            if (genericEvent != null)
             {
-                if (select.eventType == "CallEvent")
+                if (genericEvent.eventType == "CallEvent")
                 {
-                    if (select.genericCallEvent != null)
+                    if (genericEvent.genericCallEvent != null)
                     {
                         // Only the first call and its first connection drive the view.
-                        var CCo = select.genericCallEvent[0];
+                        var CCo = genericEvent.genericCallEvent[0];
                         setCallButton(CCo.m_ccoType, CCo.m_Connections[0].m_currentState, CCo.m_Connections[0].m_connectionDirection);
                     }
                 }
                 else
                 {
-                    if (select.genericServerEvent != null)
+                    if (genericEvent.genericServerEvent != null)
                     {
-                        var serverEvent = select.genericServerEvent;
+                        var serverEvent = genericEvent.genericServerEvent;
                         if (serverEvent.message == "Connected")
                             _dorreNoView.DisplayDetails(DorreNo.CContext.Controllers.Settings.Username, DorreNo.CContext.Controllers.Settings.PhoneNumber);
                         else
@@ -361,46 +359,44 @@ namespace TWS_CtiController
         /// Splits buffer[0..dataLength) into zero-terminated UTF-8 XML frames and deserializes each
         /// as a CGenericEvent. For example, bytes "AB\0CD\0" yield "AB", then "CD".
         /// </summary>
-        void getNexMessage()
+        void getNextMessage()
         {
-            int j = 0;
+            int frameLength = 0;
             string textReceived;
             int i = 0;
             dataOffset = 0;
             for (i = 0; i < dataLength; i++)
             {
-                if (buffer[dataOffset + j] == 0x00)
+                if (buffer[dataOffset + frameLength] == 0x00)
                 {
                     Array.Copy(msgBufferZero, msgBuffer, msgBufferZero.Length);
-                    Array.Copy(buffer, dataOffset, msgBuffer, 0, j);
-                    textReceived = Encoding.UTF8.GetString(msgBuffer, 0, j);
+                    Array.Copy(buffer, dataOffset, msgBuffer, 0, frameLength);
+                    textReceived = Encoding.UTF8.GetString(msgBuffer, 0, frameLength);
 
                     // A frame that fails to deserialize is dropped, and the scan continues with
                     // the next frame.
                     try
                     {
-                        object[] o = new object[1];
-
                         Encoding encoding = Encoding.GetEncoding(Encoding.UTF8.WebName);
 
                         using (MemoryStream requestStream = new MemoryStream(encoding.GetBytes(textReceived)))
                         {
                             DataContractSerializer deserializer = new DataContractSerializer(typeof(CGenericEvent));
 
-                            CGenericEvent select = (CGenericEvent)(deserializer.ReadObject(requestStream));
+                            CGenericEvent genericEvent = (CGenericEvent)(deserializer.ReadObject(requestStream));
 
-                            genericEventReceived(select);
+                            genericEventReceived(genericEvent);
                         }
 
                     }
                     catch (Exception) { }
                     // Moves past the frame and its zero terminator, so the next frame starts at
                     // that byte.
-                    dataOffset = dataOffset + j + 1;
-                    j = 0;
+                    dataOffset = dataOffset + frameLength + 1;
+                    frameLength = 0;
                     continue;
                 }
-                j++;
+                frameLength++;
             }
             // Bytes after the last terminator are moved to the start of buffer, so the next Read
             // appends to them.
@@ -435,7 +431,7 @@ namespace TWS_CtiController
                     // Serializes parsing, since it updates the shared dataOffset and msgBuffer.
                     lock (this)
                     {
-                        getNexMessage();
+                        getNextMessage();
                     }
                 }
             }
@@ -446,7 +442,7 @@ namespace TWS_CtiController
 
         public void waitOneEvent(object stateInfo)
         {
-            CGenericEvent select = null;
+            CGenericEvent genericEvent = null;
             try
             {
             }
