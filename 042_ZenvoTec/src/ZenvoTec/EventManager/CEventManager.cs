@@ -58,10 +58,10 @@ namespace ZenvoTec.EventManager
         {
             try
             {
-                int _portParam = CPreferencesManager.GetParameter<Int32>("EventServerPort");
+                int configuredPort = CPreferencesManager.GetParameter<Int32>("EventServerPort");
                 // Port 9020 selects compressed events. Any other configured value falls back to
                 // 9000, uncompressed.
-                _isEventsCompressed = (_portParam == 9020);
+                _isEventsCompressed = (configuredPort == 9020);
 				_serverport = _isEventsCompressed ? 9020 : 9000;
 
                 _isFlexDelimiter = CPreferencesManager.GetParameter<Boolean>("Event-TCPFlexDelimiter");
@@ -356,9 +356,7 @@ namespace ZenvoTec.EventManager
             cmdSpecificPart.AddRange(CDelimiter.STATICDELIMITER);   //Delimiter
             cmdSpecificPart.Add(0);                                 //Add (0)
 
-            byte[] buffer = cmdSpecificPart.ToArray();
-
-            return buffer;
+            return cmdSpecificPart.ToArray();
         }
 
         /// <summary>
@@ -515,7 +513,7 @@ namespace ZenvoTec.EventManager
                 byte[] cmdSpecificPart = null;
                 bool loopExtracting = false;
                 bool doNotEmptyBuffer = false;
-                int delimiter = delimiterbuf.Length + 3;
+                int headerLength = delimiterbuf.Length + 3;
 
                 //if there is something from last buffer put it at start of buffer
                 if (lastBufferReceived != null && messageBufferRemaining != _lengthBuffer)
@@ -537,7 +535,7 @@ namespace ZenvoTec.EventManager
                     // At least the delimiter plus the three length bytes must be present before
                     // the length can be read. With exactly that many bytes, or fewer, the data is
                     // kept and more is awaited.
-                    if (dataOffset > delimiter)
+                    if (dataOffset > headerLength)
                     {
                         for (int i = 0; i < delimiterbuf.Length; i++)
                         {
@@ -563,14 +561,14 @@ namespace ZenvoTec.EventManager
                         // rest. A longer one waits for more data.
                         if (messageLength == dataOffset)
                         {
-                            cmdSpecificPart = GetRawBuffer(ref buffer, messageLength, delimiter, ref dataOffset);
+                            cmdSpecificPart = GetRawBuffer(ref buffer, messageLength, headerLength, ref dataOffset);
 
                             loopExtracting = false;
                             doNotEmptyBuffer = false;
                         }
                         else if (messageLength < dataOffset)
                         {
-                            cmdSpecificPart = GetRawBuffer(ref buffer, messageLength, delimiter, ref dataOffset);
+                            cmdSpecificPart = GetRawBuffer(ref buffer, messageLength, headerLength, ref dataOffset);
 
                             loopExtracting = true;
                             doNotEmptyBuffer = false;
@@ -679,12 +677,12 @@ namespace ZenvoTec.EventManager
                 byte[] cmdSpecificPart = null;
                 bool loopExtracting = false;
                 bool doNotEmptyBuffer = false;
-                int delimiter = delimiterbuf.Length;
+                int delimiterLength = delimiterbuf.Length;
 
                 do
                 {
                     cmdSpecificPart = null;
-                    if (dataOffset > delimiter)
+                    if (dataOffset > delimiterLength)
                     {
                         //s'il yavait quelque chose du dernier buffer, le remettre au début du buffer
                         if (lastBufferReceived != null && messageBufferRemaining != this._lengthBuffer)
@@ -706,7 +704,7 @@ namespace ZenvoTec.EventManager
                         if (index >= 0)
                         {
                             int messageLength = 0;
-                            int postDelimiterIndex = index + delimiter;
+                            int postDelimiterIndex = index + delimiterLength;
 
                             messageLength = index;
                             cmdSpecificPart = new byte[messageLength];
@@ -887,9 +885,9 @@ namespace ZenvoTec.EventManager
                 // never waits past a completed connect attempt.
                 autoEvent.Set();
 
-                // 10056 is WSAEISCONN, meaning the socket is already connected. It is handled the
+                // IsConnected (WSAEISCONN) means the socket is already connected. It is handled the
                 // same as success.
-                if (e.SocketError == SocketError.Success || (int)e.SocketError == 10056)
+                if (e.SocketError == SocketError.Success || e.SocketError == SocketError.IsConnected)
                 {
                     _isConnected = true;
 
@@ -985,8 +983,8 @@ namespace ZenvoTec.EventManager
         {
             // The handler is copied to a local first, so a subscriber leaving between the null
             // check and the call cannot cause a null invocation.
-            var tmp = this.OnGetMessageEvent;
-            if (tmp != null)
+            var handler = this.OnGetMessageEvent;
+            if (handler != null)
             {
 
                 var e = new GetMessageEventArgs
@@ -996,7 +994,7 @@ namespace ZenvoTec.EventManager
                     EventSource = EEventSource.SERVER
                 };
 
-                tmp(this, e);
+                handler(this, e);
             }
         }
     }
