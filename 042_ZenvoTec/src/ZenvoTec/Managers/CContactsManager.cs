@@ -27,8 +27,7 @@ namespace ZenvoTec.Managers
             try
             {
                 IStorageEngine myStorageEngine = CStorageEngineFactory.GetStorageEngine();
-                CContact[] Directories = myStorageEngine.GetContacts();
-                return Directories;
+                return myStorageEngine.GetContacts();
             }
             catch (Exception)
             {

@@ -26,8 +26,7 @@ namespace ZenvoTec.Managers
             try
             {
                 IStorageEngine myStorageEngine = CStorageEngineFactory.GetStorageEngine();
-                CDialingPlan Directories = myStorageEngine.GetDialingPlan();
-                return Directories;
+                return myStorageEngine.GetDialingPlan();
             }
             catch (Exception)
             {

@@ -128,8 +128,7 @@ namespace ZenvoTec.ViewModels.Preferences
             {
                 // Takes the first match by exact, case-sensitive name; duplicates after it are
                 // ignored.
-                var parameter = ViewModelLocator.Instance.Datas.UserProfile.Parameters.FirstOrDefault(u => u.Name == parameterName);
-                return parameter;
+                return ViewModelLocator.Instance.Datas.UserProfile.Parameters.FirstOrDefault(u => u.Name == parameterName);
             }
             catch (Exception ex)
             {
