@@ -25,10 +25,10 @@ namespace ZenvoTec.Utils
             {
                 if (_toolkit == null)
                 {
-                    CToolkitManager tkManagaer = new CToolkitManager();
+                    CToolkitManager toolkitManager = new CToolkitManager();
 
-                    if (tkManagaer.ToolkitWebWS != null)
-                        _toolkit = tkManagaer.ToolkitWebWS;
+                    if (toolkitManager.ToolkitWebWS != null)
+                        _toolkit = toolkitManager.ToolkitWebWS;
                 }
                 return _toolkit;
             }
@@ -154,15 +154,15 @@ namespace ZenvoTec.Utils
                     return null;
                 }
 
-                var s = GetValue(key, subKey, @"UrlUpdateInfo");
+                var updateUrl = GetValue(key, subKey, @"UrlUpdateInfo");
                 var host = string.Empty;
-                if (!string.IsNullOrEmpty(s))
+                if (!string.IsNullOrEmpty(updateUrl))
                 {
-                    var start = s.IndexOf(@"//");
-                    var length = s.IndexOf(@"/", start + 2);
-                    if (length < 0)
-                        length = s.Length;
-                    host = s.Substring(start + 2, length - (start + 2));
+                    var start = updateUrl.IndexOf(@"//");
+                    var end = updateUrl.IndexOf(@"/", start + 2);
+                    if (end < 0)
+                        end = updateUrl.Length;
+                    host = updateUrl.Substring(start + 2, end - (start + 2));
 
                 }
                 return host;
