@@ -285,12 +285,10 @@ namespace ZenvoTec.WebManager
         /// </summary>
         public static BasicHttpBinding CreateBasicHttpBinding()
         {
-            BasicHttpBinding basicHttp = new BasicHttpBinding()
+            return new BasicHttpBinding()
             {
                 Security = { Mode = BasicHttpSecurityMode.None }
             };
-
-            return basicHttp;
         }
     }
 }
