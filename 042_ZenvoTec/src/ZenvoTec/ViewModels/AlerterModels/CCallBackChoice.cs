@@ -23,7 +23,7 @@ namespace ZenvoTec.ViewModels.AlerterModels
             var c6 = new CCallBackChoice { ChoiceName = "1 " + Language.Hours, Time = 60 };
             var c7 = new CCallBackChoice { ChoiceName = "2 " + Language.Hours, Time = 120 };
 
-            var lst = new List<CCallBackChoice>
+            var choices = new List<CCallBackChoice>
                           {
                               c2,
                               c3,
@@ -34,9 +34,9 @@ namespace ZenvoTec.ViewModels.AlerterModels
                           };
             if (canCallBackByPresence)
             {
-                lst.Insert(0, c1);
+                choices.Insert(0, c1);
             }
-            return lst;
+            return choices;
         }
     }
 }
