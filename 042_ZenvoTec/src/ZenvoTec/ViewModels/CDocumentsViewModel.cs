@@ -640,9 +640,9 @@ namespace ZenvoTec.ViewModels
             });
         }
 
-        private void addParam(ref string parameters, bool b, string param)
+        private void addParam(ref string parameters, bool enabled, string param)
         {
-            if (b)
+            if (enabled)
             {
                 if (!string.IsNullOrWhiteSpace(parameters))
                     parameters = parameters + "|";
@@ -705,7 +705,7 @@ namespace ZenvoTec.ViewModels
             CDocumentExt[] documentsTmp = tmp.ToArray();
             if (documentsTmp != null && documentsTmp.Length > 0)
             {
-                bool b = false;
+                bool anyVisible = false;
                 List<CDocumentsToDisplay> docs = new List<CDocumentsToDisplay>();
                 foreach (CDocumentExt document in documentsTmp)
                 {
@@ -749,7 +749,7 @@ namespace ZenvoTec.ViewModels
                         else
                         {
                             docs.Add(d);
-                            b = true;
+                            anyVisible = true;
                         }
                     }
                 }
@@ -757,7 +757,7 @@ namespace ZenvoTec.ViewModels
                 // the view would never ask for more, so the next page is fetched right away. This
                 // chains until a visible row arrives, a page comes back empty, or the 100-row
                 // limit is reached.
-                if (b)
+                if (anyVisible)
                     DocumentsToDisplay.AddRangeWithCheckAccess(docs);
                 else
                     onLoad();
