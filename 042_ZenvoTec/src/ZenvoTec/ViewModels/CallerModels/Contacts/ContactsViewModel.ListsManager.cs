@@ -101,9 +101,9 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
 
         private async void onFillContactsListsToManage()
         {
-            var nl = await ViewModelLocator.Instance.Datas.getNumberOfContactsLists(true);
+            var listsCount = await ViewModelLocator.Instance.Datas.getNumberOfContactsLists(true);
             // A count of zero skips fetching the lists and only shows the empty-list message.
-            if (nl > 0)
+            if (listsCount > 0)
             {
                 var lists = await ContactsStatics.GetContactsLists(false, true);
                 Deployment.Current.Dispatcher.BeginInvoke(() =>
@@ -369,11 +369,11 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
                 var personGuid = parameter != null ? (string)parameter : SelectedContact.PersonGuid;
                 CContactExt currentContact = await CInitContactsManager.GetPerson(personGuid);
                 ObservableCollection<CContactExt> contacts = await CInitContactsManager.GetContactsByPerson(personGuid);
-                var bb = canEditPerson(currentContact);
+                var canEdit = canEditPerson(currentContact);
 
                 // A person that cannot be edited is shown read-only from the directory instead of
                 // opening the editor.
-                if (!bb)
+                if (!canEdit)
                 {
                     Deployment.Current.Dispatcher.BeginInvoke(() =>
                                 {
@@ -404,7 +404,7 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
             }
         }
 
-        private void abm()
+        private void endLoading()
         {
             DisplayLoading = false;
             DisplayEditorContact = false;
