@@ -12,7 +12,6 @@ using System.Threading;
 using System.Xml.Serialization;
 using TWS_Constants;
 using TWS_Logger;
-using ZenvoTec.Utils;
 using ZenvoTec.Utils.CustomEventArgs;
 using ZenvoTec.ViewModels;
 using ZenvoTec.ViewModels.Preferences;

@@ -2,7 +2,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using TWS_Constants;
 using ZenvoTec.Utils;
-using ZenvoTec.Utils;
 using ZenvoTec.WebService.Toolkit;
 
 namespace ZenvoTec.WebService.Toolkit
