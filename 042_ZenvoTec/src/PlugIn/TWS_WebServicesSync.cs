@@ -65,9 +65,9 @@ namespace PlugIn
 		{
 			try
 			{
-				var d = obj as TWS_SingleStepTrans_params;
-				d.number = await CWebServicesManager.Instance.ToolKit.TWS_NormalizeNumber(ViewModelLocator.Instance.Datas.Token.Guid, d.number);
-				SingleStepTrans info = new SingleStepTrans{AccountId = "1", szto = d.number, cid = d.connectionId};
+				var parameters = obj as TWS_SingleStepTrans_params;
+				parameters.number = await CWebServicesManager.Instance.ToolKit.TWS_NormalizeNumber(ViewModelLocator.Instance.Datas.Token.Guid, parameters.number);
+				SingleStepTrans info = new SingleStepTrans{AccountId = "1", szto = parameters.number, cid = parameters.connectionId};
 				var xmlData = CTools.XmlSerialize(info);
 				CEventPlugin.Instance.SendMessage(xmlData);
 			}
