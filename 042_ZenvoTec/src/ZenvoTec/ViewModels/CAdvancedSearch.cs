@@ -235,19 +235,19 @@ namespace ZenvoTec.ViewModels
             {
                 // Only checked directories are returned; the result is empty, not null, when none
                 // are checked, since the getter never returns null.
-                var l = Directories.Where(u => u.IsChecked).Select(v => v.Guid).ToObservableCollection();
+                var guids = Directories.Where(u => u.IsChecked).Select(v => v.Guid).ToObservableCollection();
 
                 if (DasTelefonbuch is object)
                 {
                     if (DasTelefonbuch.IsChecked == true)
                     {
-                        l.Add(DasTelefonbuch.Guid);
+                        guids.Add(DasTelefonbuch.Guid);
 
                     }
                 }
 
 
-                return l;
+                return guids;
 
             }
             else
