@@ -158,16 +158,16 @@ namespace ZenvoTec.ViewModels
             var nextInt = new Dictionary<string, string>();
             foreach (CContactInfoExt phone in tempEditingUser.PhonesExt)
             {
-                string t = stems.FirstOrDefault(u => phone.Key.Contains(u));
-                if (t != null && phone.Key.Contains(t))
+                string stem = stems.FirstOrDefault(u => phone.Key.Contains(u));
+                if (stem != null && phone.Key.Contains(stem))
                 {
-                    if (phone.Key.Contains(t + "0") && !nextInt.ContainsKey(t))
+                    if (phone.Key.Contains(stem + "0") && !nextInt.ContainsKey(stem))
                     {
-                        nextInt.Add(t, phone.Key);
+                        nextInt.Add(stem, phone.Key);
                     }
 
-                    if (nextInt.ContainsKey(t))
-                        phone.Key = nextInt[t];
+                    if (nextInt.ContainsKey(stem))
+                        phone.Key = nextInt[stem];
                 }
             }
 
