@@ -316,7 +316,7 @@ namespace DalvaTro
 
         }
 
-        private void bv(object sender, RoutedEventArgs e)
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
         }
