@@ -40,10 +40,10 @@ namespace DalvaTro
         /// </summary>
         private static void UpdateText(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            CBlinkingText SMONBlinkingText = (CBlinkingText)d;
-            if (SMONBlinkingText._myText != null)
+            CBlinkingText blinkingText = (CBlinkingText)d;
+            if (blinkingText._myText != null)
             {
-                SMONBlinkingText._myText.Text = e.NewValue as string;
+                blinkingText._myText.Text = e.NewValue as string;
             }
         }
 
