@@ -17,14 +17,14 @@ namespace DalvaTro.Behavior
         {
             _timer = new DispatcherTimer();
             _timer.Interval = new TimeSpan(0, 0, 0, 0, 500);
-            _timer.Tick += _timerVolHeadset_Tick;
+            _timer.Tick += _timer_Tick;
 
             base.OnAttached();
 
             this.AssociatedObject.ValueChanged += AssociatedObject_ValueChanged;
         }
 
-        void _timerVolHeadset_Tick(object sender, EventArgs e)
+        void _timer_Tick(object sender, EventArgs e)
         {
             _timer.Stop();
             AssociatedObject.GetBindingExpression(Slider.ValueProperty).UpdateSource();
@@ -41,7 +41,7 @@ namespace DalvaTro.Behavior
         protected override void OnDetaching()
         {
             base.OnDetaching();
-            _timer.Tick -= _timerVolHeadset_Tick;
+            _timer.Tick -= _timer_Tick;
             _timer = null;
             this.AssociatedObject.ValueChanged -= AssociatedObject_ValueChanged;
         }
