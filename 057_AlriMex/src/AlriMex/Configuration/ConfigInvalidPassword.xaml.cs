@@ -50,7 +50,7 @@ namespace AlriMex.Configuration
 
             if (result.Ok)
             {
-                var ok = CDataUtils.Toolkit.TWS_WebStartMonitor(CDataUtils.Token, "TWS-OMK", CDataUtils.UserProfile.User.Devices[0].Number);
+                CDataUtils.Toolkit.TWS_WebStartMonitor(CDataUtils.Token, "TWS-OMK", CDataUtils.UserProfile.User.Devices[0].Number);
             }
         }
 
