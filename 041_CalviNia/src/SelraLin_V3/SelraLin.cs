@@ -30,13 +30,13 @@ namespace CalviNia.SelraLin_V3 {
                     // This plain read may be stale. A stale value only makes the swap fail and the
                     // loop run again, so correctness does not depend on seeing the latest value
                     // here.
-                    inHandler = this.kk;
+                    inHandler = this.TWS_DeleteDirectoryServerA5000CompletedHandler;
                     // Combine appends, so handlers run in subscription order. Combine with a null
                     // snapshot yields value itself, and adding a null value yields the snapshot
                     // unchanged, so the swap succeeds on the first pass. The same handler added
                     // twice is held twice and runs twice per raise.
                     newHandler = ((TWS_DeleteDirectoryServerA5000CompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kk, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteDirectoryServerA5000CompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             // Remove takes out the last occurrence of value's list. With [A, B, A], removing A
             // leaves [A, B]. A handler that was never added leaves the field untouched, so one
@@ -47,13 +47,13 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_DeleteDirectoryServerA5000CompletedEventHandler inHandler;
                 TWS_DeleteDirectoryServerA5000CompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kk;
+                    inHandler = this.TWS_DeleteDirectoryServerA5000CompletedHandler;
                     // When the last handler goes, Remove returns null and the field becomes null,
                     // so code that raises the event has to check for null first. A multicast value
                     // is removed only where its whole list appears contiguously. With [A, B, C],
                     // removing [A, C] changes nothing.
                     newHandler = ((TWS_DeleteDirectoryServerA5000CompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kk, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteDirectoryServerA5000CompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -67,9 +67,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetDirectoryServersA5000ByDomainCompletedEventHandler inHandler;
                 TWS_GetDirectoryServersA5000ByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kl;
+                    inHandler = this.TWS_GetDirectoryServersA5000ByDomainCompletedHandler;
                     newHandler = ((TWS_GetDirectoryServersA5000ByDomainCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kl, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetDirectoryServersA5000ByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             // As with every remove here, one call undoes one matching add. A handler subscribed
             // twice needs two removes before it stops running.
@@ -77,9 +77,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetDirectoryServersA5000ByDomainCompletedEventHandler inHandler;
                 TWS_GetDirectoryServersA5000ByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kl;
+                    inHandler = this.TWS_GetDirectoryServersA5000ByDomainCompletedHandler;
                     newHandler = ((TWS_GetDirectoryServersA5000ByDomainCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kl, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetDirectoryServersA5000ByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -94,9 +94,9 @@ namespace CalviNia.SelraLin_V3 {
                 do {
                     // Each iteration reads the field afresh. Reusing a snapshot from an earlier
                     // pass would make every later swap fail against the newer value.
-                    inHandler = this.km;
+                    inHandler = this.TWS_CreateRccConnectionCompletedHandler;
                     newHandler = ((TWS_CreateRccConnectionCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.km, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_CreateRccConnectionCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             // A remove that races with an add of the same handler ends in the order the swaps
             // land. If the add publishes first, the handler is removed; if the remove publishes
@@ -105,9 +105,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_CreateRccConnectionCompletedEventHandler inHandler;
                 TWS_CreateRccConnectionCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.km;
+                    inHandler = this.TWS_CreateRccConnectionCompletedHandler;
                     newHandler = ((TWS_CreateRccConnectionCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.km, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_CreateRccConnectionCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -120,9 +120,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetRccConnectionCompletedEventHandler inHandler;
                 TWS_GetRccConnectionCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kn;
+                    inHandler = this.TWS_GetRccConnectionCompletedHandler;
                     newHandler = ((TWS_GetRccConnectionCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kn, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetRccConnectionCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             // A failed swap does not leave a partial list behind. The new delegate built in that
             // pass is simply discarded.
@@ -130,9 +130,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetRccConnectionCompletedEventHandler inHandler;
                 TWS_GetRccConnectionCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kn;
+                    inHandler = this.TWS_GetRccConnectionCompletedHandler;
                     newHandler = ((TWS_GetRccConnectionCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kn, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetRccConnectionCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -145,9 +145,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_UpdateRccConnectionCompletedEventHandler inHandler;
                 TWS_UpdateRccConnectionCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ko;
+                    inHandler = this.TWS_UpdateRccConnectionCompletedHandler;
                     newHandler = ((TWS_UpdateRccConnectionCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ko, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_UpdateRccConnectionCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             // Removal keeps the remaining handlers in their original order. Only the matched
             // entries are taken out.
@@ -155,9 +155,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_UpdateRccConnectionCompletedEventHandler inHandler;
                 TWS_UpdateRccConnectionCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ko;
+                    inHandler = this.TWS_UpdateRccConnectionCompletedHandler;
                     newHandler = ((TWS_UpdateRccConnectionCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ko, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_UpdateRccConnectionCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -170,9 +170,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_DeleteRccConnectionCompletedEventHandler inHandler;
                 TWS_DeleteRccConnectionCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kp;
+                    inHandler = this.TWS_DeleteRccConnectionCompletedHandler;
                     newHandler = ((TWS_DeleteRccConnectionCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kp, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteRccConnectionCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             // Removing from inside a running handler likewise takes effect only on the next raise.
             // The current invocation still calls every handler in its snapshot.
@@ -180,9 +180,9 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_DeleteRccConnectionCompletedEventHandler inHandler;
                 TWS_DeleteRccConnectionCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kp;
+                    inHandler = this.TWS_DeleteRccConnectionCompletedHandler;
                     newHandler = ((TWS_DeleteRccConnectionCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kp, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteRccConnectionCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -191,17 +191,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetRccConnectionsByDomainCompletedEventHandler inHandler;
                 TWS_GetRccConnectionsByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kq;
+                    inHandler = this.TWS_GetRccConnectionsByDomainCompletedHandler;
                     newHandler = ((TWS_GetRccConnectionsByDomainCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kq, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetRccConnectionsByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_GetRccConnectionsByDomainCompletedEventHandler inHandler;
                 TWS_GetRccConnectionsByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kq;
+                    inHandler = this.TWS_GetRccConnectionsByDomainCompletedHandler;
                     newHandler = ((TWS_GetRccConnectionsByDomainCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kq, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetRccConnectionsByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -214,17 +214,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_CreateIntercomGroupCompletedEventHandler inHandler;
                 TWS_CreateIntercomGroupCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kr;
+                    inHandler = this.TWS_CreateIntercomGroupCompletedHandler;
                     newHandler = ((TWS_CreateIntercomGroupCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kr, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_CreateIntercomGroupCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_CreateIntercomGroupCompletedEventHandler inHandler;
                 TWS_CreateIntercomGroupCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kr;
+                    inHandler = this.TWS_CreateIntercomGroupCompletedHandler;
                     newHandler = ((TWS_CreateIntercomGroupCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kr, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_CreateIntercomGroupCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -233,17 +233,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetIntercomGroupCompletedEventHandler inHandler;
                 TWS_GetIntercomGroupCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ks;
+                    inHandler = this.TWS_GetIntercomGroupCompletedHandler;
                     newHandler = ((TWS_GetIntercomGroupCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ks, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetIntercomGroupCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_GetIntercomGroupCompletedEventHandler inHandler;
                 TWS_GetIntercomGroupCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ks;
+                    inHandler = this.TWS_GetIntercomGroupCompletedHandler;
                     newHandler = ((TWS_GetIntercomGroupCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ks, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetIntercomGroupCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -252,17 +252,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_UpdateIntercomGroupCompletedEventHandler inHandler;
                 TWS_UpdateIntercomGroupCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kt;
+                    inHandler = this.TWS_UpdateIntercomGroupCompletedHandler;
                     newHandler = ((TWS_UpdateIntercomGroupCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kt, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_UpdateIntercomGroupCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_UpdateIntercomGroupCompletedEventHandler inHandler;
                 TWS_UpdateIntercomGroupCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kt;
+                    inHandler = this.TWS_UpdateIntercomGroupCompletedHandler;
                     newHandler = ((TWS_UpdateIntercomGroupCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kt, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_UpdateIntercomGroupCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -271,17 +271,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_DeleteIntercomGroupCompletedEventHandler inHandler;
                 TWS_DeleteIntercomGroupCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ku;
+                    inHandler = this.TWS_DeleteIntercomGroupCompletedHandler;
                     newHandler = ((TWS_DeleteIntercomGroupCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ku, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteIntercomGroupCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_DeleteIntercomGroupCompletedEventHandler inHandler;
                 TWS_DeleteIntercomGroupCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ku;
+                    inHandler = this.TWS_DeleteIntercomGroupCompletedHandler;
                     newHandler = ((TWS_DeleteIntercomGroupCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ku, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteIntercomGroupCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -294,17 +294,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_DeleteIntercomGroupsCompletedEventHandler inHandler;
                 TWS_DeleteIntercomGroupsCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kv;
+                    inHandler = this.TWS_DeleteIntercomGroupsCompletedHandler;
                     newHandler = ((TWS_DeleteIntercomGroupsCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kv, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteIntercomGroupsCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_DeleteIntercomGroupsCompletedEventHandler inHandler;
                 TWS_DeleteIntercomGroupsCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kv;
+                    inHandler = this.TWS_DeleteIntercomGroupsCompletedHandler;
                     newHandler = ((TWS_DeleteIntercomGroupsCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kv, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteIntercomGroupsCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -313,17 +313,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetAllIntercomGroupsByDomainCompletedEventHandler inHandler;
                 TWS_GetAllIntercomGroupsByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kw;
+                    inHandler = this.TWS_GetAllIntercomGroupsByDomainCompletedHandler;
                     newHandler = ((TWS_GetAllIntercomGroupsByDomainCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kw, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetAllIntercomGroupsByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_GetAllIntercomGroupsByDomainCompletedEventHandler inHandler;
                 TWS_GetAllIntercomGroupsByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kw;
+                    inHandler = this.TWS_GetAllIntercomGroupsByDomainCompletedHandler;
                     newHandler = ((TWS_GetAllIntercomGroupsByDomainCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kw, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetAllIntercomGroupsByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -336,17 +336,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_CreateDialingPlanCompletedEventHandler inHandler;
                 TWS_CreateDialingPlanCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kx;
+                    inHandler = this.TWS_CreateDialingPlanCompletedHandler;
                     newHandler = ((TWS_CreateDialingPlanCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kx, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_CreateDialingPlanCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_CreateDialingPlanCompletedEventHandler inHandler;
                 TWS_CreateDialingPlanCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kx;
+                    inHandler = this.TWS_CreateDialingPlanCompletedHandler;
                     newHandler = ((TWS_CreateDialingPlanCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kx, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_CreateDialingPlanCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -355,17 +355,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetDialingPlanCompletedEventHandler inHandler;
                 TWS_GetDialingPlanCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ky;
+                    inHandler = this.TWS_GetDialingPlanCompletedHandler;
                     newHandler = ((TWS_GetDialingPlanCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ky, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetDialingPlanCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_GetDialingPlanCompletedEventHandler inHandler;
                 TWS_GetDialingPlanCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ky;
+                    inHandler = this.TWS_GetDialingPlanCompletedHandler;
                     newHandler = ((TWS_GetDialingPlanCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ky, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetDialingPlanCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -374,17 +374,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_UpdateDialingPlanCompletedEventHandler inHandler;
                 TWS_UpdateDialingPlanCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kz;
+                    inHandler = this.TWS_UpdateDialingPlanCompletedHandler;
                     newHandler = ((TWS_UpdateDialingPlanCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kz, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_UpdateDialingPlanCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_UpdateDialingPlanCompletedEventHandler inHandler;
                 TWS_UpdateDialingPlanCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.kz;
+                    inHandler = this.TWS_UpdateDialingPlanCompletedHandler;
                     newHandler = ((TWS_UpdateDialingPlanCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.kz, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_UpdateDialingPlanCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -393,17 +393,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_DeleteDialingPlanCompletedEventHandler inHandler;
                 TWS_DeleteDialingPlanCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.la;
+                    inHandler = this.TWS_DeleteDialingPlanCompletedHandler;
                     newHandler = ((TWS_DeleteDialingPlanCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.la, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteDialingPlanCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_DeleteDialingPlanCompletedEventHandler inHandler;
                 TWS_DeleteDialingPlanCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.la;
+                    inHandler = this.TWS_DeleteDialingPlanCompletedHandler;
                     newHandler = ((TWS_DeleteDialingPlanCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.la, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteDialingPlanCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -412,17 +412,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetDialingPlanByDomainCompletedEventHandler inHandler;
                 TWS_GetDialingPlanByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lb;
+                    inHandler = this.TWS_GetDialingPlanByDomainCompletedHandler;
                     newHandler = ((TWS_GetDialingPlanByDomainCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lb, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetDialingPlanByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_GetDialingPlanByDomainCompletedEventHandler inHandler;
                 TWS_GetDialingPlanByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lb;
+                    inHandler = this.TWS_GetDialingPlanByDomainCompletedHandler;
                     newHandler = ((TWS_GetDialingPlanByDomainCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lb, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetDialingPlanByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -435,17 +435,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_NormalizeNumberByDomainCompletedEventHandler inHandler;
                 TWS_NormalizeNumberByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lc;
+                    inHandler = this.TWS_NormalizeNumberByDomainCompletedHandler;
                     newHandler = ((TWS_NormalizeNumberByDomainCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lc, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_NormalizeNumberByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_NormalizeNumberByDomainCompletedEventHandler inHandler;
                 TWS_NormalizeNumberByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lc;
+                    inHandler = this.TWS_NormalizeNumberByDomainCompletedHandler;
                     newHandler = ((TWS_NormalizeNumberByDomainCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lc, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_NormalizeNumberByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -454,17 +454,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_CreateDialingPlanRuleCompletedEventHandler inHandler;
                 TWS_CreateDialingPlanRuleCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ld;
+                    inHandler = this.TWS_CreateDialingPlanRuleCompletedHandler;
                     newHandler = ((TWS_CreateDialingPlanRuleCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ld, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_CreateDialingPlanRuleCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_CreateDialingPlanRuleCompletedEventHandler inHandler;
                 TWS_CreateDialingPlanRuleCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.ld;
+                    inHandler = this.TWS_CreateDialingPlanRuleCompletedHandler;
                     newHandler = ((TWS_CreateDialingPlanRuleCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.ld, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_CreateDialingPlanRuleCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -473,17 +473,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_UpdateDialingPlanRuleCompletedEventHandler inHandler;
                 TWS_UpdateDialingPlanRuleCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.le;
+                    inHandler = this.TWS_UpdateDialingPlanRuleCompletedHandler;
                     newHandler = ((TWS_UpdateDialingPlanRuleCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.le, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_UpdateDialingPlanRuleCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_UpdateDialingPlanRuleCompletedEventHandler inHandler;
                 TWS_UpdateDialingPlanRuleCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.le;
+                    inHandler = this.TWS_UpdateDialingPlanRuleCompletedHandler;
                     newHandler = ((TWS_UpdateDialingPlanRuleCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.le, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_UpdateDialingPlanRuleCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -492,17 +492,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_DeleteDialingPlanRuleCompletedEventHandler inHandler;
                 TWS_DeleteDialingPlanRuleCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lf;
+                    inHandler = this.TWS_DeleteDialingPlanRuleCompletedHandler;
                     newHandler = ((TWS_DeleteDialingPlanRuleCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lf, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteDialingPlanRuleCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_DeleteDialingPlanRuleCompletedEventHandler inHandler;
                 TWS_DeleteDialingPlanRuleCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lf;
+                    inHandler = this.TWS_DeleteDialingPlanRuleCompletedHandler;
                     newHandler = ((TWS_DeleteDialingPlanRuleCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lf, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_DeleteDialingPlanRuleCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -515,17 +515,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_ImportDialingPlanRulesCompletedEventHandler inHandler;
                 TWS_ImportDialingPlanRulesCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lg;
+                    inHandler = this.TWS_ImportDialingPlanRulesCompletedHandler;
                     newHandler = ((TWS_ImportDialingPlanRulesCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lg, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_ImportDialingPlanRulesCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_ImportDialingPlanRulesCompletedEventHandler inHandler;
                 TWS_ImportDialingPlanRulesCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lg;
+                    inHandler = this.TWS_ImportDialingPlanRulesCompletedHandler;
                     newHandler = ((TWS_ImportDialingPlanRulesCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lg, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_ImportDialingPlanRulesCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
         
@@ -538,17 +538,17 @@ namespace CalviNia.SelraLin_V3 {
                 TWS_GetAllDirectoriesByDomainCompletedEventHandler inHandler;
                 TWS_GetAllDirectoriesByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lh;
+                    inHandler = this.TWS_GetAllDirectoriesByDomainCompletedHandler;
                     newHandler = ((TWS_GetAllDirectoriesByDomainCompletedEventHandler)(System.Delegate.Combine(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lh, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetAllDirectoriesByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
             remove {
                 TWS_GetAllDirectoriesByDomainCompletedEventHandler inHandler;
                 TWS_GetAllDirectoriesByDomainCompletedEventHandler newHandler;
                 do {
-                    inHandler = this.lh;
+                    inHandler = this.TWS_GetAllDirectoriesByDomainCompletedHandler;
                     newHandler = ((TWS_GetAllDirectoriesByDomainCompletedEventHandler)(System.Delegate.Remove(inHandler, value)));
-                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.lh, newHandler, inHandler)) != (object)(inHandler));
+                } while ((object)(System.Threading.Interlocked.CompareExchange(ref this.TWS_GetAllDirectoriesByDomainCompletedHandler, newHandler, inHandler)) != (object)(inHandler));
             }
         }
     }
