@@ -21,9 +21,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_DeletePbxLinkVtiXmlOperationCompleted(object arg) {
-            if ((this.pc != null)) {
+            if ((this.TWS_DeletePbxLinkVtiXmlCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pc(this, new TWS_DeletePbxLinkVtiXmlCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_DeletePbxLinkVtiXmlCompletedHandler(this, new TWS_DeletePbxLinkVtiXmlCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -50,9 +50,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_GetAllPbxLinksVtiXmlByDomainOperationCompleted(object arg) {
-            if ((this.pd != null)) {
+            if ((this.TWS_GetAllPbxLinksVtiXmlByDomainCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pd(this, new TWS_GetAllPbxLinksVtiXmlByDomainCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_GetAllPbxLinksVtiXmlByDomainCompletedHandler(this, new TWS_GetAllPbxLinksVtiXmlByDomainCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -80,9 +80,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_CreatePbxLinkVtiXmlMediaOperationCompleted(object arg) {
-            if ((this.pe != null)) {
+            if ((this.TWS_CreatePbxLinkVtiXmlMediaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pe(this, new TWS_CreatePbxLinkVtiXmlMediaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_CreatePbxLinkVtiXmlMediaCompletedHandler(this, new TWS_CreatePbxLinkVtiXmlMediaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -110,9 +110,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_GetPbxLinkVtiXmlMediaOperationCompleted(object arg) {
-            if ((this.pf != null)) {
+            if ((this.TWS_GetPbxLinkVtiXmlMediaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pf(this, new TWS_GetPbxLinkVtiXmlMediaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_GetPbxLinkVtiXmlMediaCompletedHandler(this, new TWS_GetPbxLinkVtiXmlMediaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -140,9 +140,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_UpdatePbxLinkVtiXmlMediaOperationCompleted(object arg) {
-            if ((this.pg != null)) {
+            if ((this.TWS_UpdatePbxLinkVtiXmlMediaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pg(this, new TWS_UpdatePbxLinkVtiXmlMediaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_UpdatePbxLinkVtiXmlMediaCompletedHandler(this, new TWS_UpdatePbxLinkVtiXmlMediaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -170,9 +170,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_DeletePbxLinkVtiXmlMediaOperationCompleted(object arg) {
-            if ((this.ph != null)) {
+            if ((this.TWS_DeletePbxLinkVtiXmlMediaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ph(this, new TWS_DeletePbxLinkVtiXmlMediaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_DeletePbxLinkVtiXmlMediaCompletedHandler(this, new TWS_DeletePbxLinkVtiXmlMediaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -199,9 +199,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_GetAllPbxLinksVtiXmlMediaByDomainOperationCompleted(object arg) {
-            if ((this.pj != null)) {
+            if ((this.TWS_GetAllPbxLinksVtiXmlMediaByDomainCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pj(this, new TWS_GetAllPbxLinksVtiXmlMediaByDomainCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_GetAllPbxLinksVtiXmlMediaByDomainCompletedHandler(this, new TWS_GetAllPbxLinksVtiXmlMediaByDomainCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -229,9 +229,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_CreatePbxLinkCstaOperationCompleted(object arg) {
-            if ((this.pk != null)) {
+            if ((this.TWS_CreatePbxLinkCstaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pk(this, new TWS_CreatePbxLinkCstaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_CreatePbxLinkCstaCompletedHandler(this, new TWS_CreatePbxLinkCstaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -259,9 +259,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_GetPbxLinkCstaOperationCompleted(object arg) {
-            if ((this.pl != null)) {
+            if ((this.TWS_GetPbxLinkCstaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pl(this, new TWS_GetPbxLinkCstaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_GetPbxLinkCstaCompletedHandler(this, new TWS_GetPbxLinkCstaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -289,9 +289,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_UpdatePbxLinkCstaOperationCompleted(object arg) {
-            if ((this.pm != null)) {
+            if ((this.TWS_UpdatePbxLinkCstaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pm(this, new TWS_UpdatePbxLinkCstaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_UpdatePbxLinkCstaCompletedHandler(this, new TWS_UpdatePbxLinkCstaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -319,9 +319,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_DeletePbxLinkCstaOperationCompleted(object arg) {
-            if ((this.pn != null)) {
+            if ((this.TWS_DeletePbxLinkCstaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pn(this, new TWS_DeletePbxLinkCstaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_DeletePbxLinkCstaCompletedHandler(this, new TWS_DeletePbxLinkCstaCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -348,9 +348,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_GetAllPbxLinksCstaByDomainOperationCompleted(object arg) {
-            if ((this.po != null)) {
+            if ((this.TWS_GetAllPbxLinksCstaByDomainCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.po(this, new TWS_GetAllPbxLinksCstaByDomainCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_GetAllPbxLinksCstaByDomainCompletedHandler(this, new TWS_GetAllPbxLinksCstaByDomainCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -378,9 +378,9 @@ namespace CalviNia.SelraLin_V3 {
         }
         
         private void OnTWS_CreatePbxLinkMitaiOperationCompleted(object arg) {
-            if ((this.pp != null)) {
+            if ((this.TWS_CreatePbxLinkMitaiCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.pp(this, new TWS_CreatePbxLinkMitaiCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.TWS_CreatePbxLinkMitaiCompletedHandler(this, new TWS_CreatePbxLinkMitaiCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
