@@ -49,9 +49,9 @@ namespace DalvaTro.Contacts.Infocard
 				
 				if(contact.IsUser)
 				{
-					var v=new CInfocardViewModel(){PropertyName=SELDAREX_Localizing.Languages.Language.Username,Value=contact.UserInfos.Username,ItemType="INFORMATION"};
-					itemList.Add(v);
-					defineMaxSize(v.PropertyName);
+					var row=new CInfocardViewModel(){PropertyName=SELDAREX_Localizing.Languages.Language.Username,Value=contact.UserInfos.Username,ItemType="INFORMATION"};
+					itemList.Add(row);
+					defineMaxSize(row.PropertyName);
 				}
 				
 				if(contact.MergedInfos!=null && contact.MergedInfos.DirectoriesNames!=null)
@@ -70,13 +70,13 @@ namespace DalvaTro.Contacts.Infocard
 					
 					foreach(var kvp in dic)
 					{
-			             var v1= TranslateLabelInBrackets.Translate(kvp.Key);
+			             var directoryLabel= TranslateLabelInBrackets.Translate(kvp.Key);
 			             if(kvp.Value>1)
-			                 v1+=" ("+kvp.Value+")";
+			                 directoryLabel+=" ("+kvp.Value+")";
 			             
-			             var v=new CInfocardViewModel(){PersonId=contact.PersonGuid,PropertyName=SELDAREX_Localizing.Languages.Language.Directory,Value=v1,ItemType="INFORMATION"};
-						 itemList.Add(v);
-			             defineMaxSize(v.PropertyName);
+			             var row=new CInfocardViewModel(){PersonId=contact.PersonGuid,PropertyName=SELDAREX_Localizing.Languages.Language.Directory,Value=directoryLabel,ItemType="INFORMATION"};
+						 itemList.Add(row);
+			             defineMaxSize(row.PropertyName);
 					}
 				}
 				
@@ -115,14 +115,14 @@ namespace DalvaTro.Contacts.Infocard
              			if(excludeTypes.Contains(custom.Type))
              				continue;
              			
-                    	var a=SELDAREX_Localizing.LangHelper.GetString(custom.Value) ;
+                    	var localizedValue=SELDAREX_Localizing.LangHelper.GetString(custom.Value) ;
                	        // Asterisks are removed from the localized value before display.
-               	        a=a.Replace("*","");
+               	        localizedValue=localizedValue.Replace("*","");
                	      
-	                    var b=new CInfocardViewModel(){PersonId=contact.PersonGuid,PropertyName=custom.Label,Value=a,ItemType="INFORMATION"};
-	                    itemList.Add(b);
+	                    var row=new CInfocardViewModel(){PersonId=contact.PersonGuid,PropertyName=custom.Label,Value=localizedValue,ItemType="INFORMATION"};
+	                    itemList.Add(row);
 	          							
-	                    defineMaxSize(b.PropertyName);
+	                    defineMaxSize(row.PropertyName);
 	                }
              }
 		}
