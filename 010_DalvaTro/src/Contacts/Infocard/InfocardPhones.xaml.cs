@@ -141,8 +141,8 @@ namespace DalvaTro.Contacts.Infocard
         	txtBox.VerticalContentAlignment=VerticalAlignment.Top;
         	// The number is passed as user state and comes back in ConfirmationEventArgs.UserState
         	// for the send.
-        	var p0=new ConfirmationCaller(c as Grid ,txtBox,ConfirmationCaller.EPopupAction.SendCancel,border,SELDAREX_Localizing.Languages.Language.SendSMSTitle,onSMSSend,number);            	
-            p0.Show();
+        	var confirmation=new ConfirmationCaller(c as Grid ,txtBox,ConfirmationCaller.EPopupAction.SendCancel,border,SELDAREX_Localizing.Languages.Language.SendSMSTitle,onSMSSend,number);            	
+            confirmation.Show();
             
             return ;
 		}
