@@ -175,8 +175,8 @@ namespace AlriMex.Conferences
 
                     // SingleOrDefault throws if two entries share an Hwnd; the catch then logs the
                     // error and the list keeps its partial state until the next tick.
-                    var obj = Windows.SingleOrDefault(u => u.Hwnd == win.Key);
-                    if (obj == null)
+                    var existing = Windows.SingleOrDefault(u => u.Hwnd == win.Key);
+                    if (existing == null)
                     {
                         Windows.Add(new CApplicationsSharing()
                         {
@@ -187,8 +187,8 @@ namespace AlriMex.Conferences
                     }
                     else
                     {
-                        obj.Name = win.Value;
-                        obj.IsUpdated = true;
+                        existing.Name = win.Value;
+                        existing.IsUpdated = true;
                     }
                 }
 
