@@ -280,7 +280,7 @@ namespace DalvaTro
                         targetWindowTitle = replaceTags(targetWindowTitle, person, connection, true);
                         TWS_Logger.CLogger.Info("after replace URL=" + (url ?? win) + " / IsWellFormed=" + Uri.IsWellFormedUriString(url ?? win, UriKind.Absolute));
 
-                        string text2 = replaceTags(item.Value, person, connection, emptyIfNoMatch);
+                        string linkText = replaceTags(item.Value, person, connection, emptyIfNoMatch);
 
                         string cmdOrTag = null;
                         if (!string.IsNullOrWhiteSpace(app))
@@ -319,7 +319,7 @@ namespace DalvaTro
                         if (!string.IsNullOrWhiteSpace(url) || !string.IsNullOrWhiteSpace(app) || !string.IsNullOrWhiteSpace(win))
                         {
                             element = new HyperlinkButton();
-                            (element as HyperlinkButton).Content = text2;
+                            (element as HyperlinkButton).Content = linkText;
                             (element as HyperlinkButton).Tag = cmdOrTag;
                             (element as HyperlinkButton).NavigateUri = url != null ? new Uri(url) : null;
                             (element as HyperlinkButton).Click += alerterButton_Click;
