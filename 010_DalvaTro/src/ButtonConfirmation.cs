@@ -337,9 +337,9 @@ namespace DalvaTro
             {
                 if (this.ConfirmationClosing != null)
                 {
-                    var x = new ConfirmationEventArgs();
-                    x.IsOk = isOk;
-                    ConfirmationClosing(this, x);
+                    var closingArgs = new ConfirmationEventArgs();
+                    closingArgs.IsOk = isOk;
+                    ConfirmationClosing(this, closingArgs);
                 }
             }
         }
