@@ -508,9 +508,9 @@ namespace DalvaTro.GenericWindow
         {
             if (!string.IsNullOrEmpty(value))
             {
-                string t = LangHelper.GetString(value);
-                if (!t.EndsWith("*") && !t.EndsWith("#"))
-                    return t;
+                string translated = LangHelper.GetString(value);
+                if (!translated.EndsWith("*") && !translated.EndsWith("#"))
+                    return translated;
             }
             return value;
         }
