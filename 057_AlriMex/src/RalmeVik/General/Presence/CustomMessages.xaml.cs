@@ -21,14 +21,14 @@ namespace RalmeVik.General.Presence
 
         void LayoutRoot_Loaded(object sender, RoutedEventArgs e)
         {
-            // Assumes the DataContext is a CCustomPresences; anything else makes c null and the
+            // Assumes the DataContext is a CCustomPresences; anything else makes customPresences null and the
             // next line throws.
-            var c = LayoutRoot.DataContext as CCustomPresences;
+            var customPresences = LayoutRoot.DataContext as CCustomPresences;
 
           
 
            // The wrapper is held only in a local, and its change handler is empty.
-           ChangeNotificationWrapper myChangeNotificationWrapper = new ChangeNotificationWrapper(c.CustomPresences);
+           ChangeNotificationWrapper myChangeNotificationWrapper = new ChangeNotificationWrapper(customPresences.CustomPresences);
             
             myChangeNotificationWrapper.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(CustomPresences_CollectionChanged);
         }
