@@ -40,10 +40,10 @@ namespace RalmeVik.General.SidebarGeneral
 
                     // CallerPosition holds one such index; the side that matches it starts out
                     // checked.
-                    int c = COptions.Instance.CallerPosition;
-                    if (left == c)
+                    int callerPosition = COptions.Instance.CallerPosition;
+                    if (left == callerPosition)
                         tempLeft = true;
-                    if (right == c)
+                    if (right == callerPosition)
                         tempRight = true;
 
                     MonitorDisplay monitor = new MonitorDisplay(left, right, tempLeft, tempRight, disp.Availability);
