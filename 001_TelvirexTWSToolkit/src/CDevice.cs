@@ -346,7 +346,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(anAlternateEvent);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         // Functions called corresponding to a Button
@@ -367,7 +367,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(anAlternateEvent);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         public override EError AnswerCall(string szCall)
@@ -386,7 +386,7 @@ namespace Telvirex.TWS.Toolkit
             sendCommand(strCommandSerialized);
 
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         public EError ConferenceAnswerCall(string conferenceId, string szCall)
@@ -396,7 +396,7 @@ namespace Telvirex.TWS.Toolkit
             // effect.
             if (string.IsNullOrEmpty(szCall)) return (EError)(-3);   // InvalidParameterError
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         public override EError AnswerCallQueued()
@@ -409,7 +409,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(anAnswerCallQueued);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.AutoAnswerCallFrom(string szFrom)
@@ -448,7 +448,7 @@ namespace Telvirex.TWS.Toolkit
             sendCommand(strCommandSerialized);
 
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         // Terminate the current Active call
@@ -461,7 +461,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(aClearCall);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.ConferenceCall(string szActiveCall, string szHeldCall)
@@ -504,7 +504,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(anDivertCallEvent);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.DivertCallActive(string szTo)
@@ -516,7 +516,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(anDivertCallEvent);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.DivertCallFromQueue(string szCall, string szTo)
@@ -548,7 +548,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(aHoldCall);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.HoldCallActive()
@@ -561,7 +561,7 @@ namespace Telvirex.TWS.Toolkit
             sendCommand(strCommandSerialized);
 
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.InterceptCall(string szTo)
@@ -601,7 +601,7 @@ namespace Telvirex.TWS.Toolkit
                 aMakeCallDirect.EnabledVideo = true;
                 string strCommandSerialized = CTools.XmlSerialize(aMakeCallDirect);
                 sendCommand(strCommandSerialized);
-                return (EError)0;
+                return EError.NoError;
             }
             else if (type == 3)
             {
@@ -626,7 +626,7 @@ namespace Telvirex.TWS.Toolkit
             sendCommand(strCommandSerialized);
 
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         public override EError MakeCall2ForConference(string szTo, bool enableMerge)
@@ -648,7 +648,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(aMakeCall);
             sendCommand(strCommandSerialized); 
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         /// <summary>
@@ -657,7 +657,7 @@ namespace Telvirex.TWS.Toolkit
         public EError MakeCall2WithIDForConference(string szTo, string id, bool enableVideo = false, bool enableMerge = false)
         {
             Prironor.Trace.ClTrace.WriteLine("", m_Device, szTo, id, enableVideo, enableMerge);
-            return (EError)0;
+            return EError.NoError;
         }
 
         public override EError MakeCallWithID(string szTo, string id)
@@ -702,7 +702,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(aReconnectCall);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         public override EError ReconnectCallActive()
@@ -714,7 +714,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(aReconnectCall);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.RejectOfferingCall(string szCall)
@@ -734,7 +734,7 @@ namespace Telvirex.TWS.Toolkit
             aRetrieveCall.Cid = szCall;
             string strCommandSerialized = CTools.XmlSerialize(aRetrieveCall);
             sendCommand(strCommandSerialized);
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.RetrieveCallHeld()
@@ -757,7 +757,7 @@ namespace Telvirex.TWS.Toolkit
             aSingleStepTrans.szto = szTo;
             string strCommandSerialized = CTools.XmlSerialize(aSingleStepTrans);
             sendCommand(strCommandSerialized);
-            return (EError)0;
+            return EError.NoError;
         }
 
         // Police a call to another number - Focus on the active call
@@ -771,7 +771,7 @@ namespace Telvirex.TWS.Toolkit
             aSingleStepTranCall.szto = szTo;
             string strCommandSerialized = CTools.XmlSerialize(aSingleStepTranCall);
             sendCommand(strCommandSerialized);
-            return (EError)0;
+            return EError.NoError;
         }
 
         EError IGenericDevice.SnapshotDevice()
@@ -791,7 +791,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(anXFerCall);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
 
@@ -804,7 +804,7 @@ namespace Telvirex.TWS.Toolkit
             string strCommandSerialized = CTools.XmlSerialize(anXFercall);
             sendCommand(strCommandSerialized);
 
-            return (EError)0;
+            return EError.NoError;
         }
 
         /// <summary>
