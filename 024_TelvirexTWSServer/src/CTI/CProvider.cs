@@ -207,7 +207,7 @@ namespace Telvirex.TWS.Server.CTI
                 string a = "http://" + System.Environment.MachineName + ":" + m_pbxLink.Port.ToString() + "/CTIServer/Polycom";
 
                 pobjSrv = new ServiceHost(typeof(CYealinkProvider), new Uri(a));
-                ServiceEndpoint pobjEndPt = (ServiceEndpoint)pobjSrv.AddServiceEndpoint(typeof(CYealinkProvider), new WebHttpBinding(), "");
+                ServiceEndpoint pobjEndPt = pobjSrv.AddServiceEndpoint(typeof(CYealinkProvider), new WebHttpBinding(), "");
 
                 pobjEndPt.Behaviors.Add(new WebHttpBehavior()
                 {
@@ -283,7 +283,7 @@ namespace Telvirex.TWS.Server.CTI
                 // The Welralin host and endpoint use the CYealinkProvider contract type, but the
                 // instance served is a CWelralinPhoneProvider.
                 pobjSrv = new ServiceHost(typeof(CYealinkProvider), new Uri(a));
-                ServiceEndpoint pobjEndPt = (ServiceEndpoint)pobjSrv.AddServiceEndpoint(typeof(CYealinkProvider), new WebHttpBinding(), "");
+                ServiceEndpoint pobjEndPt = pobjSrv.AddServiceEndpoint(typeof(CYealinkProvider), new WebHttpBinding(), "");
 
                 pobjEndPt.Behaviors.Add(new WebHttpBehavior()
                 {
@@ -350,7 +350,7 @@ namespace Telvirex.TWS.Server.CTI
 
                 pobjSrv = new ServiceHost(typeof(CAndroidPhoneProvider), new Uri(a));
 
-                ServiceEndpoint pobjEndPt = (ServiceEndpoint)pobjSrv.AddServiceEndpoint(typeof(CAndroidPhoneProvider), new WebHttpBinding(), "");
+                ServiceEndpoint pobjEndPt = pobjSrv.AddServiceEndpoint(typeof(CAndroidPhoneProvider), new WebHttpBinding(), "");
                 pobjEndPt.Behaviors.Add(new WebHttpBehavior()
                 {
                     HelpEnabled = true,
