@@ -123,7 +123,7 @@ namespace Telvirex.TWS.Server.VTI
 			}
 			catch (Exception ex)
 			{
-				if ((object)m_genericDevice != null)
+				if (m_genericDevice != null)
 				{
 					m_genericDevice.writeException(ex, SnFog7hLWShZF12wgj.z1d9TMYxGLL2uDQH6d.ttxXWr9xFm(130));
 				}
