@@ -67,21 +67,20 @@ public class PBXContext
 	{
 		lock (this)
 		{
-			bool flag = false;
-			long num = 0L;
+			bool found = false;
+			long oldInvokeId = 0L;
 			IDictionaryEnumerator enumerator = sipUrisByInvokeId.GetEnumerator();
-			while (enumerator.MoveNext() && !flag)
+			while (enumerator.MoveNext() && !found)
 			{
-				string text = (string)enumerator.Value;
 				if (sipURI.Equals(enumerator.Value))
 				{
-					num = (long)enumerator.Key;
-					flag = true;
+					oldInvokeId = (long)enumerator.Key;
+					found = true;
 				}
 			}
-			if (flag)
+			if (found)
 			{
-				sipUrisByInvokeId.Remove(num);
+				sipUrisByInvokeId.Remove(oldInvokeId);
 			}
 			sipUrisByInvokeId.Add(nextInvokeId, sipURI);
 			// Returns the ID just stored, then advances the counter; e.g. 0 then 1.
