@@ -72,12 +72,12 @@ namespace Telvirex.TWS.Server.VTI
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void WaitForTimeOut()
 		{
-			// flag is true when Event already restarted monitoring, so StartMonitor runs once in
+			// restarted is true when Event already restarted monitoring, so StartMonitor runs once in
 			// either case.
-			bool flag = m_event.WaitOne(5000, exitContext: false);
+			bool restarted = m_event.WaitOne(5000, exitContext: false);
 			m_genericDevice.OnDeviceEvent = null;
 			ClTrace.WriteLine(SnFog7hLWShZF12wgj.z1d9TMYxGLL2uDQH6d.ttxXWr9xFm(426));
-			if (!flag)
+			if (!restarted)
 			{
 				StartMonitor();
 			}

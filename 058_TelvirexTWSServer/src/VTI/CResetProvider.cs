@@ -77,10 +77,10 @@ namespace Telvirex.TWS.Server.VTI
 			{
 				m_genericDevice.StopMonitor();
 			}
-			bool flag = m_event.WaitOne(5000, exitContext: false);
+			bool restarted = m_event.WaitOne(5000, exitContext: false);
 			m_genericDevice.OnDeviceEvent = null;
 			ClTrace.WriteLine(SnFog7hLWShZF12wgj.z1d9TMYxGLL2uDQH6d.ttxXWr9xFm(754));
-			if (!flag)
+			if (!restarted)
 			{
 				StartMonitor();
 			}
