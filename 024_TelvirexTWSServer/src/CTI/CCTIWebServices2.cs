@@ -140,8 +140,8 @@ namespace Telvirex.TWS.Server.CTI
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CForwardInfo GetExtentedForwardInfo(CGenericDevice gd)
 		{
-			long num = 0L;
-			gd.QueryDevice(2, ref num);
+			long queryId = 0L;
+			gd.QueryDevice(2, ref queryId);
 			// Fewer than three forwarding entries is taken as a usable answer and cached;
 			// otherwise the query is repeated once.
 			if (gd.m_forwardInfo.Count < 3)
@@ -149,7 +149,7 @@ namespace Telvirex.TWS.Server.CTI
 				this.m_confortableCFWD = gd.m_forwardInfo;
 				return gd.m_forwardInfo;
 			}
-			gd.QueryDevice(2, ref num);
+			gd.QueryDevice(2, ref queryId);
 			if (gd.m_forwardInfo.Count < 3)
 			{
 				this.m_confortableCFWD = gd.m_forwardInfo;
