@@ -412,8 +412,8 @@ namespace Telvirex.TWS.Server.CTI
 
             String[] URIparameter = telURI.Split(';');
             String[] URIparametersArrayDisplay;
-            String tmpDevicePhoneContext = String.Empty;
             String tmpDevicePhoneExt = String.Empty;
+            String tmpDevicePhoneContext = String.Empty;
             String result;
             // On récupère les paramètre phone-context et ext
             foreach (String URIParam in URIparameter)
@@ -428,12 +428,12 @@ namespace Telvirex.TWS.Server.CTI
                     URIparametersArrayDisplay = URIParam.Split('=');
                     if ((URIparametersArrayDisplay.Length > 1) && (URIparametersArrayDisplay[0].ToLower() == "phone-context"))
                     {
-                        tmpDevicePhoneExt = URIparametersArrayDisplay[1];
+                        tmpDevicePhoneContext = URIparametersArrayDisplay[1];
                     }
                     URIparametersArrayDisplay = URIParam.Split(':');
                     if ((URIparametersArrayDisplay.Length > 1) && (URIparametersArrayDisplay[0].ToLower() == "phone-context"))
                     {
-                        tmpDevicePhoneExt = URIparametersArrayDisplay[1];
+                        tmpDevicePhoneContext = URIparametersArrayDisplay[1];
                     }
                 }
                 else if (URIParam.ToLower().IndexOf("ext") >= 0)
@@ -442,29 +442,28 @@ namespace Telvirex.TWS.Server.CTI
                     URIparametersArrayDisplay = URIParam.Split(':');
                     if ((URIparametersArrayDisplay.Length > 1) && (URIparametersArrayDisplay[0].ToLower() == "ext"))
                     {
-                        tmpDevicePhoneContext = URIparametersArrayDisplay[1];
+                        tmpDevicePhoneExt = URIparametersArrayDisplay[1];
                     }
 
                     URIparametersArrayDisplay = URIParam.Split('=');
                     if ((URIparametersArrayDisplay.Length > 1) && (URIparametersArrayDisplay[0].ToLower() == "ext"))
                     {
-                        tmpDevicePhoneContext = URIparametersArrayDisplay[1];
+                        tmpDevicePhoneExt = URIparametersArrayDisplay[1];
                     }
                 }
 
             }
             result = String.Empty;
-            // The phone-context value (held in tmpDevicePhoneExt) wins over the ext value (held in
-            // tmpDevicePhoneContext). For example, "tel:123;ext=45;phone-context=6000" gives
-            // "6000" and "tel:123;ext=45" gives "45". With neither parameter the result is an
-            // empty string; null comes back only for null input.
-            if (tmpDevicePhoneExt != String.Empty)
+            // The phone-context value wins over the ext value. For example,
+            // "tel:123;ext=45;phone-context=6000" gives "6000" and "tel:123;ext=45" gives "45". With
+            // neither parameter the result is an empty string; null comes back only for null input.
+            if (tmpDevicePhoneContext != String.Empty)
             {
-                result = tmpDevicePhoneExt;
+                result = tmpDevicePhoneContext;
             }
             else
             {
-                result = tmpDevicePhoneContext;
+                result = tmpDevicePhoneExt;
             }
 
             return result;
