@@ -19,7 +19,7 @@ namespace Telvirex.TWS.Server.CTI
   {
     [MethodImpl(MethodImplOptions.NoInlining)]
     static CMonitor() {
-      Gr2rmhsA4x = new object();
+      s_monitorsLock = new object();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

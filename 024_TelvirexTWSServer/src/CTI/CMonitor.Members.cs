@@ -27,7 +27,7 @@ namespace Telvirex.TWS.Server.CTI
         private readonly Dictionary<long, CRequestQueue> m_requests = new Dictionary<long, CRequestQueue>();
 
         /// <summary>Lock object shared by the monitors (set by the static constructor).</summary>
-        private static object Gr2rmhsA4x;
+        private static object s_monitorsLock;
 
         /// <summary>
         /// Whether the devices of a user are restored at start even without a presence of the
