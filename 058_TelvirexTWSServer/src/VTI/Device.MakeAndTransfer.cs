@@ -284,15 +284,15 @@ namespace Telvirex.TWS.Server.VTI
                     return EError.C_NOSUPPORT;
                 }
 
-                ActionCallList val = new ActionCallList();
+                ActionCallList actionCallList = new ActionCallList();
 
-                var newElem_3 = val.action_FacTel().NewElement();
+                var actionCallListValue = actionCallList.action_FacTel().NewElement();
                 // Reconnection is sent as facility value 0 on call-list 1. Reject and answer use
                 // their command code on call-list 2 instead.
-                newElem_3.SetValue(0L);
-                val.action_FacTel().Add(newElem_3);
+                actionCallListValue.SetValue(0L);
+                actionCallList.action_FacTel().Add(actionCallListValue);
 
-                return SendAction_CallList(ref telCom, 1, val);
+                return SendAction_CallList(ref telCom, 1, actionCallList);
             }
             else
             {
@@ -445,15 +445,15 @@ namespace Telvirex.TWS.Server.VTI
                     return EError.C_NOSUPPORT;
                 }
 
-                ActionNumList val = new ActionNumList();
+                ActionNumList actionNumList = new ActionNumList();
                 byte[] actionStr = new byte[szTo.Length];
                 ToolsBox.StringToByte(szTo, ref actionStr);
-                val.action_BlindTransfer().returnValue().SetValue(actionStr);
-                val.action_BlindTransfer().dialNormal().SetValue(1);
+                actionNumList.action_BlindTransfer().returnValue().SetValue(actionStr);
+                actionNumList.action_BlindTransfer().dialNormal().SetValue(1);
 
                 // The transfer target goes on list 2, the list that was checked above for
                 // BlindTransfer.
-                return SendAction_NumList(ref telCom, 2, val);
+                return SendAction_NumList(ref telCom, 2, actionNumList);
             }
             else
             {
@@ -791,13 +791,13 @@ namespace Telvirex.TWS.Server.VTI
                     return EError.C_NOSUPPORT;
                 }
 
-                ActionCallList val = new ActionCallList();
+                ActionCallList actionCallList = new ActionCallList();
 
-                var newElem_3 = val.action_FacTel().NewElement();
-                newElem_3.SetValue((long)EPopcFacComCmd.POPC_CMD_REJECT);
-                val.action_FacTel().Add(newElem_3);
+                var actionCallListValue = actionCallList.action_FacTel().NewElement();
+                actionCallListValue.SetValue((long)EPopcFacComCmd.POPC_CMD_REJECT);
+                actionCallList.action_FacTel().Add(actionCallListValue);
 
-                return SendAction_CallList(ref telCom, 2, val);
+                return SendAction_CallList(ref telCom, 2, actionCallList);
             }
             else
             {
@@ -855,13 +855,13 @@ namespace Telvirex.TWS.Server.VTI
                         return EError.C_NOSUPPORT;
                     }
 
-                    ActionCallList val = new ActionCallList();
+                    ActionCallList actionCallList = new ActionCallList();
 
-                    var newElem_3 = val.action_FacTel().NewElement();
-                    newElem_3.SetValue((long)EPopcFacComCmd.POPC_CMD_ANSWER_CALL);
-                    val.action_FacTel().Add(newElem_3);
+                    var actionCallListValue = actionCallList.action_FacTel().NewElement();
+                    actionCallListValue.SetValue((long)EPopcFacComCmd.POPC_CMD_ANSWER_CALL);
+                    actionCallList.action_FacTel().Add(actionCallListValue);
 
-                    return SendAction_CallList(ref telCom, 2, val);
+                    return SendAction_CallList(ref telCom, 2, actionCallList);
                 }
             }
             else
