@@ -718,13 +718,13 @@ namespace Telvirex.TWS.Server.VTI
                         // m_UserGuid is switched to each intercom user in turn so sendGenericEvent
                         // reaches each of them, then restored. An exception in the loop would
                         // leave it unrestored.
-                        string tmp = m_UserGuid;
+                        string savedUserGuid = m_UserGuid;
                         foreach (DictionaryEntry entry in m_intercomUsers)
                         {
                             m_UserGuid = (string)entry.Key;
                             sendGenericEvent(conSup);
                         }
-                        m_UserGuid = tmp;
+                        m_UserGuid = savedUserGuid;
                         WebClientSendSupervisionEvent(ref conSup);
                     }
                     break;
