@@ -163,8 +163,7 @@ namespace Telvirex.TWS.Server.CTI
             // "c@d". A name with fewer than three parts throws IndexOutOfRangeException, which
             // OnChannelHangup catches and logs.
             string[] splitstring = ChannelName.Split(new char[] { '/' });
-            string DeviceNumber = splitstring[2];
-            return DeviceNumber;
+            return splitstring[2];
         }
         public void OnChannelRinging(BasicMessage message)
         {
