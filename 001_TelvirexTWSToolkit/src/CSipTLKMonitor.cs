@@ -224,7 +224,6 @@ namespace Telvirex.TWS.Toolkit
 		[MethodImpl(MethodImplOptions.NoInlining)]
         public string GetMyProvider(IGenericDevice genericDevice, bool bInit)
 		{
-			String tmpProvider1 = "";
 			CDevice tmpDevice = (CDevice) genericDevice;
 			if (tmpDevice.m_provider != null)
 			{
@@ -234,7 +233,7 @@ namespace Telvirex.TWS.Toolkit
 				tmpDevice.m_ProtocolType = tmpDevice.m_provider.m_ProtocolType;
 			}
 
-			return tmpProvider1;
+			return "";
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
