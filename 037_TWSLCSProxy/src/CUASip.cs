@@ -154,17 +154,17 @@ namespace TWS_LCSProxy
                 {
                     sipMessage = parser.parse(_networkStream); 
 					
-					bool mt = Monitor.TryEnter(g_Lock,2500);
+					bool lockTaken = Monitor.TryEnter(g_Lock,2500);
 					if (sipMessage is SIPRequest)
-						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3045.GetMessage(), (sipMessage as SIPRequest).getMethod(), ((AddressParametersHeader)sipMessage.getFrom()).getAddress().getURI(), mt);
+						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3045.GetMessage(), (sipMessage as SIPRequest).getMethod(), ((AddressParametersHeader)sipMessage.getFrom()).getAddress().getURI(), lockTaken);
 					else
-						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3046.GetMessage(), (sipMessage as SIPResponse).getStatusCode(), ((AddressParametersHeader)sipMessage.getFrom()).getAddress().getURI(), mt);
+						Prironor.Trace.ClTrace.WriteLine(TLiteral.KL_3046.GetMessage(), (sipMessage as SIPResponse).getStatusCode(), ((AddressParametersHeader)sipMessage.getFrom()).getAddress().getURI(), lockTaken);
 						
                     CUASipEventArgs e = new CUASipEventArgs(sipMessage, new SendResponseDelegate(this.SendResponse), _networkStream);
                     
 					OnUASipEvent(e);
 					
-					if (mt)
+					if (lockTaken)
 						Monitor.Exit(g_Lock);
 					
                 }
@@ -475,12 +475,12 @@ namespace TWS_LCSProxy
 				
 				SIPRequest	sipRequest = _sipDialog.sipRequest;
 				
-				SIPResponse	sipResponse2 = sipRequest.createResponse(200);
-				SIPResponse	sipResponse3;
+				SIPResponse	okResponse = sipRequest.createResponse(200);
+				SIPResponse	tryingResponse;
 				
-				sipResponse3 = sipRequest.createResponse(100);
+				tryingResponse = sipRequest.createResponse(100);
 				
-				To to = sipResponse2.getTo();
+				To to = okResponse.getTo();
 
 				if (string.IsNullOrWhiteSpace(to.getTag()))
 				{
@@ -489,8 +489,8 @@ namespace TWS_LCSProxy
 					to.setTag(Utils.generateTag());
 				}
 
-				sipResponse2.addHeader(headerFactory.createContentDispositionHeader("render"));
-				sipResponse2.addHeader("Require: com.nortelnetworks.sippingredirect");
+				okResponse.addHeader(headerFactory.createContentDispositionHeader("render"));
+				okResponse.addHeader("Require: com.nortelnetworks.sippingredirect");
 				
 				SipAddress contact = new SipAddress();
 				SipURI _sipURI = new SipURI();
@@ -502,15 +502,15 @@ namespace TWS_LCSProxy
 				_sipURI.setMAddr(remoteIpEndPoint.Address.ToString());
 				contact.setURI(_sipURI);
 				
-				sipResponse2.addHeader(headerFactory.createContactHeader(contact));
-				sipResponse3.addHeader(headerFactory.createContactHeader(contact));
+				okResponse.addHeader(headerFactory.createContactHeader(contact));
+				tryingResponse.addHeader(headerFactory.createContactHeader(contact));
 				
 				ContentType contentTypeHeader = headerFactory.createContentTypeHeader("application", "csta+xml");
 				
-				sipResponse2.setContent(xmlCSTA, contentTypeHeader);
+				okResponse.setContent(xmlCSTA, contentTypeHeader);
 
-			    byte[] utfBytes = sipResponse2.encodeAsBytes();
-				sipResponse3.encodeAsBytes();
+			    byte[] utfBytes = okResponse.encodeAsBytes();
+				tryingResponse.encodeAsBytes();
 				
 				if (_sipDialog.ns != null)
 				{
