@@ -646,11 +646,11 @@ namespace Telvirex.TWS.Server.VTI
             m_lastDeviceAction = EDeviceAction.HOLDCALL;
             if (telCom != null)
             {
-                if (isSpecialKeysActionOk(ref telCom, 110))
+                if (isSpecialKeysActionOk(ref telCom, (int)EPopcKeyboardSpecialAction.POPC_KEYBOARD_SPECIAL_HOLD))
                 {
                     // Repeats the assignment made before the null check.
                     m_lastDeviceAction = EDeviceAction.HOLDCALL;
-                    return this.SendAction_SpecialKeys(ref telCom, 1, 110L);
+                    return this.SendAction_SpecialKeys(ref telCom, 1, (long)EPopcKeyboardSpecialAction.POPC_KEYBOARD_SPECIAL_HOLD);
                 }
                 else
                 {
