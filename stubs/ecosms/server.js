@@ -1,5 +1,5 @@
 // Stand-in for the EcoSMS gateway, an outside SOAP service (operation smsSend of the client
-// 006_FenlaRo/src/ecoSms.cs, namespace urn:ecoSms). Listens on 127.0.0.1 at /ecoSms, stores each
+// FenlaRo/src/ecoSms.cs, namespace urn:ecoSms). Listens on 127.0.0.1 at /ecoSms, stores each
 // SMS as <n>.json in the folder and answers status "W0" (accepted) for each mobile number.
 // Usage: node server.js [port=8181] [folder=./sms]
 'use strict';

@@ -58,7 +58,7 @@ namespace TWS.Tests
             var received = new ManualResetEventSlim();
             EventHandler<GetMessageEventArgs> handler = (s, e) => { if (e.Message != null && e.Message.Contains("hello client")) received.Set(); };
 
-            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_EventServer/bin/Debug/TWS_EventServer.exe"))
             {
                 CEventManager.Instance.OnGetMessageEvent += handler;
                 try

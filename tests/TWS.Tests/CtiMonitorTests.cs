@@ -53,7 +53,7 @@ namespace TWS.Tests
             }
 
             using (new HostProcess("stubs/PbxCsta/bin/Debug/PbxCsta.exe", "listening", PbxPort.ToString(), false))
-            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_EventServer/bin/Debug/TWS_EventServer.exe"))
             using (var allEvents = new TcpClient("127.0.0.1", 9002) { ReceiveTimeout = 10000 })
             {
 

@@ -50,7 +50,7 @@ namespace TWS.Tests
             CContext.Controllers.Contacts.Save(contact, true);
 
             using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
-            using (new HostProcess("016_QuateNor/bin/Debug/QuateNor.exe"))
+            using (new HostProcess("QuateNor/bin/Debug/QuateNor.exe"))
             {
                 string asmx = WebHostFixture.Root + "/tws/LorbeLix/PBX_Directories.asmx";
                 Assert.Contains("Durandel", GetName(asmx, "0198765432"));

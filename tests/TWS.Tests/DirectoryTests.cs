@@ -90,7 +90,7 @@ namespace TWS.Tests
 
                     ServiceCheckTests.SetServiceCheck(admin, false);
                     CSearchResult found = null;
-                    using (new HostProcess("020_TelvirexTWSServerTWSGenericServi/bin/Debug/TWS_GenericServices.exe"))
+                    using (new HostProcess("TWS_GenericServices/bin/Debug/TWS_GenericServices.exe"))
                         for (int i = 0; i < 100 && (found == null || found.Count == 0); i++, Thread.Sleep(300))
                             found = users.TWS_SearchPeople(token, "martin");
 

@@ -38,7 +38,7 @@ namespace TWS.Tests
         public void EventPushedByACtiServer_ReachesOnlyTheConnectionsOfItsUser()
         {
             string[] a = NewUserWithToken().Split('|'), b = NewUserWithToken().Split('|');
-            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_EventServer/bin/Debug/TWS_EventServer.exe"))
             using (var clientA = EventSockets.ConnectClient(9000, a[1]))
             using (var clientB = EventSockets.ConnectClient(9000, b[1]))
             using (var jsonA = EventSockets.ConnectClient(8100, a[1]))
@@ -63,7 +63,7 @@ namespace TWS.Tests
         public void AllEventsConnection_GetsOnlyTheEventTypesOfItsCallbackAll()
         {
             string user = NewUserWithToken().Split('|')[0];
-            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_EventServer/bin/Debug/TWS_EventServer.exe"))
             using (var generic = new TcpClient("127.0.0.1", 9002) { ReceiveTimeout = 10000 })
             using (var supervision = new TcpClient("127.0.0.1", 9002) { ReceiveTimeout = 2000 })
             using (var cti = new TcpClient("127.0.0.1", 9001))

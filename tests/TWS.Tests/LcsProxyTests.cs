@@ -68,7 +68,7 @@ namespace TWS.Tests
             }
 
             using (var pbx = new HostProcess("stubs/PbxCsta/bin/Debug/PbxCsta.exe", "listening", "3211", false))
-            using (new HostProcess("024_TelvirexTWSServer/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
+            using (new HostProcess("TWS_CSTAMonitorServiceDll/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
             using (var unlisted = new TcpClient(new IPEndPoint(IPAddress.Parse("127.0.0.2"), 0)) { ReceiveTimeout = 10000 })
             using (var caller = new TcpClient(new IPEndPoint(IPAddress.Loopback, 0)) { ReceiveTimeout = 10000 })
             {

@@ -75,8 +75,8 @@ namespace TWS.Tests
             string token = WebHostFixture.Channel<IUserService>("/tws/BelmeRa/BelmeRa.svc").TWS_GetMyToken(username, "secret").Guid;
             CContext.Database.Save(new CPbxLink { Guid = link, DomainGuid = domain, PbxType = EPbxType.eAlcatel4400, Protocol = EProtocol.CSTA, Ip = "127.0.0.1", Port = 3211, Capacity = 100, Audit = 5 });
             using (var pbx = new HostProcess("stubs/PbxCsta/bin/Debug/PbxCsta.exe", "listening", "3211", false))
-            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
-            using (new HostProcess("024_TelvirexTWSServer/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
+            using (new HostProcess("TWS_EventServer/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_CSTAMonitorServiceDll/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
             {
                 CDocument message = CContext.Controllers.MediaFiles.AddMessage(domain, user, Wav(2), "0601020304", "", "", DateTime.Now.AddSeconds(-2), DateTime.Now, 2000, EMailMessageState.New).Result;
                 Assert.Contains(CContext.Controllers.MediaFiles.GetAllUserMessagesByState(user, EMailMessageState.New).Result, m => m.Guid == message.Guid);

@@ -138,7 +138,7 @@ namespace TWS.Tests
             ActiveProfileWithRules(user, Rule("now", "312", EForwardType.Busy, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1)),
                 Rule("past", "0700000002", EForwardType.Busy, DateTime.Now.AddDays(-30), DateTime.Now.AddDays(-20)));
 
-            using (new HostProcess("048_Telvirex/bin/Debug/TWS_ScriptService.exe"))
+            using (new HostProcess("TWS_ScriptService/bin/Debug/TWS_ScriptService.exe"))
             {
                 IRulesController scriptService = ScriptService();
                 Assert.Equal("now", scriptService.FindTheRuleForRULScript(user, DateTime.Now, "0611111111", "", ENumMapNumberType.NumMapNum_MM, null).Result.Name);

@@ -17,7 +17,7 @@ namespace TWS.Tests
     [Collection("Servers")]
     public class ServiceCheckTests
     {
-        const string GenericServices = "020_TelvirexTWSServerTWSGenericServi/bin/Debug/";
+        const string GenericServices = "TWS_GenericServices/bin/Debug/";
 
         /// <summary>Turns the service check on or off, as the admin does (read with no user: the parameter's value).</summary>
         internal static void SetServiceCheck(IAdminService admin, bool on)

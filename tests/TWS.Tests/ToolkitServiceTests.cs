@@ -83,8 +83,8 @@ namespace TWS.Tests
             }
 
             using (new HostProcess("stubs/PbxCsta/bin/Debug/PbxCsta.exe", "listening", "3211", false))
-            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
-            using (new HostProcess("024_TelvirexTWSServer/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
+            using (new HostProcess("TWS_EventServer/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_CSTAMonitorServiceDll/src/Host/bin/Debug/TWS_CSTAMonitorService.exe"))
             using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
             using (var web = new WebClient())
             {
@@ -143,12 +143,12 @@ namespace TWS.Tests
         public void VtiCallByDefaultDevice_IsMadeHeldRetrievedAndClearedThroughTheVtiServer()
         {
             using (var pbx = new HostProcess("stubs/PbxPopc/bin/Debug/PbxPopc.exe", "listening", "2555", false))
-            using (new HostProcess("030_Telvirex/bin/Debug/TWS_EventServer.exe"))
+            using (new HostProcess("TWS_EventServer/bin/Debug/TWS_EventServer.exe"))
             using (new HostProcess("TWS_WebHost/bin/Debug/TWS_WebHost.exe"))
             {
                 // the VTI server reads the domains at its start
                 var tokens = NewDomainUsers(new CPbxLink { Protocol = EProtocol.TAPI, PbxType = EPbxType.ALCATEL_OXE, Ip = "127.0.0.1", Port = 2555, Capacity = 100 }, "101", "102");
-                using (new HostProcess("059_TelvirexTWSServerVTI/bin/Debug/TWS_VTIServiceDll.exe"))
+                using (new HostProcess("TWS_VTIServiceDll/bin/Debug/TWS_VTIServiceDll.exe"))
                 {
                     var toolkit = Toolkit();
                     for (int i = 0; i < 100 && toolkit.TWS_WebStartMonitor(tokens["101"], "TWF", "101") != 0; i++)
