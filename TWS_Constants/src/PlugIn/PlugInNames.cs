@@ -45,6 +45,7 @@ namespace PlugIn
         public const String COMMAND_SET_RING_OUT_CARD = "SetOutputRingAudioCard";
         public const String COMMAND_SET_WEBCAM = "SetWebcam";
         public const String COMMAND_STOP_VIDEO_ON_CALL = "StopVideoOnCall";
+        public const String COMMAND_UN_INIT = "UnInit";
         public const String COMMAND_UN_INIT_ACCOUNT = "UnInitAccount";
         public const String COMMAND_UN_INIT_ROUTER = "UnInitRouter";
         public const String COMMAND_UN_REGISTER = "UnRegister";

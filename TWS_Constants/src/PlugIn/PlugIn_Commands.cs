@@ -281,7 +281,7 @@ namespace PlugIn
         public Uninit()
         {
             Module = Constants.MODULE_PLUGIN;
-            Command = Constants.COMMAND_INIT;
+            Command = Constants.COMMAND_UN_INIT;
         }
     }
 
