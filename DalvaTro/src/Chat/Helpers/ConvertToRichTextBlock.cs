@@ -93,16 +93,15 @@ namespace DalvaTro.Chat.Helpers
                                 //Verifico si el siguiente contiene algun caracter especial, porque el phone.IsMatch no lo admite
                                 string _ltstCharacter = spitValues[j][spitValues[j].Length - 1].ToString();
                                 // A number followed by punctuation, e.g. "456," adds "456" to the
-                                // number and leaves "," as the next token.
+                                // number and leaves "," as the next token; a word stays whole.
                                 if (specialCharacters.Contains(_ltstCharacter))
                                 {
                                     if (phone.IsMatch(spitValues[j].Remove(spitValues[j].Length - 1)))
                                     {
                                         _phone += spitValues[j].Remove(spitValues[j].Length - 1);
                                         concatted = true;
+                                        spitValues[j] = _ltstCharacter;
                                     }
-
-                                    spitValues[j] = _ltstCharacter;
                                 }
                                 break;
                             }
