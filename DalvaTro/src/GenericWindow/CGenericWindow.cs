@@ -78,7 +78,7 @@ namespace DalvaTro.GenericWindow
                     string id = String.IsNullOrWhiteSpace(genericWindow.WindowId) ? typeOfTheElement.Name : genericWindow.WindowId;
 
                     // With singleInstance false a second window is built even though the id is
-                    // already registered, and the Add below then meets a duplicate key.
+                    // already registered; it then takes the id's place in the registry.
                     if (!CAllOpenedWindows.ContainsKey(id) || !singleInstance)
                     {
                         System.Windows.Window window = new System.Windows.Window();
@@ -110,6 +110,8 @@ namespace DalvaTro.GenericWindow
                         
                         // The window is registered only after Show, so an exception thrown before
                         // this point is logged and leaves nothing registered.
+                        if (CAllOpenedWindows.ContainsKey(id))
+                            CAllOpenedWindows.Remove(id);
                         CAllOpenedWindows.Add(id, window);
 
                     }
