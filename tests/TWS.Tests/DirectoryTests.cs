@@ -44,6 +44,11 @@ namespace TWS.Tests
             var byName = ((EvlaNex.CContactsController)CContext.Controllers.Contacts).SearchPeopleForAdmin(domain, "dupon");
             Assert.Equal(new[] { "Dupontel" }, byName.Results.Select(c => c.Lastname));
             Assert.Empty(CContext.Controllers.Contacts.GetByPhoneNumber("0999999999", domain, true, null));
+
+            // An accented a is indexed and searched as a plain a.
+            Assert.True(CContext.Controllers.Contacts.Save(new CContact { DomainGuid = domain, Firstname = "Jürg", Lastname = "Mäder", DirectoryInfos = new CDirectoryInfos { DirectoryGuid = directory } }, true).Ok);
+            var byAccentedName = ((EvlaNex.CContactsController)CContext.Controllers.Contacts).SearchPeopleForAdmin(domain, "mader");
+            Assert.Equal(new[] { "Mäder" }, byAccentedName.Results.Select(c => c.Lastname));
         }
 
         [Fact]

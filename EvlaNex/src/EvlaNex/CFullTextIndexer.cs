@@ -463,9 +463,9 @@ namespace EvlaNex
                 // The text is lowercased first, so only lowercase accented letters need mapping.
                 // The same function runs on both indexed text and queries, so the two sides match.
                 input = input.ToLower();
-                input = input.Replace("ä", " ");
-                input = input.Replace("á", " ");
-                input = input.Replace("à", " ");
+                input = input.Replace("ä", "a");
+                input = input.Replace("á", "a");
+                input = input.Replace("à", "a");
                 input = input.Replace("ö", "o");
                 input = input.Replace("ó", "o");
                 input = input.Replace("ò", "o");
