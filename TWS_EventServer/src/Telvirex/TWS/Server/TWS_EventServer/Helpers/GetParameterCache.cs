@@ -42,9 +42,9 @@ namespace Telvirex.TWS.Server.TWS_EventServer.Helpers
         {
             T result = default(T);
 
-            // The key leaves out application and defaultValue, so within the 12 minutes the first
-            // call's result is returned for every application and default.
-            string key = $"{parameter}_{whichGuid}_{typeof(T).FullName}";
+            // The key leaves out defaultValue, so within the 12 minutes the first call's result is
+            // returned for every default.
+            string key = $"{parameter}_{whichGuid}_{application}_{typeof(T).FullName}";
 
             if (cache.Contains(key))
             {
