@@ -674,52 +674,52 @@ namespace RalvaNex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetIntForwardCondition(EForwardType fwdType)
         {
-            // Names are compared as strings, so a forward kind only gets a switchboard code when
-            // an EForwardPBXType member has exactly the same name. For example, ImmediateVoiceMail
-            // has no such member and gets -1.
-            if (fwdType.ToString() == EForwardPBXType.SimpleForward.ToString())
+            // Each forward kind maps to the switchboard code GetForwardType reads back into it.
+            // For example, VoiceMail is stored as SimpleForward and ImmediateVoiceMail as
+            // SimpleNoForward.
+            if (fwdType == EForwardType.VoiceMail)
             {
                 return (int)EForwardPBXType.SimpleForward;
             }
-            else if (fwdType.ToString() == EForwardPBXType.SimpleNoForward.ToString())
+            else if (fwdType == EForwardType.ImmediateVoiceMail)
             {
                 return (int)EForwardPBXType.SimpleNoForward;
             }
-            else if (fwdType.ToString() == EForwardPBXType.PackageForward.ToString())
+            else if (fwdType == EForwardType.NoAnswerVoiceMail)
             {
                 return (int)EForwardPBXType.PackageForward;
             }
-            else if (fwdType.ToString() == EForwardPBXType.NoForward.ToString())
+            else if (fwdType == EForwardType.NoForward)
             {
                 return (int)EForwardPBXType.NoForward;
             }
-            else if (fwdType.ToString() == EForwardPBXType.ExtendSimpleNoForward.ToString())
+            else if (fwdType == EForwardType.PackageNoForward)
             {
                 return (int)EForwardPBXType.ExtendSimpleNoForward;
             }
-            else if (fwdType.ToString() == EForwardPBXType.ExtendSimpleForward.ToString())
+            else if (fwdType == EForwardType.SimpleNoForward)
             {
                 return (int)EForwardPBXType.ExtendSimpleForward;
             }
-            else if (fwdType.ToString() == EForwardPBXType.SimpleForwardDelay.ToString())
+            else if (fwdType == EForwardType.DelayedSimpleNoForward)
             {
                 return (int)EForwardPBXType.SimpleForwardDelay;
             }
-            else if (fwdType.ToString() == EForwardPBXType.PackageForwardDelay.ToString())
+            else if (fwdType == EForwardType.DelayedImmediateVoiceMail)
             {
                 return (int)EForwardPBXType.PackageForwardDelay;
             }
-            else if (fwdType.ToString() == EForwardPBXType.ExtendSimpleForwardDelay.ToString())
+            else if (fwdType == EForwardType.DelayedNoAnswerVoiceMail)
             {
                 return (int)EForwardPBXType.ExtendSimpleForwardDelay;
             }
-            else if (fwdType.ToString() == EForwardPBXType.VoiceMail.ToString())
+            else if (fwdType == EForwardType.ExtendSimpleNoForward)
             {
                 return (int)EForwardPBXType.VoiceMail;
             }
 
-            // -1 means the kind has no switchboard code of the same name. Callers storing this
-            // into fwdCondition have to handle that value.
+            // -1 means the kind has no switchboard code. Callers storing this into fwdCondition
+            // have to handle that value.
             return -1;
         }
 
@@ -733,7 +733,7 @@ namespace RalvaNex
         {
             // Each switchboard code maps to a forward kind whose name differs from the code's
             // name. For example, SimpleForward maps to VoiceMail and VoiceMail maps to
-            // ExtendSimpleNoForward, so this method is not the reverse of GetIntForwardCondition.
+            // ExtendSimpleNoForward; this method is the reverse of GetIntForwardCondition.
             // Any code not matched falls back to NoForward.
             if (conditionFwdPBXType == (int)EForwardPBXType.SimpleForward)
             {

@@ -165,9 +165,9 @@ namespace RalvaNex
                                         break;
                                     case EPresenceType.Whatever:
                                         {
-                                            // res is never set to true in this method, so the
-                                            // Whatever type and any unknown type always clear
-                                            // testOk.
+                                            // Any presence of the user matches the Whatever
+                                            // type; an unknown type still clears testOk.
+                                            res = true;
                                             testOk &= res;
                                         }
                                         break;

@@ -996,10 +996,10 @@ namespace TWS_ParametersController
 
             try
             {
-                resultat = CContext.Database.Delete<CTargetedParameter>(guidsTargetedParameters, 10000);
                 var parameterNames = CContext.Database.Queryable<CTargetedParameter>()
                     .Where(tp => guidsTargetedParameters.Contains(tp.Guid))
                     .Select(tp => tp.ParameterGuid).ToArray();
+                resultat = CContext.Database.Delete<CTargetedParameter>(guidsTargetedParameters, 10000);
                 if (parameterNames != null && parameterNames.Length > 0)
                 {
                     var names = CContext.Database.Queryable<CParameter>().Where(tp => parameterNames.Contains(tp.Guid)).Select(tp => tp.Name).ToArray();

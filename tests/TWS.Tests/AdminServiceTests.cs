@@ -88,6 +88,22 @@ namespace TWS.Tests
         }
 
         [Fact]
+        public void DeletedParameterOverride_IsSignalledToTheClients()
+        {
+            CDomain domain = NewDomain();
+            string name = "TEST_PARAMETER_" + Guid.NewGuid().ToString("N");
+            CParameter parameter = admin.TWS_SaveParameter(new CParameter { ApplicationGuid = CTwsApplicationsGuids.CAL, Category = "Test", Name = name, DefaultValue = "1" });
+            CTargetedParameter target = admin.TWS_SaveTargetedParameter(new CTargetedParameter { ParameterGuid = parameter.Guid, DomainGuid = domain.Guid, Value = "42" });
+            TWS_Factory.CFactory.Init(ServerFixture.ConnectionString);
+            Func<DateTime> signalled = () => SelleNia.CContext.Database.Queryable<CUpdate>().Single(u => u.What == "Parameters" && u.Parameter == name).When;
+            DateTime saved = signalled();
+
+            admin.TWS_DeleteTargetedParameters(new[] { target.Guid });
+
+            Assert.True(signalled() > saved);
+        }
+
+        [Fact]
         public void WithoutLicence_NoneIsAvailableAndAddingAUserIsRefused()
         {
             CDomain domain = NewDomain();

@@ -207,6 +207,8 @@ namespace TWS.Tests
             Assert.True(CRuleIsApplicable.IsApplicable(user, rule, DateTime.Now, "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
             rule.InstantEnum = (int)ECalendarState.Closed;
             Assert.False(CRuleIsApplicable.IsApplicable(user, rule, DateTime.Now, "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
+            rule.InstantType = EPresenceType.Whatever;
+            Assert.True(CRuleIsApplicable.IsApplicable(user, rule, DateTime.Now, "0611", "", ENumMapNumberType.Work, "", ECallDirectionType.Undefined, false));
         }
 
         [Fact]
