@@ -1333,9 +1333,9 @@ namespace SipCSTA
 			else if (pdu.IsFailedEvent())
 			{
 				string failingNumber = ((DeviceID)((SubjectDeviceID)((FailedEvent)pdu.FailedEvent).FailingDevice).Choice.DeviceIdentifier).Number;
-				// For a failure at this extension, the called device is also set to this telURI,
-				// not normalized. This differs from the delivered and established events, which
-				// compare the called number first.
+				// For a failure at this extension, the called device follows the delivered and
+				// established events: it becomes this telURI only when it is the local dialing
+				// number, and is normalized otherwise.
 				if (phoneContext.DialingNumber.Equals(failingNumber))
 				{
 					setCrossRefID(((FailedEvent)pdu.FailedEvent).failedConnection());
@@ -1344,8 +1344,17 @@ namespace SipCSTA
 					
 					if (((CalledDeviceID)((FailedEvent)pdu.FailedEvent).CalledDevice).Choice.IsDeviceIdentifier())
 					{
-						((DeviceID)((CalledDeviceID)((FailedEvent)pdu.FailedEvent).CalledDevice).Choice.DeviceIdentifier).Number 
-							= telURI;
+						if (phoneContext.DialingNumber.Equals(
+									((DeviceID)((CalledDeviceID)((FailedEvent)pdu.FailedEvent).CalledDevice).Choice.DeviceIdentifier).Number))
+						{
+							((DeviceID)((CalledDeviceID)((FailedEvent)pdu.FailedEvent).CalledDevice).Choice.DeviceIdentifier).Number 
+								= telURI;
+						}
+						else
+						{
+							((DeviceID)((CalledDeviceID)((FailedEvent)pdu.FailedEvent).CalledDevice).Choice.DeviceIdentifier).Number = 
+								NormalizeTWSNumber(((DeviceID)((CalledDeviceID)((FailedEvent)pdu.FailedEvent).CalledDevice).Choice.DeviceIdentifier).Number);
+						}
 					}
 				}
 				else

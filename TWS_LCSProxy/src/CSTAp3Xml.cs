@@ -378,11 +378,11 @@ namespace TWS_LCSProxy
 
 
             Prironor.Trace.ClTrace.WriteLine("GetTWSCSTANormalizedNumber():from {0} normalized number={1}", dialNumber, number);
-            // A '+' is appended at the end, not prepended, whenever the number contains none. For
-            // example, "1234" becomes "1234+".
+            // A '+' is prepended whenever the number contains none. For example, "1234" becomes
+            // "+1234".
             if (number.IndexOf("+") == -1)
             {
-                number += "+";
+                number = "+" + number;
             }
 
             return number;

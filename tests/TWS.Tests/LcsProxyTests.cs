@@ -92,9 +92,10 @@ namespace TWS.Tests
 
                 string connection = Regex.Match(answer, "<CallingDevice>(.*?)</CallingDevice>").Groups[1].Value;
                 Invite(sip, "clear-1", "<ClearConnection " + Csta + "><connectionToBeCleared>" + connection + "</connectionToBeCleared></ClearConnection>");
-                string message = ReadSip(sip);
+                string message = ReadSip(sip), events = message;
                 while (!message.Contains("<CallClearedEvent"))
-                    message = ReadSip(sip);
+                    events += message = ReadSip(sip);
+                Assert.Matches(@"tel:\+\d", events);
                 Assert.Contains("<ClearedCall><Choice><Sequence><CallID>" + Regex.Match(connection, "<CallID>(.*?)</CallID>").Groups[1].Value + "</CallID>", message);
             }
         }
