@@ -65,6 +65,8 @@ namespace TWS.Tests
                     for (int i = 0; i < 50 && ((Telvirex.TWS.Server.VTI.Device)monitor.getDeviceByNumber("100")).m_pretelCom == null; i++)
                         Thread.Sleep(100);
 
+                    Assert.Equal(EError.eSuccess, control.InterceptCall("100", "200"));
+                    Assert.Equal(0, ((Telvirex.TWS.Server.VTI.Device)monitor.getDeviceByNumber("100")).m_pretelCom.actionCCO().Count);
                     Assert.Equal(EError.eSuccess, control.MakeCall("100", "200"));
                     for (int i = 0; i < 50 && (StateOf(monitor, "100") != ECCoState.CONNECTED || StateOf(monitor, "200") != ECCoState.CONNECTED); i++)
                         Thread.Sleep(100);

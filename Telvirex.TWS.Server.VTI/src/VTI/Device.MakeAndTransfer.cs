@@ -44,10 +44,10 @@ namespace Telvirex.TWS.Server.VTI
 
                         ToolsBox.StringToByte(szTo, ref octetString);
 
-                        var telComArgLote = pretelCom;
-                        // This appends action 27 to the actionCCO list of the shared m_pretelCom
-                        // object. Every intercept adds one more element to that object rather than
-                        // building a fresh argument.
+                        // The intercept is built on a copy of m_pretelCom, so action 27 and the
+                        // pickup number are sent once and never stay in the shared argument.
+                        var telComArgLote = new PreTelComArgument();
+                        telComArgLote.SetValue(pretelCom);
                         var actionChoiceSeqOf2 = telComArgLote.actionCCO();
                         var actionChoice = actionChoiceSeqOf2.NewElement();
 
@@ -56,7 +56,7 @@ namespace Telvirex.TWS.Server.VTI
 
                         // The number-action choice is reset before the pickup action is set, so
                         // that no earlier choice (for example a make-call number) stays selected
-                        // in the shared argument.
+                        // in the copied argument.
                         telComArgLote.com1().comNum().actionNumList().ResetType();
 
                         var actionNumList = new ActionNumList();
@@ -68,7 +68,7 @@ namespace Telvirex.TWS.Server.VTI
 
                         numToolbox.returnValue().SetValue(octetString);
 
-                        pretelCom.com1().comNum().actionNumList().SetValue(actionNumList);
+                        telComArgLote.com1().comNum().actionNumList().SetValue(actionNumList);
 
                         // The last action is recorded only after the message is built. A rejected
                         // call (too fast, or no m_pretelCom) leaves the previous timing reference
@@ -81,7 +81,7 @@ namespace Telvirex.TWS.Server.VTI
                         lock (m_pdu)
                         {
                             m_pdu.Invoke.opcode().SetValue(pretelComValue_object.operationCode);
-                            m_pdu.Invoke.argument().SetValue(pretelCom);
+                            m_pdu.Invoke.argument().SetValue(telComArgLote);
 
                             long sl = m_provider.SendPDU(m_pdu);
                             DevicePrintPdu(m_pdu, ": sending PDU");
@@ -201,11 +201,11 @@ namespace Telvirex.TWS.Server.VTI
                     {
                         var octetString = new byte[szTo.Length];
                         ToolsBox.StringToByte(szTo, ref octetString);
-                        // The number is written only when the shared argument already holds an
-                        // action-number list. Otherwise the PDU is sent with whatever that
-                        // argument contained before, and szTo is not included.
-                        if (pretelCom.com1().comNum().ActionNumList != null)
-                            pretelCom.com1().comNum().actionNumList().action_MakeCall().returnValue().SetValue(octetString);
+                        // The number can be written only when the shared argument holds an
+                        // action-number list. Otherwise nothing is sent and C_NOSUPPORT is returned.
+                        if (pretelCom.com1().comNum().ActionNumList == null)
+                            return EError.C_NOSUPPORT;
+                        pretelCom.com1().comNum().actionNumList().action_MakeCall().returnValue().SetValue(octetString);
                                 //!< phone number to call
 
 
