@@ -109,9 +109,9 @@ namespace MulticastRelay
 
             m_szSender.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastLoopback, true);
 
-            // This sets ReuseAddress on m_szReceiver again, not on m_szSender, and it comes after
-            // that socket is already connected.
-            m_szReceiver.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            // ReuseAddress lets the sender bind the group port while another listener on this
+            // machine holds it; it must be set before the Bind below.
+            m_szSender.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 
             // Binds to the first local IPv4 address on the same port as the group, so the group is
             // joined on that interface.
@@ -193,10 +193,16 @@ namespace MulticastRelay
 
                         if (m_szReceiver != null)
                         {
-                            // Relays the raw client bytes unchanged. A failed send is logged by
-                            // the catch, and the receive below is then skipped for this
-                            // connection.
-                            m_szReceiver.Send(e.Buffer);
+                            // Relays the raw client bytes unchanged. A failed send is logged
+                            // here, and the receive below still runs for this connection.
+                            try
+                            {
+                                m_szReceiver.Send(e.Buffer);
+                            }
+                            catch (Exception ex)
+                            {
+                                CLogger.Error(ex, true);
+                            }
                         }
                     }
                     // Another receive is queued for every message, even a filtered one. Without it
