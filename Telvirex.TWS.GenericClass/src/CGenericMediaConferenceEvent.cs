@@ -51,10 +51,7 @@ namespace Telvirex.TWS.GenericClass
             set { _isTheActiveTalker = value; }
         }
 
-        /// <summary>
-        /// This member has no DataMember, so contact is never serialized; receivers always see null
-        /// for it.
-        /// </summary>
+        [DataMember]
         public  String contact
         {
             get { return _contact; }

@@ -234,16 +234,16 @@ namespace Telvirex.TWS.GenericClass
             objectEvent = _objectEvent;
             creationDate = DateTime.Now;
 
-            // A CGenericMediaServerEvent payload is itself a CGenericEvent, so the CGenericEvent
-            // branch catches it first. The media server branch below is never reached for it.
+            // A CGenericMediaServerEvent payload is itself a CGenericEvent, so the media server
+            // branch is tested before the CGenericEvent branch.
             if (_objectEvent is CGenericServerEvent) {
                 eventType = EEventType.CGenericServerEvent.ToString();
             } else if (_objectEvent is CGenericConnectionSupervision) {
                 eventType = EEventType.CGenericConnectionSupervision.ToString();
-            } else if (_objectEvent is CGenericEvent) {
-                eventType = EEventType.CGenericEvent.ToString();
             } else if (_objectEvent is CGenericMediaServerEvent) {
                 eventType = EEventType.CGenericMediaServerEvent.ToString();
+            } else if (_objectEvent is CGenericEvent) {
+                eventType = EEventType.CGenericEvent.ToString();
             } else if (_objectEvent is CGenericCCo[]) {
                 eventType = EEventType.CGenericCCo.ToString();
             } else if (_objectEvent is CGenericQueuedCCo[]) {
