@@ -246,13 +246,13 @@ namespace Telvirex.TWS.Tools
                 ClTrace.WriteLine("({0} to {1} by {2})", srcFileName, dstFileName, process.StartInfo.FileName);
 
                 // The caller's option is ignored in this two-step path, and each step sets its
-                // own.
+                // own. Both steps are always waited for, whatever waitResult says, because the
+                // intermediate wav is read by ffmpeg and then deleted.
                 option = "--mono --rate 8000";
                 arguments.AppendFormat("{0} {1} {2}", "\"" + srcFileName + "\"", "\"" + fichierEncodageTemp + "\"", option);
                 process.StartInfo.Arguments = arguments.ToString();
                 process.Start();
-                if (waitResult)
-                    process.WaitForExit();
+                process.WaitForExit();
 
                 // 2 - Conversion wav vers mp3
                 process.StartInfo.FileName = ffmpegexe;
@@ -260,12 +260,10 @@ namespace Telvirex.TWS.Tools
                 arguments = new StringBuilder();
                 arguments.AppendFormat("-i {0} {2} -y {1}", "\"" + fichierEncodageTemp + "\"", "\"" + dstFileName + "\"", option);
                 process.StartInfo.Arguments = arguments.ToString();
-                // The same Process object is started again with the new settings. When waitResult
-                // is false, ffmpeg may start before speexdec has finished writing the intermediate
-                // wav.
+                // The same Process object is started again with the new settings, once speexdec
+                // has finished writing the intermediate wav.
                 process.Start();
-                if (waitResult)
-                    process.WaitForExit();
+                process.WaitForExit();
 
                 if (File.Exists(fichierEncodageTemp))
                 {
@@ -290,15 +288,15 @@ namespace Telvirex.TWS.Tools
                 if (!File.Exists(fichierTemp))
                 {
                     // The same option is passed to both steps. A null option lets each step use
-                    // its own default.
-                    iErrMessageId = convertFile(srcFileName, fichierTemp, option, waitResult);
+                    // its own default. Both steps are waited for, since the wav is deleted below.
+                    iErrMessageId = convertFile(srcFileName, fichierTemp, option, true);
                 }
 
                 // 2 - Conversion wav vers spx
                 if (iErrMessageId == 0 && File.Exists(fichierTemp))
                 {
                     Thread.Sleep(1000);
-                    iErrMessageId = convertFile(fichierTemp, dstFileName, option, waitResult);
+                    iErrMessageId = convertFile(fichierTemp, dstFileName, option, true);
                 }
 
                 // 3 - Suppression du fichier temporaire wav
@@ -322,9 +320,11 @@ namespace Telvirex.TWS.Tools
                 int iErrMessageId = -1;
 
                 // 2 - Conversion wav => mp3
+                // Both steps are waited for, since the source and the temporary mp3 are deleted
+                // after them.
                 if (!File.Exists(fichierTemp))
                 {
-                    iErrMessageId = convertFile(srcFileName, fichierTemp, option, waitResult);
+                    iErrMessageId = convertFile(srcFileName, fichierTemp, option, true);
                 }
 
                 // 3 - Suppressions des fichiers d'origine qui ne pourront pas être rejoués par un client léger type webRTC
@@ -341,7 +341,7 @@ namespace Telvirex.TWS.Tools
 
                     // Conversion mp3 => wav
                     Thread.Sleep(1000);
-                    iErrMessageId = convertFile(fichierTemp, dstFileName, option, waitResult);
+                    iErrMessageId = convertFile(fichierTemp, dstFileName, option, true);
                 }
 
                 // 4 - Suppression du fichier temporaire mp3
