@@ -460,8 +460,9 @@ namespace EvlaNex
                 }
                 wc.DownloadFile(url, picturePath);
 
-                // The current UTC ticks are appended so that each download returns a distinct URL.
-                picturePath = URL_PICTURE_PREFIX + guidContact + "_p." + pictureExtension + "&ticks=" + DateTime.UtcNow.Ticks;
+                // The host placeholder is left for the client to fill; the current UTC ticks are
+                // appended so that each download returns a distinct URL.
+                picturePath = string.Format(URL_PICTURE_PREFIX, "[-ServerName-]", _directory.Guid) + guidContact + "_p." + pictureExtension + "&ticks=" + DateTime.UtcNow.Ticks;
             }
             catch (Exception ex)
             {

@@ -332,12 +332,13 @@ namespace EvlaNex
                         {
                             ++offset;
 
+                            var currentContact = new TWS_Database.CContact();
+                            currentContact.Guid = System.Guid.NewGuid().ToString().ToLower();
+
                             var attachmentsIds = new Dictionary<string, string>();
                             // Each contact gets a fresh dictionary, so photo files are written one
                             // contact at a time.
-                            var attachUrlPicture = _getPictureAttachment(contacts[j], this.Guid, ref attachmentsIds);
-
-                            var currentContact = new TWS_Database.CContact();
+                            var attachUrlPicture = _getPictureAttachment(contacts[j], currentContact.Guid, ref attachmentsIds);
 
                             for (int k = 0; k < Map_Keys.Length; ++k)
                             {
@@ -423,12 +424,12 @@ namespace EvlaNex
                     {
                         if (attachement.Name == "contactPicture.jpg")
                         {
-                            // The path depends only on urlId, so every photo read in one run
-                            // writes to the same file.
+                            // The path depends only on urlId, the contact's Guid, so each
+                            // contact's photo has its own file.
                             string filePathPic = CContext.DataPath + Path.DirectorySeparatorChar + "Photos" + Path.DirectorySeparatorChar + urlId + "_upload_pic.jpg";
                             attachmentsIds.Add(attachement.Id, filePathPic);
                             // The ticks query value changes the url on every read.
-                            attachUrlPicture = URL_PICTURE_PREFIX + urlId + "?id=" + DateTime.UtcNow.Ticks;
+                            attachUrlPicture = string.Format(URL_PICTURE_PREFIX, "[-ServerName-]", _directory.Guid) + urlId + "?id=" + DateTime.UtcNow.Ticks;
                         }
                     }
                 }

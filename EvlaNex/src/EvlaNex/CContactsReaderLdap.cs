@@ -189,7 +189,7 @@ namespace EvlaNex
                             string fPic = Path.Combine(FILE_PICTURE_PREFIX, strPictureGuid + "." + "jpg");
                             // Ticks appended to the URL make it change on every save, so clients
                             // do not keep showing a cached older photo.
-                            string uPic = URL_PICTURE_PREFIX + strPictureGuid + "." + DateTime.UtcNow.Ticks;
+                            string uPic = string.Format(URL_PICTURE_PREFIX, "[-ServerName-]", _directory.Guid) + strPictureGuid + "." + DateTime.UtcNow.Ticks;
 
                             // The file is written as JPEG under the contact's Guid, so a later
                             // save for the same contact overwrites it.

@@ -400,10 +400,10 @@ namespace EvlaNex
                     // time wins, and later documents are not read.
                     for (int i = 0; i < count; i++)
                     {
-                        // StatusBusy starts as Offline and Status starts as empty. An appointment
-                        // of type "0" sets the same Offline value, so the status is the same for
-                        // every appointment type.
-                        CPresenceInfo ci = new CPresenceInfo() { Type = EPresenceType.CALENDAR, Status = string.Empty, StatusBusy = ECalendarState.Offline.ToString() };
+                        // StatusBusy starts as Busy and Status is set, since an empty status means
+                        // not busy in GetPresences. Only an appointment of type "0" turns
+                        // StatusBusy to Offline.
+                        CPresenceInfo ci = new CPresenceInfo() { Type = EPresenceType.CALENDAR, Status = ECalendarState.Busy.ToString(), StatusBusy = ECalendarState.Busy.ToString() };
 
                         // retrieve if it is free or not
                         if (doc.hasItem("AppointmentType"))
@@ -474,11 +474,11 @@ namespace EvlaNex
                             }
                         }
 
-                        var dtNow = System.DateTime.Now;
+                        var dtNow = System.DateTime.UtcNow;
                         // Both bounds are inclusive, so a meeting that ends exactly now still
-                        // counts. The period times come from parsing and are compared with the
-                        // local clock.
-                        var periodeNow = periodes.FirstOrDefault(u => u.GetStartTime() <= dtNow && u.GetEndTime() >= dtNow);
+                        // counts. The period times come from parsing, as local or as universal
+                        // time, and are compared in universal time.
+                        var periodeNow = periodes.FirstOrDefault(u => u.GetStartTime().ToUniversalTime() <= dtNow && u.GetEndTime().ToUniversalTime() >= dtNow);
                         if (periodeNow != null)
                         {
                             CLogger.InfoLog(filename, "Current Period has been found -> done");
