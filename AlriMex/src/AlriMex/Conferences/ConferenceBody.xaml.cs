@@ -287,9 +287,14 @@ namespace AlriMex.Conferences
 				(this.DataContext as CConferenceRoomExt).Command_JoinApplicationSharing.Execute(_applicationViewer.WindowTitle);
 				CLogger.Info("Open Finished");
 			}
-			else
+			else if (_applicationViewer != null)
 			{
 				CGenericWindow.Open(_applicationViewer);
+			}
+			else
+			{
+				// Opened from another conference view, so this view holds no reference to it.
+				CGenericWindow.Show(typeof(ApplicationSharing).Name);
 			}
 		}
 

@@ -91,9 +91,9 @@ namespace AlriMex.Libs
                 {
                     // Missing enums or Informations fall back to the built-in defaults.
                     if (pbxTypes == null)
-                        pbxTypes = Enum.GetNames(Type.GetType("AlriMex.Libs.EPbxType"));
+                        pbxTypes = Enum.GetNames(typeof(TWS_Constants.EPbxType));
                     if (utilisationTypes == null)
-                        utilisationTypes = Enum.GetNames(Type.GetType("ZenvoTec.EUtilisationType"));
+                        utilisationTypes = Enum.GetNames(typeof(TWS_Constants.EUtilisationType));
                     if (infos == null)
                         infos = new Informations();
                     CPbxType[] ilistPbxType = CPbxTypes.Instance.getPbxType(pbxTypes);

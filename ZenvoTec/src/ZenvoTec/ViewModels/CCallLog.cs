@@ -47,6 +47,9 @@ namespace ZenvoTec.ViewModels
         private EActionType currentActionType = EActionType.GetDocumentsCallLogsByType;
 
         private int _page = 1;
+
+        private static System.Threading.SemaphoreSlim loadGate = new System.Threading.SemaphoreSlim(1, 1);
+        private int _loadVersion;
        
         #endregion
 
@@ -91,6 +94,7 @@ namespace ZenvoTec.ViewModels
         private void onUnloaded()
         {
             this.isLoaded = false;
+            _loadVersion++;
             DocumentsToDisplay.Clear();
             this._page = 1;
         }
@@ -436,6 +440,10 @@ namespace ZenvoTec.ViewModels
         /// <summary>The on load page.</summary>
         private async void onLoadPage()
         {
+            // The lock in startLoadPage is released at the first await, so the gate keeps one page
+            // load at a time until it has been appended.
+            await loadGate.WaitAsync();
+            int version = _loadVersion;
             try
             {
                 try
@@ -483,6 +491,10 @@ namespace ZenvoTec.ViewModels
                             documents.ForEach(u => u.ExistsFavoriteDirectory = true);
                         }
 
+                        // The list was cleared while this page was fetched; its rows belong to the old view.
+                        if (version != _loadVersion)
+                            return;
+
                         if (documentsArray != null && documentsArray.Length > 0)
                         {
                             var list = new List<CDocumentsToDisplay>();
@@ -510,6 +522,7 @@ namespace ZenvoTec.ViewModels
             }
             finally
             {
+                loadGate.Release();
                 Deployment.Current.Dispatcher.BeginInvoke(() =>
                 {
                     RaisePropertyChanged("DisplayMessageInfo");
@@ -528,6 +541,7 @@ namespace ZenvoTec.ViewModels
 
                     this.EnableButton = false;
 
+                    _loadVersion++;
                     this.DocumentsToDisplay.ClearWithCheckAccess();
                     this._page = 1;
 
@@ -601,6 +615,7 @@ namespace ZenvoTec.ViewModels
             lock (_locker)
             {
                 ClearCallLogNotification();
+                _loadVersion++;
                 this._page = 1;
                 _documentsToDisplay.ClearWithCheckAccess();
             }

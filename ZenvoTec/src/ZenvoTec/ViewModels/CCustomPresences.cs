@@ -154,14 +154,13 @@ namespace ZenvoTec.ViewModels
             if (!string.IsNullOrWhiteSpace(presence.Message))
             {
                 CUserPresence currentPresence = CTools.CopyObject<CUserPresence, CUserPresenceExt>(presence);
-                // Removed before the call, so a failed or null result leaves the presence out of
-                // the list until it is reloaded.
-                _customPresences.Remove(presence);
 
                 CResult<CUserPresence> result = await CWebServicesManager.Instance.User.TWS_SaveUserPresence(ViewModelLocator.Instance.Datas.Token.Guid, currentPresence);
                 if (result != null && result.Ok)
                 {
-                    // The server copy replaces the local one so its assigned Guid is picked up.
+                    // The server copy replaces the local one so its assigned Guid is picked up; a
+                    // failed or null result leaves the presence and its edits in the list.
+                    _customPresences.Remove(presence);
                     CUserPresenceExt newPresence = CTools.CopyObject<CUserPresenceExt, CUserPresence>(result.Result);
                     _customPresences.Add(newPresence);
 

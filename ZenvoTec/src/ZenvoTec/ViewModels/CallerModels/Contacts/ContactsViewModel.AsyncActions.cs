@@ -55,7 +55,7 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
                 // shown only when more than one entry can be modified.
                 if (contacts.Count == 1)
                 {
-                    this.onDeleteContact(contacts[0]);
+                    this.onEditContact(contacts[0]);
                 }
                 else
                 {
@@ -68,7 +68,7 @@ namespace ZenvoTec.ViewModels.CallerModels.Contacts
                             return;
                         }
                         CContactExt contactToEdit = this.ListContactsToEdit.FirstOrDefault((CContactExt u) => u.CanModify);
-                        this.onDeleteContact(contactToEdit);
+                        this.onEditContact(contactToEdit);
                     });
                 }
             }
