@@ -77,6 +77,7 @@ namespace TWS.Tests
                     CEventManager.Instance.OnGetMessageEvent -= handler;
                     CEventManager.Instance.Disconnect();
                 }
+                Assert.False(CEventManager.IsConnected);
             }
         }
 
@@ -92,6 +93,15 @@ namespace TWS.Tests
 
             Assert.Equal("alice", CSettingsManager.Load().Username);
             Assert.Equal(new[] { "Lee" }, CContactsManager.Load().Select(c => c.ContactLastName));
+        }
+
+        [Fact]
+        public void XmlStore_ReportsADialingPlanThatCouldNotBeSaved()
+        {
+            CConfig.Instance.PathDataBase = Path.Combine(Path.GetTempPath(), "tws-store-" + Guid.NewGuid().ToString("N"));
+            CStorageEngineXml.MyDatabase = null;
+
+            Assert.ThrowsAny<IOException>(() => CDialingPlanManager.Save("", new ZenvoTec.Datas.CDialingPlan()));
         }
 
         [Fact]

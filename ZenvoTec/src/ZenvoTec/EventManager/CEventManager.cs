@@ -110,6 +110,7 @@ namespace ZenvoTec.EventManager
                 // polling is cleared even when the thread is not aborted, so the loop ends after
                 // its current pass.
                 polling = false;
+                _isConnected = false;
 
                 if (stopPolling && this.thPolling != null)
                 {

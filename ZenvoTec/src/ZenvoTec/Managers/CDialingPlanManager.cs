@@ -4,7 +4,7 @@ using ZenvoTec.Datas;
 namespace ZenvoTec.Managers
 {
     /// <summary>
-    /// Reads and writes the dialing plan through the storage engine. Save ignores any exception,
+    /// Reads and writes the dialing plan through the storage engine. Save rethrows any exception,
     /// and Load returns null when storage throws.
     /// </summary>
     public class CDialingPlanManager
@@ -18,6 +18,7 @@ namespace ZenvoTec.Managers
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

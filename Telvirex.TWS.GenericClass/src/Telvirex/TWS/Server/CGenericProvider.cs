@@ -592,9 +592,9 @@ namespace Telvirex.TWS.Server {
             } else if (m_pbxType == TWS_Constants.EPbxType.PBX_IPO_OMNI) {
                 // Lancer l udp client !!
                 try {
-                    // The UDP variant binds to a fixed local address and port; construction fails
-                    // if that address is not on this host. It is marked started without any
-                    // handshake.
+                    // The UDP variant binds to the local address of the IpoLocalAddress setting and a
+                    // fixed port; construction fails if that address is not on this host. It is
+                    // marked started without any handshake.
                     IPAddress IPLocal = IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["IpoLocalAddress"] ?? "127.0.0.1");
                     localEndPoint = new IPEndPoint(IPLocal, 5090);
                     udpClient = new UdpClient(localEndPoint);
